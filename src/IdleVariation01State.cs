@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No extra behaviour; props come from RequiredItems on the state.
+/// </summary>
+public class IdleVariation01State : GenericAnimationStateBehaviour
+{
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using com.calnero.notification;
+
+public class NotificationDataDailyGiftForgotten : NotificationData
+{
+    /// <summary>
+    /// Id 1008 goes with the ready gift at 1007.
+    /// </summary>
+    public NotificationDataDailyGiftForgotten(int delay)
+    {
+        Id = 1008;
+        Profile = "daily_gift";
+        Delay = delay;
+        TitleText = "localnotification.ingame.dailygiftforgotten.title";
+        BodyText = "localnotification.ingame.dailygiftforgotten.message";
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using com.calnero.notification;
+
+public class NotificationDataDailyGiftReady : NotificationData
+{
+    /// <summary>
+    /// Id 1007, with the same profile as the forgotten gift.
+    /// </summary>
+    public NotificationDataDailyGiftReady(int delay)
+    {
+        Id = 1007;
+        Profile = "daily_gift";
+        Delay = delay;
+        TitleText = "localnotification.ingame.dailygiftready.title";
+        BodyText = "localnotification.ingame.dailygiftready.message";
+    }
+}

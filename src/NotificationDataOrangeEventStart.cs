@@ -1,0 +1,17 @@
+using UnityEngine;
+using com.calnero.notification;
+
+public class NotificationDataOrangeEventStart : NotificationData
+{
+    /// <summary>
+    /// Id 1009, the start of this event's pair.
+    /// </summary>
+    public NotificationDataOrangeEventStart(int delay)
+    {
+        Id = 1009;
+        Profile = "events_updates";
+        Delay = delay;
+        TitleText = "localnotification.ingame.orangeeventstart.title";
+        BodyText = "localnotification.ingame.orangeeventstart.message";
+    }
+}

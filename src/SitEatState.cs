@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No extra behaviour; props come from RequiredItems on the state.
+/// </summary>
+public class SitEatState : GenericAnimationStateBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the loopable base unchanged; props come from RequiredItems.
+/// </summary>
+public class SitPlayTablet : LoopableAnimationStateBehaviour
+{
+}

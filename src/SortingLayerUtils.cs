@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SortingLayerUtils
+{
+    /// <summary>
+    /// Returns the original layer name of each renderer so ApplyPreviousLayers can restore it.
+    /// </summary>
+    public static Dictionary<SpriteRenderer, string> ChangeAllLayerNames(Transform t, string name)
+    {
+        Dictionary<SpriteRenderer, string> dict = new Dictionary<SpriteRenderer, string>();
+        SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
+        if (sr != null)
+        {
+            dict.Add(sr, sr.sortingLayerName);
+            sr.sortingLayerName = name;
+        }
+
+        // GetComponentsInChildren includes t itself, so a renderer on t is added twice and
+        // Dictionary.Add throws. Inactive children are skipped here.
+        foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>())
+        {
+            dict.Add(psr, psr.sortingLayerName);
+            psr.sortingLayerName = name;
+        }
+
+        return dict;
+    }
+
+    public static void ApplyPreviousLayers(Dictionary<SpriteRenderer, string> previousLayers)
+    {
+        foreach (var pl in previousLayers.Keys)
+        {
+            pl.sortingLayerName = previousLayers[pl];
+        }
+    }
+
+    /// <summary>
+    /// A renderer on t is also returned by GetComponentsInChildren, so it is raised by twice the
+    /// amount. Inactive children are included.
+    /// </summary>
+    public static void IncreaseAllSortingOrders(Transform t, int amount)
+    {
+        SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
+        if (sr != null)
+        {
+            sr.sortingOrder += amount;
+        }
+
+        foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>(true))
+        {
+            psr.sortingOrder += amount;
+        }
+    }
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using DG.Tweening;
 using Zenject;
 using com.calnero.puzzlecafe;

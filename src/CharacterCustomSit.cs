@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using Zenject;
 using DG.Tweening;
 using com.calnero.puzzlecafe;

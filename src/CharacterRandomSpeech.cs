@@ -1,4 +1,3 @@
-using UnityEngine.AI;
 using DG.Tweening;
 using System.Linq;
 using com.calnero.localization;

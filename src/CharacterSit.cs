@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.calnero.puzzlecafe;
 using Zenject;
-using UnityEngine.AI;
 
 /// <summary>
 /// Seats a character at a free sit locator group of a map item, walking there unless the Instant

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.calnero.puzzlecafe;
 using Zenject;
-using UnityEngine.AI;
 
 /// <summary>
 /// Walks a character to a locator found by area id and name.

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using com.calnero.puzzlecafe;
 using Zenject;
-using UnityEngine.AI;
 
 /// <summary>
 /// Walks a character to a locator while the camera follows it.

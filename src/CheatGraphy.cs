@@ -1,5 +1,4 @@
 using Tayx.Graphy;
-using Tayx.Graphy.Utils;
 using UnityEngine;
 using System;
 using UnityEngine.SceneManagement;

@@ -5,7 +5,6 @@ using UnityEngine;
 using com.calnero.managers;
 using FluxCore;
 using RSG;
-using RSG.Promises;
 using System.IO;
 using System;
 using UnityEngine.Assertions;

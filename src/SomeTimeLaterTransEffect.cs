@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using RSG;
-using RSG.Promises;
 using FluxCore;
 using com.calnero.localization;
 

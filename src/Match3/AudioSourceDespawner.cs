@@ -1,7 +1,6 @@
 using System.Collections;
 using com.calnero.common;
 using UnityEngine;
-using UnityEngine.Audio;
 
 namespace Match3
 {

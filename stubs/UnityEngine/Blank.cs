@@ -1,0 +1,65 @@
+// Part of the engine stand-in: makes a prefab or scene object that is not written blank. Its serialized
+// references are filled with blank objects of their types, as missing art is a blank placeholder; strings
+// become empty, lists empty and plain serializable classes new, as Unity's deserialization leaves them.
+using System;
+using System.Collections;
+using System.Linq;
+
+namespace UnityEngine
+{
+    internal static class Blank
+    {
+        private const int MaxDepth = 3;
+
+        public static void Fill(object target, int depth)
+        {
+            foreach (var f in Serialization.Fields(target.GetType()))
+            {
+                if (Serialization.IsEngineType(f.DeclaringType)) continue;
+                var current = f.GetValue(target);
+                if (current != null && !(current is Object o && !o)) continue;
+                var value = Make(f.FieldType, f.Name, target, depth);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+
+        private static object Make(Type type, string name, object owner, int depth)
+        {
+            if (type == typeof(string)) return "";
+            var element = Serialization.ElementType(type);
+            if (element != null) return type.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(type);
+            if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
+            if (Serialization.IsSerializableClass(type))
+            {
+                if (depth >= MaxDepth) return null;
+                var plain = Activator.CreateInstance(type, true);
+                Fill(plain, depth + 1);
+                return plain;
+            }
+            if (!typeof(Object).IsAssignableFrom(type) || depth >= MaxDepth) return null;
+            var holder = (owner as Component)?.gameObject;
+            if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
+            {
+                if (holder == null) return null;
+                var child = new GameObject(name, holder.SceneHandle);
+                child.transform.SetParentInternal(holder.transform);
+                if (type == typeof(GameObject)) return child;
+                if (type == typeof(Transform)) return child.transform;
+                var c = child.AddComponent(type);
+                Fill(c, depth + 1);
+                return type == typeof(RectTransform) ? child.transform : c;
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                var so = ScriptableObject.CreateInstance(type);
+                so.name = name;
+                Fill(so, depth + 1);
+                return so;
+            }
+            if (type.GetConstructor(Type.EmptyTypes) == null && !type.GetConstructors(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Any(c => c.GetParameters().Length == 0)) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.ContextMenu: an editor menu item, kept as a value.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute
+    {
+        public readonly string menuItem;
+        public ContextMenu(string itemName) { menuItem = itemName; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.EventSystems.BaseEventData: the data of a UI event.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public GameObject selectedObject { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.EventSystems.PointerEventData: where a tap happened and on what.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position { get; set; }
+        public GameObject pointerPress { get; set; }
+        public GameObject pointerEnter { get; set; }
+        public int clickCount { get; set; } = 1;
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for UnityEngine.RectTransform: a transform with plain anchors, pivot and size; no layout is run.
+using System;
+
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+        public enum Axis { Horizontal, Vertical }
+
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get { return localPosition; }
+            set { localPosition = value; }
+        }
+
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
+        }
+
+        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        }
+
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+
+        /// <summary>UI components live on a RectTransform, so adding one swaps the plain transform.</summary>
+        internal static bool IsUIType(Type t)
+        {
+            return typeof(EventSystems.UIBehaviour).IsAssignableFrom(t) || t == typeof(Canvas) || t == typeof(CanvasGroup);
+        }
+    }
+}

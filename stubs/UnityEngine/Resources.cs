@@ -1,0 +1,117 @@
+// Stand-in for UnityEngine.Resources: reads the game's data/Resources folder. A data file becomes a TextAsset,
+// or fills a ScriptableObject from its JSON; a prefab or art that is not written is made blank.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> Cache = new Dictionary<string, Object>();
+
+        internal static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type systemTypeInstance) { return LoadFrom(Root, path, systemTypeInstance); }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            var dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return new Object[0];
+            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Path.GetRelativePath(Root, Path.Combine(Path.GetDirectoryName(f), Path.GetFileNameWithoutExtension(f))).Replace('\\', '/'))
+                .Distinct().Select(p => Load(p, systemTypeInstance)).Where(o => o != null).ToArray();
+        }
+
+        public static Object[] FindObjectsOfTypeAll(Type type)
+        {
+            var all = new List<Object>();
+            foreach (var o in Engine.AllObjects())
+            {
+                if (type.IsInstanceOfType(o)) all.Add(o);
+                foreach (var c in o.ComponentList) if (type.IsInstanceOfType(c)) all.Add(c);
+            }
+            all.AddRange(ScriptableObject.Live.Where(type.IsInstanceOfType));
+            all.AddRange(Cache.Values.Where(o => o && type.IsInstanceOfType(o) && !all.Contains(o)));
+            return all.ToArray();
+        }
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (var key in Cache.Where(p => p.Value == assetToUnload).Select(p => p.Key).ToList()) Cache.Remove(key);
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.Finish();
+            return op;
+        }
+
+        /// <summary>Loads path (without extension) under root as the given type; shared with AssetBundle.</summary>
+        internal static Object LoadFrom(string root, string path, Type type)
+        {
+            var key = root + "|" + path + "|" + type.FullName;
+            if (Cache.TryGetValue(key, out var cached) && cached) return cached;
+            var file = FindFile(root, path);
+            var name = Path.GetFileName(path);
+            Object result;
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                var so = ScriptableObject.CreateInstance(type);
+                if (file != null) JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                else { Blank.Fill(so, 0); (so as ISerializationCallbackReceiver)?.OnAfterDeserialize(); }
+                result = so;
+            }
+            else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+                result = new TextAsset(File.ReadAllBytes(file));
+            else if (type == typeof(TextAsset))
+                return null;
+            else if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            {
+                var prefab = Prefab(root + "|" + path, name);
+                if (type == typeof(GameObject) || type == typeof(Object)) return prefab;
+                result = prefab.GetComponent(type) ?? Engine.AddBlank(prefab, type);
+            }
+            else if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+                return null;
+            else
+                result = (Object)Activator.CreateInstance(type);
+            result.name = name;
+            Cache[key] = result;
+            return result;
+        }
+
+        private static GameObject Prefab(string key, string name)
+        {
+            if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
+            var prefab = new GameObject(name, 0);
+            Cache[key] = prefab;
+            return prefab;
+        }
+
+        internal static string FindFile(string root, string path)
+        {
+            var full = Path.Combine(root, path);
+            var dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            if (File.Exists(full)) return full;
+            return Directory.GetFiles(dir, Path.GetFileName(full) + ".*").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault();
+        }
+
+        internal static void ResetState()
+        {
+            foreach (var o in Cache.Values) if (o) o.DestroyNow();
+            Cache.Clear();
+        }
+    }
+}

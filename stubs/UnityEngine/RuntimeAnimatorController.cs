@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RuntimeAnimatorController: a named controller asset.
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+}

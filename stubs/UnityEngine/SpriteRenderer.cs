@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.SpriteRenderer: keeps its sprite, colour and flips.
+namespace UnityEngine
+{
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public Vector2 size { get; set; } = Vector2.one;
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine.UI.InputField: typing is setting text, which invokes onValueChanged; onEndEdit is
+// invoked when editing ends.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable
+    {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string> { }
+
+        private string _text = "";
+
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public int characterLimit { get; set; }
+        public bool isFocused { get; private set; }
+        public Text textComponent { get; set; }
+        public Graphic placeholder { get; set; }
+
+        public string text
+        {
+            get { return _text; }
+            set
+            {
+                var v = value ?? "";
+                if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+                if (v == _text) return;
+                _text = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+
+        public void ActivateInputField() { isFocused = true; }
+
+        public void DeactivateInputField()
+        {
+            if (!isFocused) return;
+            isFocused = false;
+            onEndEdit.Invoke(_text);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.UI.ScrollRect: keeps its content and scroll position; no scrolling is simulated.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class ScrollRect : EventSystems.UIBehaviour
+    {
+        [Serializable]
+        public class ScrollRectEvent : UnityEvent<Vector2> { }
+
+        private Vector2 _normalizedPosition = new Vector2(0f, 1f);
+
+        public RectTransform content { get; set; }
+        public RectTransform viewport { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public Vector2 velocity { get; set; }
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+
+        public Vector2 normalizedPosition
+        {
+            get { return _normalizedPosition; }
+            set { if (_normalizedPosition == value) return; _normalizedPosition = value; onValueChanged.Invoke(value); }
+        }
+
+        public float horizontalNormalizedPosition
+        {
+            get { return _normalizedPosition.x; }
+            set { normalizedPosition = new Vector2(value, _normalizedPosition.y); }
+        }
+
+        public float verticalNormalizedPosition
+        {
+            get { return _normalizedPosition.y; }
+            set { normalizedPosition = new Vector2(_normalizedPosition.x, value); }
+        }
+
+        public void StopMovement() { velocity = Vector2.zero; }
+    }
+}

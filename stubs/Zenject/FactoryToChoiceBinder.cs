@@ -1,0 +1,21 @@
+// Stand-in for Zenject's binder that BindFactory returns: the factory makes TValue itself, the To type, or hands its
+// parameters to a custom IFactory given with FromFactory.
+using System;
+
+namespace Zenject
+{
+    public class FactoryToChoiceBinder<TValue>
+    {
+        private readonly Binding _b;
+
+        internal FactoryToChoiceBinder(Binding binding) { _b = binding; }
+
+        public FactoryToChoiceBinder<TValue> To<TConcrete>() where TConcrete : TValue { _b.FactoryConcrete = typeof(TConcrete); return this; }
+
+        public FactoryToChoiceBinder<TValue> FromNew() { return this; }
+
+        public FactoryToChoiceBinder<TValue> FromFactory<TFactory>() where TFactory : IFactory { _b.CustomFactory = typeof(TFactory); return this; }
+
+        public FactoryToChoiceBinder<TValue> WithId(object identifier) { _b.Id = identifier; return this; }
+    }
+}

@@ -41,7 +41,7 @@ namespace UnityEngine
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 if (holder == null) return null;
-                var child = new GameObject(name, holder.SceneHandle);
+                var child = new GameObject(name, holder.SceneHandle) { IsBlank = true };
                 child.transform.SetParentInternal(holder.transform);
                 if (type == typeof(GameObject)) return child;
                 if (type == typeof(Transform)) return child.transform;
@@ -51,9 +51,10 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                var so = ScriptableObject.CreateInstance(type);
+                var so = ScriptableObject.CreateUnloaded(type);
                 so.name = name;
                 Fill(so, depth + 1);
+                so.Loaded();
                 return so;
             }
             if (type.GetConstructor(Type.EmptyTypes) == null && !type.GetConstructors(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Any(c => c.GetParameters().Length == 0)) return null;

@@ -15,9 +15,10 @@ namespace UnityEngine
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is ScriptableObject so)
             {
-                var copy = ScriptableObject.CreateInstance(so.GetType());
+                var copy = ScriptableObject.CreateUnloaded(so.GetType());
                 CopyFields(so, copy, new Dictionary<Object, Object>());
                 copy.name = so.name + "(Clone)";
+                copy.Loaded();
                 return copy;
             }
             var sourceGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -50,7 +51,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject src, int scene, Dictionary<Object, Object> map)
         {
-            var dst = new GameObject(src.name, scene) { tag = src.tag, layer = src.layer };
+            var dst = new GameObject(src.name, scene) { tag = src.tag, layer = src.layer, IsBlank = src.IsBlank };
             if (!src.activeSelf) dst.SetActive(false);
             map[src] = dst;
             if (src.transform is RectTransform srt)

@@ -82,6 +82,7 @@ namespace UnityEngine
         public static Component AddBlank(GameObject go, Type type)
         {
             _suspended++;
+            go.IsBlank = true;
             Component c;
             try
             {

@@ -13,6 +13,10 @@ namespace UnityEngine
         private bool _activeSelf = true;
         internal int SceneHandle;
 
+        /// <summary>True for a prefab or scene object that is not written (and its copies): it gets the
+        /// component that the code asks for.</summary>
+        internal bool IsBlank;
+
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, SceneManager.GetActiveScene().handle) { }
@@ -99,7 +103,13 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in ComponentList) if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
+            return AskBlank(type);
+        }
+
+        private Component AskBlank(Type type)
+        {
+            if (!IsBlank || _destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
+            return Engine.AddBlank(this, type);
         }
 
         public bool TryGetComponent<T>(out T component)
@@ -112,13 +122,13 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            return InChildren(includeInactive).SelectMany(g => g.ComponentList).FirstOrDefault(c => !c._destroyed && type.IsInstanceOfType(c));
+            return InChildren(includeInactive).SelectMany(g => g.ComponentList).FirstOrDefault(c => !c._destroyed && type.IsInstanceOfType(c)) ?? AskBlank(type);
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }

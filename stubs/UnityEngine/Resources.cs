@@ -67,9 +67,11 @@ namespace UnityEngine
             Object result;
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                var so = ScriptableObject.CreateInstance(type);
+                var so = ScriptableObject.CreateUnloaded(type);
                 if (file != null) JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
                 else { Blank.Fill(so, 0); (so as ISerializationCallbackReceiver)?.OnAfterDeserialize(); }
+                so.name = name;
+                so.Loaded();
                 result = so;
             }
             else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
@@ -94,7 +96,7 @@ namespace UnityEngine
         private static GameObject Prefab(string key, string name)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
-            var prefab = new GameObject(name, 0);
+            var prefab = new GameObject(name, 0) { IsBlank = true };
             Cache[key] = prefab;
             return prefab;
         }

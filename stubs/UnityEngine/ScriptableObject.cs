@@ -14,11 +14,23 @@ namespace UnityEngine
 
         public static ScriptableObject CreateInstance(Type type)
         {
+            var so = CreateUnloaded(type);
+            so.Loaded();
+            return so;
+        }
+
+        /// <summary>Makes the object before its serialized state is read; Loaded then sends Awake and OnEnable.</summary>
+        internal static ScriptableObject CreateUnloaded(Type type)
+        {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             Live.Add(so);
-            so.Message("Awake");
-            so.Message("OnEnable");
             return so;
+        }
+
+        internal void Loaded()
+        {
+            Message("Awake");
+            Message("OnEnable");
         }
 
         internal void Message(string name)

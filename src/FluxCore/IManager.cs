@@ -1,0 +1,10 @@
+namespace FluxCore
+{
+    /// <summary>
+    /// A manager that loads in the background and tells when it is ready.
+    /// </summary>
+    public interface IManager
+    {
+        bool IsReady();
+    }
+}

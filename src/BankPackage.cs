@@ -1,4 +1,3 @@
-using Com.Calnero.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,3 @@
-using Core.Model.Extension;
-
 /// <summary>
 /// Display flags and icon name that drive a package card's badges and icon.
 /// </summary>

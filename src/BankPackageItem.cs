@@ -1,10 +1,8 @@
-using Core.Enums;
 using com.calnero.localization.ui;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using com.calnero.managers.exchangeManager;
-using Com.Calnero.Util;
 
 /// <summary>
 /// One line of a package's contents: an icon plus an amount or an unlimited-lives duration.

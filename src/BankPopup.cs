@@ -2,19 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Enums;
-using Core.Managers;
 using Core.Model;
-using Core.Model.Extension;
 using FluxCore;
 using FluxCore.Adaptors;
-using Common.Managers;
-using com.calnero.analytics;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Analytic = com.calnero.analytics.AnalyticUtil;
 using Match3;
 
 /// <summary>

@@ -55,6 +55,7 @@ public class CharacterManager
 		character.name = characterName;
 		// Names must be unique; Dictionary.Add throws on a duplicate.
 		_characters.Add( characterName, character );
+		character.Destroyed += CharacterDestroyed;
 
 		// Characters created while a hide lock is held start hidden.
 		if ( !_hideKeys.IsOpen() )

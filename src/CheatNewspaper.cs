@@ -1,5 +1,6 @@
 using        com.calnero.managers.cheatManager;
 using        Zenject;
+using com.calnero.managers.exchangeManager;
 
 public class CheatNewspaper : BaseCheat
 {

@@ -1,5 +1,4 @@
 using com.calnero.localization.ui;
-using FluxCore.Configuration;
 using Zenject;
 using TMPro;
 using UnityEngine;

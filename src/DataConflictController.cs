@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.calnero.puzzlecafe.Cutscene;
 using FluxCore.DataGenerator;
 
 public partial class DataConflictController : IDataConflictController

@@ -1,4 +1,5 @@
 using com.calnero.localization.ui;
+using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using DG.Tweening;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using com.calnero.managers.exchangeManager;
 
 [CreateAssetMenu(fileName = "ExchangeSpriteCollection.asset")]
 public class ExchangeSpriteCollection : ScriptableObject

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using FluxCore.Quest.QuestPanel;
 using FluxCore.Social;
 using TMPro;
 using com.calnero.localization.ui;

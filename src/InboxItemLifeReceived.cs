@@ -5,7 +5,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using FluxCore.DataGenerator;
-using FluxCore.Quest.QuestPanel;
 using FluxCore.Social;
 using com.calnero.managers.exchangeManager;
 using TMPro;

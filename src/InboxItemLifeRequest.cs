@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FluxCore.DataGenerator;
-using FluxCore.Quest.QuestPanel;
 using FluxCore.Social;
 using TMPro;
 using com.calnero.localization.ui;

@@ -79,7 +79,7 @@ public class LifeRequestPopup : BasePopup
 
         // With no Facebook API every panel is hidden and Start returns before the HUD signal, the
         // login subscription and UpdateState, so the popup shows only its frame and close buttons.
-        _socialApi = _socialApiManager.getSocialApi(VendorType.Facebook);
+        _socialApi = _socialApiManager.getSocialApi(SocialTypes.VendorType.Facebook);
         if (_socialApi == null)
         {
             LogManager.sendLogErrorEvent("Facebook is disabled!!!", LogPriority.Critical);

@@ -1,12 +1,7 @@
-using com.calnero.grid;
 using com.calnero.localization.ui;
 using com.calnero.managers;
-using com.calnero.managers.assetsManager;
-using com.calnero.managers.experienceManager;
 using com.calnero.managers.exchangeManager;
-using com.calnero.managers.fileManager;
 using com.calnero.managers.inventoryManager;
-using GoogleSheetsToUnity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using FluxCore.Cipher;
 using FluxCore.DataGenerator;
 using FluxCore.Adaptors;
 using System.Linq;
 using com.calnero.managers;
-using FluxCore.Security;
 using Zenject;
 
 /// <summary>

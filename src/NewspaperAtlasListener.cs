@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Thimble;
 using com.calnero.core.assetloader;
 using com.calnero.managers;
 using com.calnero.quests;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Calnero.WordForest;
+using FluxCore.DataGenerator;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;

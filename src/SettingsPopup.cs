@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using DG.Tweening;
-using Calnero.WordForest;
 using Newtonsoft.Json;
-using Purchasing;
 using UnityEngine;
 using UnityEngine.UI;
 using FluxCore;

@@ -1,5 +1,6 @@
 using System;
 using Core.Model;
+using Match3;
 using Newtonsoft.Json;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using RSG;
-using Scripts.Handlers.WrappingHandlers;
 using UnityEngine;
 using Zenject;
 

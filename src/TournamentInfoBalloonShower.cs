@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.calnero.managers.exchangeManager;
-using Match3.UI.Model;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Zenject;

@@ -3,11 +3,7 @@ namespace FluxCore
     using FluxCore.DataGenerator;
     using UnityEngine;
     using UnityEngine.UI;
-    using Select;
     using Zenject;
-    using Screens;
-    using FluxCore.DataGenerator.Vendors;
-    using com.calnero.managers.sceneManager;
     using Calnero.AssetBundles.ConditionalLoader;
 
     /// <summary>

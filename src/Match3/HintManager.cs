@@ -4,6 +4,7 @@ using System;
 using DG.Tweening;
 using System.Collections.Generic;
 using Zenject;
+using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 
 namespace Match3 {

@@ -18,5 +18,13 @@ namespace Match3
         {
             return FromString(FluxCore.SingletonComponent<FluxCore.FluxManager>.Instance.getTestGroup());
         }
+
+        /// <summary>
+        /// The active group as the given FluxManager reports it.
+        /// </summary>
+        public static TestGroup GetActiveTestGroup(FluxCore.FluxManager fluxManager)
+        {
+            return FromString(fluxManager.getTestGroup());
+        }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.calnero.localization;
-using CYLEVEX.BaseSystems.Metrics;
-using CYLEVEX.Match3.Metrics;
 using UnityEngine;
 using Zenject;
 

@@ -41,8 +41,11 @@ namespace UnityEngine
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 if (holder == null) return null;
-                var child = new GameObject(name, holder.SceneHandle) { IsBlank = true };
-                child.transform.SetParentInternal(holder.transform);
+                // A field named as a prefab or template holds an asset to copy, not a part of the object.
+                bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
+                var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle) { IsBlank = true };
+                child.transform.MakeRect();
+                if (!isAsset) child.transform.SetParentInternal(holder.transform);
                 if (type == typeof(GameObject)) return child;
                 if (type == typeof(Transform)) return child.transform;
                 var c = child.AddComponent(type);

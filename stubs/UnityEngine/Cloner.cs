@@ -45,6 +45,7 @@ namespace UnityEngine
                 else if (parent != null && worldStays) { root.transform.position = src.position; root.transform.rotation = src.rotation; }
             }
             finally { Engine.Resume(); }
+            if (root.IsBlank && root.activeSelf) Engine.BlankCloned?.Invoke(root);
             Engine.RefreshActivation(root);
             return original is GameObject ? root : map[original];
         }

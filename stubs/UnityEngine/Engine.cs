@@ -23,6 +23,9 @@ namespace UnityEngine
         private static readonly List<PendingDestroy> Destroys = new List<PendingDestroy>();
         private static readonly Dictionary<(Type, string), MethodInfo> Messages = new Dictionary<(Type, string), MethodInfo>();
         private static int _suspended;
+
+        /// <summary>Told of each copy of a blank prefab made by Instantiate, before its Awake (Zenject injects it).</summary>
+        internal static Action<GameObject> BlankCloned;
         private static bool _inEndOfFrame;
 
         internal static void Register(GameObject go) { Objects.Add(go); }
@@ -83,6 +86,7 @@ namespace UnityEngine
         {
             _suspended++;
             go.IsBlank = true;
+            go.transform.MakeRect();
             Component c;
             try
             {

@@ -15,7 +15,14 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                return Serialization.Fields(objectType).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)).Cast<MemberInfo>().ToList();
+                return Serialization.Fields(objectType).Cast<MemberInfo>().ToList();
+            }
+
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                var contract = base.CreateContract(objectType);
+                if (typeof(Object).IsAssignableFrom(objectType)) contract.Converter = AssetReference;
+                return contract;
             }
 
             protected override JsonObjectContract CreateObjectContract(Type objectType)
@@ -37,6 +44,32 @@ namespace UnityEngine
                 return p;
             }
         }
+
+        /// <summary>A reference to an asset is written as its name. Read back, the name is loaded from
+        /// Resources, or stands for a blank asset of that name, as missing art is a blank placeholder.</summary>
+        private class AssetReferenceConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) { return typeof(Object).IsAssignableFrom(objectType); }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                if (reader.TokenType != JsonToken.String) { reader.Skip(); return null; }
+                var name = (string)reader.Value;
+                var asset = Resources.Load(name, objectType);
+                if (asset != null) return asset;
+                var blank = (Object)Activator.CreateInstance(objectType, true);
+                blank.name = name;
+                return blank;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                var o = value as Object;
+                if (o) writer.WriteValue(o.name); else writer.WriteNull();
+            }
+        }
+
+        private static readonly AssetReferenceConverter AssetReference = new AssetReferenceConverter();
 
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {

@@ -97,6 +97,7 @@ namespace UnityEngine
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
             var prefab = new GameObject(name, 0) { IsBlank = true };
+            prefab.transform.MakeRect();
             Cache[key] = prefab;
             return prefab;
         }

@@ -1,5 +1,6 @@
 // Stand-in for Zenject's SceneContext: the context of one loaded scene. Its container is a child of the project
-// container; it injects the scene's MonoBehaviours and is disposed with the scene (its OnDestroy).
+// container; it binds the scene's ZenjectBinding components, injects the scene's MonoBehaviours and is disposed
+// with the scene (its OnDestroy).
 using System.Linq;
 using UnityEngine;
 
@@ -17,6 +18,9 @@ namespace Zenject
             var scene = gameObject.scene;
             var waiting = scene.GetRootGameObjects().Where(g => g != gameObject && !g.activeSelf).ToList();
             Install(ProjectContext.HasInstance ? new DiContainer(ProjectContext.Instance.Container) : new DiContainer());
+            foreach (var root in scene.GetRootGameObjects())
+                foreach (var binding in root.GetComponentsInChildren<ZenjectBinding>(true))
+                    binding.Bind(Container);
             foreach (var root in scene.GetRootGameObjects())
                 foreach (var mb in root.GetComponentsInChildren<MonoBehaviour>(true))
                     if (!(mb is Context) && !(mb is MonoInstaller)) Container.Inject(mb);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Zenject;
 using FluxCore.DataGenerator;
+using com.calnero.puzzlecafe.manager;
 
 namespace ManorCafe.Installer
 {

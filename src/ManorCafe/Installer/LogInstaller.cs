@@ -20,6 +20,7 @@ namespace ManorCafe.Installer
 			LogManager.LogWarningLevel = Settings.LogWarningLevel;
 			LogManager.LogErrorLevel = Settings.LogErrorLevel;
 			LogManager.LogFatalLevel = Settings.LogFatalLevel;
+			Container.Bind<LogManager>().AsSingle();
 
 			Container
 				.BindInterfacesAndSelfTo<LogExtraHandler>()

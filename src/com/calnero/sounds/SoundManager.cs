@@ -1,17 +1,20 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Zenject;
 
 namespace com.calnero.sounds
 {
     /// <summary>
     /// Plays the game's sound effects by id (clips under Resources/Sounds) and keeps the player's
-    /// sound and music settings between sessions.
+    /// sound and music settings between sessions; a change of either setting is signalled.
     /// </summary>
     public class SoundManager : MonoBehaviour
     {
         private const string SoundKey = "SoundEnable";
         private const string MusicKey = "MusicEnable";
         private const string SoundPath = "Sounds/";
+
+        [Inject] private SignalBus _signalBus;
 
         private readonly Dictionary<string, AudioSource> _sources = new Dictionary<string, AudioSource>();
 
@@ -23,13 +26,18 @@ namespace com.calnero.sounds
                 PlayerPrefs.SetInt(SoundKey, value ? 1 : 0);
                 if (!value)
                     foreach (var source in _sources.Values) source.Stop();
+                _signalBus.Fire(new SoundToggleSignal(value));
             }
         }
 
         public bool MusicEnable
         {
             get { return PlayerPrefs.GetInt(MusicKey, 1) == 1; }
-            set { PlayerPrefs.SetInt(MusicKey, value ? 1 : 0); }
+            set
+            {
+                PlayerPrefs.SetInt(MusicKey, value ? 1 : 0);
+                _signalBus.Fire(new MusicToggleSignal(value));
+            }
         }
 
         /// <summary>

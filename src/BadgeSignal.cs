@@ -1,0 +1,4 @@
+/// <summary>Fired by BadgeManager when a badge is added or cleared.</summary>
+public class BadgeSignal
+{
+}

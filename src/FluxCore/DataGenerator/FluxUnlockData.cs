@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace FluxCore.DataGenerator
+{
+    /// <summary>The "Unlock" section: the numbers of the areas the player has unlocked.</summary>
+    public class FluxUnlockData : SerializableData
+    {
+        public List<int> Area = new List<int>();
+    }
+}

@@ -1,0 +1,8 @@
+namespace FluxCore
+{
+    /// <summary>Fired when sign-in gives the device another player id than the one it had.</summary>
+    public class PlayerChangedSignal
+    {
+        public string AppUid;
+    }
+}

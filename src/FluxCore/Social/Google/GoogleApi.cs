@@ -1,0 +1,20 @@
+using GooglePlayGames;
+
+namespace FluxCore.Social.Google
+{
+    /// <summary>
+    /// The Google Play Games sign-in.
+    /// </summary>
+    public class GoogleApi : SocialApi
+    {
+        public override SocialTypes.VendorType Vendor
+        {
+            get { return SocialTypes.VendorType.Google; }
+        }
+
+        public override bool IsActive
+        {
+            get { return PlayGamesPlatform.Instance.IsAuthenticated(); }
+        }
+    }
+}

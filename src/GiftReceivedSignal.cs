@@ -1,0 +1,4 @@
+/// <summary>Fired when gift messages arrive.</summary>
+public class GiftReceivedSignal
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>Fired when gift request messages arrive.</summary>
+public class GiftRequestReceivedSignal
+{
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Match3
+{
+    /// <summary>
+    /// Debug settings of the match-3 scene, used by the test level generator: the chance in
+    /// percent of a hole and of an obstacle on a generated square.
+    /// </summary>
+    public class DebugManager : MonoBehaviour
+    {
+        public static DebugManager Instance;
+
+        public int emptySquareProbability;
+        public int obstacleSquareProbability;
+
+        void Awake()
+        {
+            Instance = this;
+        }
+    }
+}

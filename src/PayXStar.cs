@@ -1,0 +1,8 @@
+using com.calnero.core.objective;
+
+/// <summary>
+/// A task done by paying X stars.
+/// </summary>
+public class PayXStar : ActiveTask
+{
+}

@@ -1,0 +1,15 @@
+using Zenject;
+
+/// <summary>
+/// Announces entering skin selection.
+/// </summary>
+public class SkinSelectionHelper
+{
+    [Inject] private SignalBus _signalBus;
+    [Inject] private CutsceneManager _cutsceneManager;
+
+    public void EnterSelection()
+    {
+        _signalBus.Fire(new SkinSelectionSignal(true, _cutsceneManager.IsAnyCutsceneRunning()));
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Fired when the running tournament ends.
+/// </summary>
+public class TournamentFinishedSignal
+{
+}

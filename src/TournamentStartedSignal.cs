@@ -1,0 +1,6 @@
+/// <summary>
+/// Fired when a new tournament starts.
+/// </summary>
+public class TournamentStartedSignal
+{
+}

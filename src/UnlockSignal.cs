@@ -1,0 +1,6 @@
+/// <summary>
+/// Fired when something is unlocked.
+/// </summary>
+public class UnlockSignal
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The recurring weekly events.
+/// </summary>
+public enum WeeklyEventType
+{
+    DeliveryEvent,
+    OrangeEvent
+}

@@ -1,0 +1,41 @@
+using System.Collections;
+using com.calnero.managers;
+using Zendesk;
+using Zenject;
+
+/// <summary>
+/// Asks the support desk how many of the player's requests have unread comments, and tells the
+/// listeners when that count changes.
+/// </summary>
+public class ZendeskManager : ZenjectBaseManager<ZendeskManager>
+{
+    [Inject] private SignalBus _signalBus;
+
+    public int UpdateCount { get; private set; }
+
+    protected override bool IsUseAssetLoader => false;
+
+    protected override IEnumerator InitializeManager()
+    {
+        RefreshUpdateCount();
+        SetManagerReady();
+        yield break;
+    }
+
+    private void OnApplicationFocus(bool focus)
+    {
+        if (focus && IsReady())
+            RefreshUpdateCount();
+    }
+
+    private void RefreshUpdateCount()
+    {
+        ZendeskSupport.GetUpdatesForDevice(count =>
+        {
+            if (count == UpdateCount)
+                return;
+            UpdateCount = count;
+            _signalBus.Fire(new ZendeskCommentUpdatedSignal(count));
+        });
+    }
+}

@@ -1,0 +1,20 @@
+namespace com.calnero.RateApp
+{
+    /// <summary>
+    /// A player action that counts toward asking for a rating: its name, the points it adds each
+    /// time and the points it needs before it counts at all.
+    /// </summary>
+    public class RateTriggerAction
+    {
+        public string Name;
+        public int Point;
+        public int MinimumCount;
+
+        public RateTriggerAction(string name, int point, int minimumCount)
+        {
+            Name = name;
+            Point = point;
+            MinimumCount = minimumCount;
+        }
+    }
+}

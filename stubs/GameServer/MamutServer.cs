@@ -1,0 +1,171 @@
+// Stand-in for the game's server (Mamut), which the FluxCore client talks to: in-process and in memory, no network.
+// It keeps what clients send (accounts per device, save data, messages between players, leaderboards, sessions, logs) and
+// answers from that; settings and test groups are whatever a caller stored.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    /// <summary>A message between players as the server keeps it.</summary>
+    public class ServerMessage
+    {
+        public string Id;
+        public string SenderId;
+        public string ReceiverId;
+        public int Type;
+        public int State;
+        public string Body;
+    }
+
+    /// <summary>A player's place on a leaderboard: their score and when they joined (seconds since 1970).</summary>
+    public class LeaderboardEntry
+    {
+        public string AppUid;
+        public int Score;
+        public long JoinTime;
+    }
+
+    public static class MamutServer
+    {
+        private static readonly Dictionary<string, List<LeaderboardEntry>> Leaderboards = new Dictionary<string, List<LeaderboardEntry>>();
+        private static readonly Dictionary<string, string> Devices = new Dictionary<string, string>();
+        private static readonly Dictionary<string, Dictionary<string, string>> SaveData = new Dictionary<string, Dictionary<string, string>>();
+        private static readonly List<ServerMessage> Messages = new List<ServerMessage>();
+        private static readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> TestGroups = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+        private static readonly List<string> Logs = new List<string>();
+
+        /// <summary>The server's clock.</summary>
+        public static DateTime Now { get { return DateTime.UtcNow; } }
+
+        /// <summary>The log lines clients have sent, oldest first.</summary>
+        public static IReadOnlyList<string> ReceivedLogs { get { return Logs; } }
+
+        /// <summary>
+        /// Signs a device in and answers the player id it now uses. An empty id, or one the server
+        /// does not know while the device has an account, gets the device's account; an empty id
+        /// on a new device gets a new account. An unknown id on a new device is registered as is.
+        /// </summary>
+        public static string Login(string appuid, string deviceId)
+        {
+            if (string.IsNullOrEmpty(appuid) || !SaveData.ContainsKey(appuid) && Devices.ContainsKey(deviceId))
+                appuid = Devices.TryGetValue(deviceId, out var known) ? known : Guid.NewGuid().ToString("N");
+            Devices[deviceId] = appuid;
+            if (!SaveData.ContainsKey(appuid))
+                SaveData[appuid] = new Dictionary<string, string>();
+            return appuid;
+        }
+
+        public static Dictionary<string, string> GetData(string appuid)
+        {
+            return SaveData.TryGetValue(appuid, out var data) ? new Dictionary<string, string>(data) : new Dictionary<string, string>();
+        }
+
+        public static void SetData(string appuid, string key, string json)
+        {
+            if (!SaveData.TryGetValue(appuid, out var data))
+                SaveData[appuid] = data = new Dictionary<string, string>();
+            data[key] = json;
+        }
+
+        public static ServerMessage SendMessage(string senderId, string receiverId, int type, string body)
+        {
+            var message = new ServerMessage
+            {
+                Id = Guid.NewGuid().ToString("N"), SenderId = senderId, ReceiverId = receiverId,
+                Type = type, Body = body
+            };
+            Messages.Add(message);
+            return message;
+        }
+
+        /// <summary>The messages kept for a player, oldest first.</summary>
+        public static List<ServerMessage> GetMessages(string receiverId)
+        {
+            return Messages.Where(m => m.ReceiverId == receiverId).ToList();
+        }
+
+        public static void SetMessageState(string messageId, int state)
+        {
+            var message = Messages.Find(m => m.Id == messageId);
+            if (message != null)
+                message.State = state;
+        }
+
+        public static void DeleteMessage(string messageId)
+        {
+            Messages.RemoveAll(m => m.Id == messageId);
+        }
+
+        /// <summary>Opens a session for the player; a session opened later on another device replaces it.</summary>
+        public static string StartSession(string appuid)
+        {
+            var sessionId = Guid.NewGuid().ToString("N");
+            Sessions[appuid] = sessionId;
+            return sessionId;
+        }
+
+        /// <summary>Whether the session is still the player's latest one.</summary>
+        public static bool IsSessionActive(string appuid, string sessionId)
+        {
+            return Sessions.TryGetValue(appuid, out var current) && current == sessionId;
+        }
+
+        public static void EndSession(string appuid, string sessionId)
+        {
+            if (IsSessionActive(appuid, sessionId))
+                Sessions.Remove(appuid);
+        }
+
+        public static string GetTestGroup(string appuid)
+        {
+            return TestGroups.TryGetValue(appuid, out var group) ? group : string.Empty;
+        }
+
+        public static void SetTestGroup(string appuid, string group)
+        {
+            TestGroups[appuid] = group;
+        }
+
+        /// <summary>A setting's JSON, or an empty string when none is stored.</summary>
+        public static string GetSetting(string key)
+        {
+            return Settings.TryGetValue(key, out var json) ? json : string.Empty;
+        }
+
+        public static void SetSetting(string key, string json)
+        {
+            Settings[key] = json;
+        }
+
+        public static void AddLogs(IEnumerable<string> lines)
+        {
+            Logs.AddRange(lines);
+        }
+
+        /// <summary>Enters the player on the leaderboard with no score; joining again keeps the first entry.</summary>
+        public static void JoinLeaderboard(string leaderboardId, string appuid)
+        {
+            if (!Leaderboards.TryGetValue(leaderboardId, out var entries))
+                Leaderboards[leaderboardId] = entries = new List<LeaderboardEntry>();
+            if (entries.All(e => e.AppUid != appuid))
+                entries.Add(new LeaderboardEntry { AppUid = appuid, JoinTime = new DateTimeOffset(Now).ToUnixTimeSeconds() });
+        }
+
+        /// <summary>Adds to the score of a player who joined the leaderboard.</summary>
+        public static void AddLeaderboardScore(string leaderboardId, string appuid, int amount)
+        {
+            var entry = Leaderboards.TryGetValue(leaderboardId, out var entries) ? entries.Find(e => e.AppUid == appuid) : null;
+            if (entry != null)
+                entry.Score += amount;
+        }
+
+        /// <summary>The leaderboard's entries in join order; empty when nobody joined it.</summary>
+        public static List<LeaderboardEntry> GetLeaderboard(string leaderboardId)
+        {
+            return Leaderboards.TryGetValue(leaderboardId, out var entries) ? entries.ToList() : new List<LeaderboardEntry>();
+        }
+    }
+}

@@ -1,0 +1,73 @@
+// Stand-in for Unity Mobile Notifications (Unity.Notifications.Android): the device's local notification
+// scheduler. Nothing is shown: scheduled notifications are kept in memory by id, where a test can read them.
+using System;
+using System.Collections.Generic;
+
+namespace Unity.Notifications.Android
+{
+    public static class AndroidNotificationCenter
+    {
+        private static readonly Dictionary<string, AndroidNotificationChannel> Channels = new Dictionary<string, AndroidNotificationChannel>();
+        private static readonly Dictionary<int, AndroidNotificationIntentData> ScheduledById = new Dictionary<int, AndroidNotificationIntentData>();
+
+        /// <summary>The notifications waiting to fire, by id.</summary>
+        public static IReadOnlyDictionary<int, AndroidNotificationIntentData> Scheduled { get { return ScheduledById; } }
+
+        public static void RegisterNotificationChannel(AndroidNotificationChannel channel) { Channels[channel.Id] = channel; }
+
+        public static void SendNotificationWithExplicitID(AndroidNotification notification, string channelId, int id)
+        {
+            ScheduledById[id] = new AndroidNotificationIntentData(id, channelId, notification);
+        }
+
+        public static void CancelNotification(int id) { ScheduledById.Remove(id); }
+
+        public static void CancelAllNotifications() { ScheduledById.Clear(); }
+    }
+
+    public class AndroidNotificationChannel
+    {
+        public string Id;
+        public string Name;
+        public string Description;
+        public Importance Importance;
+
+        public AndroidNotificationChannel(string id, string name, string description, Importance importance)
+        {
+            Id = id;
+            Name = name;
+            Description = description;
+            Importance = importance;
+        }
+    }
+
+    public struct AndroidNotification
+    {
+        public string Title;
+        public string Text;
+        public DateTime FireTime;
+
+        public AndroidNotification(string title, string text, DateTime fireTime)
+        {
+            Title = title;
+            Text = text;
+            FireTime = fireTime;
+        }
+    }
+
+    public class AndroidNotificationIntentData
+    {
+        public int Id { get; }
+        public string Channel { get; }
+        public AndroidNotification Notification { get; }
+
+        public AndroidNotificationIntentData(int id, string channel, AndroidNotification notification)
+        {
+            Id = id;
+            Channel = channel;
+            Notification = notification;
+        }
+    }
+
+    public enum Importance { None, Low, Default, High }
+}

@@ -1,4 +1,3 @@
-using System.Collections;
 using com.calnero.managers;
 using FluxCore.Adaptors;
 using Zenject;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using com.calnero.managers;
 using com.calnero.managers.exchangeManager;
@@ -36,7 +37,7 @@ public class UnlimitedTypeManager : ZenjectBaseManager<UnlimitedTypeManager>
             PlayerPrefs.SetString(EndTimeKey + pair.Key, pair.Value.ToBinary().ToString());
     }
 
-    protected override System.Collections.IEnumerator InitializeManager()
+    protected override IEnumerator InitializeManager()
     {
         LoadData();
         SetManagerReady();

@@ -1,10 +1,17 @@
-// The host's part, as Unity plays it when the game is launched: it says what each scene that the code loads
-// holds (the scene's root behaviours, as no scene files are written), opens the first scene, and runs frames.
-// Everything that moves the game on from scene to scene is the game's own code.
+// The host's part, as Unity plays it when the game is launched: it makes the project context from the
+// project-wide installers (with the settings their serialized fields would hold), says what each scene that
+// the code loads holds (its scene installers and root behaviours, as no scene files are written), opens
+// the first scene, and runs frames. Everything that moves the game on from scene to scene is the game's own.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Calnero.AssetBundles.ConditionalLoader;
+using FluxCore;
+using ManorCafe.Installer;
+using PuzzleCafe.Installer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Zenject;
 
 namespace Start
 {
@@ -13,31 +20,102 @@ namespace Start
         /// <summary>The scene that the game opens with; its WelcomeSceneLoader loads "PreLoader".</summary>
         public const string FirstScene = "Welcome";
 
-        /// <summary>For each scene name the code loads, the root objects it holds: name and behaviour.</summary>
-        private static readonly Dictionary<string, (string Name, Type Behaviour)[]> Scenes = new Dictionary<string, (string, Type)[]>
+        /// <summary>A root object of a scene: its behaviours, and those that the scene binds into its container
+        /// (as a ZenjectBinding on the object does), each with its id or none.</summary>
+        private class SceneRoot
         {
-            { FirstScene, new[] { ("WelcomeSceneLoader", typeof(WelcomeSceneLoader)) } },
-            { "PreLoader", new (string, Type)[0] },
+            public string Name;
+            public string Tag = "Untagged";
+            public Type[] Behaviours = new Type[0];
+            public (Type Component, string Id)[] Bindings = new (Type, string)[0];
+        }
+
+        private class SceneContents
+        {
+            public Type[] Installers = new Type[0];
+            public SceneRoot[] Roots = new SceneRoot[0];
+        }
+
+        /// <summary>For each scene name the code loads, its scene installers and root objects.</summary>
+        private static readonly Dictionary<string, SceneContents> Scenes = new Dictionary<string, SceneContents>
+        {
+            { FirstScene, new SceneContents { Roots = new[] { new SceneRoot { Name = "WelcomeSceneLoader", Behaviours = new[] { typeof(WelcomeSceneLoader) } } } } },
+            { "PreLoader", new SceneContents() },
+            {
+                "MainScene", new SceneContents
+                {
+                    Installers = new[] { typeof(MainSceneInstaller) },
+                    Roots = new[]
+                    {
+                        new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } },
+                        new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
+                        new SceneRoot
+                        {
+                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(HudController), typeof(CutsceneSkipButton) },
+                            Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
+                        },
+                    },
+                }
+            },
+            { "Match3Scene", new SceneContents { Installers = new[] { typeof(Match3SceneInstaller) } } },
         };
 
-        /// <summary>Starts the game afresh, as a launch does: the engine is cleared (saved data stays) and the
-        /// first scene is opened on the next frame.</summary>
+        /// <summary>Starts the game afresh, as a launch does: the engine is cleared (saved data stays), the
+        /// project context is built from the project installers and the first scene opens on the next frame.</summary>
         public static void Boot()
         {
             Engine.Reset();
             SceneManager.sceneLoaded += OnSceneLoaded;
+            MakeProjectContext();
             SceneManager.LoadScene(FirstScene);
+        }
+
+        private static void MakeProjectContext()
+        {
+            var go = new GameObject("ProjectContext");
+            go.SetActive(false);
+            var context = go.AddComponent<ProjectContext>();
+            var data = go.AddComponent<DataInstaller>();
+            data.Settings = new DataSettings { EnableLocalLoad = true, EnableLocalSync = true, EnableCloudLoad = true, EnableCloudSync = true };
+            var log = go.AddComponent<LogInstaller>();
+            log.Settings = new LogSettings { PrintLogsToConsole = true };
+            var mamut = go.AddComponent<MamutInstaller>();
+            mamut.Settings = new MamutSettings { CheckPeriod = 5f, EnableOfflineMode = true, Platform = DevelopmentPlatform.UNITY };
+            var bundles = go.AddComponent<AssetBundleInstaller>();
+            bundles.BundleSettings = new AssetBundleManagerSettings();
+            var project = go.AddComponent<ProjectInstaller>();
+            context.Installers = new MonoInstaller[] { data, log, mamut, bundles, project };
+            context.ScriptableObjectInstallers = new ScriptableObjectInstaller[] { Resources.Load<NewspaperSpriteCollectionInstaller>("Installers/NewspaperSpriteCollectionInstaller") };
+            context.Run();
         }
 
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (!Scenes.TryGetValue(scene.name, out var roots))
+            if (!Scenes.TryGetValue(scene.name, out var contents))
             {
                 Debug.LogError("Scene '" + scene.name + "' couldn't be loaded because it has not been added to the build settings.");
                 return;
             }
-            foreach (var (name, behaviour) in roots)
-                Engine.AddBlank(new GameObject(name), behaviour);
+
+            foreach (var root in contents.Roots)
+            {
+                var go = new GameObject(root.Name) { tag = root.Tag };
+                go.SetActive(false);
+                foreach (var behaviour in root.Behaviours)
+                    Engine.AddBlank(go, behaviour);
+                foreach (var (component, id) in root.Bindings)
+                {
+                    var binding = go.AddComponent<ZenjectBinding>();
+                    binding.Components = new[] { go.GetComponent(component) };
+                    binding.Identifier = id;
+                }
+            }
+            var sceneContextObject = new GameObject("SceneContext");
+            sceneContextObject.SetActive(false);
+            var sceneContext = sceneContextObject.AddComponent<SceneContext>();
+            sceneContext.Installers = contents.Installers.Select(t => (MonoInstaller)sceneContextObject.AddComponent(t)).ToArray();
+            sceneContextObject.SetActive(true);
+            sceneContext.Run();
         }
 
         /// <summary>Runs frames in real time until Application.Quit() is called or the process is stopped.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the game's server (Mamut), which the FluxCore client talks to: in-process and in memory, no network.
 // It keeps what clients send (accounts per device, save data, messages between players, leaderboards, sessions, logs) and
-// answers from that; settings and test groups are whatever a caller stored.
+// answers from that; settings are whatever a caller stored, and a new player gets a test group.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +54,11 @@ namespace GameServer
                 appuid = Devices.TryGetValue(deviceId, out var known) ? known : Guid.NewGuid().ToString("N");
             Devices[deviceId] = appuid;
             if (!SaveData.ContainsKey(appuid))
+            {
                 SaveData[appuid] = new Dictionary<string, string>();
+                // A new player is put in one of the A/B test groups, spread by id.
+                TestGroups[appuid] = (appuid.Aggregate(0, (h, c) => h + c) % 2 == 0) ? "A" : "B";
+            }
             return appuid;
         }
 
@@ -122,11 +126,6 @@ namespace GameServer
         public static string GetTestGroup(string appuid)
         {
             return TestGroups.TryGetValue(appuid, out var group) ? group : string.Empty;
-        }
-
-        public static void SetTestGroup(string appuid, string group)
-        {
-            TestGroups[appuid] = group;
         }
 
         /// <summary>A setting's JSON, or an empty string when none is stored.</summary>

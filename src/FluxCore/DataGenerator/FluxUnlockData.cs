@@ -2,9 +2,10 @@ using System.Collections.Generic;
 
 namespace FluxCore.DataGenerator
 {
-    /// <summary>The "Unlock" section: the numbers of the areas the player has unlocked.</summary>
+    /// <summary>The "Unlock" section: the numbers of the areas and boosters the player has unlocked.</summary>
     public class FluxUnlockData : SerializableData
     {
         public List<int> Area = new List<int>();
+        public List<int> Booster = new List<int>();
     }
 }

@@ -7,7 +7,6 @@ using ManorCafe.Installer;
 using FluxCore.DataGenerator;
 using FluxCore.Adaptors;
 using IapVerification;
-using PuzzleCafe.Seasonal;
 using com.calnero.RateApp;
 using com.calnero.socialplatformachievements;
 using com.calnero.utils;

@@ -8,17 +8,13 @@ using com.calnero.core.objective;
 using UnityEngine;
 using Zenject;
 using RSG;
-using com.calnero.configuration;
 using FluxCore.Social;
 using FluxCore.Social.Facebook;
 using FluxCore.Social.Google;
-using com.calnero.managers.timeManager;
 using com.calnero.quests;
 using com.calnero.requirements;
-using FluxCore.FluxAnalytics;
 using com.calnero.sounds;
 using com.calnero.tracer;
-using GameAnalyticsSDK;
 using UnityEngine.Assertions;
 #if UNITY_ANDROID
 using GooglePlayGames.BasicApi;

@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using Match3;
+using RSG;
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// The main scene's own start, on its "MainObject". Once the story managers are ready it replays
+/// the cutscenes the player has already seen in startup mode (so the café looks as they left it),
+/// unlocks the boosters the player's level has reached, moves the story on to the next quest and
+/// tells the game that the scene is ready.
+/// </summary>
+public class MainSceneLoader : MonoBehaviour
+{
+    private const string BoosterUnlockLevelKey = "UnlockLevel.Booster.";
+
+    [Inject] private SignalBus _signalBus;
+    [Inject] private CutsceneManager _cutsceneManager;
+    [Inject] private ExtendedQuestManager _extendedQuestManager;
+    [Inject] private UnlockManager _unlockManager;
+    [Inject] private MockScoreManager _mockScoreManager;
+    [Inject] private GameConfigurationManager _configurationManager;
+
+    private IEnumerator Start()
+    {
+        yield return new WaitUntil(() => _cutsceneManager.IsReady() && _extendedQuestManager.IsReady()
+            && _unlockManager.IsReady() && _mockScoreManager.IsReady() && _configurationManager.IsReady());
+
+        foreach (var cutsceneName in _extendedQuestManager.GetCompletedCutSceneList().ToArray())
+        {
+            var cutscene = _cutsceneManager.GetCutscene(cutsceneName);
+            if (cutscene == null)
+                continue;
+            cutscene.ExecutionMode = ExecutionMode.Startup;
+            yield return WaitFor(cutscene.Start());
+        }
+
+        CheckBoosterUnlocks();
+        _extendedQuestManager.ActivateNextQuest();
+        _signalBus.Fire(new MainSceneLoaderCompleteSignal());
+        _signalBus.Fire(new SceneReadySignal());
+    }
+
+    private static IEnumerator WaitFor(IPromise promise)
+    {
+        bool done = false;
+        promise.Then(() => done = true);
+        yield return new WaitUntil(() => done);
+    }
+
+    /// <summary>
+    /// Unlocks every booster whose unlock level (the "UnlockLevel.Booster.&lt;type&gt;" setting)
+    /// the player has reached.
+    /// </summary>
+    public void CheckBoosterUnlocks()
+    {
+        int level = _mockScoreManager.GetLevel();
+        foreach (BoosterType booster in Enum.GetValues(typeof(BoosterType)))
+        {
+            int unlockLevel = _configurationManager.GetIntConfiguration(BoosterUnlockLevelKey + booster, int.MaxValue);
+            if (level >= unlockLevel)
+                _unlockManager.Unlock(UnlockType.Booster, (int)booster);
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Match3
+{
+    /// <summary>
+    /// Decides what new drops enter the board at spawn squares, and knows the level's portals.
+    /// After a win the additional drop mode spawns plain colours only.
+    /// </summary>
+    public class SpawnManager : MonoBehaviour
+    {
+        public static SpawnManager Instance;
+
+        private readonly List<PortalModel> portals = new List<PortalModel>();
+        private bool additionalDropMode;
+
+        void Awake()
+        {
+            Instance = this;
+        }
+
+        public void Init(LevelModel levelModel)
+        {
+            portals.AddRange(levelModel.portals);
+            additionalDropMode = false;
+        }
+
+        public void SetAdditionalDropMode()
+        {
+            additionalDropMode = true;
+        }
+
+        /// <summary>
+        /// Drops whose spawning is held to the level's limits (collectables).
+        /// </summary>
+        public bool IsLimitedDrop(DropType dropType)
+        {
+            return dropType == DropType.Almond || dropType == DropType.CookieAnimal1;
+        }
+
+        /// <summary>
+        /// The next drop for a spawn square: a limited drop when one is due, then the square's
+        /// spawn pattern, otherwise a colour of the level's drop set.
+        /// </summary>
+        public DropType GetNextDropType(SquareModel spawnSquare)
+        {
+            if (additionalDropMode)
+            {
+                return DropType.RandomColor;
+            }
+
+            DropType immediate = LimitManager.Instance.GetImmediateDropType();
+            if (immediate != DropType.None)
+            {
+                return immediate;
+            }
+
+            return spawnSquare.spawnPattern != null ? spawnSquare.spawnPattern.Next() : DropType.RandomColor;
+        }
+
+        public bool IsPortalInPoint(SquarePosition position)
+        {
+            return portals.Exists(p => p.inPosition.Equals(position));
+        }
+
+        public bool IsPortalOutPoint(SquarePosition position)
+        {
+            return portals.Exists(p => p.outPosition.Equals(position));
+        }
+
+        public SquarePosition GetPortalOutPointOf(SquarePosition position)
+        {
+            return portals.Find(p => p.inPosition.Equals(position)).outPosition;
+        }
+
+        public void Clear()
+        {
+            portals.Clear();
+            additionalDropMode = false;
+        }
+    }
+}

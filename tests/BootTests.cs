@@ -1,0 +1,108 @@
+using System.IO;
+using System.Linq;
+using FluxCore;
+using FluxCore.DataGenerator;
+using Match3;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Game.Tests
+{
+    public class BootTests
+    {
+        private static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+
+        private static void ToMainScene(GameRun run)
+        {
+            run.Until(() => run.ActiveScene == "MainScene" && Object.FindObjectsOfType<MonoBehaviour>().OfType<IManager>().All(m => m.IsReady()));
+        }
+
+        [Fact]
+        public void TheGameBootsThroughItsInstallersIntoMainScene()
+        {
+            var run = new GameRun();
+            ToMainScene(run);
+            var managers = Object.FindObjectsOfType<MonoBehaviour>().OfType<IManager>().ToList();
+            Assert.Contains(managers, m => m is DataManager);
+            Assert.Contains(managers, m => m is LevelManager);
+            Assert.Contains(managers, m => m is ExtendedQuestManager);
+            var scene = Object.FindObjectOfType<SceneContext>();
+            Assert.NotNull(scene.Container.Resolve<CharacterManager>());
+            Assert.Same(Object.FindObjectOfType<HudController>(), scene.Container.Resolve<HudController>());
+            run.Frames(10);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void SavedProgressSurvivesARestart()
+        {
+            var run = new GameRun();
+            ToMainScene(run);
+            Project<MockScoreManager>().SetLevelCheat(7);
+
+            var again = new GameRun(run.SaveFolder);
+            again.Until(() => Project<MockScoreManager>().IsReady());
+            Assert.Equal(7, Project<MockScoreManager>().GetLevel());
+        }
+
+        [Fact]
+        public void ConfigurationValuesReachTheLevelManager()
+        {
+            var run = new GameRun();
+            ToMainScene(run);
+            var levels = Project<LevelManager>();
+            Assert.False(levels.IsRandomMode());
+            // The configuration file sets MaxLevel to the 3 shipped levels (the code's default is 100).
+            Project<MockScoreManager>().SetLevelCheat(4);
+            Assert.True(levels.IsRandomMode());
+            Assert.InRange(levels.GetLevelToLoad(), 1, 3);
+        }
+
+        [Fact]
+        public void VersionUpdaterAppliesEachPatchOnceToAnOlderSave()
+        {
+            var run = new GameRun(boot: false);
+            var data = Directory.CreateDirectory(Path.Combine(run.SaveFolder, "Data")).FullName;
+            File.WriteAllText(Path.Combine(data, "Common.json"), "{\"$type\":\"FluxCommonData, Game\",\"Version\":\"1.0.0\",\"TotalPayment\":5,\"LastDevice\":\"old/dev+ice=\",\"UpdateHistory\":{\"old/dev+ice=\":100}}");
+            File.WriteAllText(Path.Combine(data, "Unlock.json"), "{\"$type\":\"FluxCore.DataGenerator.FluxUnlockData, Game\",\"Area\":[58]}");
+            File.WriteAllText(Path.Combine(data, "Quests.json"), "{\"$type\":\"FluxCore.DataGenerator.FluxQuestsData, Game\",\"CompletedQuests\":{\"29\":1,\"40\":1,\"41\":1,\"73\":1,\"51\":1}}");
+            Directory.CreateDirectory(Path.Combine(run.SaveFolder, "XML"));
+            File.WriteAllText(Path.Combine(run.SaveFolder, "XML", "waitingOrders"), "{\"7\":{\"status\":2,\"orderId\":42}}");
+            PlayerPrefs.SetString("DeviceUniqueIdentifier", "my/dev+id=");
+
+            run = new GameRun(run.SaveFolder);
+            var dataManager = Project<DataManager>();
+            run.Until(() => dataManager.IsReady() && dataManager.GetData<FluxCommonData>("Common").Version == "1.25.3");
+
+            // 1.2.0: areas unlocked by the critical quests, and the payment state moved to its own section.
+            var unlock = dataManager.GetData<FluxUnlockData>("Unlock");
+            Assert.Contains(1, unlock.Area);
+            Assert.Contains(2, unlock.Area);
+            var payment = dataManager.GetData<FluxPaymentData>("Payment");
+            Assert.Equal(5, payment.TotalPayment);
+            Assert.Equal(42, payment.PaymentWaitingOrders["7"].OrderId);
+            Assert.Equal(1, payment.PackageBuyCounts["starter"]);
+            // 1.11.15: the retired area 58 is gone.
+            Assert.DoesNotContain(58, unlock.Area);
+            // 1.22.4: the episode follows the completed quests.
+            var episodes = dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
+            Assert.Equal(3, episodes.ActiveAreaNo);
+            Assert.Equal(3, episodes.ActiveEpisodeNo);
+            // 1.25.3: device ids lose the characters that broke them.
+            var common = dataManager.GetData<FluxCommonData>("Common");
+            Assert.Equal("mydevid", common.LastDevice);
+            Assert.True(common.UpdateHistory.ContainsKey("olddevice"));
+            Assert.Equal("mydevid", PlayerPrefs.GetString("DeviceUniqueIdentifier"));
+
+            // Applied once: a value a patch would change again stays as the player left it.
+            unlock.Area.Add(58);
+            dataManager.SetData("Unlock", unlock, true);
+            run = new GameRun(run.SaveFolder);
+            dataManager = Project<DataManager>();
+            run.Until(() => dataManager.IsReady());
+            run.Frames(30);
+            Assert.Contains(58, dataManager.GetData<FluxUnlockData>("Unlock").Area);
+        }
+    }
+}

@@ -7,10 +7,4 @@ namespace Facebook.Unity
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
     }
 
-    public class AccessToken
-    {
-        public static AccessToken CurrentAccessToken { get; private set; }
-
-        public string UserId { get; private set; }
-    }
 }

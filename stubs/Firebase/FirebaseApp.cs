@@ -4,11 +4,6 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus
-    {
-        Available
-    }
-
     public static class FirebaseApp
     {
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync()

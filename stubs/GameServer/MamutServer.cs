@@ -7,25 +7,6 @@ using System.Linq;
 
 namespace GameServer
 {
-    /// <summary>A message between players as the server keeps it.</summary>
-    public class ServerMessage
-    {
-        public string Id;
-        public string SenderId;
-        public string ReceiverId;
-        public int Type;
-        public int State;
-        public string Body;
-    }
-
-    /// <summary>A player's place on a leaderboard: their score and when they joined (seconds since 1970).</summary>
-    public class LeaderboardEntry
-    {
-        public string AppUid;
-        public int Score;
-        public long JoinTime;
-    }
-
     public static class MamutServer
     {
         private static readonly Dictionary<string, List<LeaderboardEntry>> Leaderboards = new Dictionary<string, List<LeaderboardEntry>>();

@@ -25,49 +25,4 @@ namespace Unity.Notifications.Android
         public static void CancelAllNotifications() { ScheduledById.Clear(); }
     }
 
-    public class AndroidNotificationChannel
-    {
-        public string Id;
-        public string Name;
-        public string Description;
-        public Importance Importance;
-
-        public AndroidNotificationChannel(string id, string name, string description, Importance importance)
-        {
-            Id = id;
-            Name = name;
-            Description = description;
-            Importance = importance;
-        }
-    }
-
-    public struct AndroidNotification
-    {
-        public string Title;
-        public string Text;
-        public DateTime FireTime;
-
-        public AndroidNotification(string title, string text, DateTime fireTime)
-        {
-            Title = title;
-            Text = text;
-            FireTime = fireTime;
-        }
-    }
-
-    public class AndroidNotificationIntentData
-    {
-        public int Id { get; }
-        public string Channel { get; }
-        public AndroidNotification Notification { get; }
-
-        public AndroidNotificationIntentData(int id, string channel, AndroidNotification notification)
-        {
-            Id = id;
-            Channel = channel;
-            Notification = notification;
-        }
-    }
-
-    public enum Importance { None, Low, Default, High }
 }

@@ -7,16 +7,6 @@ using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
-    public class ProductMetadata
-    {
-        public string localizedPriceString;
-
-        public ProductMetadata(string localizedPriceString)
-        {
-            this.localizedPriceString = localizedPriceString;
-        }
-    }
-
     public static class Store
     {
         private static readonly HashSet<string> PaidProducts = new HashSet<string>();

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 
 namespace Zenject
 {
-    internal enum BindSource { New, Instance, Method, Resolve, NewComponentOnNewGameObject, ComponentInHierarchy, PrefabResource }
-
-    internal enum BindScope { Transient, Cached, Single }
-
     internal sealed class Binding
     {
         public DiContainer Owner;

@@ -8,16 +8,6 @@ using System.Reflection;
 
 namespace Zenject
 {
-    internal sealed class InjectableInfo
-    {
-        public Type Type;
-        public object Id;
-        public bool Optional, Local, HasDefault;
-        public object Default;
-        public string Name;
-        public Action<object, object> Setter;
-    }
-
     internal sealed class InjectTypeInfo
     {
         private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

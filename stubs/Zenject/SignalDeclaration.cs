@@ -22,16 +22,4 @@ namespace Zenject
         }
     }
 
-    internal sealed class SignalSubscription
-    {
-        public SignalDeclaration Declaration;
-        public Action<object> Handler;
-        public bool Active = true;
-
-        public void Remove()
-        {
-            Active = false;
-            Declaration.Subscriptions.Remove(this);
-        }
-    }
 }

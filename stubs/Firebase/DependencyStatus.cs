@@ -1,0 +1,8 @@
+// Part of the Firebase SDK stand-in (see FirebaseApp): whether Firebase's dependencies are present.
+namespace Firebase
+{
+    public enum DependencyStatus
+    {
+        Available
+    }
+}

@@ -1,13 +1,18 @@
-using System;
+using com.calnero.managers.cheatManager;
+using FluxCore;
 using UnityEngine;
+using Zenject;
 
 /// <summary>
-/// Catches every exception the game logs and raises ExceptionCaught with its message and stack
-/// trace, so the error can be shown and reported.
+/// Catches the first exception the game logs and shows the exception popup over everything, with
+/// the error's details for players who may cheat (the team).
 /// </summary>
 public class GlobalExceptionHandler : MonoBehaviour
 {
-    public event Action<string, string> ExceptionCaught;
+    private const string PopupPath = "StaticPopups/ExceptionPopup";
+
+    [Inject] private DiContainer _container;
+    [Inject] private CheatManager _cheatManager;
 
     private void OnEnable()
     {
@@ -21,7 +26,12 @@ public class GlobalExceptionHandler : MonoBehaviour
 
     private void OnLogMessageReceived(string condition, string stackTrace, LogType type)
     {
-        if (type == LogType.Exception)
-            ExceptionCaught?.Invoke(condition, stackTrace);
+        if (type != LogType.Exception || ExceptionPopup.IsFired)
+            return;
+
+        var popup = _container.InstantiatePrefabForComponent<ExceptionPopup>(Resources.Load<ExceptionPopup>(PopupPath));
+        popup.SetError(condition, stackTrace);
+        if (_cheatManager.CanCheat())
+            popup.SetStaff();
     }
 }

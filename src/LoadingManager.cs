@@ -2,14 +2,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using FluxCore;
+using FluxCore.DataGenerator;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Zenject;
 
 /// <summary>
-/// Moves the game between its scenes. When the PreLoader scene opens it waits until every
-/// project-wide manager is ready, reporting the progress on the SignalBus, and then loads the
-/// MainScene; from there the game goes to the Match3Scene and back.
+/// Moves the game between its scenes. When the PreLoader scene opens it waits until the save is
+/// brought up to the installed version and every project-wide manager is ready, reporting the
+/// progress on the SignalBus, and then loads the MainScene (an app that must be updated stays in
+/// the PreLoader); from there the game goes to the Match3Scene and back.
 /// </summary>
 public class LoadingManager : IInitializable
 {
@@ -20,6 +22,7 @@ public class LoadingManager : IInitializable
     [Inject] private SignalBus _signalBus;
     [Inject] private CoroutineManager _coroutineManager;
     [Inject] private List<IManager> _managers;
+    [Inject] private VersionUpdater _versionUpdater;
 
     private AsyncOperation _loading;
 
@@ -45,7 +48,7 @@ public class LoadingManager : IInitializable
         {
             foreach (var manager in _managers)
                 tracker.UpdateProgress(manager.GetType().Name, manager.IsReady() ? 1f : 0f);
-            if (_managers.All(manager => manager.IsReady()))
+            if (_versionUpdater.IsUpdated && _managers.All(manager => manager.IsReady()))
                 break;
             yield return null;
         }

@@ -39,7 +39,16 @@ namespace Start
         /// <summary>For each scene name the code loads, its scene installers and root objects.</summary>
         private static readonly Dictionary<string, SceneContents> Scenes = new Dictionary<string, SceneContents>
         {
-            { FirstScene, new SceneContents { Roots = new[] { new SceneRoot { Name = "WelcomeSceneLoader", Behaviours = new[] { typeof(WelcomeSceneLoader) } } } } },
+            {
+                FirstScene, new SceneContents
+                {
+                    Roots = new[]
+                    {
+                        new SceneRoot { Name = "WelcomeSceneLoader", Behaviours = new[] { typeof(WelcomeSceneLoader) } },
+                        new SceneRoot { Name = "LoadingText", Behaviours = new[] { typeof(WelcomeSceneLoadingText) } },
+                    },
+                }
+            },
             { "PreLoader", new SceneContents() },
             {
                 "MainScene", new SceneContents
@@ -101,8 +110,15 @@ namespace Start
             {
                 var go = new GameObject(root.Name) { tag = root.Tag };
                 go.SetActive(false);
+                // Values a scene object's serialized fields hold, where the scene sets any, are in
+                // data/Resources/Scenes/<scene>/<object>.json.
+                var values = Resources.Load<TextAsset>("Scenes/" + scene.name + "/" + root.Name);
                 foreach (var behaviour in root.Behaviours)
-                    Engine.AddBlank(go, behaviour);
+                {
+                    var component = Engine.AddBlank(go, behaviour);
+                    if (values != null)
+                        JsonUtility.FromJsonOverwrite(values.text, component);
+                }
                 foreach (var (component, id) in root.Bindings)
                 {
                     var binding = go.AddComponent<ZenjectBinding>();

@@ -11,18 +11,11 @@ namespace Game.Tests
 {
     public class BootTests
     {
-        private static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
-
-        private static void ToMainScene(GameRun run)
-        {
-            run.Until(() => run.ActiveScene == "MainScene" && Object.FindObjectsOfType<MonoBehaviour>().OfType<IManager>().All(m => m.IsReady()));
-        }
-
         [Fact]
         public void TheGameBootsThroughItsInstallersIntoMainScene()
         {
             var run = new GameRun();
-            ToMainScene(run);
+            run.ToMainScene();
             var managers = Object.FindObjectsOfType<MonoBehaviour>().OfType<IManager>().ToList();
             Assert.Contains(managers, m => m is DataManager);
             Assert.Contains(managers, m => m is LevelManager);
@@ -38,23 +31,23 @@ namespace Game.Tests
         public void SavedProgressSurvivesARestart()
         {
             var run = new GameRun();
-            ToMainScene(run);
-            Project<MockScoreManager>().SetLevelCheat(7);
+            run.ToMainScene();
+            GameRunScenes.Project<MockScoreManager>().SetLevelCheat(7);
 
             var again = new GameRun(run.SaveFolder);
-            again.Until(() => Project<MockScoreManager>().IsReady());
-            Assert.Equal(7, Project<MockScoreManager>().GetLevel());
+            again.Until(() => GameRunScenes.Project<MockScoreManager>().IsReady());
+            Assert.Equal(7, GameRunScenes.Project<MockScoreManager>().GetLevel());
         }
 
         [Fact]
         public void ConfigurationValuesReachTheLevelManager()
         {
             var run = new GameRun();
-            ToMainScene(run);
-            var levels = Project<LevelManager>();
+            run.ToMainScene();
+            var levels = GameRunScenes.Project<LevelManager>();
             Assert.False(levels.IsRandomMode());
             // The configuration file sets MaxLevel to the 3 shipped levels (the code's default is 100).
-            Project<MockScoreManager>().SetLevelCheat(4);
+            GameRunScenes.Project<MockScoreManager>().SetLevelCheat(4);
             Assert.True(levels.IsRandomMode());
             Assert.InRange(levels.GetLevelToLoad(), 1, 3);
         }
@@ -72,7 +65,7 @@ namespace Game.Tests
             PlayerPrefs.SetString("DeviceUniqueIdentifier", "my/dev+id=");
 
             run = new GameRun(run.SaveFolder);
-            var dataManager = Project<DataManager>();
+            var dataManager = GameRunScenes.Project<DataManager>();
             run.Until(() => dataManager.IsReady() && dataManager.GetData<FluxCommonData>("Common").Version == "1.25.3");
 
             // 1.2.0: areas unlocked by the critical quests, and the payment state moved to its own section.
@@ -99,7 +92,7 @@ namespace Game.Tests
             unlock.Area.Add(58);
             dataManager.SetData("Unlock", unlock, true);
             run = new GameRun(run.SaveFolder);
-            dataManager = Project<DataManager>();
+            dataManager = GameRunScenes.Project<DataManager>();
             run.Until(() => dataManager.IsReady());
             run.Frames(30);
             Assert.Contains(58, dataManager.GetData<FluxUnlockData>("Unlock").Area);

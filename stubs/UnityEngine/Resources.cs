@@ -80,7 +80,7 @@ namespace UnityEngine
                 return null;
             else if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                var prefab = Prefab(root + "|" + path, name);
+                var prefab = Prefab(root + "|" + path, name, file);
                 if (type == typeof(GameObject) || type == typeof(Object)) return prefab;
                 result = prefab.GetComponent(type) ?? Engine.AddBlank(prefab, type);
             }
@@ -93,13 +93,24 @@ namespace UnityEngine
             return result;
         }
 
-        private static GameObject Prefab(string key, string name)
+        /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
+        /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab.</summary>
+        private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
             var prefab = new GameObject(name, 0) { IsBlank = true };
             prefab.transform.MakeRect();
             Cache[key] = prefab;
+            if (file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal))
+                foreach (var typeName in JsonUtility.FromJson<PrefabView>(File.ReadAllText(file)).Components)
+                    Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
             return prefab;
+        }
+
+        [Serializable]
+        private class PrefabView
+        {
+            public List<string> Components = new List<string>();
         }
 
         internal static string FindFile(string root, string path)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Zenject;
 
 namespace FluxCore.DataGenerator
@@ -20,9 +21,14 @@ namespace FluxCore.DataGenerator
         [Inject] private IVersionUpdaterSettings _settings;
         [Inject] private DataManager _dataManager;
 
+        /// <summary>Whether the save has been brought up to the installed version.</summary>
+        public bool IsUpdated { get; private set; }
+
         private IEnumerator Start()
         {
-            yield return new WaitUntil(() => _settings.IsReady() && _dataManager.IsReady());
+            // It runs in the PreLoader, where the game waits for it, so a popup it shows stays up.
+            yield return new WaitUntil(() => SceneManager.GetActiveScene().name == LoadingManager.PreLoaderScene
+                && _settings.IsReady() && _dataManager.IsReady());
 
             var constraints = _settings.GetVersionConstraints();
             if (constraints != null && _settings.InstalledVersion < new Version(constraints.MinimumVersion))
@@ -47,6 +53,7 @@ namespace FluxCore.DataGenerator
 
             if (saveVersion < _settings.InstalledVersion)
                 SetSaveVersion(_settings.InstalledVersion);
+            IsUpdated = true;
         }
 
         private void SetSaveVersion(Version version)

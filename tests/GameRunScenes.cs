@@ -1,0 +1,34 @@
+using System.Linq;
+using FluxCore;
+using UnityEngine;
+using Zenject;
+
+namespace Game.Tests
+{
+    /// <summary>Ways into the running game that several tests share.</summary>
+    public static class GameRunScenes
+    {
+        public static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+
+        public static T Scene<T>() { return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
+
+        /// <summary>Boots (or goes on) until MainScene is loaded and every manager is ready.</summary>
+        public static GameRun ToMainScene(this GameRun run)
+        {
+            run.Until(() => run.ActiveScene == "MainScene" && Object.FindObjectsOfType<MonoBehaviour>().OfType<IManager>().All(m => m.IsReady()));
+            return run;
+        }
+
+        /// <summary>Plays the running cutscene to its end, tapping through its dialogs, so the scene is at rest.</summary>
+        public static GameRun FinishCutscene(this GameRun run)
+        {
+            var cutscenes = Scene<CutsceneManager>();
+            run.Until(() =>
+            {
+                Object.FindObjectOfType<DialogWindow>()?.NextButton.onClick.Invoke();
+                return !cutscenes.IsAnyCutsceneRunning();
+            });
+            return run;
+        }
+    }
+}

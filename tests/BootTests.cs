@@ -37,6 +37,7 @@ namespace Game.Tests
             var again = new GameRun(run.SaveFolder);
             again.Until(() => GameRunScenes.Project<MockScoreManager>().IsReady());
             Assert.Equal(7, GameRunScenes.Project<MockScoreManager>().GetLevel());
+            again.NoErrors();
         }
 
         [Fact]
@@ -50,6 +51,7 @@ namespace Game.Tests
             GameRunScenes.Project<MockScoreManager>().SetLevelCheat(4);
             Assert.True(levels.IsRandomMode());
             Assert.InRange(levels.GetLevelToLoad(), 1, 3);
+            run.NoErrors();
         }
 
         [Fact]
@@ -94,8 +96,9 @@ namespace Game.Tests
             run = new GameRun(run.SaveFolder);
             dataManager = GameRunScenes.Project<DataManager>();
             run.Until(() => dataManager.IsReady());
-            run.Frames(30);
+            run.ToMainScene();
             Assert.Contains(58, dataManager.GetData<FluxUnlockData>("Unlock").Area);
+            run.NoErrors();
         }
     }
 }

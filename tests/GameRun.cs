@@ -21,6 +21,9 @@ namespace Game.Tests
         {
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", SaveFolder);
+            // A new process starts with the game's once-a-session flags down.
+            FluxCore.ExceptionPopup.IsFired = false;
+            DiskFullPopup.IsFired = false;
             if (boot) GameHost.Boot(); else Engine.Reset();
             Application.logMessageReceived += (message, stack, type) =>
             {

@@ -125,6 +125,7 @@ namespace Game.Tests
             Assert.False(Project<SoundManager>().SoundEnable);
             Assert.False(Project<SoundManager>().MusicEnable);
             Assert.False(Project<NotificationManager>().NotificationEnabled);
+            run.NoErrors();
         }
 
         [Fact]
@@ -198,6 +199,7 @@ namespace Game.Tests
             popups.OnPointerDownToBlocker(null);
             run.Frames(3);
             Assert.True(quit);
+            run.NoErrors();
         }
 
         [Fact]
@@ -206,6 +208,7 @@ namespace Game.Tests
             var run = new GameRun().ToMainScene();
             GameServer.MamutServer.StartSession(Project<FluxCore.FluxManager>().GetFluxAppUID());
             run.Until(() => Project<PopupManager>().IsOpen<MultipleSessionPopup>(), 30);
+            run.NoErrors();
         }
 
         [Fact]
@@ -223,6 +226,7 @@ namespace Game.Tests
 
                 ButtonOf(Object.FindObjectOfType<VersionUpdatePopup>(), "UpdateButton").onClick.Invoke();
                 Assert.Contains(urls, u => u.Contains("details?id=" + Application.identifier));
+                run.NoErrors();
             }
             finally
             {
@@ -258,6 +262,7 @@ namespace Game.Tests
             Project<com.calnero.core.assetloader.IAssetLoader>().PrefetchAssetBundle("fonts_ja", ok => loaded = ok);
             run.Until(() => popups.IsOpen<DownloadingPopup>(), 5);
             run.Until(() => loaded && !popups.IsOpen<DownloadingPopup>(), 20);
+            run.NoErrors();
         }
 
         [Fact]

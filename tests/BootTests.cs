@@ -28,6 +28,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLoadingManagerGoesToTheMatch3SceneAndBack()
+        {
+            var run = new GameRun();
+            run.ToMainScene();
+            var loading = GameRunScenes.Project<LoadingManager>();
+            loading.LoadMatch3Scene();
+            Assert.True(loading.IsLoading());
+            run.Until(() => run.ActiveScene == "Match3Scene");
+            Assert.False(loading.IsLoading());
+            Assert.NotNull(Object.FindObjectOfType<SceneContext>().Container.Resolve<TutorialFactory>());
+            loading.LoadMainScene();
+            run.ToMainScene();
+            run.NoErrors();
+        }
+
+        [Fact]
         public void SavedProgressSurvivesARestart()
         {
             var run = new GameRun();

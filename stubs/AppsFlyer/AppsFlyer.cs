@@ -12,9 +12,6 @@ namespace AppsFlyerSDK
         public static string AppId { get; private set; }
         public static bool IsStarted { get; private set; }
 
-        /// <summary>The events sent so far: name and values.</summary>
-        public static IReadOnlyList<KeyValuePair<string, Dictionary<string, string>>> SentEvents { get { return Events; } }
-
         public static void initSDK(string devKey, string appId)
         {
             DevKey = devKey;

@@ -43,7 +43,6 @@ namespace DG.Tweening
             (targetOrId == null || ReferenceEquals(t.target, targetOrId) || (t.id != null && t.id.Equals(targetOrId)))).ToArray();
 
         public static int Kill(object targetOrId, bool complete = false) => Each(targetOrId, t => t.Kill(complete));
-        public static int KillAll(bool complete = false) => Each(null, t => t.Kill(complete), true);
         public static int Complete(object targetOrId, bool withCallbacks = false) => Each(targetOrId, t => t.Complete(withCallbacks));
 
         private static int Each(object targetOrId, Action<Tween> action, bool all = false)

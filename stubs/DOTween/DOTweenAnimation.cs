@@ -1,5 +1,5 @@
 // Stand-in for DOTween Pro's DOTweenAnimation: a component that builds one tween from its serialized settings when
-// it wakes (none when animationType is None) and plays, reverses or restarts it on request.
+// it wakes (none when animationType is None) and plays it backwards on request.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,19 +45,9 @@ namespace DG.Tweening
             if (!autoPlay) made.Pause();
         }
 
-        public void DOPlay() { tween?.Play(); }
         public void DOPlayBackwards() { tween?.PlayBackwards(); }
-        public void DOPlayForward() { tween?.PlayForward(); }
-        public void DOPause() { tween?.Pause(); }
         public void DOComplete() { tween?.Complete(); }
         public void DOKill() { tween?.Kill(); }
-
-        /// <summary>Plays the tween again from its start, building it anew if it was killed.</summary>
-        public void DORestart()
-        {
-            if (tween == null) { CreateTween(); tween?.Play(); }
-            else tween.Restart();
-        }
 
         private void OnDestroy() { tween?.Kill(); }
     }

@@ -20,15 +20,6 @@ namespace DG.Tweening
 
         public Sequence Join(Tween t) { return Insert(lastInsert, t); }
 
-        public Sequence Prepend(Tween t)
-        {
-            if (!CanAdd(t)) return this;
-            Shift(Nest(t));
-            items.Insert(0, new Item { at = 0f, tween = t });
-            lastInsert = 0f;
-            return this;
-        }
-
         public Sequence Insert(float atPosition, Tween t)
         {
             if (!CanAdd(t)) return this;

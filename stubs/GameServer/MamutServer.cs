@@ -21,9 +21,6 @@ namespace GameServer
         /// <summary>The server's clock.</summary>
         public static DateTime Now { get { return DateTime.UtcNow; } }
 
-        /// <summary>The log lines clients have sent, oldest first.</summary>
-        public static IReadOnlyList<string> ReceivedLogs { get { return Logs; } }
-
         /// <summary>
         /// Signs a device in and answers the player id it now uses. An empty id, or one the server
         /// does not know while the device has an account, gets the device's account; an empty id

@@ -9,15 +9,12 @@ namespace TMPro
         public virtual string text { get; set; } = "";
         public TMP_FontAsset font { get; set; }
         public Material fontSharedMaterial { get; set; }
-        public Material fontMaterial { get { return fontSharedMaterial; } set { fontSharedMaterial = value; } }
         public float fontSize { get; set; } = 36f;
-        public bool enableAutoSizing { get; set; }
         public TextAlignmentOptions alignment { get; set; }
         public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
         public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
         public float preferredHeight { get { return fontSize * 1.2f; } }
 
         public void SetText(string value) { text = value; }
-        public void ForceMeshUpdate() { }
     }
 }

@@ -16,21 +16,6 @@ namespace UnityEngine
         private float _stateTime;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public bool keepAnimatorControllerStateOnDisable { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool isInitialized { get { return gameObject.activeInHierarchy; } }
-
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -48,7 +33,6 @@ namespace UnityEngine
             foreach (var b in _behaviours.ToList()) b.OnStateEnter(this, now, 0);
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(_state, _stateTime, 1f); }
 
@@ -57,8 +41,6 @@ namespace UnityEngine
         public void ResetTrigger(string name) { _parameters[name] = false; }
         public void SetBool(string name, bool value) { _parameters[name] = value; }
         public bool GetBool(string name) { return _parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public int GetInteger(string name) { return _parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { _parameters[name] = value; }
         public float GetFloat(string name) { return _parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
 
@@ -84,6 +66,5 @@ namespace UnityEngine
 
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return _behaviours.OfType<T>().ToArray(); }
 
-        public void Rebind() { _state = ""; _stateTime = 0f; }
     }
 }

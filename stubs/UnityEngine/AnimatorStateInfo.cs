@@ -14,11 +14,8 @@ namespace UnityEngine
 
         public float normalizedTime { get; }
         public float length { get; }
-        public int shortNameHash { get { return Animator.StringToHash(_name); } }
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + _name); } }
         public bool loop { get { return false; } }
 
         public bool IsName(string name) { return name == _name || name == "Base Layer." + _name; }
-        public bool IsTag(string tag) { return false; }
     }
 }

@@ -16,18 +16,12 @@ namespace UnityEngine
 
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static bool isFocused { get; private set; } = true;
         public static string version { get; set; } = "1.25.3";
         public static string identifier { get { return "com.calnero.game"; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return "Calnero"; } }
-        public static string unityVersion { get { return "2019.4.0f1"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         /// <summary>A folder under the system temp folder that keeps saved files between runs.</summary>
         public static string persistentDataPath
@@ -41,11 +35,9 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 
         /// <summary>The game's data/ folder, copied beside the program.</summary>
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "data"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 

@@ -29,7 +29,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return Loaded.ToArray(); }
 
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (var b in Loaded.ToList()) b.Unload(unloadAllObjects); }
 

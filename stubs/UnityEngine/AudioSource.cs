@@ -6,11 +6,8 @@ namespace UnityEngine
         private float _playUntil = -1f;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get { return _playUntil >= 0f && (loop || Time.time < _playUntil); } }
 
         public void Play() { _playUntil = Time.time + (clip != null ? clip.length : 0f); }

@@ -18,14 +18,11 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; } = true;
-        public float fieldOfView { get; set; } = 60f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {

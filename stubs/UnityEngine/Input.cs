@@ -4,17 +4,11 @@ namespace UnityEngine
     public static class Input
     {
         public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
 
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
     }
 }

@@ -11,10 +11,7 @@ namespace UnityEngine
         public Material(Material source) { name = source.name; color = source.color; _values = new Dictionary<string, object>(source._values); }
 
         public Color color { get; set; } = Color.white;
-        public void SetColor(string propertyName, Color value) { _values[propertyName] = value; }
-        public Color GetColor(string propertyName) { return _values.TryGetValue(propertyName, out var v) ? (Color)v : Color.white; }
         public void SetFloat(string propertyName, float value) { _values[propertyName] = value; }
         public float GetFloat(string propertyName) { return _values.TryGetValue(propertyName, out var v) ? (float)v : 0f; }
-        public bool HasProperty(string propertyName) { return _values.ContainsKey(propertyName); }
     }
 }

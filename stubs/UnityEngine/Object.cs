@@ -14,9 +14,7 @@ namespace UnityEngine
         internal bool _destroyed;
 
         public virtual string name { get { return _name; } set { _name = value; } }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return _id; }
 
         private static bool IsNull(Object o) { return ReferenceEquals(o, null) || o._destroyed; }
 

@@ -15,13 +15,5 @@ namespace UnityEngine
         /// <summary>Float range: both ends inclusive.</summary>
         public static float Range(float min, float max) { return min + (max - min) * (float)_random.NextDouble(); }
 
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
     }
 }

@@ -5,7 +5,5 @@ namespace UnityEngine
     {
         public static int width { get { return 1080; } }
         public static int height { get { return 1920; } }
-        public static float dpi { get { return 420f; } }
-        public static int sleepTimeout { get; set; }
     }
 }

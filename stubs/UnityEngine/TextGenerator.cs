@@ -9,10 +9,5 @@ namespace UnityEngine
             return (str ?? "").Length * settings.fontSize * 0.5f * scale;
         }
 
-        public float GetPreferredHeight(string str, TextGenerationSettings settings)
-        {
-            float scale = settings.scaleFactor == 0f ? 1f : settings.scaleFactor;
-            return settings.fontSize * 1.2f * scale;
-        }
     }
 }

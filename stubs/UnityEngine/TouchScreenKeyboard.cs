@@ -4,6 +4,5 @@ namespace UnityEngine
     public class TouchScreenKeyboard
     {
         public static bool visible { get { return false; } }
-        public static bool isSupported { get { return false; } }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return Children.Count; } }
-        public bool hasChanged { get; set; }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
@@ -88,7 +87,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public int GetSiblingIndex() { return _parent == null ? 0 : _parent.Children.IndexOf(this); }
 
@@ -102,7 +100,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public void DetachChildren() { foreach (var c in Children.ToArray()) c.SetParent(null); }
 
         public void Translate(Vector3 translation) { position += translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }

@@ -24,8 +24,6 @@ namespace Zenject
             return this;
         }
 
-        public ConcreteIdBinderGeneric<TContract> ToSelf() { _b.Concretes = null; return this; }
-
         public ConcreteIdBinderGeneric<TContract> FromNew() { return From(BindSource.New); }
 
         public ConcreteIdBinderGeneric<TContract> FromInstance(TContract instance)

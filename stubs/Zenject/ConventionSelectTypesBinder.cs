@@ -13,10 +13,6 @@ namespace Zenject
 
         public ConventionSelectTypesBinder AllTypes() { return this; }
 
-        public ConventionSelectTypesBinder AllClasses() { return this; }
-
-        public ConventionSelectTypesBinder AllNonAbstractClasses() { return this; }
-
         public ConventionSelectTypesBinder DerivingFrom<T>() { return DerivingFrom(typeof(T)); }
 
         public ConventionSelectTypesBinder DerivingFrom(Type parentType) { _bases.Add(parentType); return this; }

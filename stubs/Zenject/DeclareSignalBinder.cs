@@ -9,6 +9,5 @@ namespace Zenject
 
         public DeclareSignalBinder RequireSubscriber() { _declaration.RequireSubscriber = true; return this; }
 
-        public DeclareSignalBinder OptionalSubscriber() { _declaration.RequireSubscriber = false; return this; }
     }
 }

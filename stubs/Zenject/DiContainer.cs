@@ -33,8 +33,6 @@ namespace Zenject
             foreach (var b in parent._bindings.Where(b => b.CopyIntoSubContainers)) Add(b.CopyFor(this));
         }
 
-        public DiContainer CreateSubContainer() { return new DiContainer(this); }
-
         // ---- Binding
 
         public ConcreteIdBinderGeneric<TContract> Bind<TContract>() { return new ConcreteIdBinderGeneric<TContract>(NewBinding(typeof(TContract))); }

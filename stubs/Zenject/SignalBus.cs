@@ -22,8 +22,6 @@ namespace Zenject
             _parent = container.Parent?.TryResolve<SignalBus>();
         }
 
-        public int NumSubscribers { get { return _subscriptions.Count; } }
-
         public bool IsSignalDeclared<TSignal>() { return IsSignalDeclared(typeof(TSignal)); }
 
         public bool IsSignalDeclared(Type signalType) { return Declaration(signalType) != null; }

@@ -14,8 +14,6 @@ namespace UnityEngine.Assertions
         }
 
         public static void IsTrue(bool condition, string message = null) { if (!condition) Fail(message ?? "Value was False"); }
-        public static void IsFalse(bool condition, string message = null) { if (condition) Fail(message ?? "Value was True"); }
-        public static void IsNotNull(object value, string message = null) { if (value == null || value is Object o && !o) Fail(message ?? "Value was Null"); }
         public static void IsNull(object value, string message = null) { if (!(value == null || value is Object o && !o)) Fail(message ?? "Value was not Null"); }
         public static void AreEqual<T>(T expected, T actual, string message = null) { if (!Equals(expected, actual)) Fail(message ?? ("Expected " + expected + " but was " + actual)); }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get; private set; }
 
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
         public bool IsPointerOverGameObject() { return false; }
 
         private void OnEnable() { if (current == null) current = this; }

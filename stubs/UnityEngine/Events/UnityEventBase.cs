@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { Listeners.Clear(); }
 
-        public int GetPersistentEventCount() { return 0; }
 
     }
 }

@@ -12,9 +12,7 @@ namespace UnityEngine.SceneManagement
         public int handle { get { return _handle; } }
         public string name { get { return SceneManager.NameOf(_handle); } }
         public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
-        public int buildIndex { get { return SceneManager.BuildIndexOf(name); } }
         public bool isLoaded { get { return SceneManager.IsLoaded(_handle); } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public bool IsValid() { return _handle != 0; }
 

@@ -27,7 +27,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         public static int sceneCount { get { return Loaded.Keys.Count(h => h != DontDestroyScene); } }
-        public static int sceneCountInBuildSettings { get { return BuildOrder.Count; } }
 
         internal static string NameOf(int handle)
         {
@@ -44,18 +43,7 @@ namespace UnityEngine.SceneManagement
             return new Scene(_active);
         }
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            var old = GetActiveScene();
-            _active = scene.handle;
-            if (old != scene) activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-
         public static Scene GetSceneAt(int index) { return new Scene(Loaded.Keys.Where(h => h != DontDestroyScene).ElementAt(index)); }
-
-        public static Scene GetSceneByName(string name) { return new Scene(Loaded.FirstOrDefault(p => p.Value == name).Key); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -64,15 +52,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Enqueue(sceneName, mode); }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            var scene = GetSceneByName(sceneName);
-            if (scene.IsValid()) Unload(scene);
-            op.Finish();
-            return op;
-        }
 
         private static AsyncOperation Enqueue(string name, LoadSceneMode mode)
         {

@@ -7,7 +7,6 @@ namespace UnityEngine.U2D
     {
         private readonly Dictionary<string, Sprite> _sprites = new Dictionary<string, Sprite>();
 
-        public int spriteCount { get { return _sprites.Count; } }
 
         public Sprite GetSprite(string name)
         {

@@ -1,11 +1,5 @@
-// Stand-in for UnityEngine.UI.ContentSizeFitter: keeps its fit modes.
+// Stand-in for UnityEngine.UI.ContentSizeFitter: no layout is run, so it has nothing to fit.
 namespace UnityEngine.UI
 {
-    public class ContentSizeFitter : EventSystems.UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-
-        public FitMode horizontalFit { get; set; }
-        public FitMode verticalFit { get; set; }
-    }
+    public class ContentSizeFitter : EventSystems.UIBehaviour { }
 }

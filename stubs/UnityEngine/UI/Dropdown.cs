@@ -36,7 +36,5 @@ namespace UnityEngine.UI
             }
         }
 
-        public void AddOptions(List<string> names) { foreach (var n in names) options.Add(new OptionData(n)); }
-        public void ClearOptions() { options.Clear(); _value = 0; }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine.UI
 
         public Constraint constraint { get; set; }
         public int constraintCount { get; set; } = 2;
-        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.UI.InputField: typing is setting text, which invokes onValueChanged; onEndEdit is
-// invoked when editing ends.
+// Stand-in for UnityEngine.UI.InputField: typing is setting text, which invokes onValueChanged.
 using System;
 using UnityEngine.Events;
 
@@ -10,16 +9,10 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-
         private string _text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public int characterLimit { get; set; }
-        public bool isFocused { get; private set; }
-        public Text textComponent { get; set; }
         public Graphic placeholder { get; set; }
 
         public string text
@@ -35,13 +28,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() { isFocused = true; }
 
-        public void DeactivateInputField()
-        {
-            if (!isFocused) return;
-            isFocused = false;
-            onEndEdit.Invoke(_text);
-        }
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : EventSystems.UIBehaviour
     {
         public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
     }
 }

@@ -12,10 +12,8 @@ namespace UnityEngine.UI
         private Vector2 _normalizedPosition = new Vector2(0f, 1f);
 
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         public Vector2 normalizedPosition
@@ -30,12 +28,5 @@ namespace UnityEngine.UI
             set { normalizedPosition = new Vector2(value, _normalizedPosition.y); }
         }
 
-        public float verticalNormalizedPosition
-        {
-            get { return _normalizedPosition.y; }
-            set { normalizedPosition = new Vector2(_normalizedPosition.x, value); }
-        }
-
-        public void StopMovement() { velocity = Vector2.zero; }
     }
 }

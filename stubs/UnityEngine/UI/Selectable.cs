@@ -7,7 +7,6 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get; set; }
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
-        public bool IsInteractable() { return interactable && enabled; }
         public virtual void Select() { }
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine.UI
     public class Shadow : EventSystems.UIBehaviour
     {
         public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1f, -1f);
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
         public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
 
         public float value
         {
@@ -29,10 +28,5 @@ namespace UnityEngine.UI
             }
         }
 
-        public float normalizedValue
-        {
-            get { return Mathf.InverseLerp(minValue, maxValue, _value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
     }
 }

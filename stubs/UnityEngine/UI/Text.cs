@@ -7,8 +7,6 @@ namespace UnityEngine.UI
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
         public float preferredWidth { get { return cachedTextGenerator.GetPreferredWidth(text, GetGenerationSettings(rectTransform.rect.size)); } }
         public float preferredHeight { get { return fontSize * 1.2f; } }
         public TextGenerator cachedTextGenerator { get; } = new TextGenerator();

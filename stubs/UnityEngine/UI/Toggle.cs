@@ -13,7 +13,6 @@ namespace UnityEngine.UI
         private ToggleGroup _group;
 
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
 
         public ToggleGroup group
         {
@@ -34,6 +33,5 @@ namespace UnityEngine.UI
             }
         }
 
-        public void SetIsOnWithoutNotify(bool value) { _isOn = value; }
     }
 }

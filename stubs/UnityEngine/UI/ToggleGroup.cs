@@ -19,8 +19,6 @@ namespace UnityEngine.UI
             foreach (var t in _toggles.ToList()) if (t != on && t.isOn) t.isOn = false;
         }
 
-        public bool AnyTogglesOn() { return _toggles.Any(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return _toggles.Where(t => t.isOn); }
 
         public void SetAllTogglesOff()
         {

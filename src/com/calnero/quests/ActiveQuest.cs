@@ -88,12 +88,5 @@ namespace com.calnero.quests
             _questManager.QuestStateChanged(this);
         }
 
-        /// <summary>
-        /// Drops the task states, so the tasks are made afresh from the definition.
-        /// </summary>
-        public void ResetTasks()
-        {
-            _activeTaskList = null;
-        }
     }
 }

@@ -9,9 +9,6 @@ namespace Fabric.Crashlytics
     {
         private static readonly List<string> Reports = new List<string>();
 
-        /// <summary>The log lines and exceptions recorded so far, oldest first.</summary>
-        public static IReadOnlyList<string> RecordedReports { get { return Reports; } }
-
         public static void Crash() { throw new InvalidOperationException("Crashlytics test crash"); }
 
         public static void Log(string message) { Reports.Add(message); }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Core.PathCore;
 using FluxCore.DataGenerator;
 using FluxCore.Social;
 using com.calnero.managers.exchangeManager;

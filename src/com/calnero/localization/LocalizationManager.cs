@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using FluxCore;
 using Newtonsoft.Json;
@@ -25,9 +24,6 @@ namespace com.calnero.localization
         private Dictionary<string, string> _texts;
         private string _textsLanguage;
 
-        /// <summary>Raised with the signal, for labels that no container injects.</summary>
-        internal event Action LanguageChanged;
-
         public string ActiveLanguage
         {
             get { return GetActiveLanguageCode(); }
@@ -50,7 +46,6 @@ namespace com.calnero.localization
 
             PlayerPrefs.SetString(LanguageKey, languageCode);
             PlayerPrefs.Save();
-            LanguageChanged?.Invoke();
             _signalBus.Fire(new LanguageChangedSignal());
         }
 

@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using Zenject;
 
 namespace com.calnero.localization.ui
 {
@@ -13,20 +14,19 @@ namespace com.calnero.localization.ui
     {
         public string localizationKey;
 
+        [Inject] private SignalBus _signalBus;
+
         private string[] _replacementList;
-        private LocalizationManager _localizationManager;
 
         private void Start()
         {
-            _localizationManager = LocalizationManager.Instance;
-            _localizationManager.LanguageChanged += Refresh;
+            _signalBus.Subscribe<LanguageChangedSignal>(Refresh);
             Refresh();
         }
 
         private void OnDestroy()
         {
-            if (_localizationManager != null)
-                _localizationManager.LanguageChanged -= Refresh;
+            _signalBus.TryUnsubscribe<LanguageChangedSignal>(Refresh);
         }
 
         public void SetLocalizationTextKey(string key, string[] replacementList = null)

@@ -43,8 +43,8 @@ namespace UnityEngine
                 if (holder == null) return null;
                 // A field named as a prefab or template holds an asset to copy, not a part of the object.
                 bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
-                var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle) { IsBlank = true };
-                child.transform.MakeRect();
+                var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle);
+                child.MakeBlank();
                 if (!isAsset) child.transform.SetParentInternal(holder.transform);
                 if (type == typeof(GameObject)) return child;
                 if (type == typeof(Transform)) return child.transform;

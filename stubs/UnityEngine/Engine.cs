@@ -85,8 +85,7 @@ namespace UnityEngine
         public static Component AddBlank(GameObject go, Type type)
         {
             _suspended++;
-            go.IsBlank = true;
-            go.transform.MakeRect();
+            go.MakeBlank();
             Component c;
             try
             {

@@ -17,6 +17,14 @@ namespace UnityEngine
         /// component that the code asks for.</summary>
         internal bool IsBlank;
 
+        /// <summary>Marks the object blank. Blank objects stand for UI as much as for anything else, so they
+        /// get a RectTransform.</summary>
+        internal void MakeBlank()
+        {
+            IsBlank = true;
+            transform.MakeRect();
+        }
+
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, SceneManager.GetActiveScene().handle) { }

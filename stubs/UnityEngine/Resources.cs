@@ -98,8 +98,8 @@ namespace UnityEngine
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
-            var prefab = new GameObject(name, 0) { IsBlank = true };
-            prefab.transform.MakeRect();
+            var prefab = new GameObject(name, 0);
+            prefab.MakeBlank();
             Cache[key] = prefab;
             if (file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal))
                 foreach (var typeName in JsonUtility.FromJson<PrefabView>(File.ReadAllText(file)).Components)

@@ -167,13 +167,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (var c in ComponentList.OfType<MonoBehaviour>().ToList()) Engine.Send(c, methodName, value);
-        }
-
         public static GameObject Find(string name)
         {
             if (name.Contains("/"))

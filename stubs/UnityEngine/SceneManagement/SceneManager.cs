@@ -56,17 +56,16 @@ namespace UnityEngine.SceneManagement
         private static AsyncOperation Enqueue(string name, LoadSceneMode mode)
         {
             if (!BuildOrder.Contains(name)) BuildOrder.Add(name);
-            var op = new AsyncOperation { progress = 0f };
+            var op = new AsyncOperation();
             Queue.Add(new Pending { Name = name, Mode = mode, Operation = op });
             return op;
         }
 
-        /// <summary>Runs at the start of a frame: the first queued load whose activation is allowed happens.</summary>
+        /// <summary>Runs at the start of a frame: the first queued load happens.</summary>
         internal static void ProcessLoads()
         {
             if (Queue.Count == 0) return;
             var next = Queue[0];
-            if (!next.Operation.allowSceneActivation) { next.Operation.progress = 0.9f; return; }
             Queue.RemoveAt(0);
             var old = GetActiveScene();
             if (next.Mode == LoadSceneMode.Single)

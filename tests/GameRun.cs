@@ -19,6 +19,8 @@ namespace Game.Tests
 
         public GameRun(string saveFolder = null, bool boot = true)
         {
+            // The last run's objects go first, so what they save on the way lands in their own folder.
+            Engine.Reset();
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", SaveFolder);
             // A new process starts with the game's once-a-session flags down.

@@ -23,11 +23,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Adds count blank entries to a list of references, as a prefab's view file asks.</summary>
+        public static void FillList(Component owner, string field, int count)
+        {
+            var f = Serialization.Fields(owner.GetType()).First(x => x.Name == field);
+            var list = (IList)f.GetValue(owner);
+            for (int i = 0; i < count; i++) list.Add(Make(Serialization.ElementType(f.FieldType), field + i, owner, 1));
+        }
+
         private static object Make(Type type, string name, object owner, int depth)
         {
             if (type == typeof(string)) return "";
             var element = Serialization.ElementType(type);
             if (element != null) return type.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(type);
+            // An engine component of an abstract kind (a LayoutGroup) is one of its concrete kinds in a prefab.
+            if (type.IsAbstract && Serialization.IsEngineType(type) && typeof(Component).IsAssignableFrom(type))
+                type = type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).First();
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             if (Serialization.IsSerializableClass(type))
             {

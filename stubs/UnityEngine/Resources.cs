@@ -94,23 +94,36 @@ namespace UnityEngine
         }
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
-        /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab.</summary>
+        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n}]}) names them, in the
+        /// plainest form of the prefab.</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
             var prefab = new GameObject(name, 0);
             prefab.MakeBlank();
             Cache[key] = prefab;
-            if (file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal))
-                foreach (var typeName in JsonUtility.FromJson<PrefabView>(File.ReadAllText(file)).Components)
-                    Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+            if (file == null || !file.EndsWith(".prefab.json", StringComparison.Ordinal)) return prefab;
+            var view = JsonUtility.FromJson<PrefabView>(File.ReadAllText(file));
+            var components = view.Components.Select(typeName =>
+                Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null))).ToList();
+            foreach (var list in view.Lists)
+                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Field)), list.Field, list.Count);
             return prefab;
         }
 
+        /// <summary>The components a prefab holds and, for a list of references, how many blank entries it has.</summary>
         [Serializable]
         private class PrefabView
         {
             public List<string> Components = new List<string>();
+            public List<PrefabList> Lists = new List<PrefabList>();
+        }
+
+        [Serializable]
+        private class PrefabList
+        {
+            public string Field;
+            public int Count;
         }
 
         internal static string FindFile(string root, string path)

@@ -106,6 +106,7 @@ namespace PuzzleCafe.Installer
             Container.BindInterfacesAndSelfTo<DailyGiftManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
             Container.DeclareSignal<DailyGiftClaimedSignal>();
             Container.DeclareSignal<DailyGiftReadySignal>();
+            Container.BindInterfacesAndSelfTo<SpinManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
 
             Container.Bind<GlobalExceptionHandler>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
             Container.BindInterfacesAndSelfTo<DiskFullListener>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();

@@ -155,7 +155,7 @@ namespace Game.Tests
             Project<MockScoreManager>().SetLevelCheat(10);
             offers.RequestNewSpecialOffer();
             Assert.Equal(1, offers.GetActiveSpecialOffer().Id);
-            run.Frames(1, 3600f);
+            run.Frames(1, 86400f);
             run.Frames(1);
             Assert.False(offers.HaveActiveOffer());
             // The cycle keeps the first offer back, so the next one in priority shows.

@@ -10,6 +10,9 @@ namespace Unity.Notifications.Android
         private static readonly Dictionary<string, AndroidNotificationChannel> Channels = new Dictionary<string, AndroidNotificationChannel>();
         private static readonly Dictionary<int, AndroidNotificationIntentData> ScheduledById = new Dictionary<int, AndroidNotificationIntentData>();
 
+        /// <summary>What is scheduled now, by id, as the device's notification settings list it.</summary>
+        public static IReadOnlyDictionary<int, AndroidNotificationIntentData> Scheduled { get { return ScheduledById; } }
+
         public static void RegisterNotificationChannel(AndroidNotificationChannel channel) { Channels[channel.Id] = channel; }
 
         public static void SendNotificationWithExplicitID(AndroidNotification notification, string channelId, int id)

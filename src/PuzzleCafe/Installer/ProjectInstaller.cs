@@ -107,6 +107,7 @@ namespace PuzzleCafe.Installer
             Container.DeclareSignal<DailyGiftClaimedSignal>();
             Container.DeclareSignal<DailyGiftReadySignal>();
             Container.BindInterfacesAndSelfTo<SpinManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
+            Container.Bind<SpinNotificationSetter>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
 
             Container.Bind<GlobalExceptionHandler>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
             Container.BindInterfacesAndSelfTo<DiskFullListener>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();

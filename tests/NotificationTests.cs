@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using com.calnero.notification;
+using Unity.Notifications.Android;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class NotificationTests
+    {
+        /// <summary>Boots with the device's scheduled notifications cleared.</summary>
+        private static GameRun Boot()
+        {
+            AndroidNotificationCenter.CancelAllNotifications();
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            run.Frames(2);
+            return run;
+        }
+
+        /// <summary>Seconds from now until the scheduled notification fires; null when none is scheduled.</summary>
+        private static double? FiresIn(int id)
+        {
+            return AndroidNotificationCenter.Scheduled.TryGetValue(id, out var data) ? (data.Notification.FireTime - DateTime.Now).TotalSeconds : (double?)null;
+        }
+
+        [Fact]
+        public void TheDailyGiftSchedulesItsReadyAndForgottenNotices()
+        {
+            var run = Boot();
+            Project<MockScoreManager>().SetLevelCheat(5);
+            Project<DailyGiftManager>().DeleteTimeEntry();
+            Assert.InRange(FiresIn(1008).Value, 3590, 3600);
+            Project<DailyGiftManager>().OnClaim();
+            Assert.InRange(FiresIn(1007).Value, 43190, 43200);
+            Assert.Null(FiresIn(1008));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void LivesFullIsScheduledBelowTheMaximumAndCancelledWhenFull()
+        {
+            var run = Boot();
+            var lives = Project<LifeManager>();
+            Assert.Null(FiresIn(1001));
+            lives.SpendLife(2, 0);
+            Assert.InRange(FiresIn(1001).Value, 1800, 3600);
+            lives.GainLife(2, 0);
+            Assert.Null(FiresIn(1001));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void PeriodicRemindersFollowPauseAndFocusWithTheCheatsInterval()
+        {
+            var run = Boot();
+            Engine.SetApplicationFocus(false);
+            Assert.InRange(FiresIn(1).Value, 3 * 86400 - 10, 3 * 86400);
+            Assert.InRange(FiresIn(1006).Value, 7 * 86400 - 10, 7 * 86400);
+            Engine.SetApplicationFocus(true);
+            Assert.Null(FiresIn(1006));
+
+            PlayerPrefs.SetInt("ComebackCheat", 1);
+            PlayerPrefs.SetInt("ComebackCheatInterval", 120);
+            Engine.SetApplicationFocus(false);
+            Assert.InRange(FiresIn(1006).Value, 110, 120);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheSpecialOfferReminderFiresAnHourBeforeTheOfferEnds()
+        {
+            GameServer.MamutServer.SetSetting("Packages", "[{\"id\":\"starter\",\"category\":\"starter_pack\",\"price\":0.99,\"exchanges\":[{\"Type\":1,\"SubType\":1,\"Value\":900}]}]");
+            var run = Boot();
+            Project<MockScoreManager>().SetLevelCheat(10);
+            Project<SpecialOfferManager>().RequestNewSpecialOffer();
+            Assert.InRange(FiresIn(1004).Value, 82790, 82800);
+            run.Frames(1, 86400f);
+            run.Frames(1);
+            Assert.Null(FiresIn(1004));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void SpinSchedulesItsReadyAndForgottenNotices()
+        {
+            var run = Boot();
+            Project<MockScoreManager>().SetLevelCheat(5);
+            var spin = Project<SpinManager>();
+            spin.OnSpin();
+            Assert.InRange(FiresIn(1002).Value, 43190, 43200);
+            Assert.Null(FiresIn(1003));
+            spin.DeleteTimeEntry();
+            Assert.Null(FiresIn(1002));
+            Assert.InRange(FiresIn(1003).Value, 3590, 3600);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void EachPayloadCarriesTheIdAndProfileItsNameGivesInConstants()
+        {
+            var constants = typeof(Constants).GetFields();
+            var profiles = constants.Where(f => f.Name.StartsWith("NotificationProfile")).Select(f => (string)f.GetValue(null)).ToList();
+            var payloads = typeof(NotificationData).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(NotificationData))).ToList();
+            Assert.Equal(17, payloads.Count);
+            foreach (var type in payloads)
+            {
+                var ctor = type.GetConstructors().Single();
+                var data = (NotificationData)ctor.Invoke(ctor.GetParameters().Select(p => p.ParameterType == typeof(int) ? (object)60 : p.ParameterType == typeof(bool) ? (object)false : "key").ToArray());
+                Assert.Equal(constants.Single(f => f.Name == "NotificationId" + type.Name.Substring("NotificationData".Length)).GetValue(null), data.Id);
+                Assert.Contains(data.Profile, profiles);
+                Assert.NotEmpty(data.TitleText);
+                Assert.NotEmpty(data.BodyText);
+            }
+        }
+    }
+}

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using com.calnero.pooling;
 using com.calnero.managers.exchangeManager;
 using com.calnero.localization.ui;
 using Zenject;

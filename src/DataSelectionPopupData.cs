@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FluxCore.DataGenerator;
+using VendorType = FluxCore.Social.SocialTypes.VendorType;
 
 public class DataSelectionPopupData : PopupData
 {

@@ -53,7 +53,7 @@ public class MainSceneInstaller : MonoInstaller<MainSceneInstaller>
             .NonLazy();
 
         Container
-            .BindInterfacesAndSelfTo<DataSelectionCutsceneListener>()
+            .BindInterfacesAndSelfTo<OfflineConflictCutsceneListener>()
             .AsSingle()
             .NonLazy();
         

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Zenject;
 
 /// <summary>
-/// Defers data and app-uid conflict popups until popups are ready, the scene is Preloader or
+/// Defers data and app-uid conflict popups until popups are ready, the scene is PreLoader or
 /// MainScene, and no lock is held.
 /// </summary>
 public class OfflineConflictResolver : MonoBehaviour
@@ -25,7 +25,7 @@ public class OfflineConflictResolver : MonoBehaviour
     private readonly List<string> _locks = new List<string>();
     private readonly List<string> _allowedScenes = new List<string>()
     {
-        "Preloader",
+        "PreLoader",
         "MainScene"
     };
 
@@ -51,7 +51,7 @@ public class OfflineConflictResolver : MonoBehaviour
     {
         StartCoroutine(WaitScene(() =>
         {
-            _popupManager.Show<LoadDataSelectionPopup>(new LoadDataSelectionPopupData("LoadDataSelectionPopup",lc,rc, callback));
+            _popupManager.Show<LoadDataSelectionPopup>(new LoadDataSelectionPopupData(lc,rc, callback));
         }));
     }
 

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using TMPro;
 using System;
 using System.Collections.Generic;
-using com.calnero.pooling;
 using com.calnero.localization.ui;
 using com.calnero.managers.exchangeManager;
+using VendorType = FluxCore.Social.SocialTypes.VendorType;
 
 /// <summary>
 /// Popup for choosing local or remote progress when an account is merged, switched or registered;

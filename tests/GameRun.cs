@@ -24,6 +24,7 @@ namespace Game.Tests
             // A new process starts with the game's once-a-session flags down.
             FluxCore.ExceptionPopup.IsFired = false;
             DiskFullPopup.IsFired = false;
+            FluxCore.DataGenerator.DataManager.DataSelectionFunction = null;
             if (boot) GameHost.Boot(); else Engine.Reset();
             Application.logMessageReceived += (message, stack, type) =>
             {

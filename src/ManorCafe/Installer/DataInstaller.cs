@@ -35,6 +35,8 @@ namespace ManorCafe.Installer
             Container.BindInterfacesAndSelfTo<DataLogGenerator>().AsSingle().NonLazy();
             Container.BindInterfacesAndSelfTo<DataConflictController>().AsSingle().NonLazy();
             Container.BindInterfacesAndSelfTo<DataSelectionController>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
+            Container.BindInterfacesAndSelfTo<DataValidation>().AsSingle().NonLazy();
+            Container.Bind<OfflineConflictResolver>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
             // Every binding here is NonLazy, so these services are built when the container
             // starts, not on first use.
             Container.BindInterfacesAndSelfTo<DataManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.IO;
+using FluxCore;
+using FluxCore.DataGenerator;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class DataConflictTests
+    {
+        private static T Child<T>(Component popup, string name) where T : Component { return popup.transform.Find(name).GetComponent<T>(); }
+
+        private static int Level() { return Project<DataManager>().GetData<FluxCommonData>("Common").Level; }
+
+        /// <summary>A run whose player has a cloud save at level 9, which the server keeps ahead of the device's.</summary>
+        private static GameRun CloudAhead()
+        {
+            var run = new GameRun().ToMainScene();
+            Project<MockScoreManager>().SetLevelCheat(2);
+            Project<DataManager>().Flush();
+            MamutServer.SetData(Project<FluxManager>().GetFluxAppUID(), "Common", JsonSupport.Serialize<SerializableData>(new FluxCommonData { Level = 9 }));
+            return new GameRun(run.SaveFolder);
+        }
+
+        [Fact]
+        public void ACloudSaveAheadIsOfferedInThePreLoaderAndChoosingRemoteTakesIt()
+        {
+            var run = CloudAhead();
+            run.Until(() => Object.FindObjectOfType<LoadDataSelectionPopup>() != null);
+            Assert.Equal("PreLoader", run.ActiveScene);
+            var popup = Object.FindObjectOfType<LoadDataSelectionPopup>();
+            run.Frames(1);
+            Assert.Equal("2", Child<Text>(popup, "LocalLevel").text);
+            Assert.Equal("9", Child<Text>(popup, "RemoteLevel").text);
+            Child<Toggle>(popup, "RemoteToggle").isOn = true;
+            Child<Button>(popup, "ChooseButton").onClick.Invoke();
+            Assert.True(Project<PopupManager>().IsOpen<ConfirmationPopup>());
+            run.ToMainScene();
+            Assert.Equal(9, Level());
+            Assert.False(Project<DataManager>().enableSendData);
+            Assert.False(PlayerPrefs.HasKey("FluxAppUserID"));
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void AConflictWaitsWhileACutscenePlaysAndChoosingLocalKeepsIt()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            Scene<CutsceneManager>().PlayCutsceneByName("Ep1_Welcome");
+            var local = new Dictionary<string, SerializableData> { { "Common", new FluxCommonData { Level = 2 } } };
+            var cloud = new Dictionary<string, SerializableData> { { "Common", new FluxCommonData { Level = 9 } } };
+            bool? keepLocal = null;
+            Project<DataSelectionController>().Select(local, cloud, choice => keepLocal = choice);
+            run.Frames(5);
+            Assert.Null(Object.FindObjectOfType<LoadDataSelectionPopup>());
+
+            run.FinishCutscene();
+            run.Until(() => Object.FindObjectOfType<LoadDataSelectionPopup>() != null);
+            var popup = Object.FindObjectOfType<LoadDataSelectionPopup>();
+            run.Frames(1);
+            Child<Toggle>(popup, "LocalToggle").isOn = true;
+            Child<Button>(popup, "ChooseButton").onClick.Invoke();
+            Assert.True(keepLocal);
+            Assert.False(Project<PopupManager>().IsOpen<ConfirmationPopup>());
+            Assert.True(Project<DataManager>().enableSendData);
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void ASavedSectionThatFailsItsValidatorIsDropped()
+        {
+            var run = new GameRun(boot: false);
+            var data = Directory.CreateDirectory(Path.Combine(run.SaveFolder, "Data")).FullName;
+            File.WriteAllText(Path.Combine(data, "Common.json"), "{\"$type\":\"FluxCommonData, Game\",\"Level\":0,\"Name\":\"Ada\"}");
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            Assert.Null(Project<DataManager>().GetData<FluxCommonData>("Common").Name);
+            Assert.Equal(1, Level());
+            run.NoErrors();
+        }
+    }
+}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FluxCore;
 using FluxCore.DataGenerator;
 using GameServer;
@@ -79,6 +80,26 @@ namespace Game.Tests
             run = new GameRun(run.SaveFolder).ToMainScene();
             Assert.Null(Project<DataManager>().GetData<FluxCommonData>("Common").Name);
             Assert.Equal(1, Level());
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void TheDataSelectionPopupShowsBothSavesAndChoosingRemoteStopsTheCloudSync()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var inventory = new FluxInventoryData();
+            inventory.Score["1"] = 450;
+            var local = new Dictionary<string, SerializableData> { { "Common", new FluxCommonData { Level = 2 } } };
+            var remote = new Dictionary<string, SerializableData> { { "Common", new FluxCommonData { Level = 9 } }, { "Inventory", inventory } };
+            bool? keepLocal = null;
+            var popup = Project<PopupManager>().Show<DataSelectionPopup>(new LoadDataSelectionPopupData(local, remote, choice => keepLocal = choice));
+            run.Frames(1);
+            Assert.Equal(new[] { "2", "0", "9", "450" }, new[] { "LocalLevel", "LocalCoin", "RemoteLevel", "RemoteCoin" }.Select(n => Child<Text>(popup, n).text));
+            Child<Toggle>(popup, "RemoteToggle").isOn = true;
+            Child<Button>(popup, "ChooseButton").onClick.Invoke();
+            Assert.False(keepLocal);
+            Assert.True(Project<DataManager>().ForceDisableCloudSync);
+            Assert.True(Project<PopupManager>().IsOpen<ConfirmationPopup>());
             run.NoErrors();
         }
     }

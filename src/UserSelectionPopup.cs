@@ -31,7 +31,7 @@ public class UserSelectionPopup : BasePopup
     [SerializeField]
     Toggle RemoteToggle;
 
-    UserSelectionPopupData _userSelectionPopupData;
+    DataSelectionPopupData _userSelectionPopupData;
 
     [SerializeField] private LocalizedLabelUI title;
     [SerializeField] private LocalizedLabelUI description;
@@ -39,7 +39,7 @@ public class UserSelectionPopup : BasePopup
     protected void Start()
     {
 
-        _userSelectionPopupData = Data as UserSelectionPopupData;
+        _userSelectionPopupData = Data as DataSelectionPopupData;
 
 
         // Both toggles start off, so Choose stays disabled until one side is picked.

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using FluxCore;
 using FluxCore.DataGenerator;
+using FluxCore.Social;
 using GameServer;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -100,6 +102,35 @@ namespace Game.Tests
             Assert.False(keepLocal);
             Assert.True(Project<DataManager>().ForceDisableCloudSync);
             Assert.True(Project<PopupManager>().IsOpen<ConfirmationPopup>());
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void ConnectingAnotherPlayersVendorAccountLetsThePlayerTakeItsProgress()
+        {
+            var run = new GameRun().ToMainScene();
+            var owner = Project<FluxManager>().GetFluxAppUID();
+            Project<MockScoreManager>().SetLevelCheat(7);
+            Project<DataManager>().Flush();
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "fb1");
+
+            run = new GameRun().ToMainScene().FinishCutscene();
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "fb1");
+            var popup = Object.FindObjectOfType<UserSelectionPopup>();
+            run.Frames(1);
+            Assert.Equal("1", Child<TextMeshProUGUI>(popup, "LocalLevel").text);
+            Assert.Equal("7", Child<TextMeshProUGUI>(popup, "RemoteLevel").text);
+            Child<Toggle>(popup, "RemoteToggle").isOn = true;
+            Child<Button>(popup, "ChooseButton").onClick.Invoke();
+            run.Frames(1);
+            Child<Button>(Object.FindObjectOfType<ConfirmationPopup>(), "OkButton").onClick.Invoke();
+            run.Frames(1);
+            Assert.True(Project<PopupManager>().IsOpen<ConfirmationPopup>());
+            Assert.False(Project<PopupManager>().IsOpen<UserSelectionPopup>());
+
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            Assert.Equal(owner, Project<FluxManager>().GetFluxAppUID());
+            Assert.Equal(7, Level());
             run.NoErrors();
         }
     }

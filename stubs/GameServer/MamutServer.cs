@@ -17,6 +17,7 @@ namespace GameServer
         private static readonly Dictionary<string, string> TestGroups = new Dictionary<string, string>();
         private static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
         private static readonly List<string> Logs = new List<string>();
+        private static readonly Dictionary<string, string> VendorAccounts = new Dictionary<string, string>();
 
         /// <summary>The server's clock.</summary>
         public static DateTime Now { get { return DateTime.UtcNow; } }
@@ -115,6 +116,18 @@ namespace GameServer
         public static void SetSetting(string key, string json)
         {
             Settings[key] = json;
+        }
+
+        /// <summary>The player id each sign-in vendor account ("Facebook:id") is tied to.</summary>
+        public static Dictionary<string, string> GetVendorAccounts()
+        {
+            return new Dictionary<string, string>(VendorAccounts);
+        }
+
+        /// <summary>Ties the vendor account to the player, in place of any player it was tied to.</summary>
+        public static void ConnectVendor(string vendorAccount, string appuid)
+        {
+            VendorAccounts[vendorAccount] = appuid;
         }
 
         public static void AddLogs(IEnumerable<string> lines)

@@ -98,6 +98,12 @@ namespace FluxCore.DataGenerator
             return section;
         }
 
+        /// <summary>Every section kept now, by key.</summary>
+        public Dictionary<string, SerializableData> GetAllData()
+        {
+            return new Dictionary<string, SerializableData>(_data);
+        }
+
         /// <summary>
         /// Keeps the section under key, to be written on the next Flush, or now when immediate. A
         /// section that fails its validator is refused and logged. Common data is stamped with

@@ -4,6 +4,7 @@ using System.Linq;
 using FluxCore;
 using FluxCore.DataGenerator;
 using FluxCore.Social;
+using com.calnero.localization.ui;
 using GameServer;
 using TMPro;
 using UnityEngine;
@@ -48,7 +49,7 @@ namespace Game.Tests
             Assert.False(PlayerPrefs.HasKey("FluxAppUserID"));
             run.NoErrors();
         }
-    
+
         [Fact]
         public void AConflictWaitsWhileACutscenePlaysAndChoosingLocalKeepsIt()
         {
@@ -72,7 +73,7 @@ namespace Game.Tests
             Assert.True(Project<DataManager>().enableSendData);
             run.NoErrors();
         }
-    
+
         [Fact]
         public void ASavedSectionThatFailsItsValidatorIsDropped()
         {
@@ -84,7 +85,7 @@ namespace Game.Tests
             Assert.Equal(1, Level());
             run.NoErrors();
         }
-    
+
         [Fact]
         public void TheDataSelectionPopupShowsBothSavesAndChoosingRemoteStopsTheCloudSync()
         {
@@ -104,7 +105,7 @@ namespace Game.Tests
             Assert.True(Project<PopupManager>().IsOpen<ConfirmationPopup>());
             run.NoErrors();
         }
-    
+
         [Fact]
         public void ConnectingAnotherPlayersVendorAccountLetsThePlayerTakeItsProgress()
         {
@@ -131,6 +132,30 @@ namespace Game.Tests
             run = new GameRun(run.SaveFolder).ToMainScene();
             Assert.Equal(owner, Project<FluxManager>().GetFluxAppUID());
             Assert.Equal(7, Level());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void AMergeWithAnAccountNotAheadKeepsLocalAndAPlayerWithAnAccountIsAskedToSwitch()
+        {
+            new GameRun().ToMainScene();
+            Project<MockScoreManager>().SetLevelCheat(1);
+            Project<DataManager>().Flush();
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "a1");
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "a2");
+
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var me = Project<FluxManager>().GetFluxAppUID();
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "a1");
+            Assert.Null(Object.FindObjectOfType<UserSelectionPopup>());
+            Assert.Equal(me, MamutServer.GetVendorAccounts()["Facebook:a1"]);
+
+            Project<VendorController>().Connect(SocialTypes.VendorType.Facebook, "a2");
+            var popup = Object.FindObjectOfType<UserSelectionPopup>();
+            run.Frames(1);
+            Assert.Equal("ui.popup.dataselection.switch.title", Child<LocalizedLabelUI>(popup, "title").localizationKey);
+            Child<Button>(popup, "CloseButton").onClick.Invoke();
+            Assert.NotEqual(me, MamutServer.GetVendorAccounts()["Facebook:a2"]);
             run.NoErrors();
         }
     }

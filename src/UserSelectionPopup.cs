@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using TMPro;
 using System;
 using System.Collections.Generic;
-using com.calnero.pooling;
 using com.calnero.localization.ui;
 using com.calnero.managers.exchangeManager;
+using VendorType = FluxCore.Social.SocialTypes.VendorType;
 
 /// <summary>
 /// Popup for choosing local or remote progress when an account is merged, switched or registered;
@@ -31,7 +31,7 @@ public class UserSelectionPopup : BasePopup
     [SerializeField]
     Toggle RemoteToggle;
 
-    UserSelectionPopupData _userSelectionPopupData;
+    DataSelectionPopupData _userSelectionPopupData;
 
     [SerializeField] private LocalizedLabelUI title;
     [SerializeField] private LocalizedLabelUI description;
@@ -39,7 +39,7 @@ public class UserSelectionPopup : BasePopup
     protected void Start()
     {
 
-        _userSelectionPopupData = Data as UserSelectionPopupData;
+        _userSelectionPopupData = Data as DataSelectionPopupData;
 
 
         // Both toggles start off, so Choose stays disabled until one side is picked.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.calnero.localization.ui;
 using com.calnero.managers.exchangeManager;
-using com.calnero.utils.extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

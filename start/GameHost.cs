@@ -63,6 +63,7 @@ namespace Start
                             Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(HudController), typeof(CutsceneSkipButton) },
                             Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
                         },
+                        new SceneRoot { Name = "LifeCounter", Behaviours = new[] { typeof(DropFloatController) } },
                     },
                 }
             },

@@ -1,10 +1,10 @@
-// Part of the Facebook SDK stand-in (see FB): a sign-in token, which is never given here.
+// Part of the Facebook SDK stand-in (see FB): the sign-in token of the signed-in player.
 namespace Facebook.Unity
 {
     public class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; private set; }
+        public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public string UserId { get; private set; }
+        public string UserId { get; internal set; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game's server (Mamut), which the FluxCore client talks to: in-process and in memory, no network.
-// It keeps what clients send (accounts per device, save data, messages between players, leaderboards, sessions, logs) and
+// It keeps what clients send (accounts per device, save data, friends, messages between players, leaderboards, sessions, logs) and
 // answers from that; settings are whatever a caller stored, and a new player gets a test group.
 using System;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace GameServer
         private static readonly Dictionary<string, List<LeaderboardEntry>> Leaderboards = new Dictionary<string, List<LeaderboardEntry>>();
         private static readonly Dictionary<string, string> Devices = new Dictionary<string, string>();
         private static readonly Dictionary<string, Dictionary<string, string>> SaveData = new Dictionary<string, Dictionary<string, string>>();
+        private static readonly Dictionary<string, List<string>> Friends = new Dictionary<string, List<string>>();
         private static readonly List<ServerMessage> Messages = new List<ServerMessage>();
         private static readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();
         private static readonly Dictionary<string, string> TestGroups = new Dictionary<string, string>();
@@ -50,6 +51,24 @@ namespace GameServer
             if (!SaveData.TryGetValue(appuid, out var data))
                 SaveData[appuid] = data = new Dictionary<string, string>();
             data[key] = json;
+        }
+
+        /// <summary>Makes two players friends, as the sign-in service tells the server.</summary>
+        public static void AddFriend(string appuid, string friendAppuid)
+        {
+            foreach (var (a, b) in new[] { (appuid, friendAppuid), (friendAppuid, appuid) })
+            {
+                if (!Friends.TryGetValue(a, out var list))
+                    Friends[a] = list = new List<string>();
+                if (!list.Contains(b))
+                    list.Add(b);
+            }
+        }
+
+        /// <summary>The player ids of a player's friends.</summary>
+        public static List<string> GetFriends(string appuid)
+        {
+            return Friends.TryGetValue(appuid, out var list) ? list.ToList() : new List<string>();
         }
 
         public static ServerMessage SendMessage(string senderId, string receiverId, int type, string body)

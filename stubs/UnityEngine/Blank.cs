@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Blank
     {
-        private const int MaxDepth = 3;
+        private const int MaxDepth = 5;
 
         public static void Fill(object target, int depth)
         {
@@ -50,6 +50,10 @@ namespace UnityEngine
                 if (type == typeof(Transform)) return child.transform;
                 var c = child.AddComponent(type);
                 Fill(c, depth + 1);
+                // Values that a prefab or object sets on its component, where it sets any, are in Resources/Views/<type>.json.
+                var values = Resources.Load<TextAsset>("Views/" + type.Name);
+                if (values != null) JsonUtility.FromJsonOverwrite(values.text, c);
+                if (c is UI.ScrollRect scroll) scroll.content = (RectTransform)Make(typeof(RectTransform), "Content", c, depth + 1);
                 return type == typeof(RectTransform) ? child.transform : c;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))

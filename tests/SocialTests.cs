@@ -1,0 +1,115 @@
+using System.Linq;
+using Facebook.Unity;
+using FluxCore;
+using FluxCore.DataGenerator;
+using FluxCore.Social;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class SocialTests
+    {
+        private static GameObject Part(Component c, string name) { return c.transform.Find(name).gameObject; }
+        private static void Click(Component c, string name) { Part(c, name).GetComponent<Button>().onClick.Invoke(); }
+
+        /// <summary>A view that a window holds, made as its prefab would be.</summary>
+        private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
+
+        private static void Send(string from, string to, FluxMessageType type, FluxMessageBase body)
+        {
+            MamutServer.SendMessage(from, to, (int)type, JsonSupport.Serialize(body));
+        }
+
+        /// <summary>Signs the player in to Facebook with friends of the given levels on the server; answers the player's id.</summary>
+        private static string WithFriends(params int[] levels)
+        {
+            var me = Project<FluxManager>().GetFluxAppUID();
+            FB.LogIn("fb-" + me);
+            for (int i = 0; i < levels.Length; i++)
+            {
+                var id = me + "-friend" + i;
+                MamutServer.SetData(id, "Common", JsonSupport.Serialize<SerializableData>(new FluxCommonData { Name = "Friend" + i, Level = levels[i] }));
+                MamutServer.AddFriend(me, id);
+            }
+            return me;
+        }
+
+        [Fact]
+        public void LifeRequestPopupSendsAndAsksEachFriendOncePerPeriod()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            try
+            {
+                var me = WithFriends(3, 7);
+                var popups = Project<PopupManager>();
+                var popup = popups.Show<LifeRequestPopup>(new LifeRequestPopupData(true));
+                run.Frames(2);
+                Assert.Equal(2, Object.FindObjectsOfType<LifeRequestFriendItem>().Length);
+                Click(popup, "SendButton");
+                run.Frames(2);
+                Assert.False(popups.IsOpen<LifeRequestPopup>());
+                Assert.Equal(2, MamutServer.GetMessages(me + "-friend0").Concat(MamutServer.GetMessages(me + "-friend1")).Count(m => m.SenderId == me && m.Type == (int)FluxMessageType.GIFTING));
+
+                popup = popups.Show<LifeRequestPopup>(new LifeRequestPopupData(true));
+                run.Frames(2);
+                Assert.True(Part(popup, "AllSentContainer").activeSelf);
+                popups.Hide<LifeRequestPopup>();
+                run.Frames(2);
+
+                popup = popups.Show<LifeRequestPopup>(new LifeRequestPopupData(false));
+                run.Frames(2);
+                Click(popup, "AskButton");
+                run.Frames(2);
+                Assert.Single(MamutServer.GetMessages(me + "-friend1"), m => m.Type == (int)FluxMessageType.GIFTING_REQUEST);
+                run.NoErrors();
+            }
+            finally { FB.LogIn(null); }
+        }
+    
+        [Fact]
+        public void InboxTakesGiftsAnswersRequestsAndGivesTheNpcsTwoLivesEvery48Hours()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            try
+            {
+                var me = WithFriends(3, 7);
+                var lives = Project<LifeManager>();
+                lives.SpendLife(3, 0);
+                Send(me + "-friend0", me, FluxMessageType.GIFTING, new FluxGiftMessage(me));
+                Send(me + "-friend1", me, FluxMessageType.GIFTING_REQUEST, new FluxGiftRequestMessage(me));
+                run.Frames(31, 1f);
+                Project<BadgeManager>().AddBadge("taskpopup.inbox");
+
+                var tab = Open<InboxTab>();
+                run.Frames(2);
+                Assert.False(Project<BadgeManager>().HasBadge("taskpopup.inbox"));
+                Click(tab, "FacebookAreaButton");
+                Assert.True(Part(tab, "FacebookNewsArea").activeSelf && !Part(tab, "LifeArea").activeSelf);
+                Click(tab, "LifeAreaButton");
+                Assert.True(Part(tab, "LifeArea").activeSelf);
+                Assert.Null(Object.FindObjectOfType<InboxItemNPCLifeReceived>());
+                Click(Object.FindObjectOfType<InboxItemLifeRequest>(), "SendButton");
+                Assert.Single(MamutServer.GetMessages(me + "-friend1"), m => m.Type == (int)FluxMessageType.GIFTING);
+                Click(Object.FindObjectOfType<InboxItemLifeReceived>(), "AcceptButton");
+                run.Frames(30);
+                Assert.Equal(3, lives.GetLife());
+                Assert.Empty(Project<SocialInteractionManager>().GetGiftMessages());
+
+                Object.Destroy(tab.gameObject);
+                run.Frames(1, 48 * 3600);
+                tab = Open<InboxTab>();
+                run.Frames(2);
+                Click(Object.FindObjectOfType<InboxItemNPCLifeReceived>(), "AcceptButton");
+                run.Frames(30);
+                Assert.Equal(5, lives.GetLife());
+                run.NoErrors();
+            }
+            finally { FB.LogIn(null); }
+        }
+    }
+}

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using com.calnero.localization.ui;
 using Facebook.Unity;
 using FluxCore;
 using FluxCore.DataGenerator;
@@ -110,6 +112,43 @@ namespace Game.Tests
                 run.NoErrors();
             }
             finally { FB.LogIn(null); }
+        }
+    
+        [Fact]
+        public void InboxNewsListsCommunityNewsThatOpenAndDeleteAndPromotesGamesOnOddWeeks()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var urls = new List<string>();
+            Application.logMessageReceived += (m, s, t) => { if (m.StartsWith("Application.OpenURL: ")) urls.Add(m.Substring(21)); };
+            Project<MockScoreManager>().SetLevelCheat(27);
+            Open<InboxFacebookNewsArea>();
+            run.Frames(2);
+            var item = Object.FindObjectOfType<InboxItemCommunityNews>();
+            Click(item, "GoButton");
+            Assert.Equal("https://www.facebook.com/manorcafegame/posts/1", urls.Last());
+
+            var news = Project<CommunityNewsManager>().GetActiveCommunityNews().Single();
+            var popup = Project<PopupManager>().Show<CommunityNewsPopup>(null, news);
+            run.Frames(2);
+            Assert.Equal("communitynews.1.title", Part(popup, "TitleLabel").GetComponent<LocalizedLabelUI>().localizationKey);
+            Click(popup, "GoToFacebookButton");
+            run.Frames(2);
+            Assert.False(Project<PopupManager>().IsOpen<CommunityNewsPopup>());
+            Click(item, "DeleteButton");
+            run.Frames(1);
+            Assert.True(item == null);
+            Assert.Empty(Project<CommunityNewsManager>().GetActiveCommunityNews());
+
+            foreach (var week in new[] { 1, 2, 3 })
+            {
+                var games = Open<InboxItemMoreGames>();
+                games.Init(week);
+                run.Frames(1);
+                if (week == 2) { Assert.True(games == null); continue; }
+                Click(games, "PlayButton");
+                Assert.EndsWith(week == 1 ? "cafeland" : "cookingtale", urls.Last());
+            }
+            run.NoErrors();
         }
     }
 }

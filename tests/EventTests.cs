@@ -1,0 +1,78 @@
+using System.Linq;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
+using FluxCore;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class EventTests
+    {
+        private static GameObject Part(Component c, string name) { return c.transform.Find(name).gameObject; }
+        private static void Click(Component c, string name) { Part(c, name).GetComponent<Button>().onClick.Invoke(); }
+        private static int Stars() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.TournamentStar); }
+
+        [Fact]
+        public void AFinishedTournamentShowsItsLeaderboardAndGivesTheRankReward()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var tournaments = Project<TournamentManager>();
+            var bus = Project<SignalBus>();
+            int joined = 0, online = 0;
+            bus.Subscribe<TournamentJoinedSignal>(() => joined++);
+            bus.Subscribe<TournamentOnlineSignal>(() => online++);
+            run.Frames(1, tournaments.GetNextRemainingTime() + 60);
+            Assert.True(tournaments.IsTournamentActive());
+            tournaments.JoinTournament();
+            tournaments.AddScore(5);
+            MamutServer.JoinLeaderboard(tournaments.GetTournamentLeaderboardId(), "rival");
+            MamutServer.AddLeaderboardScore(tournaments.GetTournamentLeaderboardId(), "rival", 9);
+            Assert.True(tournaments.IsJoined() && joined == 1);
+
+            var popups = Project<PopupManager>();
+            popups.Show<TournamentInfoPopup>();
+            run.Frames(2);
+            run.Frames(1, tournaments.GetRemainingTime() + 1);
+            run.Until(() => popups.IsOpen<TournamentDetailPopup>());
+            Assert.False(popups.IsOpen<TournamentInfoPopup>());
+            Assert.Equal(1, online);
+            run.Frames(2);
+            var detail = Object.FindObjectOfType<TournamentDetailPopup>();
+            Assert.Equal(new[] { "9", "5" }, detail.playerItemRoot.GetComponentsInChildren<TournamentPlayerItem>().Take(2).Select(p => Part(p, "ScoreText").GetComponent<TMPro.TextMeshProUGUI>().text));
+
+            var stars = Stars();
+            run.Frames(100);
+            detail.OnPointerClick(null);
+            run.Until(() => popups.IsOpen<TournamentRewardPopup>());
+            Click(Object.FindObjectOfType<TournamentRewardPopup>(), "ClaimButton");
+            run.Frames(2);
+            Assert.Equal(stars + 2, Stars());
+            Assert.False(tournaments.HasUnseenResults());
+
+            var shower = Open<TournamentInfoBalloonShower>();
+            shower.Init(2);
+            shower.OnPointerClick(null);
+            run.Frames(2);
+            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
+            run.NoErrors();
+
+            Application.internetReachability = NetworkReachability.NotReachable;
+            try
+            {
+                new GameRun().ToMainScene();
+                int offline = 0;
+                Project<SignalBus>().Subscribe<TournamentOfflineSignal>(() => offline++);
+                Project<TournamentManager>().JoinTournament().Catch(e => offline += 10);
+                Assert.Equal(11, offline);
+            }
+            finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
+    }
+}

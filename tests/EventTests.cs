@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using FluxCore;
+using FluxCore.Adaptors;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +35,7 @@ namespace Game.Tests
             MamutServer.JoinLeaderboard(tournaments.GetTournamentLeaderboardId(), "rival");
             MamutServer.AddLeaderboardScore(tournaments.GetTournamentLeaderboardId(), "rival", 9);
             Assert.True(tournaments.IsJoined() && joined == 1);
+            Assert.Equal(100f, PlayerPrefs.GetFloat("Achievement.Progress.JOIN_TOURNAMENT"));
 
             var popups = Project<PopupManager>();
             popups.Show<TournamentInfoPopup>();
@@ -71,6 +74,49 @@ namespace Game.Tests
                 Assert.Equal(11, offline);
             }
             finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        [Fact]
+        public void WeeklyEventsStartCompleteAndEndAndTheirPopupsShowTheBadges()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var weekly = Project<WeeklyEventManager>();
+            var bus = Project<SignalBus>();
+            var signals = new List<string>();
+            bus.Subscribe<WeeklyEventStartedSignal>(s => signals.Add("start " + s.weeklyEventType));
+            bus.Subscribe<WeeklyEventCompletedSignal>(s => signals.Add("complete " + s.weeklyEventType));
+            bus.Subscribe<WeeklyEventEndedSignal>(s => signals.Add("end " + s.weeklyEventType));
+            System.Action<WeeklyEventType> toStart = type => run.Frames(1, System.Math.Max(0f, (float)(weekly.CalculateStartDateTime(weekly.GetEventInfo(type)) - Timestamp.GetServerDateTime()).TotalSeconds) + 60);
+            Project<MockScoreManager>().SetLevelCheat(30);
+            toStart(WeeklyEventType.DeliveryEvent);
+            run.Frames(1);
+            Assert.True(weekly.IsEventActive(WeeklyEventType.DeliveryEvent));
+            weekly.CompleteEvent(WeeklyEventType.DeliveryEvent);
+            Assert.False(weekly.IsEventActive(WeeklyEventType.DeliveryEvent));
+            toStart(WeeklyEventType.OrangeEvent);
+            run.Frames(1);
+            run.Frames(1, (float)weekly.GetRemainingTime(WeeklyEventType.OrangeEvent) + 1);
+            run.Frames(1);
+            Assert.Equal(new[] { "start DeliveryEvent", "complete DeliveryEvent", "start OrangeEvent", "end OrangeEvent" }, signals.SkipWhile(s => s != "start DeliveryEvent"));
+
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.DeliveryEventBadge, 25), 0);
+            var finish = Project<PopupManager>().Show<DeliveryEventFinishPopup>();
+            run.Frames(2);
+            Assert.True(finish.silverGiftSuccessIcon.activeSelf && finish.goldGiftFailIcon.activeSelf && finish.failTitle.activeSelf);
+            finish.OnContinueButtonClick();
+            run.Frames(2);
+            Assert.False(Project<PopupManager>().IsOpen<DeliveryEventFinishPopup>());
+
+            var panel = Open<DeliveryEventFirstTryPanel>();
+            panel.Init();
+            panel.Show();
+            run.Frames(10);
+            Assert.Equal("Win on your first try to deliver 2 parcels!", panel.infoText.text);
+            Assert.Equal(0f, panel.GetComponent<RectTransform>().anchoredPosition.y);
+            Open<WeeklyEventInfoBalloonShower>().OnPointerClick(null);
+            run.Frames(2);
+            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
+            run.NoErrors();
         }
 
         private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.calnero.core.assetloader;
 using com.calnero.localization.ui;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
 using Facebook.Unity;
 using FluxCore;
 using FluxCore.DataGenerator;
@@ -68,6 +71,7 @@ namespace Game.Tests
                 Click(popup, "AskButton");
                 run.Frames(2);
                 Assert.Single(MamutServer.GetMessages(me + "-friend1"), m => m.Type == (int)FluxMessageType.GIFTING_REQUEST);
+                Assert.Equal(100f, Achievement("SEND_LIFE"));
                 run.NoErrors();
             }
             finally { FB.LogIn(null); }
@@ -101,6 +105,7 @@ namespace Game.Tests
                 run.Frames(30);
                 Assert.Equal(3, lives.GetLife());
                 Assert.Empty(Project<SocialInteractionManager>().GetGiftMessages());
+                Assert.Equal(100f, Achievement("ACCEPT_LIFE"));
 
                 Object.Destroy(tab.gameObject);
                 run.Frames(1, 48 * 3600);
@@ -148,6 +153,64 @@ namespace Game.Tests
                 Click(games, "PlayButton");
                 Assert.EndsWith(week == 1 ? "cafeland" : "cookingtale", urls.Last());
             }
+            run.NoErrors();
+        }
+    
+        /// <summary>An achievement's progress, kept on the device while the platform is not signed in.</summary>
+        private static float Achievement(string id) { return PlayerPrefs.GetFloat("Achievement.Progress." + id); }
+
+        private static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
+
+        [Fact]
+        public void NewspapersFromTheServerAndFromCutscenesShowAndGrantTheirRewardPacks()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var me = Project<FluxManager>().GetFluxAppUID();
+            Send("newsdesk", me, FluxMessageType.Newspaper, Project<NewspaperManager>().GetNewspaperData(2).ToFluxNewspaperMessage());
+            Project<IAssetLoader>().PrefetchAssetBundle("news_area_1", ok => { });
+            run.Frames(31, 1f);
+            Assert.Empty(MamutServer.GetMessages(me));
+
+            run = new GameRun(run.SaveFolder).ToMainScene().FinishCutscene();
+            var news = Project<NewspaperManager>();
+            var popups = Project<PopupManager>();
+            var coins = Coins();
+            var release = popups.Show<RelaseNewsPopup>(null, news.MailboxNewspapers.Single(n => n.Title == "newspaper.2.title"));
+            run.Frames(2);
+            Assert.Empty(news.MailboxNewspapers);
+            Click(release, "ClaimButton");
+            run.Frames(2);
+            Assert.Equal(coins + 100, Coins());
+
+            Scene<CutsceneManager>().PlayCutsceneByName("Ep1_End");
+            run.Until(() =>
+            {
+                Object.FindObjectOfType<DialogWindow>()?.NextButton.onClick.Invoke();
+                return popups.IsOpen<NewspaperPopup>();
+            });
+            run.Frames(2);
+            var paper = Object.FindObjectOfType<NewspaperPopup>();
+            Assert.Equal("NewspaperArticles_1", Part(paper, "ContentImage").GetComponent<Image>().sprite.name);
+            Assert.Equal("newspaper.1.title", news.CutsceneNewspapers.Single().Title);
+            Click(paper, "ClaimButton");
+            run.FinishCutscene();
+            Assert.Equal(coins + 120, Coins());
+            Assert.Equal(100f, Achievement("READ_1_NEWSPAPER"));
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void RenamesRecipesAndCoinsBecomePlatformAchievements()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var entry = Project<PopupManager>().Show<NameEnterPopup>(new NameEnterPopupData(false));
+            run.Frames(1);
+            Part(entry, "NameField").GetComponent<InputField>().text = "Ada";
+            Click(entry, "OKButton");
+            Project<FoodManager>().AddTaskUnlockedFood(1);
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 6000), 0);
+            run.Frames(2);
+            Assert.Equal(new[] { 100f, 100f, 100f, 0f }, new[] { "RENAME_PLAYER", "LEARN_1_RECIPE", "REACH_5000_COIN", "LEARN_5_RECIPES" }.Select(Achievement));
             run.NoErrors();
         }
     }

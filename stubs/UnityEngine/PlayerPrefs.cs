@@ -39,7 +39,7 @@ namespace UnityEngine
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
-            return Values.TryGetValue(key, out var v) && (v is long || v is int || v is double) ? System.Convert.ToSingle(v) : defaultValue;
+            return Values.TryGetValue(key, out var v) && (v is long || v is int || v is double || v is float) ? System.Convert.ToSingle(v) : defaultValue;
         }
 
         public static string GetString(string key) { return GetString(key, ""); }

@@ -4,6 +4,7 @@ using FluxCore.Adaptors;
 using FluxCore.DataGenerator;
 using UnityEngine;
 using com.calnero.managers;
+using com.calnero.RateApp;
 using Zenject;
 
 /// <summary>
@@ -13,6 +14,7 @@ using Zenject;
 public sealed class MockScoreManager : ZenjectBaseManager<MockScoreManager>
 {
     [Inject] private DataManager _dataManager;
+    [Inject] private RateAppManager _rateAppManager;
     private FluxCommonData _fluxCommonData;
 
     private string playerPrefKey = "LEVEL_COMMIT";
@@ -71,6 +73,7 @@ public sealed class MockScoreManager : ZenjectBaseManager<MockScoreManager>
         maxLevel++;
 
         PlayerPrefs.SetInt(playerPrefKey, maxLevel);
+        _rateAppManager.TriggerAction(RateAppHandler.TriggerLevelUp);
     }
 
     public void Submit()

@@ -4,6 +4,7 @@ using com.calnero.core.assetloader;
 using com.calnero.localization.ui;
 using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
+using com.calnero.RateApp;
 using Facebook.Unity;
 using FluxCore;
 using FluxCore.DataGenerator;
@@ -211,6 +212,52 @@ namespace Game.Tests
             Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 6000), 0);
             run.Frames(2);
             Assert.Equal(new[] { 100f, 100f, 100f, 0f }, new[] { "RENAME_PLAYER", "LEARN_1_RECIPE", "REACH_5000_COIN", "LEARN_5_RECIPES" }.Select(Achievement));
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void LevelUpsAskForARatingAtTheThresholdAndAgainAfterTheCooldown()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var urls = new List<string>();
+            Application.logMessageReceived += (m, s, t) => { if (m.StartsWith("Application.OpenURL: ")) urls.Add(m); };
+            var popups = Project<PopupManager>();
+            System.Action<int> levelUps = n => { for (int i = 0; i < n; i++) Project<MockScoreManager>().IncreaseAndCommitLevel(); run.Frames(2); };
+            levelUps(8);
+            Assert.False(popups.IsOpen<RateAppPopup>());
+            levelUps(1);
+            Click(Object.FindObjectOfType<RateAppPopup>(), "NoButton");
+            run.Frames(2);
+            levelUps(40);
+            Assert.False(popups.IsOpen<RateAppPopup>());
+            run.Frames(1, 3 * 3600);
+            levelUps(1);
+            Click(Object.FindObjectOfType<RateAppPopup>(), "YesButton");
+            run.Frames(2);
+            Click(Object.FindObjectOfType<RateAppPopup>(), "YesButton");
+            run.Frames(2);
+            Assert.Single(urls);
+            Assert.Equal(100f, Achievement("RATE_APP"));
+            run.NoErrors();
+        }
+    
+        [Fact]
+        public void ASupportReplyShowsOnTheSettingsBadge()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var settings = Project<PopupManager>().Show<SettingsPopup>();
+            run.Frames(1);
+            Click(settings, "SupportButton");
+            run.Frames(1);
+            var support = Object.FindObjectOfType<ZendeskPopup>();
+            Part(support, "MessageField").GetComponent<InputField>().text = "My café lost its coins";
+            Click(support, "SendButton");
+            Zendesk.ZendeskSupport.Answer();
+            Engine.SetApplicationFocus(false);
+            Engine.SetApplicationFocus(true);
+            run.Frames(1);
+            Assert.True(Part(settings, "NewComment").activeSelf);
+            Assert.Equal("1", Part(settings, "NewCommentText").GetComponent<TMPro.TextMeshProUGUI>().text);
             run.NoErrors();
         }
     }

@@ -2,7 +2,7 @@ namespace com.calnero.RateApp
 {
     /// <summary>
     /// A player action that counts toward asking for a rating: its name, the points it adds each
-    /// time and the points it needs before it counts at all.
+    /// time and how many times it must happen before it counts at all.
     /// </summary>
     public class RateTriggerAction
     {

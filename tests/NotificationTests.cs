@@ -98,6 +98,52 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WeeklyEventsScheduleTheirFinishWhileRunningAndTheNextStartOnceOver()
+        {
+            var run = Boot();
+            Project<MockScoreManager>().SetLevelCheat(30);
+            var events = Project<WeeklyEventManager>();
+            foreach (var (type, start, finish) in new[] { (WeeklyEventType.DeliveryEvent, 1010, 1012), (WeeklyEventType.OrangeEvent, 1009, 1011) })
+            {
+                var info = events.GetEventInfo(type);
+                if (!events.IsEventActive(type))
+                    run.Frames(1, (float)(events.CalculateStartDateTime(info) - FluxCore.Adaptors.Timestamp.GetServerDateTime()).TotalSeconds + 1);
+                run.Frames(1);
+                var left = events.GetRemainingTime(type) - 28800;
+                Assert.InRange(FiresIn(finish).Value, left - 10, left + 1);
+                run.Frames(1, (float)events.GetRemainingTime(type) + 1);
+                var next = (events.CalculateStartDateTime(info) - FluxCore.Adaptors.Timestamp.GetServerDateTime()).TotalSeconds;
+                Assert.InRange(FiresIn(start).Value, next - 10, next + 1);
+            }
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheTournamentSchedulesTheNextOneAndItsFinish()
+        {
+            var run = Boot();
+            var tournaments = Project<TournamentManager>();
+            run.Frames(1, tournaments.GetNextRemainingTime() + 1);
+            run.Frames(1);
+            Assert.True(tournaments.IsTournamentActive());
+            Assert.InRange(FiresIn(1014).Value, tournaments.GetNextRemainingTime() - 10, tournaments.GetNextRemainingTime());
+            Assert.InRange(FiresIn(1013).Value, tournaments.GetRemainingTime() - 28810, tournaments.GetRemainingTime() - 28800);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ASupportReplyIsNotifiedOnPause()
+        {
+            var run = Boot();
+            Zendesk.ZendeskSupport.CreateRequest("Where are my coins?", sent => { });
+            Zendesk.ZendeskSupport.Answer();
+            Engine.SetApplicationFocus(true);
+            Engine.SetApplicationFocus(false);
+            Assert.InRange(FiresIn(1005).Value, 590, 600);
+            run.NoErrors();
+        }
+
+        [Fact]
         public void EachPayloadCarriesTheIdAndProfileItsNameGivesInConstants()
         {
             var constants = typeof(Constants).GetFields();

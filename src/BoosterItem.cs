@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using DG.Tweening;
+using com.calnero.managers.exchangeManager;
 using Match3;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,8 @@ namespace Match3
 {
     /// <summary>
     /// Debug settings of the match-3 scene, used by the test level generator: the chance in
-    /// percent of a hole and of an obstacle on a generated square.
+    /// percent of a hole and of an obstacle on a generated square. Where cheats are allowed, the
+    /// settings panel opens its debug UI.
     /// </summary>
     public class DebugManager : MonoBehaviour
     {
@@ -12,10 +13,16 @@ namespace Match3
 
         public int emptySquareProbability;
         public int obstacleSquareProbability;
+        public GameObject debugUI;
 
         void Awake()
         {
             Instance = this;
+        }
+
+        public void ShowDebugUI()
+        {
+            debugUI.SetActive(true);
         }
     }
 }

@@ -170,7 +170,7 @@ namespace Match3
             randomAdditionalTargets.Add(TargetType.Biscuit);
             randomAdditionalTargets.Shuffle();
             
-            targetTypes.Add(randomAdditionalTargets[Random.Range(0, targetTypes.Count)]);
+            targetTypes.Add(randomAdditionalTargets[Random.Range(0, randomAdditionalTargets.Count)]);
 
             targetTypes.Shuffle();
             

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using com.calnero.core.assetloader;
 using FluxCore;
 using UnityEngine;
@@ -21,7 +20,6 @@ namespace com.calnero.managers
 
         private bool _isReady;
         private int _waitingAssets;
-        private readonly List<Action> _activationCallbacks = new List<Action>();
 
         /// <summary>Whether the manager loads through the asset loader and so must wait for it.</summary>
         protected virtual bool IsUseAssetLoader
@@ -75,23 +73,17 @@ namespace com.calnero.managers
             return _isReady;
         }
 
-        /// <summary>Marks the manager ready and runs the callbacks that waited for it.</summary>
+        /// <summary>Marks the manager ready.</summary>
         protected void SetManagerReady()
         {
             _isReady = true;
-            var callbacks = _activationCallbacks.ToArray();
-            _activationCallbacks.Clear();
-            foreach (var callback in callbacks)
-                callback();
         }
 
-        /// <summary>Runs the callback now if the manager is ready, otherwise once it is.</summary>
-        public void WaitForActivation(Action callback)
+        /// <summary>Waits until the manager is ready, then runs the callback; run it as a coroutine.</summary>
+        public IEnumerator WaitForActivation(Action callback)
         {
-            if (_isReady)
-                callback();
-            else
-                _activationCallbacks.Add(callback);
+            yield return new WaitUntil(IsReady);
+            callback();
         }
 
         protected void ReadCollection<TCollection>(string collectionName, Action<TCollection> onLoaded) where TCollection : UnityEngine.Object
@@ -137,7 +129,6 @@ namespace com.calnero.managers
 
         public virtual void Dispose()
         {
-            _activationCallbacks.Clear();
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace com.calnero.managers
+{
+    /// <summary>
+    /// Gives the player's current level.
+    /// </summary>
+    public interface ILevelGetter
+    {
+        int GetLevel();
+    }
+}

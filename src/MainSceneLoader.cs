@@ -8,8 +8,8 @@ using Zenject;
 /// <summary>
 /// The main scene's own start, on its "MainObject". Once the story managers are ready it replays
 /// the cutscenes the player has already seen in startup mode (so the café looks as they left it),
-/// unlocks the boosters the player's level has reached, moves the story on to the next quest and
-/// tells the game that the scene is ready.
+/// applies the level that a won match-3 level committed, unlocks the boosters the player's level
+/// has reached, moves the story on to the next quest and tells the game that the scene is ready.
 /// </summary>
 public class MainSceneLoader : MonoBehaviour
 {
@@ -36,6 +36,7 @@ public class MainSceneLoader : MonoBehaviour
             yield return WaitFor(cutscene.Start());
         }
 
+        _mockScoreManager.Submit();
         CheckBoosterUnlocks();
         _extendedQuestManager.ActivateNextQuest();
         _signalBus.Fire(new MainSceneLoaderCompleteSignal());

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calnero.AssetBundles.ConditionalLoader;
 using FluxCore;
+using Match3;
 using ManorCafe.Installer;
 using PuzzleCafe.Installer;
 using UnityEngine;
@@ -35,6 +36,17 @@ namespace Start
             public Type[] Installers = new Type[0];
             public SceneRoot[] Roots = new SceneRoot[0];
         }
+
+        /// <summary>The match-3 scene's managers, each on its own root object, reached through their Instance.</summary>
+        private static readonly Type[] Match3Managers =
+        {
+            typeof(StateManager), typeof(BoardManager), typeof(LimitManager), typeof(TargetManager), typeof(DropManager),
+            typeof(ContainerManager), typeof(MatchManager), typeof(SpawnManager), typeof(GravityManager), typeof(ObstacleManager),
+            typeof(BlockManager), typeof(GnomeManager), typeof(CarpetManager), typeof(WallManager), typeof(JamManager),
+            typeof(BowlManager), typeof(PowerUpManager), typeof(ShuffleManager), typeof(HintManager), typeof(BoosterManager),
+            typeof(PlayerControlManager), typeof(Match3TutorialManager), typeof(AnimationTracker), typeof(PoolManager),
+            typeof(AutoPlayManager), typeof(MetricsManager), typeof(DebugManager), typeof(Match3SoundManager),
+        };
 
         /// <summary>For each scene name the code loads, its scene installers and root objects.</summary>
         private static readonly Dictionary<string, SceneContents> Scenes = new Dictionary<string, SceneContents>
@@ -66,7 +78,17 @@ namespace Start
                     },
                 }
             },
-            { "Match3Scene", new SceneContents { Installers = new[] { typeof(Match3SceneInstaller) } } },
+            {
+                "Match3Scene", new SceneContents
+                {
+                    Installers = new[] { typeof(Match3SceneInstaller) },
+                    Roots = new[]
+                    {
+                        new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } },
+                        new SceneRoot { Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel) } },
+                    }.Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).ToArray(),
+                }
+            },
         };
 
         /// <summary>Starts the game afresh, as a launch does: the engine is cleared (saved data stays), the

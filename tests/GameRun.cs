@@ -20,6 +20,8 @@ namespace Game.Tests
         public GameRun(string saveFolder = null, bool boot = true)
         {
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            // The last run's objects go (saving what they hold) before the save folder changes.
+            Engine.Reset();
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", SaveFolder);
             // A new process starts with the game's once-a-session flags down.
             FluxCore.ExceptionPopup.IsFired = false;

@@ -48,10 +48,16 @@ namespace Match3
         /// <summary>
         /// The highest priority template whose cells, placed so that one of them is on the
         /// position, all hold matching drops; the cells are returned in matchPositions. Null when
-        /// the drop there makes no match.
+        /// the drop there makes no match, or the square has no drop (it was collected already).
         /// </summary>
         public MatchTemplate FindMatch(SquarePosition position, List<SquarePosition> matchPositions)
         {
+            matchPositions.Clear();
+            if (!position.squareModel.HasDrop())
+            {
+                return null;
+            }
+
             List<MatchTemplate> templates = new List<MatchTemplate>(complexTemplates);
             templates.AddRange(primitiveTemplates);
             templates.Sort((a, b) => b.priority.CompareTo(a.priority));

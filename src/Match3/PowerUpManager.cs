@@ -105,6 +105,7 @@ namespace Match3
             WallManager.Instance.TriggerBaseWallPositions(position);
 
             AnimationTracker.Instance.UnregisterAnimation(key);
+            TargetManager.Instance.PushAllCommits();
             GravityManager.Instance.Fill();
         }
 

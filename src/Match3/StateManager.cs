@@ -76,6 +76,12 @@ namespace Match3
             Instance = this;
         }
 
+        private void Start()
+        {
+            // The level picked in the café starts as the scene opens.
+            StartLevel(_levelManager.selectedBoostersToLoad);
+        }
+
         public void LockUserActions()
         {
             // Complete and Fail are final states. Lock and unlock requests from animations cannot

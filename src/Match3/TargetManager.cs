@@ -85,7 +85,7 @@ namespace Match3
 
         /// <summary>
         /// Counts every pending commit, capped at the goal, and wears down table cloths by the
-        /// amount collected for their goal.
+        /// amount collected for their goal. Reaching every goal wins the level.
         /// </summary>
         public void PushAllCommits()
         {
@@ -111,6 +111,10 @@ namespace Match3
             }
             commits.Clear();
             targetsView.UpdateView(currentTargets);
+            if (AreAllTargetsComplete())
+            {
+                StateManager.Instance.CompleteLevel();
+            }
         }
 
         public bool AreAllTargetsComplete()

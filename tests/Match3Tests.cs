@@ -1,0 +1,268 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
+using FluxCore;
+using Match3;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class Match3Tests
+    {
+        private static SquarePosition At(int x, int y) { return SquarePosition.New(x, y); }
+
+        /// <summary>Opens the level the player is on, as StartMatch3 does: the board stays locked while the
+        /// goals show, then takes moves.</summary>
+        private static GameRun ToLevel(GameRun run)
+        {
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && StateManager.Instance != null && LimitManager.Instance.CanMove());
+            Assert.True(StateManager.Instance.IsUserActionsLocked());
+            run.Until(() => !StateManager.Instance.IsUserActionsLocked());
+            return run;
+        }
+
+        /// <summary>The actions the game logs while the body runs, with their extras, by action id.</summary>
+        private static Dictionary<int, Dictionary<string, object>> LoggedActions(System.Action body)
+        {
+            var ids = new Dictionary<int, Dictionary<string, object>>();
+            System.Action<LogManager.Kind, string, LogPriority, Dictionary<string, object>> log = (k, t, p, e) =>
+            {
+                if (e.ContainsKey("ActionId")) ids[(int) e["ActionId"]] = e;
+            };
+            var level = LogManager.LogActionLevel;
+            LogManager.LogActionLevel = LogPriority.LOW;
+            LogManager.LogWritten += log;
+            try { body(); } finally { LogManager.LogWritten -= log; LogManager.LogActionLevel = level; }
+            return ids;
+        }
+
+        private static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int) ScoreType.Coin); }
+
+        [Fact]
+        public void ALevelIsPlayedToAWinAndTheCafeKeepsTheResult()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            Assert.Equal(1, Project<LevelManager>().currentLevelNo);
+            Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
+            int coins = Coins(), stars = Project<InventoryManager>().GetValue(ExchangeType.Score, 2);
+
+            var logs = LoggedActions(() => PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down));
+            Assert.Equal(1, LimitManager.Instance.GetRemainingMoves());
+            Assert.Equal(3, TargetManager.Instance.currentTargets[0].current);
+            Assert.Equal(DropType.Color2, At(0, 0).squareModel.container.drop.type);
+            Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
+            Assert.Equal(BoardState.Complete, StateManager.Instance.state);
+            Assert.Equal(1, logs[100001]["movesMade"]);
+
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
+            Assert.Equal(coins + 50, Coins());
+            Assert.Equal(stars + 1, Project<InventoryManager>().GetValue(ExchangeType.Score, 2));
+            Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
+            run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == 2);
+            Assert.Equal(Match3ResultType.Win, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
+            run.NoErrors();
+        }
+
+        /// <summary>Spends level 1's two moves on the colour 2 and colour 3 matches its board holds, so its goal stays open.</summary>
+        private static void MissTheGoal(GameRun run)
+        {
+            PlayerControlManager.Instance.OnSwap(At(3, 1), SquarePosition.Right);
+            PlayerControlManager.Instance.OnSwap(At(0, 4), SquarePosition.Right);
+            run.Until(() => Object.FindObjectOfType<LevelOutOfMovesPopup>() != null);
+        }
+
+        [Fact]
+        public void RunningOutOfMovesFailsTheLevelAndTheOfferAddsMoves()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            int lives = Project<LifeManager>().GetLife();
+            var logs = LoggedActions(() =>
+            {
+                MissTheGoal(run);
+                Assert.Equal(BoardState.Fail, StateManager.Instance.state);
+                Assert.Equal(lives - 1, Project<LifeManager>().GetLife());
+                Object.FindObjectOfType<LevelOutOfMovesPopup>().giveUpButton.onClick.Invoke();
+            });
+            Assert.Equal(2, logs[100002]["movesMade"]);
+            run.ToMainScene();
+            Assert.Equal(Match3ResultType.Lose, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
+
+            ToLevel(run);
+            MissTheGoal(run);
+            Assert.Equal(2, Project<Match3ResultTracker>().GetTryCount());
+            var popup = Object.FindObjectOfType<LevelOutOfMovesPopup>();
+            popup.buyButton.onClick.Invoke();
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int) ScoreType.Coin, 1000), 0);
+            int coins = Coins();
+            popup.buyButton.onClick.Invoke();
+            run.Until(() => LimitManager.Instance.GetRemainingMoves() == 5);
+            Assert.Equal(coins - 900, Coins());
+            Assert.False(StateManager.Instance.IsUserActionsLocked());
+            run.NoErrors();
+        }
+
+        /// <summary>Makes the first swap that matches, trying every square with its right and upper neighbour.</summary>
+        private static void AnyMatch()
+        {
+            int moves = LimitManager.Instance.GetRemainingMoves();
+            foreach (var square in BoardManager.Instance.ToList())
+                foreach (var direction in new[] { SquarePosition.Right, SquarePosition.Up })
+                    if (LimitManager.Instance.GetRemainingMoves() == moves)
+                        PlayerControlManager.Instance.OnSwap(square.pos, direction);
+        }
+
+        [Fact]
+        public void LevelsLoadByNumberAndRandomLevelsFollowTheLast()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            var levels = Project<LevelManager>();
+            levels.LoadLevel(2);
+            var model = levels.currentLevel;
+            Assert.Equal(36 + 108, model.squares.Count);
+            Assert.Equal(SquareType.None, At(-3, 8).squareModel.type);
+            Assert.Equal(new[] { TargetType.Box, TargetType.Color2 }, TargetManager.Instance.currentTargets.Select(t => t.targetType));
+            Assert.Equal(4, BoardManager.Instance.Count(s => s.HasObstacle()));
+            Assert.Equal(20, LimitManager.Instance.GetRemainingMoves());
+            Assert.Equal(4, LimitManager.Instance.GetBoardCount(ObstacleType.Box1));
+            Assert.False(LimitManager.Instance.CheckBoardLimit(ObstacleType.Box1));
+            Assert.False(LimitManager.Instance.CheckBoardAreaLimits());
+            Assert.Equal(DropType.Color5, LimitManager.Instance.GetImmediateDropType());
+            AnyMatch();
+            Assert.Equal(2, LimitManager.Instance.GetBoardCount(DropType.Color5));
+            Assert.Equal(DropType.None, LimitManager.Instance.GetImmediateDropType());
+
+            levels.LoadLevel(3);
+            Assert.Single(levels.currentLevel.tutorials);
+            Assert.Single(levels.currentLevel.portals);
+            Assert.Equal(DropType.Color3, At(2, 0).squareModel.container.drop.type);
+
+            levels.LoadLevel(9);
+            Assert.NotEmpty(levels.currentLevelData.targets);
+            Assert.All(BoardManager.Instance.Where(s => s.type == SquareType.Base && !s.HasObstacle()), s => Assert.True(s.HasDrop()));
+            levels.GenerateRandomLevel();
+            Assert.InRange(levels.currentLevelData.targets.Count, 1, 2);
+            Assert.InRange(LimitManager.Instance.GetRemainingMoves(), 15, 30);
+
+            Project<MockScoreManager>().SetLevelCheat(4);
+            Assert.True(levels.IsRandomMode());
+            int random = levels.GetLevelToLoad();
+            Assert.InRange(random, 1, 3);
+            Assert.Equal(random, levels.GetLevelToLoad());
+            levels.OnLevelSuccess();
+            Assert.NotEqual(random, levels.GetLevelToLoad());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ABoosterSlotIsBoughtSelectedAndSpentOnTheFirstMove()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var enter = Project<PopupManager>().Show<LevelEnterPopup>();
+            enter.Init(false);
+            var slot = enter.rainbowItem;
+            Assert.True(slot.disabledButton.gameObject.activeSelf);
+            Project<UnlockManager>().Unlock(UnlockType.Booster, (int) BoosterType.Rainbow);
+            slot.UpdateView();
+            Assert.True(slot.plusObj.activeSelf);
+
+            int coins = Coins();
+            slot.OnEnabledButtonClick();
+            Object.FindObjectOfType<BoosterShopPopup>().buyButton.onClick.Invoke();
+            Assert.Equal(coins - 300, Coins());
+            run.Until(() => slot.boosterCountText.text == "3");
+            slot.OnEnabledButtonClick();
+            Assert.True(slot.IsSelected());
+            enter.playButton.onClick.Invoke();
+
+            run.Until(() => run.ActiveScene == "Match3Scene" && StateManager.Instance != null && !StateManager.Instance.IsUserActionsLocked());
+            var rainbow = BoardManager.Instance.Single(s => s.HasDrop() && s.container.drop.type == DropType.Rainbow);
+            PlayerControlManager.Instance.OnDoubleClick(rainbow.pos);
+            Assert.Equal(2, Project<InventoryManager>().GetValue(ExchangeType.Booster, (int) BoosterType.Rainbow));
+            Assert.Equal(1, LimitManager.Instance.GetRemainingMoves());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheSettingsPanelTogglesMusicAndSoundAndQuitsTheLevel()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            var sounds = Project<com.calnero.sounds.SoundManager>();
+            var panel = Object.FindObjectOfType<SettingsPanel>();
+            panel.SettingsButtonClick();
+            panel.MusicButtonClick();
+            panel.SoundButtonClick();
+            Assert.False(sounds.MusicEnable);
+            Assert.False(sounds.SoundEnable);
+            panel.Exit();
+            run.ToMainScene();
+
+            ToLevel(run);
+            PlayerControlManager.Instance.OnSwap(At(3, 1), SquarePosition.Right);
+            panel = Object.FindObjectOfType<SettingsPanel>();
+            panel.Exit();
+            var quit = Object.FindObjectOfType<LevelQuitPopup>();
+            Assert.Equal(0, Time.timeScale);
+            quit.continueButton.onClick.Invoke();
+            Assert.False(StateManager.Instance.IsUserActionsLocked());
+            panel.Exit();
+            var logs = LoggedActions(() => Object.FindObjectOfType<LevelQuitPopup>().quitButton.onClick.Invoke());
+            Assert.Equal(1, logs[100003]["movesMade"]);
+            run.ToMainScene();
+            Assert.Equal(Match3ResultType.Quit, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ResultsDecideEasyAndHardModeAndTheWidgetsFollowTheDifficulty()
+        {
+            var run = new GameRun().ToMainScene();
+            var results = Project<Match3ResultTracker>();
+            var score = Project<MockScoreManager>();
+            for (int i = 0; i < 12; i++) results.OnMatch3End(Match3ResultType.Lose, 0, 20);
+            Assert.Equal(10, results.GetAllResults().Count);
+            Assert.False(results.IsEasyModeAvailable());
+            score.SetLevelCheat(30);
+            Assert.True(results.IsEasyModeAvailable());
+            results.RegisterWinTime();
+            Assert.False(results.IsEasyModeAvailable());
+            score.SetLevelCheat(50);
+            Assert.False(results.IsHardModeAvailable());
+            results.SetHardMode();
+            Assert.Equal(15, results.GetHardnessFactor());
+            ToLevel(run);
+            Assert.True(Project<LevelManager>().IsHardMode());
+
+            score.SetLevelCheat(2);
+            Project<LevelManager>().LoadLevel(2);
+            var widget = Object.FindObjectOfType<Zenject.SceneContext>().Container.InstantiateComponentOnNewGameObject<LevelDifficultyGameObjectEnabler>();
+            widget.normalLevelObj = new GameObject();
+            widget.hardLevelObj = new GameObject();
+            run.Frames(2);
+            Assert.True(widget.hardLevelObj.activeSelf);
+            Assert.False(widget.normalLevelObj.activeSelf);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ALevelsTutorialIsMadeByItsTypeAndAllowsOnlyItsSwap()
+        {
+            var run = new GameRun().ToMainScene();
+            Project<MockScoreManager>().SetLevelCheat(3);
+            ToLevel(run);
+            var factory = Scene<TutorialFactory>();
+            Assert.IsType<TutorialHammer>(factory.Create(new TutorialModel(TutorialType.Hammer)));
+            Assert.IsType<TutorialDoubleClick>(factory.Create(new TutorialModel(TutorialType.DoubleClick)));
+            Assert.True(Match3TutorialManager.Instance.HasTutorial());
+            PlayerControlManager.Instance.OnSwap(At(3, 1), SquarePosition.Right);
+            Assert.Equal(15, LimitManager.Instance.GetRemainingMoves());
+            PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
+            Assert.Equal(14, LimitManager.Instance.GetRemainingMoves());
+            run.Until(() => !Match3TutorialManager.Instance.HasTutorial());
+            run.NoErrors();
+        }
+    }
+}

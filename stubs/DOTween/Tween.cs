@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal Ease ease;
         internal UpdateType updateType;
-        internal bool independent, autoKill = true, relative;
+        internal bool independent, autoKill = true, relative, speedBased;
         internal bool active = true, playing = true, backwards, started, startFired, complete, fresh = true;
         internal Sequence parent;
 

@@ -27,6 +27,7 @@ namespace DG.Tweening
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => t.SetUpdate(UpdateType.Normal, isIndependentUpdate);
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween
             => With(t, x => { x.updateType = updateType; x.independent = isIndependentUpdate; });
+        public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween => With(t, x => x.speedBased = isSpeedBased, true);
         public static T SetId<T>(this T t, object id) where T : Tween => With(t, x => x.id = id);
         public static T SetTarget<T>(this T t, object target) where T : Tween => With(t, x => x.target = target);
         /// <summary>The end value is added to the start value read when the tween starts.</summary>

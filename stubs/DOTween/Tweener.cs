@@ -37,6 +37,13 @@ namespace DG.Tweening
                 end[i] = relative ? start[i] + endValue[i] : endValue[i];
                 change[i] = end[i] - start[i];
             }
+            // A speed-based tween's duration held its speed: it takes the distance over that speed.
+            if (speedBased)
+            {
+                float squared = 0f;
+                foreach (var c in change) squared += c * c;
+                duration = duration > 0f ? (float)Math.Sqrt(squared) / duration : 0f;
+            }
             return true;
         }
 

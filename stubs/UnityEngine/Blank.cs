@@ -41,6 +41,12 @@ namespace UnityEngine
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 if (holder == null) return null;
+                // A reference to one of the game's own parts that the object, or one it sits under, already
+                // holds points at that part, as the scene or prefab would.
+                if (!Serialization.IsEngineType(type))
+                    for (var t = holder.transform; t != null; t = t.parent)
+                        foreach (var part in t.gameObject.ComponentList)
+                            if (part != owner && type.IsInstanceOfType(part)) return part;
                 // A field named as a prefab or template holds an asset to copy, not a part of the object.
                 bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
                 var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle);

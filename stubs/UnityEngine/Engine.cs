@@ -1,7 +1,7 @@
 // The host's entry to the engine stand-in, the one class Unity itself lacks. Step runs one frame with a given
-// time step: scene loads, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and delayed
-// Destroy, with MonoBehaviour messages sent by reflection as Unity sends them. Reset clears the engine for a
-// fresh start in the same process; AddBlank adds a component whose serialized references are blank objects.
+// time step: scene loads, Start, Update, Invoke, coroutines, animators, LateUpdate, end-of-frame coroutines and
+// delayed Destroy, with MonoBehaviour messages sent by reflection as Unity sends them. Reset clears the engine for
+// a fresh start in the same process; AddBlank adds a component whose serialized references are blank objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,6 +54,11 @@ namespace UnityEngine
                 Send(inv.Owner, inv.Method, null);
             }
             RunCoroutines(false);
+            foreach (var animator in Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.ComponentList.OfType<Animator>()).ToList())
+            {
+                try { animator.Update(deltaTime); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             SendToStarted("LateUpdate");
             _inEndOfFrame = true;
             RunCoroutines(true);

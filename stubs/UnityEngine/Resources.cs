@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -74,7 +75,7 @@ namespace UnityEngine
                 so.Loaded();
                 result = so;
             }
-            else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+            else if (file != null && !file.EndsWith(".prefab.json", StringComparison.Ordinal) && (type == typeof(TextAsset) || type == typeof(Object)))
                 result = new TextAsset(File.ReadAllBytes(file));
             else if (type == typeof(TextAsset))
                 return null;
@@ -94,7 +95,9 @@ namespace UnityEngine
         }
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
-        /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab.</summary>
+        /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
+        /// the values a component's fields hold may follow under its type name, and the views of the children
+        /// the code looks for by name under "Children".</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -102,15 +105,24 @@ namespace UnityEngine
             prefab.MakeBlank();
             Cache[key] = prefab;
             if (file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal))
-                foreach (var typeName in JsonUtility.FromJson<PrefabView>(File.ReadAllText(file)).Components)
-                    Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+                ApplyView(prefab, JObject.Parse(File.ReadAllText(file)));
             return prefab;
         }
 
-        [Serializable]
-        private class PrefabView
+        private static void ApplyView(GameObject go, JObject view)
         {
-            public List<string> Components = new List<string>();
+            foreach (var typeName in view["Components"].ToObject<List<string>>())
+            {
+                var c = Engine.AddBlank(go, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+                if (view[typeName] != null) JsonUtility.FromJsonOverwrite(view[typeName].ToString(), c);
+            }
+            foreach (var child in (view["Children"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            {
+                var childObject = new GameObject(child.Name, 0);
+                childObject.MakeBlank();
+                childObject.transform.SetParentInternal(go.transform);
+                ApplyView(childObject, (JObject)child.Value);
+            }
         }
 
         internal static string FindFile(string root, string path)

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System.Linq;
 using com.calnero.localization;
 using FluxCore.DataGenerator;
-using FluxCore.UI;
 using Zenject;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,8 +1,81 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using com.calnero.managers;
+using com.calnero.requirements;
+using UnityEngine;
+using Zenject;
 
 /// <summary>
-/// Finds the idle cutscenes characters play between story scenes.
+/// Finds the idle cutscenes characters play between story scenes, from the "Idles" collection:
+/// among a character's idles whose quest requirements hold and whose mode allows them now, one of
+/// the highest priority, picked by weight.
 /// </summary>
 public class IdleManager : ZenjectBaseManager<IdleManager>
 {
+    [Inject] private IRequirementController _requirementController;
+
+    public IdleCollection IdleCollection;
+
+    protected override IEnumerator PreloadAssets()
+    {
+        ReadCollection<IdleCollection>("Idles", collection => { IdleCollection = collection; });
+        yield return WaitForAssets();
+    }
+
+    /// <summary>
+    /// The next idle after the current one (null when none played yet), given those played so far.
+    /// </summary>
+    public void TryFindIdleCutscene(int characterId, out IdleData idleData, Cutscene current, List<IdleData> history)
+    {
+        idleData = Pick(IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && IsAllowed(idle, current, history)));
+    }
+
+    public void TryFindUserClickCutscene(int characterId, out IdleData idleData)
+    {
+        idleData = Pick(IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && idle.IdleMode == IdleMode.UserClick && AreRequirementsMet(idle)));
+    }
+
+    private bool IsAllowed(IdleData idle, Cutscene current, List<IdleData> history)
+    {
+        if (!AreRequirementsMet(idle))
+            return false;
+        switch (idle.IdleMode)
+        {
+            case IdleMode.Spawn:
+                return history.Count == 0;
+            case IdleMode.Loop:
+                return true;
+            case IdleMode.Once:
+                return !history.Contains(idle);
+            case IdleMode.NoSuccessiveLoop:
+                return current == null || current.CutsceneName != idle.CutsceneName;
+            case IdleMode.NotFirstLoop:
+                return history.Count > 0;
+            default:
+                return false;
+        }
+    }
+
+    private bool AreRequirementsMet(IdleData idle)
+    {
+        return (idle.QuestRequirements ?? new List<int>()).All(id => _requirementController.IsRequirementMet(id.ToString()))
+            && (idle.QuestNotCompleteRequirements ?? new List<int>()).All(id => !_requirementController.IsRequirementMet(id.ToString()));
+    }
+
+    private static IdleData Pick(List<IdleData> idles)
+    {
+        if (idles.Count == 0)
+            return null;
+        int priority = idles.Max(idle => idle.GetPriority());
+        var top = idles.FindAll(idle => idle.GetPriority() == priority);
+        int roll = Random.Range(0, top.Sum(idle => idle.GetWeight()));
+        foreach (var idle in top)
+        {
+            roll -= idle.GetWeight();
+            if (roll < 0)
+                return idle;
+        }
+        return top[top.Count - 1];
+    }
 }

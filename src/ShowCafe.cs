@@ -77,7 +77,7 @@ public class ShowCafe : CutsceneCommand, INotSkipableCommand
                 // finishes.
                 _soundManager.PlaySound("18");
                 transEffect.Initialize(_mainCamera.transform, SomeTimeLaterTransEffect.Mode.Hide,
-                    _transitionDuration);
+                    _transitionDuration, _transitionDuration);
                 transEffect.StartSequence().Then(() =>
                 {
                     //Set Back Camera Values
@@ -87,7 +87,7 @@ public class ShowCafe : CutsceneCommand, INotSkipableCommand
 
                     //Reveal
                     transEffect.Initialize(_mainCamera.transform, SomeTimeLaterTransEffect.Mode.Reveal,
-                        _transitionDuration);
+                        _transitionDuration, _transitionDuration);
                     transEffect.StartSequence().Then(() =>
                     {
                         //show new day popup after all

@@ -1,7 +1,7 @@
 using Zenject;
 
 /// <summary>
-/// Announces entering skin selection.
+/// Announces entering and leaving skin selection.
 /// </summary>
 public class SkinSelectionHelper
 {
@@ -11,5 +11,10 @@ public class SkinSelectionHelper
     public void EnterSelection()
     {
         _signalBus.Fire(new SkinSelectionSignal(true, _cutsceneManager.IsAnyCutsceneRunning()));
+    }
+
+    public void ExitSelection()
+    {
+        _signalBus.Fire(new SkinSelectionSignal(false, _cutsceneManager.IsAnyCutsceneRunning()));
     }
 }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calnero.AssetBundles.ConditionalLoader;
 using FluxCore;
+using com.calnero.puzzlecafe;
 using ManorCafe.Installer;
 using PuzzleCafe.Installer;
 using UnityEngine;
@@ -20,11 +21,14 @@ namespace Start
         /// <summary>The scene that the game opens with; its WelcomeSceneLoader loads "PreLoader".</summary>
         public const string FirstScene = "Welcome";
 
-        /// <summary>A root object of a scene: its behaviours, and those that the scene binds into its container
-        /// (as a ZenjectBinding on the object does), each with its id or none.</summary>
+        /// <summary>An object of a scene: its behaviours, and those that the scene binds into its container
+        /// (as a ZenjectBinding on the object does), each with its id or none. It sits under the object named
+        /// Parent, at Position there, or at the scene's root.</summary>
         private class SceneRoot
         {
             public string Name;
+            public string Parent;
+            public Vector3 Position;
             public string Tag = "Untagged";
             public Type[] Behaviours = new Type[0];
             public (Type Component, string Id)[] Bindings = new (Type, string)[0];
@@ -56,13 +60,35 @@ namespace Start
                     Installers = new[] { typeof(MainSceneInstaller) },
                     Roots = new[]
                     {
-                        new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } },
+                        new SceneRoot
+                        {
+                            Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera), typeof(IsometricCameraController) },
+                            Bindings = new (Type, string)[] { (typeof(Camera), null), (typeof(IsometricCameraController), null) },
+                        },
                         new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
                         new SceneRoot
                         {
-                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(HudController), typeof(CutsceneSkipButton) },
+                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },
                             Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
                         },
+                        // The café map: its areas, with their items, locators and scenery.
+                        new SceneRoot { Name = "Area_1", Behaviours = new[] { typeof(MapAreaComponent) } },
+                        new SceneRoot { Name = "Door", Parent = "Area_1", Position = new Vector3(0, 0, -8), Behaviours = new[] { typeof(MapLocator) } },
+                        new SceneRoot { Name = "Counter", Parent = "Area_1", Position = new Vector3(4, 0, 0), Behaviours = new[] { typeof(MapLocator) } },
+                        new SceneRoot { Name = "Spawn", Parent = "Area_1", Position = new Vector3(0, 0, -10), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                        new SceneRoot { Name = "Scenery_1", Parent = "Area_1", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
+                        new SceneRoot
+                        {
+                            Name = "Table", Parent = "Area_1", Position = new Vector3(-4, 0, 2),
+                            Behaviours = new[] { typeof(MapItemBase), typeof(MapItemVisualController), typeof(MapItemSkinController), typeof(Table) },
+                        },
+                        new SceneRoot { Name = "Seat_1", Parent = "Table", Position = new Vector3(-1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                        new SceneRoot { Name = "Sit", Parent = "Seat_1", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
+                        new SceneRoot { Name = "Stand", Parent = "Seat_1", Position = new Vector3(0, 0, -1), Behaviours = new[] { typeof(MapLocator) } },
+                        new SceneRoot { Name = "Seat_2", Parent = "Table", Position = new Vector3(1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                        new SceneRoot { Name = "Sit", Parent = "Seat_2", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
+                        new SceneRoot { Name = "Area_2", Position = new Vector3(20, 0, 0), Behaviours = new[] { typeof(MapAreaComponent) } },
+                        new SceneRoot { Name = "Scenery_2", Parent = "Area_2", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
                     },
                 }
             },
@@ -106,10 +132,16 @@ namespace Start
                 return;
             }
 
+            var made = new Dictionary<string, GameObject>();
             foreach (var root in contents.Roots)
             {
                 var go = new GameObject(root.Name) { tag = root.Tag };
-                go.SetActive(false);
+                if (root.Parent != null)
+                    go.transform.SetParent(made[root.Parent].transform, false);
+                else
+                    go.SetActive(false);
+                go.transform.localPosition = root.Position;
+                made[root.Name] = go;
                 // Values a scene object's serialized fields hold, where the scene sets any, are in
                 // data/Resources/Scenes/<scene>/<object>.json.
                 var values = Resources.Load<TextAsset>("Scenes/" + scene.name + "/" + root.Name);

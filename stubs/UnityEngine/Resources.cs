@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -74,7 +75,7 @@ namespace UnityEngine
                 so.Loaded();
                 result = so;
             }
-            else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+            else if (file != null && !file.EndsWith(".prefab.json", StringComparison.Ordinal) && (type == typeof(TextAsset) || type == typeof(Object)))
                 result = new TextAsset(File.ReadAllBytes(file));
             else if (type == typeof(TextAsset))
                 return null;
@@ -94,36 +95,39 @@ namespace UnityEngine
         }
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
-        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n}]}) names them, in the
-        /// plainest form of the prefab.</summary>
+        /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
+        /// the values a component's fields hold may follow under its type name, the number of blank entries of
+        /// a list of references under "Lists", and the views of the children the code looks for by name under
+        /// "Children".</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
             var prefab = new GameObject(name, 0);
             prefab.MakeBlank();
             Cache[key] = prefab;
-            if (file == null || !file.EndsWith(".prefab.json", StringComparison.Ordinal)) return prefab;
-            var view = JsonUtility.FromJson<PrefabView>(File.ReadAllText(file));
-            var components = view.Components.Select(typeName =>
-                Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null))).ToList();
-            foreach (var list in view.Lists)
-                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Field)), list.Field, list.Count);
+            if (file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal))
+                ApplyView(prefab, JObject.Parse(File.ReadAllText(file)));
             return prefab;
         }
 
-        /// <summary>The components a prefab holds and, for a list of references, how many blank entries it has.</summary>
-        [Serializable]
-        private class PrefabView
+        private static void ApplyView(GameObject go, JObject view)
         {
-            public List<string> Components = new List<string>();
-            public List<PrefabList> Lists = new List<PrefabList>();
-        }
-
-        [Serializable]
-        private class PrefabList
-        {
-            public string Field;
-            public int Count;
+            var components = new List<Component>();
+            foreach (var typeName in view["Components"].ToObject<List<string>>())
+            {
+                var c = Engine.AddBlank(go, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+                if (view[typeName] != null) JsonUtility.FromJsonOverwrite(view[typeName].ToString(), c);
+                components.Add(c);
+            }
+            foreach (var list in (view["Lists"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Name)), list.Name, (int)list.Value);
+            foreach (var child in (view["Children"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            {
+                var childObject = new GameObject(child.Name, 0);
+                childObject.MakeBlank();
+                childObject.transform.SetParentInternal(go.transform);
+                ApplyView(childObject, (JObject)child.Value);
+            }
         }
 
         internal static string FindFile(string root, string path)

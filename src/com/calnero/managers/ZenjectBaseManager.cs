@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using com.calnero.core.assetloader;
 using FluxCore;
 using UnityEngine;
@@ -20,6 +22,7 @@ namespace com.calnero.managers
 
         private bool _isReady;
         private int _waitingAssets;
+        private readonly List<Action> _activationCallbacks = new List<Action>();
 
         /// <summary>Whether the manager loads through the asset loader and so must wait for it.</summary>
         protected virtual bool IsUseAssetLoader
@@ -73,17 +76,25 @@ namespace com.calnero.managers
             return _isReady;
         }
 
-        /// <summary>Marks the manager ready.</summary>
+        /// <summary>Marks the manager ready and runs the callbacks that waited for it.</summary>
         protected void SetManagerReady()
         {
             _isReady = true;
+            var callbacks = _activationCallbacks.ToArray();
+            _activationCallbacks.Clear();
+            foreach (var callback in callbacks)
+                callback();
         }
 
-        /// <summary>Waits until the manager is ready, then runs the callback; run it as a coroutine.</summary>
+        /// <summary>Runs the callback now if the manager is ready, otherwise once it is. Callers that run it
+        /// as a coroutine get one that ends at once.</summary>
         public IEnumerator WaitForActivation(Action callback)
         {
-            yield return new WaitUntil(IsReady);
-            callback();
+            if (_isReady)
+                callback();
+            else
+                _activationCallbacks.Add(callback);
+            return Enumerable.Empty<object>().GetEnumerator();
         }
 
         protected void ReadCollection<TCollection>(string collectionName, Action<TCollection> onLoaded) where TCollection : UnityEngine.Object
@@ -129,6 +140,7 @@ namespace com.calnero.managers
 
         public virtual void Dispose()
         {
+            _activationCallbacks.Clear();
         }
     }
 }

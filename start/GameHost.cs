@@ -80,7 +80,7 @@ namespace Start
                         new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
                         new SceneRoot
                         {
-                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },
+                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(Hud), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },
                             Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
                         },
                         new SceneRoot { Name = "LifeCounter", Behaviours = new[] { typeof(DropFloatController) } },

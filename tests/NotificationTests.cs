@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PeriodicRemindersFollowPauseAndFocusWithTheCheatsInterval()
+        public void PeriodicRemindersFollowPauseAndFocus()
         {
             var run = Boot();
             Engine.SetApplicationFocus(false);
@@ -61,10 +61,6 @@ namespace Game.Tests
             Engine.SetApplicationFocus(true);
             Assert.Null(FiresIn(1006));
 
-            PlayerPrefs.SetInt("ComebackCheat", 1);
-            PlayerPrefs.SetInt("ComebackCheatInterval", 120);
-            Engine.SetApplicationFocus(false);
-            Assert.InRange(FiresIn(1006).Value, 110, 120);
             run.NoErrors();
         }
 

@@ -20,6 +20,11 @@ public class AreaLoader : IInitializable
         _extendedQuestManager.WaitForActivation(() => _areas.ForEach(area => area.gameObject.SetActive(true)));
     }
 
+    public List<MapAreaComponent> GetAllAreas()
+    {
+        return _areas;
+    }
+
     public MapAreaComponent GetMapAreaByAreaNo(int areaNo)
     {
         return _areas.Find(area => area.AreaNo == areaNo);

@@ -48,6 +48,18 @@ public class CustomerManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Removes every customer at once, with their groups.
+    /// </summary>
+    public void DebugDestroyAllCustomers()
+    {
+        foreach (var customer in FindObjectsOfType<CustomerAI>())
+        {
+            _characterManager.DestroyCharacter(customer.name);
+            Destroy(customer.transform.parent.gameObject);
+        }
+    }
+
+    /// <summary>
     /// Removes the customer, and its group with the last of them.
     /// </summary>
     public void DestroyCustomer(Character customer)

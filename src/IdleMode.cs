@@ -37,6 +37,11 @@ public enum IdleMode
     /// <summary>
     /// Click on to execute idle.
     /// </summary>
-    UserClick
+    UserClick,
+
+    /// <summary>
+    /// Plays music; the only idles kept while promo cutscenes are recorded.
+    /// </summary>
+    Music
     #endregion
 }

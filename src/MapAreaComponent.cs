@@ -11,12 +11,29 @@ public class MapAreaComponent : MonoBehaviour
 
     public int AreaNo;
 
+    private static readonly Color LockedTint = new Color(0.5f, 0.5f, 0.5f);
+    private bool _forceUnlocked;
+
     /// <summary>
-    /// An area is open once the story has reached it.
+    /// An area is open once the story has reached it, or when forced open.
     /// </summary>
     public bool IsUnlocked
     {
-        get { return AreaNo <= _extendedQuestManager.ActiveAreaNo; }
+        get { return _forceUnlocked || AreaNo <= _extendedQuestManager.ActiveAreaNo; }
+    }
+
+    public void ForceUnlock()
+    {
+        _forceUnlocked = true;
+    }
+
+    /// <summary>
+    /// Darkens the area's art with the tint of a locked area, or takes the tint off.
+    /// </summary>
+    public void SetUnlockTint(bool isTinted)
+    {
+        foreach (var spriteRenderer in GetComponentsInChildren<SpriteRenderer>(true))
+            spriteRenderer.color = isTinted ? LockedTint : Color.white;
     }
 
     /// <summary>

@@ -74,10 +74,11 @@ namespace Start
                     {
                         new SceneRoot
                         {
-                            Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera), typeof(IsometricCameraController) },
-                            Bindings = new (Type, string)[] { (typeof(Camera), null), (typeof(IsometricCameraController), null) },
+                            Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera), typeof(IsometricCameraController), typeof(IsometricCamera) },
+                            Bindings = new (Type, string)[] { (typeof(Camera), null), (typeof(IsometricCameraController), null), (typeof(IsometricCamera), null) },
                         },
                         new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
+                        new SceneRoot { Name = "AutoPlayer", Behaviours = new[] { typeof(AutoPlayer) } },
                         new SceneRoot
                         {
                             Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(Hud), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using com.calnero.managers.cheatManager;
+using com.calnero.puzzlecafe;
 using FluxCore;
 using com.calnero.RateApp;
 using Match3;
@@ -47,6 +48,55 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AutoPlayCheatsRunTheAutoPlayerAndReplayThePromoCutscenesOnAClearedMap()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            Apply<CheatAutoPlay>(OpenCheats(run));
+            Assert.True(AutoPlayer.IsRunning);
+            Assert.False(AutoPlayer.RunWithMatch3);
+            Assert.Equal(3, Project<MockScoreManager>().GetLevel());
+
+            Scene<CustomerManager>().ForceSpawnCustomerGroup(false);
+            Apply<CheatAutoPlayPromo>(OpenCheats(run));
+            Assert.True(Scene<CutsceneManager>().IsAnyCutsceneRunning());
+            Assert.True(Object.FindObjectsOfType<Canvas>().All(c => !c.enabled));
+            Assert.True(Object.FindObjectsOfType<MapAreaComponent>().All(a => a.IsUnlocked));
+            run.Frames(1);
+            Assert.Empty(Object.FindObjectsOfType<CustomerAI>());
+            Assert.True(Scene<CustomerManager>().IsPaused());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void CameraAndMapCheatsChangeTheZoomLimitsAndTheAreasTintAndShow()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var camera = Camera.main.GetComponent<IsometricCamera>();
+            Assert.Equal(new Vector2(3, 8), camera.ZoomLimit);
+            var cheats = OpenCheats(run);
+            Apply<CheatCameraZoom>(cheats, c =>
+            {
+                CheatArgumentHelper.SetFloatArgument(c, "Zoom Limit", 2);
+                CheatArgumentHelper.SetFloatArgument(c, "Zoom Out Limit", 12);
+            });
+            Assert.Equal(new Vector2(2, 12), camera.ZoomLimit);
+            Assert.Equal(new Vector2(3.5f, 7), camera.ZoomSoftLimit);
+            Apply<CheatCameraLimit>(cheats);
+            Assert.Equal(float.MaxValue, camera.ZoomLimit.y);
+
+            cheats = OpenCheats(run);
+            Apply<CheatAreaTint>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "Area 2", false));
+            var areas = Object.FindObjectsOfType<MapAreaComponent>().ToDictionary(a => a.AreaNo, a => a.GetComponentInChildren<SpriteRenderer>(true).color);
+            Assert.NotEqual(Color.white, areas[1]);
+            Assert.Equal(Color.white, areas[2]);
+            Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", false));
+            Assert.Empty(Object.FindObjectsOfType<MapAreaComponent>());
+            Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", true));
+            Assert.Equal(2, Object.FindObjectsOfType<MapAreaComponent>().Length);
+            run.NoErrors();
+        }
+
+        [Fact]
         public void ContentCheatsPlayCutscenesOpenTheAnimationScreenAndMailANewspaperWithAReward()
         {
             var run = new GameRun().ToMainScene().FinishCutscene();
@@ -58,8 +108,14 @@ namespace Game.Tests
             Assert.NotNull(Object.FindObjectOfType<CheatAnimation>());
             Assert.False(Project<PopupManager>().IsOpen<CheatPopup>());
 
-            var cutscenes = Scene<CutsceneManager>();
             cheats = OpenCheats(run);
+            Press<CheatCustomer>(cheats, "Force Spawn CustomerGroup");
+            Assert.NotEmpty(Object.FindObjectsOfType<CustomerAI>());
+            Press<CheatCustomer>(cheats, "Destroy All Customers");
+            run.Frames(1);
+            Assert.Empty(Object.FindObjectsOfType<CustomerAI>());
+
+            var cutscenes = Scene<CutsceneManager>();
             Press<CheatCutscene>(cheats, "Ep1_End");
             Assert.True(cutscenes.IsAnyCutsceneRunning());
             run.FinishCutscene();

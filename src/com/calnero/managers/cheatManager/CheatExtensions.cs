@@ -1,9 +1,10 @@
+using System;
 using System.Globalization;
 
 namespace com.calnero.managers.cheatManager
 {
     /// <summary>
-    /// Helpers the cheats use on their argument texts.
+    /// Helpers the cheats use on their argument texts and on the objects they find.
     /// </summary>
     public static class CheatExtensions
     {
@@ -12,6 +13,11 @@ namespace com.calnero.managers.cheatManager
         {
             double value;
             return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public static void ForEach<T>(this T[] items, Action<T> action)
+        {
+            Array.ForEach(items, action);
         }
     }
 }

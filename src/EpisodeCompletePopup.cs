@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using com.calnero.pooling;
 using com.calnero.managers.exchangeManager;
 using com.calnero.sounds;
 using com.calnero.localization.ui;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AssetBundles;
 using Match3.Extension;
 using UnityEngine;
 using UnityEngine.UI;

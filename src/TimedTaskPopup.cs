@@ -3,6 +3,7 @@ using System.Collections;
 using com.calnero.core.objective;
 using com.calnero.localization;
 using com.calnero.localization.ui;
+using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using DG.Tweening;
 using FluxCore.Adaptors;

@@ -2,7 +2,8 @@
 // StateMachineBehaviour enter and exit messages to its behaviours when its state changes. Its controller is
 // not written, so, as with a blank prefab, it holds the behaviours the code asks it for (GetBehaviour
 // makes one when none is held); they sit on the state machine and so hear every state change. With no
-// transitions written, triggers are kept as parameters (GetBool reads them) until ResetTrigger.
+// transitions written, triggers are kept as parameters (GetBool reads them) until ResetTrigger, and a
+// state that is played runs on the engine's frames for a fixed length (one second) and then ends.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,6 +11,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
+        private static readonly List<Animator> Playing = new List<Animator>();
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
         private readonly List<StateMachineBehaviour> _behaviours = new List<StateMachineBehaviour>();
         private string _state = "";
@@ -27,6 +29,7 @@ namespace UnityEngine
             _state = stateName;
             _stateTime = normalizedTime;
             if (!changed) return;
+            if (!Playing.Contains(this)) Playing.Add(this);
             if (hadState)
                 foreach (var b in _behaviours.ToList()) b.OnStateExit(this, old, 0);
             var now = GetCurrentAnimatorStateInfo(0);
@@ -51,6 +54,21 @@ namespace UnityEngine
             _stateTime += deltaTime * speed;
             var info = GetCurrentAnimatorStateInfo(0);
             foreach (var b in _behaviours.ToList()) b.OnStateUpdate(this, info, 0);
+        }
+
+        /// <summary>Run by the engine each frame: a playing state moves on and, at its end, is left.</summary>
+        internal static void StepAll(float deltaTime)
+        {
+            foreach (var a in Playing.ToList())
+            {
+                if (!a || a._state == "") { Playing.Remove(a); continue; }
+                if (!a.gameObject.activeInHierarchy) continue;
+                a.Update(deltaTime);
+                if (a._stateTime < 1f) continue;
+                var info = a.GetCurrentAnimatorStateInfo(0);
+                a._state = "";
+                foreach (var b in a._behaviours.ToList()) b.OnStateExit(a, info, 0);
+            }
         }
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour

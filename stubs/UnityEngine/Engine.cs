@@ -47,6 +47,7 @@ namespace UnityEngine
                 if (Send(mb, "Start", null) is IEnumerator routine) StartCoroutine(mb, routine);
             }
             SendToStarted("Update");
+            Animator.StepAll(deltaTime);
             foreach (var inv in Invocations.ToList())
             {
                 if (!Invocations.Contains(inv) || Time.time < inv.Time) continue;

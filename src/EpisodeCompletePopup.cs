@@ -80,7 +80,8 @@ public class EpisodeCompletePopup : BasePopup, IPointerClickHandler
 
     public override void PlayShowAnimation(System.Action callback = null)
     {
-        Animator.GetBehaviour<PopupEnterState>().StateExit = callback;
+        // The end of the enter state lets clicks through.
+        Animator.GetBehaviour<PopupEnterState>().StateExit = callback + OnEnterAnimationFinish;
         Animator.Play("Popup_Enter");
         // Update(0) applies the new state at once, so the animation starts this frame.
         Animator.Update(0);

@@ -747,6 +747,8 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
             // The task id is whatever follows the prefix, so only keys made by StartQuestTimer are
             // expected here. Any other key with the prefix throws on parse.
             int taskId = int.Parse(subscribeKey.Replace(TimedTaskPrefix, string.Empty));
+            // The task is timed up before anyone is told.
+            GetActiveQuests(q => q.IsRunning()).SelectMany(q => q.ActiveTaskList).Where(t => t.TaskId == taskId).ToList().ForEach(RefreshTimedTaskStatus);
             if (OnTimedTaskComplete != null)
                 OnTimedTaskComplete(taskId);
             StoryTask st = StoryTasks.getStoryTaskByTaskId(taskId);

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Blank
     {
-        private const int MaxDepth = 3;
+        private const int MaxDepth = 5;
 
         public static void Fill(object target, int depth)
         {
@@ -23,12 +23,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Adds count blank entries to a list of references, as a prefab's view file asks.</summary>
-        public static void FillList(Component owner, string field, int count)
+        /// <summary>Adds count blank entries to a list of references, as a prefab's view file asks, then one
+        /// of each of the given kinds, named after its kind, as parts of the prefab itself.</summary>
+        public static void FillList(Component owner, string field, int count, Type[] kinds)
         {
             var f = Serialization.Fields(owner.GetType()).First(x => x.Name == field);
             var list = (IList)f.GetValue(owner);
             for (int i = 0; i < count; i++) list.Add(Make(Serialization.ElementType(f.FieldType), field + i, owner, 1));
+            foreach (var kind in kinds) list.Add(Make(kind, kind.Name, owner, 0));
         }
 
         private static object Make(Type type, string name, object owner, int depth)
@@ -54,6 +56,10 @@ namespace UnityEngine
                 if (holder == null) return null;
                 // A field named as a prefab or template holds an asset to copy, not a part of the object.
                 bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
+                // A reference to a kind of object the holder sits in is that object, as in a prefab.
+                if (!isAsset && !Serialization.IsEngineType(type))
+                    for (var t = holder.transform; t != null; t = t.parent)
+                        if (t.gameObject.ComponentList.FirstOrDefault(type.IsInstanceOfType) is Component up) return up;
                 var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle);
                 child.MakeBlank();
                 if (!isAsset) child.transform.SetParentInternal(holder.transform);

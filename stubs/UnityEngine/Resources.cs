@@ -94,8 +94,8 @@ namespace UnityEngine
         }
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
-        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n}]}) names them, in the
-        /// plainest form of the prefab.</summary>
+        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n, "Kinds": ["TypeName", ...]}]})
+        /// names them, in the plainest form of the prefab.</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -104,10 +104,10 @@ namespace UnityEngine
             Cache[key] = prefab;
             if (file == null || !file.EndsWith(".prefab.json", StringComparison.Ordinal)) return prefab;
             var view = JsonUtility.FromJson<PrefabView>(File.ReadAllText(file));
-            var components = view.Components.Select(typeName =>
-                Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null))).ToList();
+            Func<string, Type> kind = typeName => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            var components = view.Components.Select(typeName => Engine.AddBlank(prefab, kind(typeName))).ToList();
             foreach (var list in view.Lists)
-                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Field)), list.Field, list.Count);
+                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Field)), list.Field, list.Count, list.Kinds.Select(kind).ToArray());
             return prefab;
         }
 
@@ -124,6 +124,7 @@ namespace UnityEngine
         {
             public string Field;
             public int Count;
+            public List<string> Kinds = new List<string>();
         }
 
         internal static string FindFile(string root, string path)

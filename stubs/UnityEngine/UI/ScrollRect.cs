@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI.ScrollRect: keeps its content and scroll position; no scrolling is simulated.
+// Stand-in for UnityEngine.UI.ScrollRect: keeps its content and scroll position; no scrolling is simulated. A
+// blank one holds a blank content object, as the scroll view it stands for does.
 using System;
 using UnityEngine.Events;
 
@@ -20,6 +21,15 @@ namespace UnityEngine.UI
         {
             get { return _normalizedPosition; }
             set { if (_normalizedPosition == value) return; _normalizedPosition = value; onValueChanged.Invoke(value); }
+        }
+
+        private void Awake()
+        {
+            if (content != null || !gameObject.IsBlank) return;
+            var go = new GameObject("Content", gameObject.SceneHandle);
+            go.MakeBlank();
+            go.transform.SetParentInternal(transform);
+            content = (RectTransform)go.transform;
         }
 
         public float horizontalNormalizedPosition

@@ -2,8 +2,8 @@ namespace com.calnero.core.objective
 {
     /// <summary>
     /// Where a task stands: started, ready to complete, counting down or timed up (timed tasks),
-    /// done by the player, and closed. IN_PROGRESS and WAITING_FOR_COLLECT are the timed-task marker
-    /// states the map indicator shows.
+    /// done by the player, and closed. The map indicator names the two timed states by what it
+    /// shows: IN_PROGRESS while counting down, WAITING_FOR_COLLECT once the time is up.
     /// </summary>
     public enum TaskState
     {
@@ -13,7 +13,7 @@ namespace com.calnero.core.objective
         Timeup,
         Done,
         TaskCompleted,
-        IN_PROGRESS,
-        WAITING_FOR_COLLECT
+        IN_PROGRESS = Countdown,
+        WAITING_FOR_COLLECT = Timeup
     }
 }

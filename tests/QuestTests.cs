@@ -113,6 +113,7 @@ namespace Game.Tests
             Assert.Equal(TaskState.Timeup, task.State);
             Assert.True(Part(marker, "Completed").gameObject.activeSelf);
             Assert.False(Part(marker, "Countdown").gameObject.activeSelf);
+            run.NoErrors();
 
             run = new GameRun().ToMainScene();
             task = StartTimedTask(run);
@@ -121,7 +122,7 @@ namespace Game.Tests
             int coins = inventory.GetValue(ExchangeType.Score, ScoreType.Coin);
             Tap(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
             Assert.Equal(TaskState.Done, task.State);
-            Assert.False(popups.IsOpen<TimedTaskPopup>());
+            Assert.False(Project<PopupManager>().IsOpen<TimedTaskPopup>());
             Assert.Equal(coins, inventory.GetValue(ExchangeType.Score, ScoreType.Coin));
             run.NoErrors();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using com.calnero.pooling;
 using com.calnero.managers.exchangeManager;
 using com.calnero.sounds;
 using com.calnero.localization.ui;
@@ -81,7 +80,8 @@ public class EpisodeCompletePopup : BasePopup, IPointerClickHandler
 
     public override void PlayShowAnimation(System.Action callback = null)
     {
-        Animator.GetBehaviour<PopupEnterState>().StateExit = callback;
+        // The end of the enter state lets clicks through.
+        Animator.GetBehaviour<PopupEnterState>().StateExit = callback + OnEnterAnimationFinish;
         Animator.Play("Popup_Enter");
         // Update(0) applies the new state at once, so the animation starts this frame.
         Animator.Update(0);

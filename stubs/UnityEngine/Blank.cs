@@ -23,12 +23,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Adds count blank entries to a list of references, as a prefab's view file asks.</summary>
-        public static void FillList(Component owner, string field, int count)
+        /// <summary>Adds count blank entries to a list of references, as a prefab's view file asks, then one
+        /// of each of the given kinds, named after its kind, as parts of the prefab itself.</summary>
+        public static void FillList(Component owner, string field, int count, Type[] kinds)
         {
             var f = Serialization.Fields(owner.GetType()).First(x => x.Name == field);
             var list = (IList)f.GetValue(owner);
             for (int i = 0; i < count; i++) list.Add(Make(Serialization.ElementType(f.FieldType), field + i, owner, 1));
+            foreach (var kind in kinds) list.Add(Make(kind, kind.Name, owner, 0));
         }
 
         private static object Make(Type type, string name, object owner, int depth)
@@ -52,14 +54,14 @@ namespace UnityEngine
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 if (holder == null) return null;
+                // A field named as a prefab or template holds an asset to copy, not a part of the object.
+                bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
                 // A reference to one of the game's own parts that the object, or one it sits under, already
                 // holds points at that part, as the scene or prefab would.
-                if (!Serialization.IsEngineType(type))
+                if (!isAsset && !Serialization.IsEngineType(type))
                     for (var t = holder.transform; t != null; t = t.parent)
                         foreach (var part in t.gameObject.ComponentList)
                             if (part != owner && type.IsInstanceOfType(part)) return part;
-                // A field named as a prefab or template holds an asset to copy, not a part of the object.
-                bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
                 var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle);
                 child.MakeBlank();
                 if (!isAsset) child.transform.SetParentInternal(holder.transform);
@@ -70,7 +72,6 @@ namespace UnityEngine
                 // Values that a prefab or object sets on its component, where it sets any, are in Resources/Views/<type>.json.
                 var values = Resources.Load<TextAsset>("Views/" + type.Name);
                 if (values != null) JsonUtility.FromJsonOverwrite(values.text, c);
-                if (c is UI.ScrollRect scroll) scroll.content = (RectTransform)Make(typeof(RectTransform), "Content", c, depth + 1);
                 return type == typeof(RectTransform) ? child.transform : c;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))

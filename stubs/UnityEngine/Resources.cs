@@ -96,9 +96,9 @@ namespace UnityEngine
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
         /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
-        /// the values a component's fields hold may follow under its type name, the number of blank entries of
-        /// a list of references under "Lists", and the views of the children the code looks for by name under
-        /// "Children".</summary>
+        /// the values a component's fields hold may follow under its type name, the blank entries of a list of
+        /// references under "Lists" (their number, or the kind of each), and the views of the children the code
+        /// looks for by name under "Children".</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -110,17 +110,28 @@ namespace UnityEngine
             return prefab;
         }
 
+        private static Type Kind(string typeName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+        }
+
         private static void ApplyView(GameObject go, JObject view)
         {
             var components = new List<Component>();
             foreach (var typeName in view["Components"].ToObject<List<string>>())
             {
-                var c = Engine.AddBlank(go, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+                var c = Engine.AddBlank(go, Kind(typeName));
                 if (view[typeName] != null) JsonUtility.FromJsonOverwrite(view[typeName].ToString(), c);
                 components.Add(c);
             }
             foreach (var list in (view["Lists"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Name)), list.Name, (int)list.Value);
+            {
+                var owner = components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Name));
+                if (list.Value is JArray kinds)
+                    Blank.FillList(owner, list.Name, 0, kinds.Select(k => Kind((string)k)).ToArray());
+                else
+                    Blank.FillList(owner, list.Name, (int)list.Value, new Type[0]);
+            }
             foreach (var child in (view["Children"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
             {
                 var childObject = new GameObject(child.Name, 0);

@@ -384,5 +384,19 @@ namespace Game.Tests
             Assert.Null(Said(meg));
             run.NoErrors();
         }
+
+        [Fact]
+        public void FoodUnlockOpensTheCookbookAndUnlocksTheFoodWhenItCloses()
+        {
+            var run = AtRest();
+            var c = Play("Cafe_Food");
+            run.Frames(2);
+            Assert.True(Project<PopupManager>().IsOpen<TasksPopup>());
+            Assert.False(Project<FoodManager>().IsUnlocked(2));
+            Project<PopupManager>().Hide<TasksPopup>();
+            Done(run, c, 1);
+            Assert.True(Project<FoodManager>().IsUnlocked(2));
+            run.NoErrors();
+        }
     }
 }

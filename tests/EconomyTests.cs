@@ -189,5 +189,34 @@ namespace Game.Tests
             Assert.False(Project<PopupManager>().IsOpen<JackpotPopup>());
             run.NoErrors();
         }
+
+        [Fact]
+        public void TheLivesPopupShowsTheLivesAndAtZeroRefillsThroughTheInventoryOrOpensTheBank()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var lives = Project<LifeManager>();
+            lives.SpendLife(2, 0);
+            var popups = Project<PopupManager>();
+            var popup = popups.Show<LivesPopup>();
+            run.Frames(1);
+            Assert.Equal("3", popup.transform.Find("Life").GetComponent<TextMeshProUGUI>().text);
+            Assert.StartsWith("29:5", popup.transform.Find("Time").GetComponent<TextMeshProUGUI>().text);
+            var refill = popup.transform.Find("RefillButton").GetComponent<Button>();
+            Assert.False(refill.gameObject.activeSelf);
+
+            lives.SpendLife(3, 0);
+            Assert.True(refill.gameObject.activeSelf);
+            Assert.Equal("900", popup.transform.Find("RefillCost").GetComponent<TextMeshProUGUI>().text);
+            refill.onClick.Invoke();
+            run.Frames(2);
+            Assert.True(popups.IsOpen<BankPopup>());
+            popups.Hide<BankPopup>();
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 1000), 0);
+            var coins = Coins();
+            refill.onClick.Invoke();
+            Assert.Equal(coins - 900, Coins());
+            Assert.Equal(5, lives.GetLife());
+            Assert.False(popups.IsOpen<LivesPopup>());
+        }
     }
 }

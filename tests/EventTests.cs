@@ -120,5 +120,23 @@ namespace Game.Tests
         }
 
         private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
+
+        [Fact]
+        public void TheDeliveryEventPopupShowsTheBadgesAndPlayOpensTheLevel()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.DeliveryEventBadge, 12), 0);
+            var popups = Project<PopupManager>();
+            var popup = popups.Show<DeliveryEventPopup>();
+            run.Frames(1);
+            Assert.Equal("12/30", Part(popup.eventArea, "BadgeText").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.True(Part(popup.eventArea, "BronzeReached").activeSelf);
+            Assert.False(Part(popup.eventArea, "SilverReached").activeSelf);
+            popup.OnPlayButtonClick();
+            run.Frames(2);
+            Assert.False(popups.IsOpen<DeliveryEventPopup>());
+            Assert.True(popups.IsOpen<Match3.LevelEnterPopup>());
+            run.NoErrors();
+        }
     }
 }

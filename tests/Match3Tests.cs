@@ -264,5 +264,36 @@ namespace Game.Tests
             run.Until(() => !Match3TutorialManager.Instance.HasTutorial());
             run.NoErrors();
         }
+
+        [Fact]
+        public void NoStarAndNoLevelPopupsPlayOrCloseAsTheLevelAndLivesAllow()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var popups = Project<PopupManager>();
+            void Tap(BasePopup popup, string button)
+            {
+                run.Frames(1);
+                popup.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                run.Frames(2);
+            }
+
+            Tap(popups.Show<NoStarPopup>(), "CloseButton");
+            Assert.True(popups.IsOpen<TasksPopup>());
+            popups.Hide<TasksPopup>();
+            Tap(popups.Show<NoStarPopup>(), "PlayButton");
+            Assert.True(popups.IsOpen<LevelEnterPopup>());
+            popups.Hide<LevelEnterPopup>();
+
+            Project<LifeManager>().SpendLife(5, 0);
+            Tap(popups.Show<NoLevelPopup>(), "PlayButton");
+            Assert.True(popups.IsOpen<LivesPopup>());
+            popups.Hide<LivesPopup>();
+            Project<MockScoreManager>().SetLevelCheat(4);
+            Tap(popups.Show<NoStarPopup>(), "PlayButton");
+            Assert.True(popups.IsOpen<NoLevelPopup>());
+            Tap(Object.FindObjectOfType<NoLevelPopup>(), "OkButton");
+            Assert.False(popups.IsAnyPopupOpen());
+            run.NoErrors();
+        }
     }
 }

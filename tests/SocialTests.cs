@@ -262,5 +262,21 @@ namespace Game.Tests
             Assert.Equal(Project<ZendeskManager>().UpdateCount.ToString(), Part(settings, "NewCommentText").GetComponent<TMPro.TextMeshProUGUI>().text);
             run.NoErrors();
         }
+
+        [Fact]
+        public void TheFriendsTabListsTheFriendsAndThePlayerByLevel()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            try
+            {
+                WithFriends(3, 7);
+                Project<PopupManager>().Show<TasksPopup>(new TasksPopupData("FriendsTab"));
+                run.Frames(2);
+                var levels = Object.FindObjectsOfType<TaskFriendItem>().Select(item => Part(item, "LevelText").GetComponent<TMPro.TextMeshProUGUI>().text);
+                Assert.Equal(new[] { "7", "3", "1" }, levels);
+                run.NoErrors();
+            }
+            finally { FB.LogIn(null); }
+        }
     }
 }

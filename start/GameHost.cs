@@ -37,7 +37,7 @@ namespace Start
             public SceneRoot[] Roots = new SceneRoot[0];
         }
 
-        /// <summary>The match-3 scene's managers, each on its own root object, reached through their Instance.</summary>
+        /// <summary>The match-3 scene's managers, goal icons and board background, each on its own root object.</summary>
         private static readonly Type[] Match3Managers =
         {
             typeof(StateManager), typeof(BoardManager), typeof(LimitManager), typeof(TargetManager), typeof(DropManager),
@@ -46,6 +46,7 @@ namespace Start
             typeof(BowlManager), typeof(PowerUpManager), typeof(ShuffleManager), typeof(HintManager), typeof(BoosterManager),
             typeof(PlayerControlManager), typeof(Match3TutorialManager), typeof(AnimationTracker), typeof(PoolManager),
             typeof(AutoPlayManager), typeof(MetricsManager), typeof(DebugManager), typeof(Match3SoundManager),
+            typeof(TargetSprites), typeof(Match3BackgroundComponent),
         };
 
         /// <summary>For each scene name the code loads, its scene installers and root objects.</summary>

@@ -6,7 +6,9 @@ namespace Match3
     /// <summary>
     /// Blocks on the board, keyed by their anchor square. Cupcake, pie and smoothie blocks fill
     /// two by two squares, which get placeholder obstacles; table cloths lie under the drops of
-    /// their rectangle.
+    /// their rectangle. A block takes every hit on its squares: a hit wears a cupcake or pie down
+    /// by one toward its goal (a smoothie only by drops of its colours), and a worn out block
+    /// leaves its squares free.
     /// </summary>
     public class BlockManager : MonoBehaviour
     {
@@ -35,6 +37,61 @@ namespace Match3
                 ObstacleManager.Instance.CreateObstacleModel(covered.squareModel, ObstacleType.BlockPlaceholder);
             }
             return blockModel;
+        }
+
+        public BlockModel GetBlock(SquarePosition position)
+        {
+            foreach (BlockModel blockModel in blockModels.Values)
+            {
+                if (blockModel.positions.Contains(position))
+                {
+                    return blockModel;
+                }
+            }
+            return null;
+        }
+
+        public TargetType GetTargetTypeForBlock(BlockType blockType)
+        {
+            switch (blockType)
+            {
+                case BlockType.CupcakeBlock:
+                    return TargetType.Cupcake;
+                case BlockType.PieBlock:
+                    return TargetType.Pie;
+                case BlockType.SmoothieBlock:
+                    return TargetType.Smoothie;
+                default:
+                    return TargetType.None;
+            }
+        }
+
+        /// <summary>
+        /// Failure when no block takes hits on the square (table cloths lie under the drops).
+        /// </summary>
+        public TaskStatus DecreaseBlockDurability(SquarePosition position, TriggerSource source, int sourceId, DropType sourceType)
+        {
+            BlockModel blockModel = GetBlock(position);
+            if (blockModel == null || blockModel.type == BlockType.TableClothBlock)
+            {
+                return TaskStatus.Failure;
+            }
+
+            SmoothieBlockModel smoothie = blockModel as SmoothieBlockModel;
+            if (blockModel.durability > 0 && (smoothie == null || smoothie.ContainsType(sourceType)))
+            {
+                blockModel.durability--;
+                TargetType targetType = GetTargetTypeForBlock(blockModel.type);
+                if (TargetManager.Instance.CanAdd(targetType))
+                {
+                    TargetManager.Instance.CommitTarget(targetType, 1);
+                }
+                if (blockModel.durability == 0)
+                {
+                    blockModel.positions.ForEach(ObstacleManager.Instance.RemoveObstacle);
+                }
+            }
+            return TaskStatus.Success;
         }
 
         public BlockModel CreateTableClothBlockModel(TableClothData tableClothData)
@@ -74,7 +131,7 @@ namespace Match3
 
         private BlockModel CreateModel(BlockType blockType, SquarePosition position, int width, int height, int durability)
         {
-            BlockModel blockModel = new BlockModel();
+            BlockModel blockModel = blockType == BlockType.SmoothieBlock ? new SmoothieBlockModel() : new BlockModel();
             blockModel.type = blockType;
             blockModel.mainPosition = position;
             blockModel.durability = durability;

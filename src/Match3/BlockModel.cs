@@ -13,5 +13,13 @@ namespace Match3
         public List<SquarePosition> positions = new List<SquarePosition>();
         public int durability;
         public List<DropType> dropTypes;
+
+        /// <summary>
+        /// Hits the block can still take; each hit is committed to its goal as it lands.
+        /// </summary>
+        public int GetCommitedDurability()
+        {
+            return durability;
+        }
     }
 }

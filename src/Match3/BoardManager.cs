@@ -29,7 +29,7 @@ namespace Match3
 
         private LevelModel levelModel;
         private readonly Dictionary<SquarePosition, HashSet<string>> locks = new Dictionary<SquarePosition, HashSet<string>>();
-        private readonly List<GameObject> squareViews = new List<GameObject>();
+        private readonly Dictionary<SquarePosition, GameObject> squareViews = new Dictionary<SquarePosition, GameObject>();
 
         void Awake()
         {
@@ -53,7 +53,7 @@ namespace Match3
                 {
                     GameObject squareView = TrashMan.spawn(squarePrefab, SquarePositionToRealGlobalPosition(squareModel.pos), Quaternion.identity);
                     squareView.transform.SetParent(squaresRoot);
-                    squareViews.Add(squareView);
+                    squareViews.Add(squareModel.pos, squareView);
                 }
             }
         }
@@ -71,6 +71,29 @@ namespace Match3
             Vector2 offset = new Vector2((position.col - (levelModel.width - 1) / 2f) * SquareSize,
                 (position.row - (levelModel.height - 1) / 2f) * SquareSize);
             return (Vector2) Match3Roots.position + offset;
+        }
+
+        /// <summary>
+        /// The square under a world position.
+        /// </summary>
+        public SquarePosition RealPositionToSquarePosition(Vector3 position)
+        {
+            Vector2 offset = (Vector2) (position - Match3Roots.position) / SquareSize;
+            return SquarePosition.New(Mathf.RoundToInt(offset.x + (levelModel.width - 1) / 2f),
+                Mathf.RoundToInt(offset.y + (levelModel.height - 1) / 2f));
+        }
+
+        /// <summary>
+        /// Bumps the square's view, as a blast on it does.
+        /// </summary>
+        public void AnimateSquareView(SquarePosition position)
+        {
+            GameObject squareView;
+            if (squareViews.TryGetValue(position, out squareView))
+            {
+                squareView.transform.DOKill(true);
+                squareView.transform.DOScale(1.1f, 0.1f).SetLoops(2, LoopType.Yoyo);
+            }
         }
 
         /// <summary>
@@ -129,6 +152,16 @@ namespace Match3
             locks[position].Add(key);
         }
 
+        public void LockSquares(List<SquarePosition> positions, string key)
+        {
+            positions.ForEach(p => LockSquare(p, key));
+        }
+
+        public void UnlockSquares(List<SquarePosition> positions, string key)
+        {
+            positions.ForEach(p => UnlockSquare(p, key));
+        }
+
         public void UnlockSquare(SquarePosition position, string key)
         {
             if (locks.ContainsKey(position))
@@ -144,7 +177,7 @@ namespace Match3
 
         public void Clear()
         {
-            foreach (GameObject squareView in squareViews)
+            foreach (GameObject squareView in squareViews.Values)
             {
                 TrashMan.despawn(squareView);
             }

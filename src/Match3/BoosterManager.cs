@@ -25,6 +25,8 @@ namespace Match3
 
         public GameObject hammerHint;
         public GameObject rainbowHammerHint;
+        public BoosterItem hammerUIitem;
+        public BoosterItem rainbowHammerUIitem;
 
         private BoosterSelections selectedBoosters = new BoosterSelections();
         private int activationMove;
@@ -42,6 +44,8 @@ namespace Match3
             this.selectedBoosters = selectedBoosters;
             activationMove = levelModel.activateBoostersAt;
             madeMoves = 0;
+            hammerUIitem.SetType(BoosterType.Hammer);
+            rainbowHammerUIitem.SetType(BoosterType.RainbowHammer);
         }
 
         public int GetBoosterActivationMove()
@@ -132,6 +136,14 @@ namespace Match3
             }
         }
 
+        /// <summary>
+        /// A level started with the double planes booster sends every plane twice.
+        /// </summary>
+        public bool IsDoublePlaneActive()
+        {
+            return selectedBoosters.selections.Contains(BoosterType.DoublePlanes);
+        }
+
         public void SetHammerSelection(bool selected)
         {
             hammerSelected = selected;
@@ -160,6 +172,7 @@ namespace Match3
             PowerUpManager.Instance.HitSquare(position, TriggerSource.Hammer);
             FinishHammer(BoosterType.Hammer);
             hammerSelected = false;
+            hammerUIitem.ResetView();
         }
 
         /// <summary>
@@ -180,6 +193,7 @@ namespace Match3
             }
             FinishHammer(BoosterType.RainbowHammer);
             rainbowHammerSelected = false;
+            rainbowHammerUIitem.ResetView();
         }
 
         public void ShowHammerHint()

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Match3
 {
     /// <summary>
-    /// Bowls open (Bowl1) when hit and close again (Bowl2) on the player's next move.
+    /// Bowls open (Bowl1) when hit and close again (Bowl2) soon after the player's next move.
     /// </summary>
     public class BowlManager : MonoBehaviour
     {
@@ -29,22 +29,16 @@ namespace Match3
         }
 
         /// <summary>
-        /// Closes every bowl still open on the board.
+        /// Tells every bowl on the board about the move; an open bowl closes soon after.
         /// </summary>
         public void RegisterMove()
         {
             foreach (SquarePosition position in bowlPositions)
             {
                 ObstacleModel bowl = ObstacleManager.Instance.GetPriorObstacle(position);
-                if (bowl != null && bowl.type == ObstacleType.Bowl1)
+                if (bowl != null && bowl.type.GetBaseType() == ObstacleType.Bowl1)
                 {
-                    ObstacleModel closedBowl = ObstacleModelFactory.Create(ObstacleType.Bowl2, position);
-                    ObstacleController controller = ContainerManager.Instance.GetContainerController(position).obstacleControllers[bowl];
-                    controller.SetModel(closedBowl);
-                    controller.UpdateView();
-                    ContainerManager.Instance.GetContainerController(position).obstacleControllers.Remove(bowl);
-                    ContainerManager.Instance.GetContainerController(position).obstacleControllers.Add(closedBowl, controller);
-                    position.squareModel.container.ReplaceObstacleModel(bowl, closedBowl);
+                    ((BowlObstacleController) ContainerManager.Instance.GetContainerController(position).obstacleControllers[bowl]).RegisterMove();
                 }
             }
         }

@@ -36,10 +36,30 @@ namespace Match3
             contentRoot.DOScale(1.1f, 0.4f).SetLoops(-1, LoopType.Yoyo);
         }
 
+        /// <summary>
+        /// Wobbles the container under a tapped layer of honey.
+        /// </summary>
+        public void AnimateHoneyClick()
+        {
+            ResetAnimation();
+            contentRoot.DOScale(0.9f, 0.1f).SetLoops(2, LoopType.Yoyo);
+        }
+
+        /// <summary>
+        /// Pushes the content away from a blast at center and back.
+        /// </summary>
+        public void AnimateShakeAway(SquarePosition center, SquarePosition self, ContainerShakeAwayParameters parameters, Vector3 offset)
+        {
+            ResetAnimation();
+            Vector3 direction = new Vector3(self.col - center.col, self.row - center.row, 0f).normalized;
+            contentRoot.DOMove(contentRoot.position + offset + direction * parameters.strength, parameters.duration).SetLoops(2, LoopType.Yoyo);
+        }
+
         public void ResetAnimation()
         {
             contentRoot.DOKill();
             contentRoot.localScale = Vector3.one;
+            contentRoot.localPosition = Vector3.zero;
         }
 
         /// <summary>

@@ -37,6 +37,15 @@ namespace Match3
         }
 
         /// <summary>
+        /// Carpet spreads under a square unless an obstacle that hides its drop lies on top.
+        /// </summary>
+        public bool AllowCarpetSpread()
+        {
+            ObstacleModel top = GetPriorObstacle();
+            return top == null || top.allowMatch;
+        }
+
+        /// <summary>
         /// The top obstacle, which takes the next hit; null when there is none.
         /// </summary>
         public ObstacleModel GetPriorObstacle()

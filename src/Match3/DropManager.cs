@@ -17,6 +17,10 @@ namespace Match3
         public static DropManager Instance;
 
         public GameObject dropPrefab;
+        /// <summary>
+        /// Icons of the collectables flying to the goal panel.
+        /// </summary>
+        public Sprite iceCreamTweenSprite, iceCreamSpecialTweenSprite, almondTweenSprite;
 
         void Awake()
         {

@@ -65,6 +65,39 @@ namespace Match3
             return iceObstacles.TryGetValue(position, out iceModel) ? iceModel : null;
         }
 
+        /// <summary>
+        /// A hit the ice accepts wears it down a stage; the last stage goes, counting toward the
+        /// biscuit goal, and the gnome shows once no ice covers it.
+        /// </summary>
+        public void DecreaseIceDurability(SquarePosition position, TriggerSource source, int sourceId, DropType sourceType)
+        {
+            ObstacleModel iceModel = GetIceObstacle(position);
+            if (iceModel == null || !(iceModel.CheckTriggerSource(source) || source == TriggerSource.Hammer))
+            {
+                return;
+            }
+
+            ObstacleController controller = iceControllers[position];
+            if (iceModel.durability == 1)
+            {
+                iceObstacles.Remove(position);
+                iceControllers.Remove(position);
+                TrashMan.despawn(controller.gameObject);
+                LimitManager.Instance.DeleteFromCounter(iceModel.type);
+                if (TargetManager.Instance.CanAdd(TargetType.Biscuit))
+                {
+                    TargetManager.Instance.CommitTarget(TargetType.Biscuit, 1);
+                }
+                CheckGnomeView(position);
+            }
+            else
+            {
+                iceObstacles[position] = ObstacleModelFactory.Create(iceModel.decreasedType, position);
+                controller.SetModel(iceObstacles[position]);
+                controller.UpdateView();
+            }
+        }
+
         public bool ContainsGnome(SquarePosition position)
         {
             return FindGnomeAt(position) != null;

@@ -1,17 +1,21 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Match3
 {
     /// <summary>
-    /// Refills the board after drops are collected: drops fall straight down into empty squares
-    /// below them (holes are skipped, obstacles stop the fall), slide in diagonally under
-    /// obstacles, and spawn squares take new drops. Gravity only runs while a level is set up.
+    /// Refills the board after drops are collected, along the paths GravityPathSearcher finds:
+    /// free drops fall straight down as far as they can (or one step aside under an obstacle),
+    /// then each empty square takes the piece or spawn that reaches it, through portals too.
+    /// Walls stop a fall. Gravity only runs while a level is set up and it is not held off.
     /// </summary>
     public class GravityManager : MonoBehaviour
     {
         public static GravityManager Instance;
 
+        private readonly GravityPathSearcher searcher = new GravityPathSearcher();
         private bool active;
+        private bool enabledGravity = true;
 
         void Awake()
         {
@@ -21,19 +25,40 @@ namespace Match3
         public void Init()
         {
             active = true;
+            enabledGravity = true;
         }
 
         /// <summary>
-        /// Drops fall and spawn until nothing more can move; when nothing falls straight down, a drop
-        /// beside and above an open square slides into it, so squares below obstacles fill too.
+        /// Drops fall and spawn until nothing more can move.
         /// </summary>
         public void Fill()
         {
-            bool moved = active;
+            bool moved = active && enabledGravity;
             while (moved)
             {
-                moved = FallStraight() || SlideDiagonally();
+                moved = FallMovables() || FillEmpty();
             }
+        }
+
+        public void CheckSquareGravity(SquarePosition position)
+        {
+            Fill();
+        }
+
+        public void CheckSquareGravities(List<SquarePosition> positions)
+        {
+            Fill();
+        }
+
+        public void DisableGravity()
+        {
+            enabledGravity = false;
+        }
+
+        public void EnableGravity()
+        {
+            enabledGravity = true;
+            Fill();
         }
 
         public void Clear()
@@ -41,86 +66,54 @@ namespace Match3
             active = false;
         }
 
-        private static bool FallStraight()
+        private bool FallMovables()
         {
             bool moved = false;
             foreach (SquareModel square in BoardManager.Instance)
             {
-                if (!IsOpen(square))
+                if (square.CanMove() && !BoardManager.Instance.IsLocked(square.pos))
                 {
-                    continue;
-                }
-
-                SquareModel above = FindFallingDrop(square.pos);
-                if (above != null)
-                {
-                    DropManager.Instance.MoveDrop(above.pos, square.pos);
-                    moved = true;
-                }
-                else if (square.isSpawnPoint)
-                {
-                    DropManager.Instance.SpawnDrop(square, SpawnManager.Instance.GetNextDropType(square));
-                    moved = true;
+                    GravityPath path = searcher.FindPathForMovable(square.pos);
+                    if (path != null)
+                    {
+                        DropManager.Instance.MoveDrop(path.from, path.to);
+                        moved = true;
+                    }
                 }
             }
             return moved;
         }
 
         /// <summary>
-        /// Moves one free drop from the upper left or upper right into an open square.
+        /// Fills the lowest empty square that a piece or a spawn square reaches; an empty spawn
+        /// square takes a new drop itself.
         /// </summary>
-        private static bool SlideDiagonally()
+        private bool FillEmpty()
         {
             foreach (SquareModel square in BoardManager.Instance)
             {
-                if (!IsOpen(square))
+                if (square.type == SquareType.None || !square.IsEmpty() || BoardManager.Instance.IsLocked(square.pos))
                 {
                     continue;
                 }
 
-                foreach (SquarePosition side in new[] {SquarePosition.TopLeft, SquarePosition.TopRight})
+                SquarePosition source = square.isSpawnPoint ? square.pos : searcher.FindPathForEmpty(square.pos);
+                if (source == null || BoardManager.Instance.IsLocked(source))
                 {
-                    SquarePosition from = square.pos + side;
-                    if (BoardManager.Instance.ValidatePosition(from) && from.squareModel.HasDrop() &&
-                        !from.squareModel.HasObstacle() && !BoardManager.Instance.IsLocked(from))
-                    {
-                        DropManager.Instance.MoveDrop(from, square.pos);
-                        return true;
-                    }
+                    continue;
+                }
+                if (!source.squareModel.IsEmpty())
+                {
+                    DropManager.Instance.MoveDrop(source, square.pos);
+                    return true;
+                }
+                if (SpawnManager.Instance.IsSpawnEnabled())
+                {
+                    DropManager.Instance.SpawnDrop(square, SpawnManager.Instance.GetNextDropType(source.squareModel));
+                    return true;
                 }
             }
             return false;
-        }
-
-        private static bool IsOpen(SquareModel square)
-        {
-            return square.type != SquareType.None && !square.HasDrop() && !square.HasObstacle() &&
-                   !BoardManager.Instance.IsLocked(square.pos);
-        }
-
-        /// <summary>
-        /// The nearest drop above the square that is free to fall into it, or null.
-        /// </summary>
-        private static SquareModel FindFallingDrop(SquarePosition position)
-        {
-            for (SquarePosition above = position + SquarePosition.Up; above.squareModel != null; above = above + SquarePosition.Up)
-            {
-                SquareModel square = above.squareModel;
-                if (square.type == SquareType.None)
-                {
-                    continue;
-                }
-                if (!BoardManager.Instance.ValidatePosition(above) || square.HasObstacle() || BoardManager.Instance.IsLocked(above))
-                {
-                    return null;
-                }
-                if (square.HasDrop())
-                {
-                    return square;
-                }
-            }
-
-            return null;
         }
     }
 }

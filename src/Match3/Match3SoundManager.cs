@@ -18,6 +18,11 @@ namespace Match3
             Instance = this;
         }
 
+        public bool IsSoundEnabled()
+        {
+            return _soundManager.SoundEnable;
+        }
+
         public void RegisterMove()
         {
             _soundManager.PlaySound("Match3Move");

@@ -1,3 +1,4 @@
+using System;
 using DG.Tweening;
 using UnityEngine;
 
@@ -5,14 +6,20 @@ namespace Match3
 {
     /// <summary>
     /// View of one obstacle model. The animator shows the stage (its state is named after the
-    /// obstacle type); lower rows draw over higher ones.
+    /// obstacle type); lower rows draw over higher ones. A hit plays the stage's clip, whose
+    /// events are sent at fixed points: nearEnd, then startFall (squares around may fill), then
+    /// the end.
     /// </summary>
     public class ObstacleController : MonoBehaviour
     {
         private const int SortingOrderBase = 100;
+        private const float NearEndTime = 0.25f;
+        private const float StartFallTime = 0.35f;
+        private const float CompleteTime = 0.5f;
 
         public Animator animator;
         public SpriteRenderer spriteRenderer;
+        public ObstacleView obstacleView;
 
         public ObstacleModel obstacleModel;
 
@@ -31,18 +38,50 @@ namespace Match3
             spriteRenderer.sortingOrder = SortingOrderBase - position.row;
         }
 
+        public virtual void Animate(Action nearEnd, Action startFall, Action onComplete)
+        {
+            Animate(nearEnd, startFall, onComplete, string.Empty);
+        }
+
+        /// <summary>
+        /// Plays the hit clip of the current stage (animationPart picks a variant of it), tracked
+        /// until it ends. At nearEnd the clip's release event reaches the animation components on
+        /// this object.
+        /// </summary>
+        protected void Animate(Action nearEnd, Action startFall, Action onComplete, string animationPart)
+        {
+            PrepareAnimation();
+            animator.Play(obstacleModel.type + animationPart, -1, 0f);
+            animator.Update(0f);
+
+            string key = AnimationTracker.Instance.RegisterAnimation(obstacleModel.position + " Obstacle " + obstacleModel.type);
+            DOVirtual.DelayedCall(NearEndTime, () =>
+            {
+                foreach (ObstacleAnimationComponent animationComponent in GetComponents<ObstacleAnimationComponent>())
+                {
+                    animationComponent.OnRelease();
+                }
+                nearEnd();
+            });
+            DOVirtual.DelayedCall(StartFallTime, () => startFall());
+            DOVirtual.DelayedCall(CompleteTime, () =>
+            {
+                AnimationTracker.Instance.UnregisterAnimation(key);
+                onComplete();
+            });
+        }
+
         /// <summary>
         /// Plays the hit and shows the lower stage set by SetModel.
         /// </summary>
         public void AnimateDecrease(SquarePosition position)
         {
-            animator.Play("Hit");
-            UpdateView();
+            Animate(UpdateView, () => { }, () => { });
         }
 
         /// <summary>
-        /// Takes the obstacle off its square, counting it toward its goal, then plays the destroy
-        /// animation, tracked until it ends, and returns the view to the pool.
+        /// Takes the obstacle off its square, counting it toward its goal, then plays its last
+        /// clip and returns the view to the pool.
         /// </summary>
         public void AnimateDestroy(SquarePosition position)
         {
@@ -56,26 +95,37 @@ namespace Match3
                 TargetManager.Instance.CommitTarget(targetType, 1);
             }
 
-            string key = AnimationTracker.Instance.RegisterAnimation(position + " ObstacleDestroy");
-            animator.Play("Destroy");
-            DOVirtual.DelayedCall(0.3f, () =>
-            {
-                AnimationTracker.Instance.UnregisterAnimation(key);
-                TrashMan.despawn(gameObject);
-            });
+            Animate(() => { }, () => { }, () => TrashMan.despawn(gameObject));
+        }
+
+        /// <summary>
+        /// Feedback for a tap on the obstacle.
+        /// </summary>
+        public void AnimateClick()
+        {
+            PrepareAnimation();
+            animator.Play(obstacleModel.type + "Click", -1, 0f);
+            animator.Update(0f);
         }
 
         public void AnimateHint()
         {
+            PrepareAnimation();
+            transform.DOScale(1.1f, 0.4f).SetLoops(-1, LoopType.Yoyo);
+        }
+
+        /// <summary>
+        /// Stops a running hint or shake so the next clip starts from rest.
+        /// </summary>
+        public void PrepareAnimation()
+        {
             transform.DOKill();
             transform.localScale = Vector3.one;
-            transform.DOScale(1.1f, 0.4f).SetLoops(-1, LoopType.Yoyo);
         }
 
         public void ResetAnimation()
         {
-            transform.DOKill();
-            transform.localScale = Vector3.one;
+            PrepareAnimation();
             UpdateView();
         }
     }

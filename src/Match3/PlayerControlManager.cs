@@ -73,8 +73,9 @@ namespace Match3
             }
 
             SwapDrops(position, target);
-            bool powerUpMove = PowerUpManager.Instance.IsPowerUp(position.squareModel.container.drop) ||
-                               PowerUpManager.Instance.IsPowerUp(target.squareModel.container.drop);
+            bool positionPowerUp = PowerUpManager.Instance.IsPowerUp(position.squareModel.container.drop);
+            bool targetPowerUp = PowerUpManager.Instance.IsPowerUp(target.squareModel.container.drop);
+            bool powerUpMove = positionPowerUp || targetPowerUp;
             List<SquarePosition> matchPositions = new List<SquarePosition>();
             if (!powerUpMove && MatchManager.Instance.FindMatch(position, matchPositions) == null &&
                 MatchManager.Instance.FindMatch(target, matchPositions) == null)
@@ -87,8 +88,15 @@ namespace Match3
             if (powerUpMove)
             {
                 MetricsManager.Instance.RecordComboUse();
-                PowerUpManager.Instance.UsePowerUp(position);
-                PowerUpManager.Instance.UsePowerUp(target);
+                if (positionPowerUp && targetPowerUp)
+                {
+                    PowerUpManager.Instance.UseCombo(position, target);
+                }
+                else
+                {
+                    PowerUpManager.Instance.UsePowerUp(position);
+                    PowerUpManager.Instance.UsePowerUp(target);
+                }
             }
             else
             {
@@ -151,8 +159,9 @@ namespace Match3
         }
 
         /// <summary>
-        /// Collects the match through the square: matched squares take a merge hit, obstacles next
-        /// to them a neighbour hit, and a big shape leaves its power-up on the square.
+        /// Collects the match through the square: matched squares take a merge hit, what lies next
+        /// to them a neighbour hit (not through walls), and a big shape leaves its power-up on the
+        /// square.
         /// </summary>
         private static void CollectMatch(SquarePosition position)
         {
@@ -163,18 +172,11 @@ namespace Match3
                 return;
             }
 
+            DropType dropType = position.squareModel.container.drop.type;
             foreach (SquarePosition matched in matchPositions)
             {
                 PowerUpManager.Instance.HitSquare(matched, TriggerSource.Merge);
-                foreach (SquarePosition direction in SquarePosition.FourNeighbours)
-                {
-                    SquarePosition neighbour = matched + direction;
-                    if (!matchPositions.Contains(neighbour) && BoardManager.Instance.ValidatePosition(neighbour) &&
-                        !WallManager.Instance.IsWallBlockingBetween(matched, neighbour))
-                    {
-                        ObstacleManager.Instance.DecreaseObstacleDurability(neighbour, TriggerSource.Neighbor, IdGenerator.Undefined);
-                    }
-                }
+                TriggerRouter.TriggerAround(matched, TriggerSource.Neighbor, dropType);
             }
 
             if (template.GetPowerUpType() != DropType.None && !position.squareModel.HasDrop())

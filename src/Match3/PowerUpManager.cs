@@ -6,14 +6,20 @@ namespace Match3
 {
     /// <summary>
     /// Sets off power-ups: a firework clears its row or column, a bomb the squares within two
-    /// steps, a plane its four neighbours and one random square, and a rainbow every drop of the
-    /// most common colour. Power-ups caught in the blast go off too; the board refills afterwards.
+    /// steps, a plane its four neighbours and the square that scores best as its target, and a
+    /// rainbow every drop of the most common colour. A plane swapped with another power-up takes
+    /// it along. Power-ups caught in the blast go off too; the board refills afterwards.
     /// </summary>
     public class PowerUpManager : MonoBehaviour
     {
         private const float BlastDelay = 0.2f;
 
         public static PowerUpManager Instance;
+
+        public PowerUpAnimationHelper powerUpAnimationHelper;
+        public readonly PlaneConsumer planeConsumer = new PlaneConsumer();
+        public readonly FireworkConsumer fireworkConsumer = new FireworkConsumer();
+        public readonly BombConsumer bombConsumer = new BombConsumer();
 
         void Awake()
         {
@@ -58,18 +64,88 @@ namespace Match3
         }
 
         /// <summary>
-        /// Hits one square: its top obstacle takes the hit, or else its drop is collected (a
-        /// power-up there goes off).
+        /// Two swapped power-ups: a plane takes the other one along (a firework or bomb goes off
+        /// where the plane lands, two planes send out more), other pairs go off one by one.
         /// </summary>
-        public void HitSquare(SquarePosition position, TriggerSource source)
+        public void UseCombo(SquarePosition position, SquarePosition target)
         {
-            if (!BoardManager.Instance.ValidatePosition(position) || BoardManager.Instance.IsLocked(position))
+            if (target.squareModel.container.drop.type == DropType.Plane)
             {
+                SquarePosition plane = target;
+                target = position;
+                position = plane;
+            }
+
+            DropType planeType = position.squareModel.container.drop.type;
+            DropType otherType = target.squareModel.container.drop.type;
+            if (planeType != DropType.Plane || otherType == DropType.Rainbow)
+            {
+                UsePowerUp(position);
+                UsePowerUp(target);
                 return;
             }
 
-            if (ObstacleManager.Instance.DecreaseObstacleDurability(position, source, IdGenerator.Undefined) == TriggerResult.Pass &&
-                position.squareModel.HasDrop())
+            DropManager.Instance.DestroyDrop(position);
+            DropManager.Instance.DestroyDrop(target);
+            if (otherType == DropType.Plane)
+            {
+                planeConsumer.ConsumePlanePlane(position, target, target);
+            }
+            else if (otherType == DropType.Bomb)
+            {
+                planeConsumer.ConsumePlaneBomb(position, target, target);
+            }
+            else
+            {
+                planeConsumer.ConsumePlaneFirework(position, target, otherType, target);
+            }
+        }
+
+        /// <summary>
+        /// Hits one square: whatever lies on it takes the hit (see TriggerRouter), or else its
+        /// drop is collected (a power-up there goes off). Locked squares are left alone.
+        /// </summary>
+        public void HitSquare(SquarePosition position, TriggerSource source)
+        {
+            if (BoardManager.Instance.ValidatePosition(position) && !BoardManager.Instance.IsLocked(position))
+            {
+                Hit(position, source);
+            }
+        }
+
+        /// <summary>
+        /// A hit of a blast that holds the square locked itself, counted at once.
+        /// </summary>
+        public void TriggerByPowerUp(int sourceId, SquarePosition position, DropType sourceType, string animationName, bool animate)
+        {
+            HitSquare(position, TriggerSource.PowerUp);
+            TargetManager.Instance.PushAllCommits();
+        }
+
+        /// <summary>
+        /// A plane's hit on a square of its blast or on its target, which the plane keeps locked
+        /// until then; the hit is counted at once.
+        /// </summary>
+        public void TriggerByPlane(int burstId, SquarePosition position, DropType sourceType, bool isTarget = false)
+        {
+            if (BoardManager.Instance.ValidatePosition(position))
+            {
+                Hit(position, TriggerSource.PowerUp);
+                TargetManager.Instance.PushAllCommits();
+            }
+        }
+
+        public void Clear()
+        {
+            StopAllCoroutines();
+            planeConsumer.Clear();
+        }
+
+        private void Hit(SquarePosition position, TriggerSource source)
+        {
+            bool covered = position.squareModel.HasObstacle();
+            TriggerRouter.Trigger(position, source);
+            if (!covered && position.squareModel.HasDrop())
             {
                 if (IsPowerUp(position.squareModel.container.drop))
                 {
@@ -82,11 +158,6 @@ namespace Match3
             }
         }
 
-        public void Clear()
-        {
-            StopAllCoroutines();
-        }
-
         private IEnumerator Blast(SquarePosition position)
         {
             DropType dropType = position.squareModel.container.drop.type;
@@ -95,70 +166,35 @@ namespace Match3
             yield return new WaitForSeconds(BlastDelay);
 
             BoardManager.Instance.UnlockSquare(position, key);
-            List<SquarePosition> targets = GetBlastPositions(position, dropType);
+            DropType rainbowColour = dropType == DropType.Rainbow ? GetMostCommonColour() : DropType.None;
             DropManager.Instance.DestroyDrop(position);
             MetricsManager.Instance.RecordPowerUpUse(dropType);
-            foreach (SquarePosition target in targets)
+            switch (dropType)
             {
-                HitSquare(target, TriggerSource.PowerUp);
+                case DropType.Plane:
+                    planeConsumer.ConsumePlane(position);
+                    break;
+                case DropType.Bomb:
+                    bombConsumer.ConsumeBomb(position);
+                    break;
+                case DropType.Rainbow:
+                    foreach (SquareModel square in BoardManager.Instance)
+                    {
+                        if (square.HasDrop() && square.container.drop.type == rainbowColour)
+                        {
+                            HitSquare(square.pos, TriggerSource.PowerUp);
+                        }
+                    }
+                    WallManager.Instance.TriggerBaseWallPositions(position);
+                    break;
+                default:
+                    fireworkConsumer.ConsumeFireworkPowerUp(position, dropType, false, false);
+                    break;
             }
-            WallManager.Instance.TriggerBaseWallPositions(position);
 
             AnimationTracker.Instance.UnregisterAnimation(key);
             TargetManager.Instance.PushAllCommits();
             GravityManager.Instance.Fill();
-        }
-
-        private static List<SquarePosition> GetBlastPositions(SquarePosition position, DropType dropType)
-        {
-            List<SquarePosition> positions = new List<SquarePosition>();
-            DropType rainbowColour = dropType == DropType.Rainbow ? GetMostCommonColour() : DropType.None;
-            foreach (SquareModel square in BoardManager.Instance)
-            {
-                SquarePosition pos = square.pos;
-                int dx = Mathf.Abs(pos.col - position.col);
-                int dy = Mathf.Abs(pos.row - position.row);
-                bool hit;
-                switch (dropType)
-                {
-                    case DropType.FireworkHorizontal:
-                        hit = dy == 0;
-                        break;
-                    case DropType.FireworkVertical:
-                        hit = dx == 0;
-                        break;
-                    case DropType.Bomb:
-                        hit = dx <= 2 && dy <= 2;
-                        break;
-                    case DropType.Plane:
-                        hit = dx + dy == 1;
-                        break;
-                    default:
-                        hit = square.HasDrop() && square.container.drop.type == rainbowColour;
-                        break;
-                }
-                if (hit && !pos.Equals(position))
-                {
-                    positions.Add(pos);
-                }
-            }
-
-            if (dropType == DropType.Plane)
-            {
-                List<SquarePosition> others = new List<SquarePosition>();
-                foreach (SquareModel square in BoardManager.Instance)
-                {
-                    if (square.HasDrop() && !positions.Contains(square.pos) && !square.pos.Equals(position))
-                    {
-                        others.Add(square.pos);
-                    }
-                }
-                if (others.Count > 0)
-                {
-                    positions.Add(others[Random.Range(0, others.Count)]);
-                }
-            }
-            return positions;
         }
 
         private static DropType GetMostCommonColour()

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 namespace Match3
@@ -11,9 +12,11 @@ namespace Match3
     public class ShuffleManager : MonoBehaviour
     {
         private const int MaxTries = 10;
-        private const float ShuffleDuration = 0.5f;
+        private const float StepDuration = 0.25f;
 
         public static ShuffleManager Instance;
+
+        public ShuffleCanvasAnimationComponent shuffleCanvas;
 
         void Awake()
         {
@@ -30,23 +33,47 @@ namespace Match3
             StopAllCoroutines();
         }
 
+        /// <summary>
+        /// Plays the shuffle canvas; its clip's events come in turn: the drops gather, they spread
+        /// out again in their new order, and the clip ends.
+        /// </summary>
         private IEnumerator ShuffleRoutine()
         {
             string key = AnimationTracker.Instance.RegisterAnimation("Shuffle");
             StateManager.Instance.LockUserActions();
-            yield return new WaitForSeconds(ShuffleDuration);
-
             List<SquareModel> squares = new List<SquareModel>();
-            List<DropType> colours = new List<DropType>();
             foreach (SquareModel square in BoardManager.Instance)
             {
                 if (!square.disableShuffle && square.IsSwapable() && square.HasDrop() && square.container.drop.isMatchable)
                 {
                     squares.Add(square);
-                    colours.Add(square.container.drop.type);
                 }
             }
 
+            shuffleCanvas.ClearEvents();
+            shuffleCanvas.RegisterStartCollectEvent(() => squares.ForEach(s => ContainerManager.Instance.GetContainerController(s).dropController.transform.DOScale(0f, StepDuration)));
+            shuffleCanvas.RegisterSpreadEvent(() => Reorder(squares));
+            shuffleCanvas.RegisterAnimationCompleteEvent(() =>
+            {
+                shuffleCanvas.gameObject.SetActive(false);
+                MetricsManager.Instance.RecordShuffle();
+                StateManager.Instance.UnlockUserActions();
+                AnimationTracker.Instance.UnregisterAnimation(key);
+                HintManager.Instance.Reset();
+            });
+            shuffleCanvas.gameObject.SetActive(true);
+
+            yield return new WaitForSeconds(StepDuration);
+            shuffleCanvas.OnStartCollect();
+            yield return new WaitForSeconds(StepDuration);
+            shuffleCanvas.OnSpread();
+            yield return new WaitForSeconds(StepDuration);
+            shuffleCanvas.OnAnimationComplete();
+        }
+
+        private static void Reorder(List<SquareModel> squares)
+        {
+            List<DropType> colours = squares.ConvertAll(s => s.container.drop.type);
             for (int i = 0; i < MaxTries && (i == 0 || AnyMatch(squares)); i++)
             {
                 colours.Shuffle();
@@ -58,13 +85,10 @@ namespace Match3
 
             foreach (SquareModel square in squares)
             {
-                ContainerManager.Instance.GetContainerController(square).dropController.SetModel(square.container.drop);
+                DropController dropController = ContainerManager.Instance.GetContainerController(square).dropController;
+                dropController.SetModel(square.container.drop);
+                dropController.transform.DOScale(1f, StepDuration);
             }
-
-            MetricsManager.Instance.RecordShuffle();
-            StateManager.Instance.UnlockUserActions();
-            AnimationTracker.Instance.UnregisterAnimation(key);
-            HintManager.Instance.Reset();
         }
 
         private static bool AnyMatch(List<SquareModel> squares)

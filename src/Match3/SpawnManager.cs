@@ -5,7 +5,8 @@ namespace Match3
 {
     /// <summary>
     /// Decides what new drops enter the board at spawn squares, and knows the level's portals.
-    /// After a win the additional drop mode spawns plain colours only.
+    /// After a win the additional drop mode spawns plain colours only; spawners can be held off
+    /// for a while.
     /// </summary>
     public class SpawnManager : MonoBehaviour
     {
@@ -13,6 +14,7 @@ namespace Match3
 
         private readonly List<PortalModel> portals = new List<PortalModel>();
         private bool additionalDropMode;
+        private bool spawnersEnabled = true;
 
         void Awake()
         {
@@ -23,11 +25,32 @@ namespace Match3
         {
             portals.AddRange(levelModel.portals);
             additionalDropMode = false;
+            spawnersEnabled = true;
         }
 
         public void SetAdditionalDropMode()
         {
             additionalDropMode = true;
+        }
+
+        public bool IsSpawnPoint(SquarePosition position)
+        {
+            return position.squareModel != null && position.squareModel.isSpawnPoint;
+        }
+
+        public void DisableAllSpawners()
+        {
+            spawnersEnabled = false;
+        }
+
+        public void EnableAllSpawners()
+        {
+            spawnersEnabled = true;
+        }
+
+        public bool IsSpawnEnabled()
+        {
+            return spawnersEnabled;
         }
 
         /// <summary>
@@ -71,6 +94,11 @@ namespace Match3
         public SquarePosition GetPortalOutPointOf(SquarePosition position)
         {
             return portals.Find(p => p.inPosition.Equals(position)).outPosition;
+        }
+
+        public SquarePosition GetPortalInPointOf(SquarePosition position)
+        {
+            return portals.Find(p => p.outPosition.Equals(position)).inPosition;
         }
 
         public void Clear()

@@ -37,6 +37,14 @@ namespace Match3
         }
 
         /// <summary>
+        /// A drop with nothing on it can fall.
+        /// </summary>
+        public bool CanMove()
+        {
+            return HasDrop() && !HasObstacle();
+        }
+
+        /// <summary>
         /// A drop can be swapped in or out of a playable square with no obstacle on it.
         /// </summary>
         public bool IsSwapable()

@@ -19,6 +19,7 @@ namespace Match3
         public static readonly SquarePosition BottomLeft = new SquarePosition(-1, -1);
         public static readonly SquarePosition BottomRight = new SquarePosition(1, -1);
         public static readonly List<SquarePosition> FourNeighbours = new List<SquarePosition> { Up, Down, Left, Right };
+        public static readonly List<SquarePosition> EightNeighbours = new List<SquarePosition> { Up, Down, Left, Right, TopLeft, TopRight, BottomLeft, BottomRight };
 
         private static SquarePosition[,] cache = new SquarePosition[0, 0];
         private static int cacheMargin;
@@ -84,6 +85,19 @@ namespace Match3
         public static SquarePosition operator *(SquarePosition a, int factor)
         {
             return New(a.col * factor, a.row * factor);
+        }
+
+        /// <summary>
+        /// Steps along the rows and columns: 1 to a side neighbour, 2 to a diagonal one.
+        /// </summary>
+        public float SingleDistanceTo(SquarePosition other)
+        {
+            return UnityEngine.Mathf.Abs(col - other.col) + UnityEngine.Mathf.Abs(row - other.row);
+        }
+
+        public float EuclideanDistanceTo(SquarePosition other)
+        {
+            return UnityEngine.Mathf.Sqrt((col - other.col) * (col - other.col) + (row - other.row) * (row - other.row));
         }
 
         public override bool Equals(object obj)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 namespace Match3
@@ -6,7 +7,8 @@ namespace Match3
     /// <summary>
     /// The level's goals. Collected pieces are first committed (while they fly to the goal panel)
     /// and counted when the commits are pushed; table cloth blocks wear down as their goal is
-    /// collected.
+    /// collected. A breadster's bread flies from the toaster to the goal panel and counts when it
+    /// lands.
     /// </summary>
     public class TargetManager : MonoBehaviour
     {
@@ -15,10 +17,11 @@ namespace Match3
         public LevelNameView levelNameView;
         public TargetsView targetsView;
         public Transform dropTweenContainer;
+        public BreadTweenUIAnimationComponent breadTweenPrefab;
 
         public List<TargetModel> currentTargets = new List<TargetModel>();
 
-        private readonly Dictionary<TargetType, int> commits = new Dictionary<TargetType, int>();
+        private readonly Dictionary<int, TargetCommitTuple> commits = new Dictionary<int, TargetCommitTuple>();
         private readonly Dictionary<TargetType, List<BlockModel>> tableCloths = new Dictionary<TargetType, List<BlockModel>>();
 
         void Awake()
@@ -57,6 +60,24 @@ namespace Match3
         }
 
         /// <summary>
+        /// Drops that are goals share their values with the goal types.
+        /// </summary>
+        public bool IsTarget(DropType dropType)
+        {
+            return IsTarget((TargetType) dropType);
+        }
+
+        public bool IsTableClothTarget(TargetType targetType)
+        {
+            return tableCloths.ContainsKey(targetType);
+        }
+
+        public bool IsTableClothTarget(DropType dropType)
+        {
+            return IsTableClothTarget((TargetType) dropType);
+        }
+
+        /// <summary>
         /// True while the goal still needs more than what is counted and committed.
         /// </summary>
         public bool CanAdd(TargetType targetType)
@@ -76,44 +97,79 @@ namespace Match3
         }
 
         /// <summary>
-        /// Records collected pieces that are on their way to the goal panel.
+        /// Records collected pieces that are on their way to the goal panel; the returned id
+        /// cancels the commit while it is pending.
         /// </summary>
-        public void CommitTarget(TargetType targetType, int amount)
+        public int CommitTarget(TargetType targetType, int amount)
         {
-            commits[targetType] = GetCommit(targetType) + amount;
+            int id = IdGenerator.GetNewId();
+            commits.Add(id, new TargetCommitTuple(targetType, amount));
+            return id;
+        }
+
+        public void CancelCommit(int id)
+        {
+            commits.Remove(id);
+        }
+
+        /// <summary>
+        /// Flies a bread from the toaster's bread sprite to the goal panel; it counts toward the
+        /// breadster goal when it lands.
+        /// </summary>
+        public void CreateBreadTween(SpriteRenderer breadSprite)
+        {
+            GameObject bread = TrashMan.spawn(breadTweenPrefab.gameObject, breadSprite.transform.position, Quaternion.identity);
+            bread.transform.SetParent(dropTweenContainer);
+            string key = AnimationTracker.Instance.RegisterAnimation("BreadTween");
+            bread.transform.DOMove(targetsView.transform.position, breadTweenPrefab.tweenTime).OnComplete(() =>
+            {
+                AnimationTracker.Instance.UnregisterAnimation(key);
+                TrashMan.despawn(bread);
+                Count(new TargetCommitTuple(TargetType.Breadster, 1));
+                PushAllCommits();
+            });
         }
 
         /// <summary>
         /// Counts every pending commit, capped at the goal, and wears down table cloths by the
-        /// amount collected for their goal. Reaching every goal wins the level.
+        /// amount collected for their goal. A breadster's commit only holds its bread's place:
+        /// the bread counts when it lands. Reaching every goal wins the level.
         /// </summary>
         public void PushAllCommits()
         {
-            foreach (KeyValuePair<TargetType, int> commit in commits)
+            foreach (int id in new List<int>(commits.Keys))
             {
-                TargetModel targetModel = GetTargetModel(commit.Key);
-                if (targetModel != null)
+                if (commits[id].type != TargetType.Breadster)
                 {
-                    targetModel.current = Mathf.Min(targetModel.goal, targetModel.current + commit.Value);
-                }
-
-                List<BlockModel> blocks;
-                if (tableCloths.TryGetValue(commit.Key, out blocks))
-                {
-                    int amount = commit.Value;
-                    foreach (BlockModel block in blocks)
-                    {
-                        int used = Mathf.Min(amount, block.durability);
-                        block.durability -= used;
-                        amount -= used;
-                    }
+                    Count(commits[id]);
+                    commits.Remove(id);
                 }
             }
-            commits.Clear();
             targetsView.UpdateView(currentTargets);
             if (AreAllTargetsComplete())
             {
                 StateManager.Instance.CompleteLevel();
+            }
+        }
+
+        private void Count(TargetCommitTuple commit)
+        {
+            TargetModel targetModel = GetTargetModel(commit.type);
+            if (targetModel != null)
+            {
+                targetModel.current = Mathf.Min(targetModel.goal, targetModel.current + commit.amount);
+            }
+
+            List<BlockModel> blocks;
+            if (tableCloths.TryGetValue(commit.type, out blocks))
+            {
+                int amount = commit.amount;
+                foreach (BlockModel block in blocks)
+                {
+                    int used = Mathf.Min(amount, block.durability);
+                    block.durability -= used;
+                    amount -= used;
+                }
             }
         }
 
@@ -131,8 +187,15 @@ namespace Match3
 
         private int GetCommit(TargetType targetType)
         {
-            int amount;
-            return commits.TryGetValue(targetType, out amount) ? amount : 0;
+            int amount = 0;
+            foreach (TargetCommitTuple commit in commits.Values)
+            {
+                if (commit.type == targetType)
+                {
+                    amount += commit.amount;
+                }
+            }
+            return amount;
         }
     }
 }

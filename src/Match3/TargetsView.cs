@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Match3
 {
     /// <summary>
-    /// Goal panel of the match-3 HUD: the amount still needed per goal, and after a win the coin
-    /// counter with the extra coins earned from leftover moves.
+    /// Goal panel of the match-3 HUD: each goal's icon and the amount still needed, and after a
+    /// win the coin counter with the extra coins earned from leftover moves.
     /// </summary>
     public class TargetsView : MonoBehaviour
     {
@@ -14,9 +14,25 @@ namespace Match3
         public GameObject coinItem;
         public TextMeshProUGUI coinText;
         public int extraCoinAmount;
+        public TargetItemViewUI targetItemPrefab;
+
+        private readonly List<TargetItemViewUI> targetItems = new List<TargetItemViewUI>();
 
         public void UpdateView(List<TargetModel> targets)
         {
+            for (int i = 0; i < targets.Count || i < targetItems.Count; i++)
+            {
+                if (i == targetItems.Count)
+                {
+                    targetItems.Add(Instantiate(targetItemPrefab, transform));
+                }
+                targetItems[i].gameObject.SetActive(i < targets.Count);
+                if (i < targets.Count)
+                {
+                    targetItems[i].SetDropType(targets[i]);
+                }
+            }
+
             for (int i = 0; i < targetTexts.Count; i++)
             {
                 targetTexts[i].gameObject.SetActive(i < targets.Count);

@@ -29,7 +29,7 @@ namespace Match3 {
             }
 
             // If there is an obstacle, trigger it
-            if (ObstacleManager.Instance.DecreaseObstacleDurability(position, source, sourceId, sourceType) == TaskStatus.Success) {
+            if (ObstacleManager.Instance.DecreaseObstacleDurability(position, source, sourceId, sourceType) == TriggerResult.Hit) {
                 return;
             }
 

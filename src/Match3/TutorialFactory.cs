@@ -30,7 +30,7 @@ namespace Match3 {
 
             // Unknown types get a NullTutorial, which allows every action, so gameplay is never
             // locked by an unmapped type.
-            return _container.Instantiate<NullTutorial>(new[] { tutorialModel });
+            return _container.Instantiate<NullTutorial>();
         }
     }
 }

@@ -1,6 +1,7 @@
 // Part of the engine stand-in: makes a prefab or scene object that is not written blank. Its serialized
 // references are filled with blank objects of their types, as missing art is a blank placeholder; strings
-// become empty, lists empty and plain serializable classes new, as Unity's deserialization leaves them.
+// become empty, lists empty and plain serializable classes new, as Unity's deserialization leaves them. A
+// reference of an abstract kind is to the object's own component of a concrete kind; an AudioSource plays a blank clip.
 using System;
 using System.Collections;
 using System.Linq;
@@ -13,6 +14,7 @@ namespace UnityEngine
 
         public static void Fill(object target, int depth)
         {
+            if (target is AudioSource source && source.clip == null) source.clip = new AudioClip { name = source.name };
             foreach (var f in Serialization.Fields(target.GetType()))
             {
                 if (Serialization.IsEngineType(f.DeclaringType)) continue;
@@ -39,6 +41,7 @@ namespace UnityEngine
             // An engine component of an abstract kind (a LayoutGroup) is one of its concrete kinds in a prefab.
             if (type.IsAbstract && Serialization.IsEngineType(type) && typeof(Component).IsAssignableFrom(type))
                 type = type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).First();
+            if (type.IsAbstract && !type.IsInterface && (owner as Component)?.GetComponent(type) is Component own) return own;
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             if (Serialization.IsSerializableClass(type))
             {

@@ -86,7 +86,7 @@ namespace Match3
 
         /// <summary>
         /// Fills the lowest empty square that a piece or a spawn square reaches; an empty spawn
-        /// square takes a new drop itself.
+        /// square takes a new drop itself, unless a portal feeds it.
         /// </summary>
         private bool FillEmpty()
         {
@@ -97,7 +97,7 @@ namespace Match3
                     continue;
                 }
 
-                SquarePosition source = square.isSpawnPoint ? square.pos : searcher.FindPathForEmpty(square.pos);
+                SquarePosition source = square.isSpawnPoint && !SpawnManager.Instance.IsPortalOutPoint(square.pos) ? square.pos : searcher.FindPathForEmpty(square.pos);
                 if (source == null || BoardManager.Instance.IsLocked(source))
                 {
                     continue;

@@ -80,8 +80,9 @@ namespace Match3
         }
 
         /// <summary>
-        /// Takes the obstacle off its square, counting it toward its goal, then plays its last
-        /// clip and returns the view to the pool.
+        /// Takes the obstacle off its square (an empty square gives up its container, so drops
+        /// can fall in), plays its last clip, which returns the view to the pool, and counts it
+        /// toward its goal.
         /// </summary>
         public void AnimateDestroy(SquarePosition position)
         {
@@ -89,13 +90,17 @@ namespace Match3
             position.squareModel.container.obstacles.Remove(obstacleModel);
             containerController.obstacleControllers.Remove(obstacleModel);
             containerController.containerView.UpdateView();
+            if (position.squareModel.container.obstacles.Count == 0 && !position.squareModel.HasDrop())
+            {
+                ContainerManager.Instance.DestroyContainerOf(ContainerManager.Instance.RemoveContainerAt(position.squareModel));
+            }
+            // The clip starts first: it may play a collect variant while the goal still takes more.
+            Animate(() => { }, () => { }, () => TrashMan.despawn(gameObject));
             TargetType targetType = ObstacleManager.Instance.GetTargetTypeForObstacle(obstacleModel.type.GetBaseType());
             if (TargetManager.Instance.CanAdd(targetType))
             {
                 TargetManager.Instance.CommitTarget(targetType, 1);
             }
-
-            Animate(() => { }, () => { }, () => TrashMan.despawn(gameObject));
         }
 
         /// <summary>

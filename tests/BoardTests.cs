@@ -1,0 +1,180 @@
+using System.Linq;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
+using Match3;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+
+namespace Game.Tests
+{
+    public class BoardTests
+    {
+        private static SquarePosition At(int x, int y) { return SquarePosition.New(x, y); }
+
+        /// <summary>Opens the level the player is on and waits until the board takes moves.</summary>
+        private static GameRun Open()
+        {
+            var run = new GameRun().ToMainScene();
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && StateManager.Instance != null && LimitManager.Instance.CanMove());
+            run.Until(() => !StateManager.Instance.IsUserActionsLocked());
+            return run;
+        }
+
+        /// <summary>A board as the level editor hands it over: rows from the top, whose squares spawn; a
+        /// digit is a drop of that colour, h v b p r a power-up, '_' an empty square, '.' a hole. New drops
+        /// are colour 6; the gnome goal stays open.</summary>
+        private static LevelData Rows(params string[] rows)
+        {
+            var data = new LevelData { width = rows[0].Length, height = rows.Length, moveLimit = 20, dropSet = new DropSet() };
+            data.dropSet.dropTypes.Add(DropType.Color6);
+            data.targets.Add(new TargetData(TargetType.Gnome, 1));
+            for (int y = 0; y < data.height; y++)
+                for (int x = 0; x < data.width; x++)
+                {
+                    char c = rows[data.height - 1 - y][x];
+                    var square = new SquareData(x, y, c == '.' ? SquareType.None : SquareType.Base) { spawn = y == data.height - 1 };
+                    int drop = "_123456?hvbpr".IndexOf(c);
+                    if (drop > 0) square.drop = new DropData((DropType) drop);
+                    data.squares.Add(square);
+                }
+            return data;
+        }
+
+        private static void Put(LevelData data, int x, int y, ObstacleType obstacle)
+        {
+            data.squares.Single(s => s.x == x && s.y == y).obstacles.Add(new ObstacleData(obstacle));
+        }
+
+        private static void Load(LevelData data)
+        {
+            Project<LevelManager>().editorLevelData = data;
+            Project<LevelManager>().LoadFromEditor();
+        }
+
+        /// <summary>Taps the hammer button, then the square.</summary>
+        private static void Hammer(SquarePosition position)
+        {
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Booster, (int) BoosterType.Hammer, 1), 0);
+            BoosterManager.Instance.hammerUIitem.UpdateView();
+            BoosterManager.Instance.hammerUIitem.OnEnabledButtonClick();
+            PlayerControlManager.Instance.OnClick(position);
+        }
+
+        private static ObstacleController View(int x, int y)
+        {
+            return ContainerManager.Instance.GetContainerController(At(x, y)).obstacleControllers.Values.Single();
+        }
+
+        private static ObstacleType? Top(int x, int y) { return ObstacleManager.Instance.GetPriorObstacle(At(x, y))?.type; }
+
+        private static DropType Drop(int x, int y) { return At(x, y).squareModel.container.drop.type; }
+
+        /// <summary>Whether an effect on the board plays the state.</summary>
+        private static bool Played(string state)
+        {
+            return BoardManager.Instance.animationsRoot.GetComponentsInChildren<Animator>().Any(a => a.GetCurrentAnimatorStateInfo(0).IsName(state));
+        }
+
+        private static int Goal(TargetType type) { return TargetManager.Instance.GetTargetModel(type).current; }
+
+        [Fact]
+        public void ObstaclesAreMadeFromTheLevelAndEachTakesItsHits()
+        {
+            var run = Open();
+            var data = Rows("11211", "12___", "_____");
+            ObstacleType[] kinds =
+            {
+                ObstacleType.Box1, ObstacleType.Garland1, ObstacleType.Garland3, ObstacleType.Bowl2, ObstacleType.Candle1,
+                ObstacleType.Honey6, ObstacleType.Chain1, ObstacleType.Coconut1, ObstacleType.Barrel1, ObstacleType.BreadsterDouble2,
+            };
+            for (int i = 0; i < kinds.Length; i++) Put(data, i % 5, i / 5, kinds[i]);
+            data.targets.AddRange(new[] { new TargetData(TargetType.Box, 1), new TargetData(TargetType.Candle, 1), new TargetData(TargetType.Breadster, 1) });
+            Load(data);
+            Assert.Equal(new[] { "Box", "Garland", "Garland", "Bowl", "Candle", "Honey", "Chain", "Coconut", "Barrel", "Breadster" },
+                Enumerable.Range(0, 10).Select(i => View(i % 5, i / 5).GetType().Name.Replace("ObstacleController", "")));
+
+            Hammer(At(3, 0));
+            Assert.Equal(ObstacleType.Bowl1, Top(3, 0));
+            run.Frames(10);
+            PlayerControlManager.Instance.OnSwap(At(2, 2), SquarePosition.Right);
+            run.Until(() => Top(3, 0) == ObstacleType.Bowl2);
+
+            Hammer(At(0, 0));
+            Assert.Null(Top(0, 0));
+            Assert.Equal(1, Goal(TargetType.Box));
+
+            Hammer(At(1, 0));
+            run.Frames(10);
+            Assert.Null(Top(2, 0));
+
+            var candle = View(4, 0);
+            Hammer(At(4, 0));
+            Assert.Equal(1, Goal(TargetType.Candle));
+            Assert.True(candle.animator.GetCurrentAnimatorStateInfo(0).IsName("Candle1Collect"));
+
+            Hammer(At(0, 1));
+            Assert.Equal(ObstacleType.Honey5, Top(0, 1));
+            Assert.True(BoardManager.Instance.IsLocked(At(0, 1)));
+            var sound = Object.FindObjectOfType<AudioSourceDespawner>();
+            run.Frames(20);
+            Assert.False(BoardManager.Instance.IsLocked(At(0, 1)));
+            Assert.False(sound.gameObject.activeSelf);
+
+            foreach (int x in new[] { 1, 2, 3 }) Hammer(At(x, 1));
+            Assert.True(Played("Chain1") && Played("Coconut1"));
+            Assert.All(new[] { Top(1, 1), Top(2, 1), Top(3, 1) }, Assert.Null);
+
+            Hammer(At(4, 1));
+            Assert.Equal(ObstacleType.BreadsterDouble1, Top(4, 1));
+            Assert.Equal(0, Goal(TargetType.Breadster));
+            run.Until(() => Goal(TargetType.Breadster) == 1);
+
+            data = Rows("111", "1_1", "111");
+            Put(data, 1, 1, ObstacleType.BlackBox1);
+            data.targets.Add(new TargetData(TargetType.Color1, 20));
+            Load(data);
+            Hammer(At(1, 1));
+            run.Until(() => Goal(TargetType.Color1) == 8 && !StateManager.Instance.IsUserActionsLocked());
+            run.NoErrors();
+        }
+
+        private static string Column(int x, int height)
+        {
+            return string.Concat(Enumerable.Range(0, height).Select(y => At(x, y).squareModel.HasDrop() ? (int) Drop(x, y) : 0));
+        }
+
+        [Fact]
+        public void DropsFallStraightThenAsideThenThroughPortalsAndWallsStopThem()
+        {
+            var run = Open();
+            var data = Rows("555", "2_.", "1_.", "345");
+            Put(data, 1, 2, ObstacleType.Box1);
+            Load(data);
+            var searcher = new GravityPathSearcher();
+            Assert.Equal(At(0, 2), searcher.FindPathForEmpty(At(1, 1)));
+            var path = searcher.FindPathForMovable(At(0, 2));
+            Assert.True(path.isSide);
+            Assert.Equal(At(1, 1), path.to);
+            Hammer(At(1, 0));
+            Assert.Equal("3266", Column(0, 4));
+            Assert.Equal("1505", Column(1, 4));
+
+            data = Rows("1_", "2_", "34");
+            data.portals.Add(new PortalData { inX = 0, inY = 0, outX = 1, outY = 2 });
+            Load(data);
+            Assert.Equal(At(0, 0), searcher.FindPathForEmpty(At(1, 1)));
+            Assert.Null(searcher.FindPathForMovable(At(0, 2)));
+            Hammer(At(1, 0));
+            Assert.Equal("666", Column(0, 3));
+            Assert.Equal("321", Column(1, 3));
+
+            Put(data, 1, 2, ObstacleType.WallDown);
+            Load(data);
+            Assert.Equal(At(0, 2), searcher.FindPathForEmpty(At(1, 1)));
+            Assert.Equal(At(1, 1), searcher.FindPathForMovable(At(0, 2)).to);
+            run.NoErrors();
+        }
+    }
+}

@@ -176,5 +176,105 @@ namespace Game.Tests
             Assert.Equal(At(1, 1), searcher.FindPathForMovable(At(0, 2)).to);
             run.NoErrors();
         }
+
+        [Fact]
+        public void WallsStandBetweenSquaresBlockSwapsAndBreakInABlastsRings()
+        {
+            var run = Open();
+            var data = Rows("12121", "21212", "12b12", "21212", "12121");
+            Put(data, 2, 2, ObstacleType.WallUp);
+            Put(data, 2, 3, ObstacleType.WallRight);
+            Put(data, 2, 3, ObstacleType.WallUp);
+            Put(data, 0, 0, ObstacleType.WallRight);
+            Load(data);
+            var walls = WallManager.Instance;
+            Assert.True(walls.IsWallBlockingBetween(At(2, 3), At(2, 2)));
+            Assert.False(walls.IsWallBlockingBetween(At(2, 2), At(1, 2)));
+            Assert.Equal(1, walls.wallConnectorsController.transform.childCount);
+
+            PlayerControlManager.Instance.OnSwap(At(2, 3), SquarePosition.Right);
+            Assert.Equal(20, LimitManager.Instance.GetRemainingMoves());
+
+            PlayerControlManager.Instance.OnDoubleClick(At(2, 2));
+            run.Frames(10);
+            Assert.False(walls.IsWallBlockingBetween(At(2, 2), At(2, 3)) || walls.IsWallBlockingBetween(At(2, 3), At(3, 3)) || walls.IsWallBlockingBetween(At(2, 3), At(2, 4)));
+            Assert.True(walls.IsWallBlockingBetween(At(0, 0), At(1, 0)));
+            Assert.Equal(0, walls.wallConnectorsController.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void HitsGoToTheBlockThenTheObstacleThenTheIceAndNeighbourHitsStopAtWalls()
+        {
+            var run = Open();
+            var data = Rows("11211", "__3__", "...__");
+            Put(data, 0, 1, ObstacleType.Box1);
+            Put(data, 0, 2, ObstacleType.WallDown);
+            Put(data, 1, 1, ObstacleType.Biscuit1);
+            Put(data, 1, 1, ObstacleType.Box1);
+            Put(data, 2, 1, ObstacleType.Biscuit1);
+            data.blocks.Add(new BlockData { x = 3, y = 0, blockType = BlockType.CupcakeBlock, itemAmount = 3 });
+            foreach (var goal in new[] { TargetType.Box, TargetType.Biscuit, TargetType.Cupcake, TargetType.Color3 }) data.targets.Add(new TargetData(goal, 3));
+            Load(data);
+
+            PlayerControlManager.Instance.OnSwap(At(2, 2), SquarePosition.Right);
+            Assert.Equal(ObstacleType.Box1, Top(0, 1));
+            Assert.Equal(1, Goal(TargetType.Box));
+            Assert.NotNull(GnomeManager.Instance.GetIceObstacle(At(1, 1)));
+            Assert.NotNull(GnomeManager.Instance.GetIceObstacle(At(2, 1)));
+
+            Hammer(At(2, 1));
+            Assert.Null(GnomeManager.Instance.GetIceObstacle(At(2, 1)));
+            Assert.Equal(1, Goal(TargetType.Biscuit));
+            Assert.Equal(1, Goal(TargetType.Color3));
+
+            Hammer(At(4, 1));
+            Assert.Equal(1, Goal(TargetType.Cupcake));
+            Assert.Equal(ObstacleType.BlockPlaceholder, Top(4, 1));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void JamSpreadsOneSquareAfterEachMove()
+        {
+            var run = Open();
+            var data = Rows("1121", "3...");
+            Put(data, 0, 0, ObstacleType.Jam1);
+            data.targets.Add(new TargetData(TargetType.Jam, 1));
+            Load(data);
+            PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Right);
+            Assert.Null(Top(0, 1));
+            run.Until(() => Top(0, 1) == ObstacleType.Jam1 && !BoardManager.Instance.IsLocked(At(0, 1)));
+            Assert.Equal(2, LimitManager.Instance.GetBoardCount(ObstacleType.Jam1));
+            Assert.Equal(2, TargetManager.Instance.GetTargetModel(TargetType.Jam).goal);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void APlaneStrikesTheBestTargetLaysCarpetAndCarriesABomb()
+        {
+            var run = Open();
+            string[] rows = { "12121", "2121_", "12121", "21212", "p2121" };
+            var data = Rows(rows);
+            Put(data, 4, 3, ObstacleType.Box1);
+            Put(data, 0, 0, ObstacleType.Carpet1);
+            data.targets.AddRange(new[] { new TargetData(TargetType.Box, 1), new TargetData(TargetType.Carpet, 9) });
+            Load(data);
+            Assert.Equal(At(4, 3), PowerUpManager.Instance.planeConsumer.GetTargetForPlane(At(0, 0)));
+            PlayerControlManager.Instance.OnDoubleClick(At(0, 0));
+            run.Until(() => Goal(TargetType.Box) == 1);
+            Assert.True(new[] { At(0, 1), At(1, 0), At(4, 3) }.All(CarpetManager.Instance.HasCarpet));
+            Assert.Equal(3, Goal(TargetType.Carpet));
+
+            rows[4] = "pb121";
+            data = Rows(rows);
+            Put(data, 4, 3, ObstacleType.Box1);
+            data.targets.AddRange(new[] { new TargetData(TargetType.Box, 1), new TargetData(TargetType.Color1, 30), new TargetData(TargetType.Color2, 30) });
+            Load(data);
+            PlayerControlManager.Instance.OnSwap(At(0, 0), SquarePosition.Right);
+            run.Until(() => Goal(TargetType.Box) == 1);
+            Assert.InRange(Goal(TargetType.Color1) + Goal(TargetType.Color2), 10, 30);
+            run.NoErrors();
+        }
     }
 }

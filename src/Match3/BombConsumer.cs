@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Match3
 {
     /// <summary>
-    /// Sets off a bomb: every square within two steps is hit, and the walls in the blast's two
-    /// rings break.
+    /// Sets off a bomb: its square and every square within two steps are hit, and the walls in
+    /// the blast's two rings break.
     /// </summary>
     public class BombConsumer : IPowerUpConsumer
     {
@@ -12,7 +12,7 @@ namespace Match3
         {
             foreach (SquareModel square in BoardManager.Instance)
             {
-                if (Mathf.Abs(square.pos.col - position.col) <= 2 && Mathf.Abs(square.pos.row - position.row) <= 2 && !square.pos.Equals(position))
+                if (Mathf.Abs(square.pos.col - position.col) <= 2 && Mathf.Abs(square.pos.row - position.row) <= 2)
                 {
                     PowerUpManager.Instance.HitSquare(square.pos, TriggerSource.PowerUp);
                 }

@@ -84,6 +84,9 @@ namespace Match3
                 return;
             }
 
+            // The swap plays while the move resolves, so what waits for the board to settle
+            // (the jam's spread) comes after it.
+            string key = AnimationTracker.Instance.RegisterAnimation(position + " Swap");
             LimitManager.Instance.TriggerMove();
             if (powerUpMove)
             {
@@ -105,6 +108,7 @@ namespace Match3
                 TargetManager.Instance.PushAllCommits();
                 GravityManager.Instance.Fill();
             }
+            AnimationTracker.Instance.UnregisterAnimation(key);
             HintManager.Instance.Reset();
             Match3TutorialManager.Instance.OnBoardSwapAction();
         }

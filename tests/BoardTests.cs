@@ -53,12 +53,18 @@ namespace Game.Tests
             Project<LevelManager>().LoadFromEditor();
         }
 
+        /// <summary>Taps the booster's button, with one in stock.</summary>
+        private static void Select(BoosterItem button, BoosterType booster)
+        {
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Booster, (int) booster, 1), 0);
+            button.UpdateView();
+            button.OnEnabledButtonClick();
+        }
+
         /// <summary>Taps the hammer button, then the square.</summary>
         private static void Hammer(SquarePosition position)
         {
-            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Booster, (int) BoosterType.Hammer, 1), 0);
-            BoosterManager.Instance.hammerUIitem.UpdateView();
-            BoosterManager.Instance.hammerUIitem.OnEnabledButtonClick();
+            Select(BoosterManager.Instance.hammerUIitem, BoosterType.Hammer);
             PlayerControlManager.Instance.OnClick(position);
         }
 
@@ -121,6 +127,8 @@ namespace Game.Tests
             run.Frames(20);
             Assert.False(BoardManager.Instance.IsLocked(At(0, 1)));
             Assert.False(sound.gameObject.activeSelf);
+            Hammer(At(0, 1));
+            Assert.Contains(BoardManager.Instance.animationsRoot.Cast<Transform>(), t => t.name.StartsWith("Bee"));
 
             foreach (int x in new[] { 1, 2, 3 }) Hammer(At(x, 1));
             Assert.True(Played("Chain1") && Played("Coconut1"));
@@ -274,6 +282,119 @@ namespace Game.Tests
             PlayerControlManager.Instance.OnSwap(At(0, 0), SquarePosition.Right);
             run.Until(() => Goal(TargetType.Box) == 1);
             Assert.InRange(Goal(TargetType.Color1) + Goal(TargetType.Color2), 10, 30);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void HintsShowASwapAComboOrATapAskForAShuffleAndSuggestTheHammerOnTheLastMove()
+        {
+            var run = Open();
+            Load(Rows("2343", "1121"));
+            var hint = HintManager.Instance.FindSwapHint();
+            Assert.Equal(new[] { At(3, 0), At(2, 0) }, new[] { hint.primaryPosition, hint.targetPosition });
+            Assert.Equal(new[] { At(0, 0), At(1, 0) }, hint.secondaryPositions.OrderBy(p => p.col));
+            run.Until(() => Played("Tip"));
+
+            Load(Rows("hv34", "3412"));
+            var combo = HintManager.Instance.FindComboHint();
+            Assert.Equal(new[] { At(0, 1), At(1, 1) }, new[] { combo.primary, combo.secondary }.OrderBy(p => p.col));
+
+            Load(Rows("b234", "3412"));
+            var bomb = ContainerManager.Instance.GetContainerController(At(0, 1)).dropController;
+            run.Until(() => bomb.animator.GetCurrentAnimatorStateInfo(0).IsName("Hint"));
+
+            Load(Rows("1234", "3412"));
+            Assert.False(HintManager.Instance.AnySwapLeft());
+            var shuffle = ShuffleManager.Instance.shuffleCanvas.gameObject;
+            run.Until(() => shuffle.activeSelf && StateManager.Instance.IsUserActionsLocked());
+            run.Until(() => !shuffle.activeSelf && !StateManager.Instance.IsUserActionsLocked());
+
+            var data = Rows("2343", "1121");
+            data.moveLimit = 1;
+            Put(data, 1, 1, ObstacleType.Box1);
+            data.targets.Add(new TargetData(TargetType.Box, 1));
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Booster, (int) BoosterType.Hammer, 1), 0);
+            Load(data);
+            run.Until(() => BoosterManager.Instance.hammerHint.activeSelf);
+            run.NoErrors();
+        }
+
+        private static Vector2 OnScreen(SquarePosition position)
+        {
+            return Camera.main.WorldToScreenPoint(BoardManager.Instance.SquarePositionToRealGlobalPosition(position));
+        }
+
+        private static TutorialData Step(TutorialType type, int x, int y)
+        {
+            var point = new TutorialPositionData(x, y);
+            return new TutorialData(type) { primaryPosition = point, secondaryPosition = new TutorialPositionData(x, y + 1), arrowPosition = point, positions = { point } };
+        }
+
+        [Fact]
+        public void EachTutorialAllowsOnlyItsActionAndPointsAtItsSquares()
+        {
+            var run = Open();
+            var data = Rows("b234", "3412");
+            data.tutorials.AddRange(new[] { Step(TutorialType.DoubleClick, 0, 1), Step(TutorialType.ClickToContinue, 0, 0),
+                Step(TutorialType.Hammer, 2, 0), Step(TutorialType.RainbowHammer, 3, 0), Step(TutorialType.Swap, 1, 0) });
+            Load(data);
+            var tutorials = Match3TutorialManager.Instance;
+            var arrow = tutorials.tutorialArrowController;
+            foreach (var canvas in new[] { arrow.tutorialCanvasRt, tutorials.tutorialSwapHandController.tutorialCanvasRt, tutorials.tutorialDoubleClickHandController.tutorialCanvasRt })
+                canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            System.Func<SquarePosition, bool> anyAction = p => tutorials.IsDoubleClickActionAllowed(p) || tutorials.IsClickActionAllowed(p) ||
+                tutorials.IsSwapActionAllowed(p, p + SquarePosition.Up) || tutorials.IsBoosterSelectionAllowed();
+            tutorials.StartTutorials();
+
+            Assert.True(tutorials.IsDoubleClickActionAllowed(At(0, 1)));
+            Assert.False(anyAction(At(1, 1)) || tutorials.IsClickActionAllowed(At(0, 1)));
+            Assert.Equal(OnScreen(At(0, 1)), tutorials.tutorialDoubleClickHandController.rectTransform.anchoredPosition);
+            Assert.Equal((Vector3) BoardManager.Instance.SquarePositionToRealGlobalPosition(At(0, 1)), tutorials.tutorialFadeController.GetComponentsInChildren<SpriteMask>().Single().transform.position);
+            PlayerControlManager.Instance.OnDoubleClick(At(0, 1));
+            run.Frames(10);
+
+            Assert.False(anyAction(At(0, 0)));
+            tutorials.tutorialBubbleController.button.onClick.Invoke();
+
+            Assert.True(tutorials.IsBoosterSelectionAllowed());
+            Assert.False(tutorials.IsClickActionAllowed(At(2, 0)));
+            Select(BoosterManager.Instance.hammerUIitem, BoosterType.Hammer);
+            Assert.True(tutorials.IsClickActionAllowed(At(2, 0)));
+            Assert.False(anyAction(At(1, 0)));
+            Assert.Equal(OnScreen(At(2, 0)), arrow.GetComponent<RectTransform>().anchoredPosition);
+            PlayerControlManager.Instance.OnClick(At(2, 0));
+
+            Select(BoosterManager.Instance.rainbowHammerUIitem, BoosterType.RainbowHammer);
+            Assert.True(tutorials.IsClickActionAllowed(At(3, 0)));
+            Assert.False(anyAction(At(2, 0)));
+            PlayerControlManager.Instance.OnClick(At(3, 0));
+
+            Assert.True(tutorials.IsSwapActionAllowed(At(1, 1), At(1, 0)));
+            Assert.False(anyAction(At(0, 0)) || tutorials.IsDoubleClickActionAllowed(At(1, 0)));
+            Assert.Equal(OnScreen(At(1, 1)), tutorials.tutorialSwapHandController.rectTransform.anchoredPosition);
+
+            var none = Scene<TutorialFactory>().Create(new TutorialModel((TutorialType) 9));
+            Assert.IsType<NullTutorial>(none);
+            Assert.True(none.IsSwapActionAllowed(At(0, 0), At(3, 1)) && none.IsBoosterSelectionAllowed());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void GoalsShowTheirIconsAndATapOnTheBoardBackgroundDropsTheHammer()
+        {
+            var run = Open();
+            var data = Rows("1234");
+            data.targets.Add(new TargetData(TargetType.Box, 1));
+            data.targets.Add(new TargetData(TargetType.Color3, 5));
+            Load(data);
+            Assert.Equal(new[] { "gnome", "box", "color3" }, Object.FindObjectsOfType<TargetItemViewUI>().Select(i => i.dropSpriteRenderer.sprite.name));
+
+            var hammer = BoosterManager.Instance.hammerUIitem;
+            Select(hammer, BoosterType.Hammer);
+            Assert.True(BoosterManager.Instance.IsHammerSelected() && hammer.IsSelected());
+            var background = Object.FindObjectOfType<Match3BackgroundComponent>();
+            typeof(Match3BackgroundComponent).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(background, null);
+            Assert.False(BoosterManager.Instance.IsHammerSelected() || hammer.IsSelected());
             run.NoErrors();
         }
     }

@@ -94,8 +94,9 @@ namespace UnityEngine
         }
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
-        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n}]}) names them, in the
-        /// plainest form of the prefab.</summary>
+        /// (path.prefab.json, {"Components": ["TypeName", ...], "Lists": [{"Field": ..., "Count": n}], "Children": ["Name", ...]})
+        /// names them, and the blank children it finds by name, in the plainest form of the prefab. Values the prefab sets
+        /// on a component are in Views/<component type>.json.</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -105,7 +106,18 @@ namespace UnityEngine
             if (file == null || !file.EndsWith(".prefab.json", StringComparison.Ordinal)) return prefab;
             var view = JsonUtility.FromJson<PrefabView>(File.ReadAllText(file));
             var components = view.Components.Select(typeName =>
-                Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null))).ToList();
+            {
+                var c = Engine.AddBlank(prefab, AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null));
+                var values = Load<TextAsset>("Views/" + c.GetType().Name);
+                if (values != null) JsonUtility.FromJsonOverwrite(values.text, c);
+                return c;
+            }).ToList();
+            foreach (var childName in view.Children)
+            {
+                var child = new GameObject(childName, 0);
+                child.MakeBlank();
+                child.transform.SetParentInternal(prefab.transform);
+            }
             foreach (var list in view.Lists)
                 Blank.FillList(components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Field)), list.Field, list.Count);
             return prefab;
@@ -117,6 +129,7 @@ namespace UnityEngine
         {
             public List<string> Components = new List<string>();
             public List<PrefabList> Lists = new List<PrefabList>();
+            public List<string> Children = new List<string>();
         }
 
         [Serializable]

@@ -114,7 +114,7 @@ namespace Match3
         }
 
         /// <summary>
-        /// A hit of a blast that holds the square locked itself, counted at once.
+        /// A hit from a wave over the board (a black box's rainbow wave), counted at once.
         /// </summary>
         public void TriggerByPowerUp(int sourceId, SquarePosition position, DropType sourceType, string animationName, bool animate)
         {

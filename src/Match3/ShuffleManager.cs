@@ -31,6 +31,7 @@ namespace Match3
         public void Clear()
         {
             StopAllCoroutines();
+            shuffleCanvas.gameObject.SetActive(false);
         }
 
         /// <summary>

@@ -47,8 +47,6 @@ namespace Game.Tests
 
         private static Vector2 OnScreen(Vector3 point) { return Camera.main.WorldToScreenPoint(point) - new Vector3(Screen.width / 2f, Screen.height / 2f); }
 
-        private static void Click(Component holder, string button) { holder.transform.Find(button).GetComponent<Button>().onClick.Invoke(); }
-
         private static SpriteRenderer TableSprite() { return Object.FindObjectOfType<MapItemVisualController>().transform.Find("Renderer").GetComponent<SpriteRenderer>(); }
 
         private static void EnterName(GameRun run)

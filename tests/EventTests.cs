@@ -15,8 +15,6 @@ namespace Game.Tests
 {
     public class EventTests
     {
-        private static GameObject Part(Component c, string name) { return c.transform.Find(name).gameObject; }
-        private static void Click(Component c, string name) { Part(c, name).GetComponent<Button>().onClick.Invoke(); }
         private static int Stars() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.TournamentStar); }
 
         [Fact]

@@ -12,6 +12,12 @@ namespace Game.Tests
 
         public static T Scene<T>() { return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
 
+        /// <summary>The child of a view that the code finds by name.</summary>
+        public static GameObject Part(Component view, string name) { return view.transform.Find(name).gameObject; }
+
+        /// <summary>Taps the button that a view holds under the name.</summary>
+        public static void Click(Component view, string name) { Part(view, name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); }
+
         /// <summary>Boots (or goes on) until MainScene is loaded and every manager is ready.</summary>
         public static GameRun ToMainScene(this GameRun run)
         {

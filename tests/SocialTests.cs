@@ -20,8 +20,6 @@ namespace Game.Tests
 {
     public class SocialTests
     {
-        private static GameObject Part(Component c, string name) { return c.transform.Find(name).gameObject; }
-        private static void Click(Component c, string name) { Part(c, name).GetComponent<Button>().onClick.Invoke(); }
 
         /// <summary>A view that a window holds, made as its prefab would be.</summary>
         private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }

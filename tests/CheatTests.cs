@@ -65,6 +65,14 @@ namespace Game.Tests
             Assert.Empty(Object.FindObjectsOfType<CustomerAI>());
             Assert.True(Scene<CustomerManager>().IsPaused());
             run.NoErrors();
+
+            // With match-3, the auto player makes the level's moves itself.
+            run = new GameRun().ToMainScene().FinishCutscene();
+            Apply<CheatAutoPlay>(OpenCheats(run), c => CheatArgumentHelper.SetBoolArgument(c, "WithMatch3", true));
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && LimitManager.Instance != null && LimitManager.Instance.CanMove());
+            run.Until(() => LimitManager.Instance.GetRemainingMoves() < 2);
+            run.NoErrors();
         }
 
         [Fact]

@@ -397,5 +397,21 @@ namespace Game.Tests
             Assert.False(BoosterManager.Instance.IsHammerSelected() || hammer.IsSelected());
             run.NoErrors();
         }
+
+        [Fact]
+        public void APowerUpMadeByAMatchEarnsOrangesWhileTheOrangeEventRuns()
+        {
+            var run = Open();
+            var info = Project<WeeklyEventManager>().GetEventInfo(WeeklyEventType.OrangeEvent);
+            // The event runs every week, all week, for every level.
+            info.everyXWeek = 1;
+            info.startDay = info.endDay = System.DayOfWeek.Sunday;
+            info.minLevel = 0;
+            Load(Rows("3313", "1121"));
+            PlayerControlManager.Instance.OnSwap(At(2, 0), SquarePosition.Up);
+            Assert.Equal(DropType.FireworkVertical, Drop(2, 0));
+            Assert.Equal(1, Project<OrangeEventHelper>().GetEarnedAmount());
+            run.NoErrors();
+        }
     }
 }

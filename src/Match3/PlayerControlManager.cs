@@ -185,7 +185,11 @@ namespace Match3
 
             if (template.GetPowerUpType() != DropType.None && !position.squareModel.HasDrop())
             {
-                DropManager.Instance.CreatePowerUp(position, template.GetPowerUpType(), true, MetricsManager.Instance.RecordCreatedPowerUp, () => { });
+                DropManager.Instance.CreatePowerUp(position, template.GetPowerUpType(), true, () =>
+                {
+                    MetricsManager.Instance.RecordCreatedPowerUp();
+                    StateManager.Instance.RegisterOrangeEventMerge(position, template.GetPowerUpType());
+                }, () => { });
             }
         }
     }

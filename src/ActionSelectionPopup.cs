@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Managers.PopupManagers;
 using Match3;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using RSG;
 using UnityEngine;
 using Zenject;
 
@@ -10,6 +11,7 @@ using Zenject;
 public class AreaLoader : IInitializable
 {
     [Inject] private ExtendedQuestManager _extendedQuestManager;
+    [Inject] private CutsceneManager _cutsceneManager;
 
     private List<MapAreaComponent> _areas;
 
@@ -18,6 +20,30 @@ public class AreaLoader : IInitializable
         _areas = Object.FindObjectsOfType<MapAreaComponent>().ToList();
         _areas.ForEach(area => area.gameObject.SetActive(false));
         _extendedQuestManager.WaitForActivation(() => _areas.ForEach(area => area.gameObject.SetActive(true)));
+    }
+
+    /// <summary>
+    /// Shows the area on the map whatever the story has reached; an area the scene does not hold
+    /// is left out.
+    /// </summary>
+    public void LoadArea(AreaData areaData)
+    {
+        var area = GetMapAreaByAreaNo(areaData.areaNo);
+        if (area != null)
+            area.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Sets the map as the cutscenes leave it: each runs in startup mode, after the one before it.
+    /// </summary>
+    public void ProcessMap(List<string> cutsceneNames)
+    {
+        Promise.Sequence(cutsceneNames.Select(name => _cutsceneManager.GetCutscene(name)).Where(cutscene => cutscene != null)
+            .Select(cutscene => (System.Func<IPromise>)(() =>
+            {
+                cutscene.ExecutionMode = ExecutionMode.Startup;
+                return cutscene.Start();
+            })));
     }
 
     public List<MapAreaComponent> GetAllAreas()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Level = Match3.LevelData;
 
 public class ContentLevelHelper : BaseContentHelper
 {

@@ -1,7 +1,6 @@
 using System;
 using com.calnero.managers;
 using com.calnero.puzzlecafe;
-using Cooking.Popup;
 using Firebase.Analytics;
 using Calnero.AssetBundles.ConditionalLoader;
 using Object = System.Object;
@@ -11,8 +10,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
 using DG.Tweening;
-using Calnero.Singleton;
-using SuperCharge;
 using Debug = UnityEngine.Debug;
 
 public class CutsceneEditorSceneLoader : MonoBehaviour

@@ -5,4 +5,6 @@ using UnityEngine;
 /// </summary>
 public class ItemInteractionManager : MonoBehaviour
 {
+    /// <summary>Told of each tap on a map item.</summary>
+    public System.Action<ItemInteractionData> interactionSignal;
 }

@@ -14,6 +14,11 @@ public class LocatorLoader
         return _areaLoader.GetMapAreaByAreaNo(areaId).GetComponentsInChildren<MapLocator>(true).FirstOrDefault(locator => locator.name == locatorName);
     }
 
+    public List<MapLocator> GetLocators(int areaId)
+    {
+        return _areaLoader.GetMapAreaByAreaNo(areaId).GetComponentsInChildren<MapLocator>(true).ToList();
+    }
+
     public List<MapLocatorGroupComponent> GetLocatorGroupList(int areaId, LocatorTypeDefinitions.LocatorGroupTypes type)
     {
         return _areaLoader.GetMapAreaByAreaNo(areaId).GetComponentsInChildren<MapLocatorGroupComponent>(true).Where(group => group.Type == type).ToList();

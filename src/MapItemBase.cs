@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zenject;
 
 /// <summary>
 /// An item of the café map, named by its template name.
@@ -7,8 +8,15 @@ public class MapItemBase : MonoBehaviour
 {
     public int ItemId;
 
+    [Inject] private ItemDataManager _itemDataManager;
+
     public MapItemVisualController VisualController
     {
         get { return GetComponent<MapItemVisualController>(); }
+    }
+
+    public ItemData GetItemData()
+    {
+        return _itemDataManager.GetItemById(ItemId);
     }
 }

@@ -15,6 +15,12 @@ public class MapItemVisualController : MonoBehaviour
     [SerializeField] private SpriteRenderer Renderer;
     [SerializeField] private GameObject Base;
 
+    /// <summary>The item this shows.</summary>
+    public MapItemBase mainController
+    {
+        get { return GetComponent<MapItemBase>(); }
+    }
+
     public MapItemSkinController SkinController
     {
         get { return GetComponent<MapItemSkinController>(); }

@@ -26,6 +26,11 @@ namespace Match3
         public BoardAreaMaskController boardAreaMaskController;
 
         [NonSerialized] public int activeBoardAreaIndex;
+        /// <summary>
+        /// Whether a tap on a square is caught as the target of a debug tool (the hammer colliders
+        /// on) or reaches the piece for swapping (off).
+        /// </summary>
+        [NonSerialized] public bool hammerColliders;
 
         private LevelModel levelModel;
         private readonly Dictionary<SquarePosition, HashSet<string>> locks = new Dictionary<SquarePosition, HashSet<string>>();
@@ -173,6 +178,11 @@ namespace Match3
         public bool IsLocked(SquarePosition position)
         {
             return locks.ContainsKey(position) && locks[position].Count > 0;
+        }
+
+        public void ToggleHammerColliders(bool enabled)
+        {
+            hammerColliders = enabled;
         }
 
         public void Clear()

@@ -14,6 +14,10 @@ namespace Match3
         public int emptySquareProbability;
         public int obstacleSquareProbability;
         public GameObject debugUI;
+        /// <summary>
+        /// The board-editing tool picked on the debug panel.
+        /// </summary>
+        public DebugActionMode actionMode;
 
         void Awake()
         {

@@ -1,0 +1,11 @@
+namespace FluxCore.Adaptors
+{
+    /// <summary>The HTTP method of a RestRequest.</summary>
+    public enum Method
+    {
+        GET,
+        POST,
+        PUT,
+        DELETE
+    }
+}

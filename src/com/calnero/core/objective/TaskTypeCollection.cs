@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.calnero.core.objective
+{
+    /// <summary>
+    /// The "TaskTypes" collection of the content server, which the cutscene editor can fetch.
+    /// </summary>
+    public class TaskTypeCollection : ScriptableObject
+    {
+    }
+}

@@ -6,12 +6,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calnero.AssetBundles.ConditionalLoader;
+using CutseneEditor;
 using FluxCore;
 using Match3;
 using com.calnero.puzzlecafe;
 using ManorCafe.Installer;
 using PuzzleCafe.Installer;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Zenject;
 
@@ -39,6 +41,8 @@ namespace Start
         {
             public Type[] Installers = new Type[0];
             public SceneRoot[] Roots = new SceneRoot[0];
+            /// <summary>The scene whose values its objects take, where it copies that scene's objects.</summary>
+            public string Values;
         }
 
         /// <summary>The match-3 scene's managers, goal icons and board background, each on its own root object.</summary>
@@ -52,6 +56,42 @@ namespace Start
             typeof(AutoPlayManager), typeof(MetricsManager), typeof(DebugManager), typeof(Match3SoundManager),
             typeof(TargetSprites), typeof(Match3BackgroundComponent),
         };
+
+        /// <summary>The café as MainScene holds it, which the cutscene test and editor scenes copy: the camera, the
+        /// main canvas with the HUD, and the map (its areas, with their items, locators and scenery).</summary>
+        private static SceneRoot[] Cafe()
+        {
+            return new[]
+            {
+                new SceneRoot
+                {
+                    Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera), typeof(IsometricCameraController), typeof(IsometricCamera) },
+                    Bindings = new (Type, string)[] { (typeof(Camera), null), (typeof(IsometricCameraController), null), (typeof(IsometricCamera), null) },
+                },
+                new SceneRoot
+                {
+                    Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(Hud), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },
+                    Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
+                },
+                new SceneRoot { Name = "Area_1", Behaviours = new[] { typeof(MapAreaComponent) } },
+                new SceneRoot { Name = "Door", Parent = "Area_1", Position = new Vector3(0, 0, -8), Behaviours = new[] { typeof(MapLocator) } },
+                new SceneRoot { Name = "Counter", Parent = "Area_1", Position = new Vector3(4, 0, 0), Behaviours = new[] { typeof(MapLocator) } },
+                new SceneRoot { Name = "Spawn", Parent = "Area_1", Position = new Vector3(0, 0, -10), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                new SceneRoot { Name = "Scenery_1", Parent = "Area_1", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
+                new SceneRoot
+                {
+                    Name = "Table", Parent = "Area_1", Position = new Vector3(-4, 0, 2),
+                    Behaviours = new[] { typeof(MapItemBase), typeof(MapItemVisualController), typeof(MapItemSkinController), typeof(Table) },
+                },
+                new SceneRoot { Name = "Seat_1", Parent = "Table", Position = new Vector3(-1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                new SceneRoot { Name = "Sit", Parent = "Seat_1", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
+                new SceneRoot { Name = "Stand", Parent = "Seat_1", Position = new Vector3(0, 0, -1), Behaviours = new[] { typeof(MapLocator) } },
+                new SceneRoot { Name = "Seat_2", Parent = "Table", Position = new Vector3(1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
+                new SceneRoot { Name = "Sit", Parent = "Seat_2", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
+                new SceneRoot { Name = "Area_2", Position = new Vector3(20, 0, 0), Behaviours = new[] { typeof(MapAreaComponent) } },
+                new SceneRoot { Name = "Scenery_2", Parent = "Area_2", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
+            };
+        }
 
         /// <summary>For each scene name the code loads, its scene installers and root objects.</summary>
         private static readonly Dictionary<string, SceneContents> Scenes = new Dictionary<string, SceneContents>
@@ -73,38 +113,10 @@ namespace Start
                     Installers = new[] { typeof(MainSceneInstaller) },
                     Roots = new[]
                     {
-                        new SceneRoot
-                        {
-                            Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera), typeof(IsometricCameraController), typeof(IsometricCamera) },
-                            Bindings = new (Type, string)[] { (typeof(Camera), null), (typeof(IsometricCameraController), null), (typeof(IsometricCamera), null) },
-                        },
                         new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
                         new SceneRoot { Name = "AutoPlayer", Behaviours = new[] { typeof(AutoPlayer) } },
-                        new SceneRoot
-                        {
-                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(Hud), typeof(HudController), typeof(CutsceneSkipButton), typeof(SceneResourceHolder) },
-                            Bindings = new (Type, string)[] { (typeof(Canvas), "MainUI"), (typeof(HudController), null) },
-                        },
                         new SceneRoot { Name = "LifeCounter", Behaviours = new[] { typeof(DropFloatController) } },
-                        // The café map: its areas, with their items, locators and scenery.
-                        new SceneRoot { Name = "Area_1", Behaviours = new[] { typeof(MapAreaComponent) } },
-                        new SceneRoot { Name = "Door", Parent = "Area_1", Position = new Vector3(0, 0, -8), Behaviours = new[] { typeof(MapLocator) } },
-                        new SceneRoot { Name = "Counter", Parent = "Area_1", Position = new Vector3(4, 0, 0), Behaviours = new[] { typeof(MapLocator) } },
-                        new SceneRoot { Name = "Spawn", Parent = "Area_1", Position = new Vector3(0, 0, -10), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
-                        new SceneRoot { Name = "Scenery_1", Parent = "Area_1", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
-                        new SceneRoot
-                        {
-                            Name = "Table", Parent = "Area_1", Position = new Vector3(-4, 0, 2),
-                            Behaviours = new[] { typeof(MapItemBase), typeof(MapItemVisualController), typeof(MapItemSkinController), typeof(Table) },
-                        },
-                        new SceneRoot { Name = "Seat_1", Parent = "Table", Position = new Vector3(-1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
-                        new SceneRoot { Name = "Sit", Parent = "Seat_1", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
-                        new SceneRoot { Name = "Stand", Parent = "Seat_1", Position = new Vector3(0, 0, -1), Behaviours = new[] { typeof(MapLocator) } },
-                        new SceneRoot { Name = "Seat_2", Parent = "Table", Position = new Vector3(1, 0, 0), Behaviours = new[] { typeof(MapLocatorGroupComponent) } },
-                        new SceneRoot { Name = "Sit", Parent = "Seat_2", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
-                        new SceneRoot { Name = "Area_2", Position = new Vector3(20, 0, 0), Behaviours = new[] { typeof(MapAreaComponent) } },
-                        new SceneRoot { Name = "Scenery_2", Parent = "Area_2", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
-                    },
+                    }.Concat(Cafe()).ToArray(),
                 }
             },
             {
@@ -116,6 +128,56 @@ namespace Start
                         new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } },
                         new SceneRoot { Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel) } },
                     }.Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).ToArray(),
+                }
+            },
+            {
+                // The team's test scene for cutscenes: the café, with the test canvas (over the camera that it
+                // holds still during a cutscene), the loader and the item hint.
+                "CutsceneTestScene", new SceneContents
+                {
+                    Installers = new[] { typeof(CutsceneTestSceneInstaller) },
+                    Values = "MainScene",
+                    Roots = Cafe().Concat(new[]
+                    {
+                        new SceneRoot { Name = "TestCanvas", Parent = "Main Camera", Behaviours = new[] { typeof(CutsceneTestCanvasController) } },
+                        new SceneRoot { Name = "Loader", Behaviours = new[] { typeof(CutsceneTestSceneLoader) } },
+                        new SceneRoot { Name = "ItemHint", Parent = "MainCanvas", Behaviours = new[] { typeof(RectTransform), typeof(CutsceneTestSceneItemHint) } },
+                    }).ToArray(),
+                }
+            },
+            {
+                // The team's cutscene editor: the café, with the raycast blocker on its camera, the loader and the
+                // editor's panels.
+                "CutsceneEditorSceneFixed", new SceneContents
+                {
+                    Installers = new[] { typeof(CutsceneTestSceneInstaller) },
+                    Values = "MainScene",
+                    Roots = Cafe().Concat(new[]
+                    {
+                        new SceneRoot { Name = "RaycastBlocker", Parent = "Main Camera", Behaviours = new[] { typeof(CutsceneEditorRaycastBlocker) } },
+                        new SceneRoot { Name = "EventSystem", Behaviours = new[] { typeof(EventSystem) } },
+                        new SceneRoot { Name = "Loader", Behaviours = new[] { typeof(CutsceneEditorSceneLoader) } },
+                        new SceneRoot { Name = "LocatorSelection", Parent = "MainCanvas", Behaviours = new[] { typeof(CSELocatorSelectionController) } },
+                        new SceneRoot { Name = "UpdatePanel", Parent = "MainCanvas", Behaviours = new[] { typeof(CSEUpdatePanelAssets) } },
+                    }).ToArray(),
+                }
+            },
+            {
+                "LevelTestMapScene", new SceneContents
+                {
+                    Installers = new[] { typeof(LevelTestMapSceneInstaller) },
+                    Roots = new[]
+                    {
+                        new SceneRoot { Name = "MainCanvas", Behaviours = new[] { typeof(Canvas) } },
+                        new SceneRoot { Name = "PlayButton", Parent = "MainCanvas", Behaviours = new[] { typeof(LevelTestPlayButton) } },
+                    },
+                }
+            },
+            {
+                "Match3EditorScene", new SceneContents
+                {
+                    Installers = new[] { typeof(Match3EditorSceneInstaller) },
+                    Roots = new[] { new SceneRoot { Name = "FileManager", Behaviours = new[] { typeof(Match3Editor.FileManager) } } },
                 }
             },
         };
@@ -168,8 +230,8 @@ namespace Start
                 go.transform.localPosition = root.Position;
                 made[root.Name] = go;
                 // Values a scene object's serialized fields hold, where the scene sets any, are in
-                // data/Resources/Scenes/<scene>/<object>.json.
-                var values = Resources.Load<TextAsset>("Scenes/" + scene.name + "/" + root.Name);
+                // data/Resources/Scenes/<scene>/<object>.json (<scene> is the one whose objects it copies, where it does).
+                var values = Resources.Load<TextAsset>("Scenes/" + (contents.Values ?? scene.name) + "/" + root.Name);
                 foreach (var behaviour in root.Behaviours)
                 {
                     var component = Engine.AddBlank(go, behaviour);

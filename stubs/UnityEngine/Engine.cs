@@ -1,7 +1,8 @@
 // The host's entry to the engine stand-in, the one class Unity itself lacks. Step runs one frame with a given
 // time step: scene loads, Start, Update, Invoke, coroutines, animators, LateUpdate, end-of-frame coroutines and
 // delayed Destroy, with MonoBehaviour messages sent by reflection as Unity sends them. Reset clears the engine for
-// a fresh start in the same process; AddBlank adds a component whose serialized references are blank objects.
+// a fresh start in the same process; AddBlank adds a component whose serialized references are blank objects; Tap
+// and SetApplicationFocus are what the device does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,6 +102,9 @@ namespace UnityEngine
             RefreshActivation(go);
             return c;
         }
+
+        /// <summary>Taps the touch screen at the screen point, as a player does; the next frame sees the press.</summary>
+        public static void Tap(Vector3 screenPoint) { Input.Tap(screenPoint); }
 
         /// <summary>Sends the game to the background (false) or back (true), as a device does.</summary>
         public static void SetApplicationFocus(bool focus)

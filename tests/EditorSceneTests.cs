@@ -1,0 +1,89 @@
+using Match3;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Game.Tests.GameRunScenes;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    public class EditorSceneTests
+    {
+        /// <summary>Boots, then opens the cutscene test scene by name and waits for its curtain to lift.</summary>
+        private static GameRun ToCutsceneTestScene()
+        {
+            var run = new GameRun().ToMainScene();
+            SceneManager.LoadScene("CutsceneTestScene");
+            run.Until(() => run.ActiveScene == "CutsceneTestScene" && Object.FindObjectOfType<CutsceneTestSceneLoader>()?.curtain.activeSelf == false);
+            return run;
+        }
+
+        [Fact]
+        public void TheCutsceneTestScenePlaysALocalCutsceneAndJumpsToAQuest()
+        {
+            var run = ToCutsceneTestScene();
+            var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
+            canvas.cutsceneNameEnter.text = "Cafe_Repair";
+            canvas.playLocalCutsceneButton.onClick.Invoke();
+            run.Until(() => canvas.playLocalCutsceneButton.interactable);
+            Assert.Equal("Table_Repair2", Object.FindObjectOfType<MapItemVisualController>().transform.Find("Renderer").GetComponent<SpriteRenderer>().sprite.name);
+
+            var newspapers = Project<NewspaperManager>().CutsceneNewspapers;
+            Assert.Empty(newspapers);
+            canvas.questId.text = "3";
+            canvas.progressToQuestButton.onClick.Invoke();
+            run.Until(() => newspapers.Count == 1);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheCutsceneEditorSceneShowsEveryAreaOnceTheManagersAreReady()
+        {
+            var run = ToCutsceneTestScene();
+            Object.FindObjectOfType<CutsceneTestCanvasController>().loadCutsceneEditorButton.onClick.Invoke();
+            run.Until(() => run.ActiveScene == "CutsceneEditorSceneFixed" && Object.FindObjectsOfType<MapAreaComponent>().Length == 2);
+            run.Frames(2);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheLevelTestMapsPlayButtonOpensTheLevelOrNoLevelPopup()
+        {
+            var run = new GameRun().ToMainScene();
+            SceneManager.LoadScene("LevelTestMapScene");
+            run.Frames(2);
+            var button = Object.FindObjectOfType<LevelTestPlayButton>();
+            Assert.Equal("1", button.levelNoText.text);
+            var popups = Project<PopupManager>();
+            button.StartLevel();
+            Assert.True(popups.IsOpen<LevelEnterPopup>());
+            Project<MockScoreManager>().SetLevelCheat(4);
+            button.StartLevel();
+            Assert.True(popups.IsOpen<NoLevelPopup>());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void DebugToolsPickABoardToolAndWalkACharacterToATap()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            var chef = Scene<CharacterManager>().CreateNewInstanceOfCharacter("Chef");
+            chef.gameObject.AddComponent<CharacterManualController>();
+            var tap = new Vector3(Screen.width / 2f + 100, Screen.height / 2f);
+            Engine.Tap(tap);
+            run.Until(() => Vector3.Distance(chef.transform.position, Camera.main.ScreenToWorldPoint(tap)) < 0.01f);
+
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && DebugManager.Instance != null && BoardManager.Instance != null);
+            var popups = Project<PopupManager>();
+            popups.Show<ActionSelectionPopup>().BombButtonClick();
+            Assert.Equal(DebugActionMode.Bomb, DebugManager.Instance.actionMode);
+            Assert.True(BoardManager.Instance.hammerColliders);
+            popups.Show<ActionSelectionPopup>().SwapButtonClick();
+            Assert.Equal(DebugActionMode.Swap, DebugManager.Instance.actionMode);
+            Assert.False(BoardManager.Instance.hammerColliders);
+            Assert.False(popups.IsOpen<ActionSelectionPopup>());
+            run.NoErrors();
+        }
+    }
+}

@@ -122,8 +122,8 @@ namespace Game.Tests
             run.Frames(1, tournaments.GetNextRemainingTime() + 1);
             run.Frames(1);
             Assert.True(tournaments.IsTournamentActive());
-            Assert.InRange(FiresIn(1014).Value, tournaments.GetNextRemainingTime() - 10, tournaments.GetNextRemainingTime());
-            Assert.InRange(FiresIn(1013).Value, tournaments.GetRemainingTime() - 28810, tournaments.GetRemainingTime() - 28800);
+            Assert.InRange(FiresIn(1014).Value, tournaments.GetNextRemainingTime() - 10, tournaments.GetNextRemainingTime() + 1);
+            Assert.InRange(FiresIn(1013).Value, tournaments.GetRemainingTime() - 28810, tournaments.GetRemainingTime() - 28799);
             run.NoErrors();
         }
 

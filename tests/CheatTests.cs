@@ -129,6 +129,9 @@ namespace Game.Tests
             run.FinishCutscene();
             Press<CheatCutscene>(OpenCheats(run), "Play Last");
             Assert.True(cutscenes.IsAnyCutsceneRunning());
+            run.FinishCutscene();
+            Apply<CheatCutscene>(OpenCheats(run), c => CheatArgumentHelper.SetStringArgument(c, "CutsceneName", "14"));
+            Assert.Equal("Cafe_Scene", cutscenes.currentCutscene.CutsceneName);
             run.NoErrors();
         }
 

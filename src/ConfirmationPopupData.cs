@@ -26,10 +26,4 @@ public class ConfirmationPopupData : PopupData
         OnNo = onNo;
         NoText = noText;
     }
-
-    public ConfirmationPopupData(string name, string title, string description, string[] replacements, Action onOk, string okText)
-        : this(title, description, replacements, onOk, okText)
-    {
-        Name = name;
-    }
 }

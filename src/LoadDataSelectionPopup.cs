@@ -65,7 +65,7 @@ public class LoadDataSelectionPopup : BasePopup
             {
                 _dataManager.enableSendData = false;
                 PlayerPrefs.DeleteKey("FluxAppUserID");
-                PopupManager.Show<ConfirmationPopup>(new ConfirmationPopupData("ConfirmationPopup", "ui.popup.confirmation.vendor.connection.restart.title"
+                PopupManager.Show<ConfirmationPopup>(new ConfirmationPopupData("ui.popup.confirmation.vendor.connection.restart.title"
                     , "ui.popup.confirmation.vendor.connection.restart.definition",
                     null, QuitHelper.QuitGame, "ui.popup.confirmation.vendor.connection.button.ok"));
             }

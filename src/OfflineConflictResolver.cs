@@ -73,7 +73,7 @@ public class OfflineConflictResolver : MonoBehaviour
             // without this id.
             PlayerPrefs.DeleteKey("FluxAppUserID");
             _popupManager.Show<ConfirmationPopup>(new ConfirmationPopupData(
-                "ConfirmationPopup", "ui.popup.confirmation.appuid.conflict.restart.title"
+                "ui.popup.confirmation.appuid.conflict.restart.title"
                 , "ui.popup.confirmation.appuid.conflict.restart.definition",
                 null, QuitHelper.QuitGame, "ui.popup.confirmation.appuid.conflict.button.ok"));
         }));

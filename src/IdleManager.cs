@@ -28,12 +28,12 @@ public class IdleManager : ZenjectBaseManager<IdleManager>
     /// </summary>
     public void TryFindIdleCutscene(int characterId, out IdleData idleData, Cutscene current, List<IdleData> history)
     {
-        idleData = Pick(IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && IsAllowed(idle, current, history)));
+        idleData = IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && IsAllowed(idle, current, history)).PickByPriorityAndWeight();
     }
 
     public void TryFindUserClickCutscene(int characterId, out IdleData idleData)
     {
-        idleData = Pick(IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && idle.IdleMode == IdleMode.UserClick && AreRequirementsMet(idle)));
+        idleData = IdleCollection.Idles.FindAll(idle => idle.CharacterId == characterId && idle.IdleMode == IdleMode.UserClick && AreRequirementsMet(idle)).PickByPriorityAndWeight();
     }
 
     private bool IsAllowed(IdleData idle, Cutscene current, List<IdleData> history)
@@ -61,21 +61,5 @@ public class IdleManager : ZenjectBaseManager<IdleManager>
     {
         return (idle.QuestRequirements ?? new List<int>()).All(id => _requirementController.IsRequirementMet(id.ToString()))
             && (idle.QuestNotCompleteRequirements ?? new List<int>()).All(id => !_requirementController.IsRequirementMet(id.ToString()));
-    }
-
-    private static IdleData Pick(List<IdleData> idles)
-    {
-        if (idles.Count == 0)
-            return null;
-        int priority = idles.Max(idle => idle.GetPriority());
-        var top = idles.FindAll(idle => idle.GetPriority() == priority);
-        int roll = Random.Range(0, top.Sum(idle => idle.GetWeight()));
-        foreach (var idle in top)
-        {
-            roll -= idle.GetWeight();
-            if (roll < 0)
-                return idle;
-        }
-        return top[top.Count - 1];
     }
 }

@@ -85,24 +85,11 @@ public class SpecialOfferManager : ZenjectBaseManager<SpecialOfferManager>
         if (available.Count == 0)
             return;
 
-        var priority = available.Max(o => o.GetPriority());
-        var offer = PickByWeight(available.FindAll(o => o.GetPriority() == priority));
+        var offer = available.PickByPriorityAndWeight();
         PlayerPrefs.SetInt(ActiveIdKey, offer.Id);
         PlayerPrefs.SetInt(EndTimeKey, now + offer.Duration);
         PlayerPrefs.SetInt(ShownTimeKey + offer.Id, now);
         _signalBus.Fire(new SpecialOfferSignal(offer, true));
-    }
-
-    private static SpecialOffer PickByWeight(List<SpecialOffer> offers)
-    {
-        var roll = Random.Range(0, offers.Sum(o => o.GetWeight()));
-        foreach (var offer in offers)
-        {
-            roll -= offer.GetWeight();
-            if (roll < 0)
-                return offer;
-        }
-        return offers[offers.Count - 1];
     }
 
     /// <summary>Ends the running offer once its time is up.</summary>

@@ -1,7 +1,7 @@
 // Part of the engine stand-in: makes a prefab or scene object that is not written blank. Its serialized
 // references are filled with blank objects of their types, as missing art is a blank placeholder; strings
 // become empty, lists empty and plain serializable classes new, as Unity's deserialization leaves them. A
-// reference of an abstract kind is to the object's own component of a concrete kind; an AudioSource plays a blank clip.
+// reference to a part the object already holds is that part; an AudioSource plays a blank clip.
 using System;
 using System.Collections;
 using System.Linq;
@@ -43,7 +43,15 @@ namespace UnityEngine
             // An engine component of an abstract kind (a LayoutGroup) is one of its concrete kinds in a prefab.
             if (type.IsAbstract && Serialization.IsEngineType(type) && typeof(Component).IsAssignableFrom(type))
                 type = type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).First();
-            if (type.IsAbstract && !type.IsInterface && (owner as Component)?.GetComponent(type) is Component own) return own;
+            var holder = (owner as Component)?.gameObject;
+            // A field named as a prefab or template holds an asset to copy, not a part of the object.
+            bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
+            // A reference to one of the game's own parts (of a concrete or an abstract kind) that the object, or
+            // one it sits under, already holds points at that part, as the scene or prefab would.
+            if (holder != null && !isAsset && !Serialization.IsEngineType(type) && typeof(Component).IsAssignableFrom(type))
+                for (var t = holder.transform; t != null; t = t.parent)
+                    foreach (var part in t.gameObject.ComponentList)
+                        if (part != owner && type.IsInstanceOfType(part)) return part;
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             if (Serialization.IsSerializableClass(type))
             {
@@ -53,18 +61,9 @@ namespace UnityEngine
                 return plain;
             }
             if (!typeof(Object).IsAssignableFrom(type) || depth >= MaxDepth) return null;
-            var holder = (owner as Component)?.gameObject;
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 if (holder == null) return null;
-                // A field named as a prefab or template holds an asset to copy, not a part of the object.
-                bool isAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
-                // A reference to one of the game's own parts that the object, or one it sits under, already
-                // holds points at that part, as the scene or prefab would.
-                if (!isAsset && !Serialization.IsEngineType(type))
-                    for (var t = holder.transform; t != null; t = t.parent)
-                        foreach (var part in t.gameObject.ComponentList)
-                            if (part != owner && type.IsInstanceOfType(part)) return part;
                 var child = new GameObject(name, isAsset ? 0 : holder.SceneHandle);
                 child.MakeBlank();
                 if (!isAsset) child.transform.SetParentInternal(holder.transform);

@@ -1,19 +1,10 @@
-using com.calnero.managers.exchangeManager;
-using com.calnero.managers.inventoryManager;
-using Zenject;
-
 namespace PuzzleCafe.Lobby.Exchange
 {
     /// <summary>
-    /// Applies booster exchanges to the inventory, where boosters are capped per kind.
+    /// Applies booster exchanges to the inventory, where boosters are capped per kind; the inventory's
+    /// booster handler holds those rules, so it is applied as a score exchange is.
     /// </summary>
-    public class BoosterExchangeHandler
+    public class BoosterExchangeHandler : ScoreExchangeHandler
     {
-        [Inject] private InventoryManager _inventoryManager;
-
-        public void Exchange(ExchangeData exchange, int reasonId, int reasonItemId)
-        {
-            _inventoryManager.Process(exchange, reasonId, reasonItemId);
-        }
     }
 }

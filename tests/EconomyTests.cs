@@ -16,8 +16,6 @@ namespace Game.Tests
 {
     public class EconomyTests
     {
-        private static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
-
         [Fact]
         public void LivesAreSpentCappedAndRefilledOnePerPeriodByTheClock()
         {

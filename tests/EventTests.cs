@@ -117,8 +117,6 @@ namespace Game.Tests
             run.NoErrors();
         }
 
-        private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
-
         [Fact]
         public void TheDeliveryEventPopupShowsTheBadgesAndPlayOpensTheLevel()
         {

@@ -1,4 +1,6 @@
 using System.Linq;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
 using FluxCore;
 using UnityEngine;
 using Zenject;
@@ -17,6 +19,12 @@ namespace Game.Tests
 
         /// <summary>Taps the button that a view holds under the name.</summary>
         public static void Click(Component view, string name) { Part(view, name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); }
+
+        /// <summary>A view that a window holds, made as its prefab would be.</summary>
+        public static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
+
+        /// <summary>The player's coins in the inventory.</summary>
+        public static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
 
         /// <summary>Boots (or goes on) until MainScene is loaded and every manager is ready.</summary>
         public static GameRun ToMainScene(this GameRun run)

@@ -40,8 +40,6 @@ namespace Game.Tests
             return ids;
         }
 
-        private static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int) ScoreType.Coin); }
-
         [Fact]
         public void ALevelIsPlayedToAWinAndTheCafeKeepsTheResult()
         {

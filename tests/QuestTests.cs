@@ -3,7 +3,6 @@ using System.Linq;
 using com.calnero.core.objective;
 using com.calnero.localization.ui;
 using com.calnero.managers.exchangeManager;
-using com.calnero.managers.inventoryManager;
 using com.calnero.quests;
 using TMPro;
 using UnityEngine;
@@ -16,10 +15,6 @@ namespace Game.Tests
 {
     public class QuestTests
     {
-        private static Transform Part(Component holder, string path) { return holder.transform.Find(path); }
-
-        private static void Tap(Component holder, string path) { Part(holder, path).GetComponent<Button>().onClick.Invoke(); }
-
         private static T Place<T>() where T : Component
         {
             var part = (T)Engine.AddBlank(new GameObject(typeof(T).Name), typeof(T));
@@ -58,7 +53,7 @@ namespace Game.Tests
                 return Object.FindObjectOfType<NewspaperPopup>() != null;
             });
             run.Frames(1);
-            Tap(Object.FindObjectOfType<NewspaperPopup>(), "ClaimButton");
+            Click(Object.FindObjectOfType<NewspaperPopup>(), "ClaimButton");
             run.FinishCutscene();
         }
 
@@ -103,10 +98,10 @@ namespace Game.Tests
             Assert.Equal("00:59", Part(popup, "TimeLeft").GetComponent<TextMeshProUGUI>().text);
             Assert.True(Part(marker, "Countdown").gameObject.activeSelf);
 
-            Tap(popup, "FinishNowButton");
+            Click(popup, "FinishNowButton");
             Assert.True(popups.IsOpen<BankPopup>());
             Assert.Equal(TaskState.Countdown, task.State);
-            Tap(popup, "CloseButton");
+            Click(popup, "CloseButton");
             Assert.True(popups.IsOpen<TasksPopup>());
             Assert.False(DoTask(run));
             run.Frames(61, 1f);
@@ -117,13 +112,12 @@ namespace Game.Tests
 
             run = new GameRun().ToMainScene();
             task = StartTimedTask(run);
-            var inventory = Project<InventoryManager>();
             Project<ExchangeManager>().SubmitExchange(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 2000));
-            int coins = inventory.GetValue(ExchangeType.Score, ScoreType.Coin);
-            Tap(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
+            int coins = Coins();
+            Click(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
             Assert.Equal(TaskState.Done, task.State);
             Assert.False(Project<PopupManager>().IsOpen<TimedTaskPopup>());
-            Assert.Equal(coins, inventory.GetValue(ExchangeType.Score, ScoreType.Coin));
+            Assert.Equal(coins, Coins());
             run.NoErrors();
         }
 
@@ -149,22 +143,22 @@ namespace Game.Tests
             run.Frames(6);
             Assert.True(Part(tasks, "CloseButton").GetComponent<Button>().enabled);
             var tip = cookbook.GetComponentInChildren<CookbookTip>(true);
-            Tap(items[1], "Button");
+            Click(items[1], "Button");
             Assert.False(tip.gameObject.activeSelf);
-            Tap(items[0], "Button");
+            Click(items[0], "Button");
             Assert.True(tip.gameObject.activeSelf);
             Assert.Equal("food.1.name", Part(tip, "FoodNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
             Assert.Single(tip.GetComponentsInChildren<CookbookTipItem>());
 
-            Tap(assets, "NewsButton");
+            Click(assets, "NewsButton");
             run.Frames(1);
             Assert.False(cookbook.gameObject.activeSelf);
-            Tap(Object.FindObjectOfType<NewsItem>(), "Button");
+            Click(Object.FindObjectOfType<NewsItem>(), "Button");
             Assert.Equal("newspaper.1.title", Part(Object.FindObjectOfType<NewsInfo>(), "TitleKey").GetComponent<LocalizedLabelUI>().localizationKey);
 
-            Tap(assets, "ContactButton");
+            Click(assets, "ContactButton");
             run.Frames(1);
-            Tap(Object.FindObjectOfType<ContactItem>(), "Button");
+            Click(Object.FindObjectOfType<ContactItem>(), "Button");
             Assert.Equal("character.chef", Part(Object.FindObjectOfType<ContactBio>(), "CharacterNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
             run.NoErrors();
         }
@@ -193,15 +187,14 @@ namespace Game.Tests
             var run = new GameRun().ToMainScene();
             StartTimedTask(run);
             Project<ExchangeManager>().SubmitExchange(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 2000));
-            Tap(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
+            Click(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
             FinishEpisode(run);
-            var inventory = Project<InventoryManager>();
-            int coins = inventory.GetValue(ExchangeType.Score, ScoreType.Coin);
+            int coins = Coins();
             var popups = Project<PopupManager>();
             var popup = popups.Show<EpisodeCompletePopup>();
             popup.Init(EpisodeCompletePopup.AreaKey, new List<ExchangeData> { new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 300) });
             run.Frames(1);
-            Assert.Equal(coins + 300, inventory.GetValue(ExchangeType.Score, ScoreType.Coin));
+            Assert.Equal(coins + 300, Coins());
             var quests = Scene<QuestManager>().activeQuestCollection;
             popup.OnPointerClick(null);
             Assert.True(popups.IsOpen<EpisodeCompletePopup>());
@@ -213,7 +206,7 @@ namespace Game.Tests
             Assert.True(popup == null);
             Assert.Equal(QuestStateType.QuestAvailable, quests.FindQuestById(3).QuestState);
             Assert.Equal(2, Scene<ExtendedQuestManager>().ActiveAreaNo);
-            Assert.Equal(coins + 300, inventory.GetValue(ExchangeType.Score, ScoreType.Coin));
+            Assert.Equal(coins + 300, Coins());
             run.NoErrors();
         }
     }

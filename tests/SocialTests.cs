@@ -20,10 +20,6 @@ namespace Game.Tests
 {
     public class SocialTests
     {
-
-        /// <summary>A view that a window holds, made as its prefab would be.</summary>
-        private static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
-
         private static void Send(string from, string to, FluxMessageType type, FluxMessageBase body)
         {
             MamutServer.SendMessage(from, to, (int)type, JsonSupport.Serialize(body));
@@ -157,8 +153,6 @@ namespace Game.Tests
     
         /// <summary>An achievement's progress, kept on the device while the platform is not signed in.</summary>
         private static float Achievement(string id) { return PlayerPrefs.GetFloat("Achievement.Progress." + id); }
-
-        private static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
 
         [Fact]
         public void NewspapersFromTheServerAndFromCutscenesShowAndGrantTheirRewardPacks()

@@ -45,7 +45,7 @@ namespace Match3
             {
                 BoosterManager.Instance.UseRainbowHammerOn(position);
             }
-            else if (selectedPosition != null && Mathf.Abs(position.col - selectedPosition.col) + Mathf.Abs(position.row - selectedPosition.row) == 1)
+            else if (selectedPosition != null && position.SingleDistanceTo(selectedPosition) == 1)
             {
                 OnSwap(selectedPosition, position - selectedPosition);
                 return;

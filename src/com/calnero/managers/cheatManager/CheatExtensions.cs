@@ -1,10 +1,9 @@
-using System;
 using System.Globalization;
 
 namespace com.calnero.managers.cheatManager
 {
     /// <summary>
-    /// Helpers the cheats use on their argument texts and on the objects they find.
+    /// Helpers the cheats use on their argument texts.
     /// </summary>
     public static class CheatExtensions
     {
@@ -13,11 +12,6 @@ namespace com.calnero.managers.cheatManager
         {
             double value;
             return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
-        }
-
-        public static void ForEach<T>(this T[] items, Action<T> action)
-        {
-            Array.ForEach(items, action);
         }
     }
 }

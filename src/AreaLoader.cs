@@ -36,9 +36,9 @@ public class AreaLoader : IInitializable
     /// <summary>
     /// Sets the map as the cutscenes leave it: each runs in startup mode, after the one before it.
     /// </summary>
-    public void ProcessMap(List<string> cutsceneNames)
+    public IPromise ProcessMap(List<string> cutsceneNames)
     {
-        Promise.Sequence(cutsceneNames.Select(name => _cutsceneManager.GetCutscene(name)).Where(cutscene => cutscene != null)
+        return Promise.Sequence(cutsceneNames.Select(name => _cutsceneManager.GetCutscene(name)).Where(cutscene => cutscene != null)
             .Select(cutscene => (System.Func<IPromise>)(() =>
             {
                 cutscene.ExecutionMode = ExecutionMode.Startup;

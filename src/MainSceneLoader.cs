@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Match3;
 using RSG;
 using UnityEngine;
@@ -17,6 +18,7 @@ public class MainSceneLoader : MonoBehaviour
 
     [Inject] private SignalBus _signalBus;
     [Inject] private CutsceneManager _cutsceneManager;
+    [Inject] private AreaLoader _areaLoader;
     [Inject] private ExtendedQuestManager _extendedQuestManager;
     [Inject] private UnlockManager _unlockManager;
     [Inject] private MockScoreManager _mockScoreManager;
@@ -27,14 +29,8 @@ public class MainSceneLoader : MonoBehaviour
         yield return new WaitUntil(() => _cutsceneManager.IsReady() && _extendedQuestManager.IsReady()
             && _unlockManager.IsReady() && _mockScoreManager.IsReady() && _configurationManager.IsReady());
 
-        foreach (var cutsceneName in _extendedQuestManager.GetCompletedCutSceneList().ToArray())
-        {
-            var cutscene = _cutsceneManager.GetCutscene(cutsceneName);
-            if (cutscene == null)
-                continue;
-            cutscene.ExecutionMode = ExecutionMode.Startup;
-            yield return WaitFor(cutscene.Start());
-        }
+        // A copy: the story may rebuild its list while the cutscenes run.
+        yield return WaitFor(_areaLoader.ProcessMap(new List<string>(_extendedQuestManager.GetCompletedCutSceneList())));
 
         _mockScoreManager.Submit();
         CheckBoosterUnlocks();

@@ -36,7 +36,7 @@ namespace UnityEngine
                 {
                     _controllerMade = true;
                     foreach (var typeName in ControllerBehaviours)
-                        _behaviours.Add(Make(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null)));
+                        _behaviours.Add(Make(Resources.Kind(typeName)));
                 }
                 return _behaviours;
             }

@@ -110,7 +110,8 @@ namespace UnityEngine
             return prefab;
         }
 
-        private static Type Kind(string typeName)
+        /// <summary>The type a view or controller file names by its full name, in whichever assembly holds it.</summary>
+        internal static Type Kind(string typeName)
         {
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
         }

@@ -51,7 +51,7 @@ namespace UnityEngine
             if (holder != null && !isAsset && !Serialization.IsEngineType(type) && typeof(Component).IsAssignableFrom(type))
                 for (var t = holder.transform; t != null; t = t.parent)
                     foreach (var part in t.gameObject.ComponentList)
-                        if (part != owner && type.IsInstanceOfType(part)) return part;
+                        if (!ReferenceEquals(part, owner) && type.IsInstanceOfType(part)) return part;
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             if (Serialization.IsSerializableClass(type))
             {

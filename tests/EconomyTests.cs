@@ -3,7 +3,6 @@ using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using Core.Model;
 using FluxCore;
-using GameServer;
 using Match3;
 using TMPro;
 using UnityEngine;
@@ -75,17 +74,9 @@ namespace Game.Tests
             run.NoErrors();
         }
 
-        private const string Packages = "[" +
-            "{\"id\":\"coins.small\",\"category\":\"coin\",\"displayOrder\":1,\"price\":1.99,\"exchanges\":[{\"Type\":1,\"SubType\":1,\"Value\":1000}]}," +
-            "{\"id\":\"coins.big\",\"category\":\"coin\",\"displayOrder\":2,\"price\":4.99,\"exchanges\":[{\"Type\":1,\"SubType\":1,\"Value\":3000}]}," +
-            "{\"id\":\"starter\",\"category\":\"starter_pack\",\"displayOrder\":1,\"price\":0.99,\"exchanges\":[{\"Type\":1,\"SubType\":1,\"Value\":900}]}," +
-            "{\"id\":\"pack.later\",\"category\":\"pack\",\"displayOrder\":2,\"price\":2.99,\"exchanges\":[{\"Type\":2,\"SubType\":0,\"Value\":2}],\"appData\":{\"AfterStarterPack\":true}}," +
-            "{\"id\":\"pack\",\"category\":\"pack\",\"displayOrder\":3,\"price\":2.99,\"exchanges\":[{\"Type\":2,\"SubType\":1,\"Value\":2}]}]";
-
         [Fact]
         public void TheBankListsThePackagesAndOnlyAPaidPurchaseGivesItsCoins()
         {
-            MamutServer.SetSetting("Packages", Packages);
             var run = new GameRun().ToMainScene().FinishCutscene();
             var bank = Project<PopupManager>().Show<BankPopup>();
             run.Frames(2);
@@ -144,7 +135,6 @@ namespace Game.Tests
         [Fact]
         public void SpecialOfferRulesPickTheOfferShown()
         {
-            MamutServer.SetSetting("Packages", Packages);
             var run = new GameRun().ToMainScene().FinishCutscene();
             var offers = Project<SpecialOfferManager>();
             offers.RequestNewSpecialOffer();

@@ -67,7 +67,6 @@ namespace Game.Tests
         [Fact]
         public void TheSpecialOfferReminderFiresAnHourBeforeTheOfferEnds()
         {
-            GameServer.MamutServer.SetSetting("Packages", "[{\"id\":\"starter\",\"category\":\"starter_pack\",\"price\":0.99,\"exchanges\":[{\"Type\":1,\"SubType\":1,\"Value\":900}]}]");
             var run = Boot();
             Project<MockScoreManager>().SetLevelCheat(10);
             Project<SpecialOfferManager>().RequestNewSpecialOffer();

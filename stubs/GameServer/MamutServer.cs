@@ -1,8 +1,10 @@
 // Stand-in for the game's server (Mamut), which the FluxCore client talks to: in-process and in memory, no network.
 // It keeps what clients send (accounts per device, save data, friends, messages between players, leaderboards, sessions, logs) and
-// answers from that; settings are whatever a caller stored, and a new player gets a test group.
+// answers from that; its settings are those shipped in data/GameServer (one <key>.json each) and what a caller stored, and a
+// new player gets a test group.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -126,10 +128,11 @@ namespace GameServer
             return TestGroups.TryGetValue(appuid, out var group) ? group : string.Empty;
         }
 
-        /// <summary>A setting's JSON, or an empty string when none is stored.</summary>
+        /// <summary>A setting's JSON: the one stored, else the shipped one, else an empty string.</summary>
         public static string GetSetting(string key)
         {
-            return Settings.TryGetValue(key, out var json) ? json : string.Empty;
+            var file = Path.Combine(AppContext.BaseDirectory, "data", "GameServer", key + ".json");
+            return Settings.TryGetValue(key, out var json) ? json : File.Exists(file) ? File.ReadAllText(file) : string.Empty;
         }
 
         public static void SetSetting(string key, string json)

@@ -84,6 +84,7 @@ namespace Game.Tests
                 .Select(card => string.Join(" ", card.GetComponentsInChildren<TextMeshProUGUI>(true).Select(t => t.text)));
             Assert.Equal(2, prices.Count());
             Assert.Contains("$0.99", prices.First());
+            Assert.Contains("1h unlimited lives", prices.First());
             var coinCards = bank.GetComponentsInChildren<BankPackage>(true);
             Assert.Equal(2, coinCards.Length);
 
@@ -107,6 +108,20 @@ namespace Game.Tests
             Project<ExchangeManager>().CommitExchanges(pack.Rewards, 0, pack.Id);
             Assert.Equal(700, Coins());
             Assert.Equal(1, Project<InventoryManager>().GetValue(ExchangeType.Booster, (int)BoosterType.Hammer));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void AStartAfterAnUpdateGivesTheUpdateRewardOnce()
+        {
+            Application.version = "1.25.2";
+            var run = new GameRun().ToMainScene();
+            var coins = Coins();
+            Application.version = "1.25.3";
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            Assert.Equal(coins + 500, Coins());
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            Assert.Equal(coins + 500, Coins());
             run.NoErrors();
         }
 
@@ -188,6 +203,8 @@ namespace Game.Tests
             var popup = popups.Show<LivesPopup>();
             run.Frames(1);
             Assert.Equal("3", popup.transform.Find("Life").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("More lives", popup.transform.Find("Title").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("Next life in", popup.transform.Find("NextText").GetComponent<TextMeshProUGUI>().text);
             Assert.StartsWith("29:5", popup.transform.Find("Time").GetComponent<TextMeshProUGUI>().text);
             var refill = popup.transform.Find("RefillButton").GetComponent<Button>();
             Assert.False(refill.gameObject.activeSelf);

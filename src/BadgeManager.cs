@@ -25,6 +25,7 @@ public class BadgeManager : ZenjectBaseManager<BadgeManager>
     protected override IEnumerator InitializeManager()
     {
         LoadData();
+        _signalBus.Subscribe<GiftReceivedSignal>(() => AddBadge("taskpopup.inbox"));
         SetManagerReady();
         yield break;
     }

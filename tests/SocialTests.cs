@@ -84,10 +84,11 @@ namespace Game.Tests
                 Send(me + "-friend0", me, FluxMessageType.GIFTING, new FluxGiftMessage(me));
                 Send(me + "-friend1", me, FluxMessageType.GIFTING_REQUEST, new FluxGiftRequestMessage(me));
                 run.Frames(31, 1f);
-                Project<BadgeManager>().AddBadge("taskpopup.inbox");
+                Assert.True(Project<BadgeManager>().HasBadge("taskpopup.inbox"));
 
-                var tab = Open<InboxTab>();
+                Project<PopupManager>().Show<TasksPopup>(new TasksPopupData("InboxTab"));
                 run.Frames(2);
+                var tab = Object.FindObjectOfType<InboxTab>();
                 Assert.False(Project<BadgeManager>().HasBadge("taskpopup.inbox"));
                 Click(tab, "FacebookAreaButton");
                 Assert.True(Part(tab, "FacebookNewsArea").activeSelf && !Part(tab, "LifeArea").activeSelf);
@@ -102,9 +103,9 @@ namespace Game.Tests
                 Assert.Empty(Project<SocialInteractionManager>().GetGiftMessages());
                 Assert.Equal(100f, Achievement("ACCEPT_LIFE"));
 
-                Object.Destroy(tab.gameObject);
+                Project<PopupManager>().Hide<TasksPopup>();
                 run.Frames(1, 48 * 3600);
-                tab = Open<InboxTab>();
+                Project<PopupManager>().Show<TasksPopup>(new TasksPopupData("InboxTab"));
                 run.Frames(2);
                 Click(Object.FindObjectOfType<InboxItemNPCLifeReceived>(), "AcceptButton");
                 run.Frames(30);

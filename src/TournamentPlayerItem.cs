@@ -13,6 +13,7 @@ public class TournamentPlayerItem : MonoBehaviour
     private const int ColorCount = 10;
 
     public RectTransform giftboxRT;
+    [SerializeField] private TournamentInfoBalloonShower GiftboxBalloon;
 
     [SerializeField] private RectTransform Runner;
     [SerializeField] private Image RunnerImage;
@@ -34,6 +35,8 @@ public class TournamentPlayerItem : MonoBehaviour
         Runner.gameObject.SetActive(_hasMember);
         SelfMarker.SetActive(isSelf);
         giftboxRT.gameObject.SetActive(isSelf && !isCurrent);
+        if (isSelf)
+            GiftboxBalloon.Init(rank);
         if (!_hasMember)
             return;
 

@@ -46,6 +46,9 @@ namespace Game.Tests
             var detail = Object.FindObjectOfType<TournamentDetailPopup>();
             Assert.Equal(new[] { "9", "5" }, detail.playerItemRoot.GetComponentsInChildren<TournamentPlayerItem>().Take(2).Select(p => Part(p, "ScoreText").GetComponent<TMPro.TextMeshProUGUI>().text));
 
+            detail.playerItemRoot.GetComponentsInChildren<TournamentInfoBalloonShower>()[1].OnPointerClick(null);
+            run.Frames(2);
+            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
             var stars = Stars();
             run.Frames(100);
             detail.OnPointerClick(null);
@@ -54,12 +57,6 @@ namespace Game.Tests
             run.Frames(2);
             Assert.Equal(stars + 2, Stars());
             Assert.False(tournaments.HasUnseenResults());
-
-            var shower = Open<TournamentInfoBalloonShower>();
-            shower.Init(2);
-            shower.OnPointerClick(null);
-            run.Frames(2);
-            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
             run.NoErrors();
 
             Application.internetReachability = NetworkReachability.NotReachable;
@@ -111,9 +108,6 @@ namespace Game.Tests
             run.Frames(10);
             Assert.Equal("Win on your first try to deliver 2 parcels!", panel.infoText.text);
             Assert.Equal(0f, panel.GetComponent<RectTransform>().anchoredPosition.y);
-            Open<WeeklyEventInfoBalloonShower>().OnPointerClick(null);
-            run.Frames(2);
-            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
             run.NoErrors();
         }
 
@@ -128,6 +122,9 @@ namespace Game.Tests
             Assert.Equal("12/30", Part(popup.eventArea, "BadgeText").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.True(Part(popup.eventArea, "BronzeReached").activeSelf);
             Assert.False(Part(popup.eventArea, "SilverReached").activeSelf);
+            Part(popup, "GoldTier").GetComponent<WeeklyEventInfoBalloonShower>().OnPointerClick(null);
+            run.Frames(2);
+            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
             popup.OnPlayButtonClick();
             run.Frames(2);
             Assert.False(popups.IsOpen<DeliveryEventPopup>());

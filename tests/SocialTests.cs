@@ -161,7 +161,6 @@ namespace Game.Tests
             var run = new GameRun().ToMainScene().FinishCutscene();
             var me = Project<FluxManager>().GetFluxAppUID();
             Send("newsdesk", me, FluxMessageType.Newspaper, Project<NewspaperManager>().GetNewspaperData(2).ToFluxNewspaperMessage());
-            Project<IAssetLoader>().PrefetchAssetBundle("news_area_1", ok => { });
             run.Frames(31, 1f);
             Assert.Empty(MamutServer.GetMessages(me));
 

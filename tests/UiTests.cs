@@ -256,7 +256,7 @@ namespace Game.Tests
         [Fact]
         public void ABundleDownloadShowsTheDownloadingPopupWhileItRuns()
         {
-            var run = new GameRun().ToMainScene().FinishCutscene();
+            var run = new GameRun();
             var popups = Project<PopupManager>();
             bool loaded = false;
             Project<com.calnero.core.assetloader.IAssetLoader>().PrefetchAssetBundle("fonts_ja", ok => loaded = ok);

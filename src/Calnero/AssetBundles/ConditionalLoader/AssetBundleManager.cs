@@ -39,6 +39,7 @@ namespace Calnero.AssetBundles.ConditionalLoader
         private readonly Dictionary<string, AssetBundle> _loadedBundles = new Dictionary<string, AssetBundle>();
         private readonly List<string> _downloadQueue = new List<string>();
         private List<string> _cachedBundles;
+        private List<string> _backgroundBundles;
         private bool _isReady;
 
         public StatusInfo Status { get; } = new StatusInfo();
@@ -62,14 +63,23 @@ namespace Calnero.AssetBundles.ConditionalLoader
             }
 
             Status.DownloaderHash = GetContentHash();
+            _backgroundBundles = Directory.GetDirectories(BundleRoot).Select(Path.GetFileName).Where(_requirementController.IsRequirementMet).ToList();
             _isReady = true;
         }
 
-        /// <summary>Caches the first queued bundle; the queue stops once it is empty.</summary>
+        /// <summary>Caches the first queued bundle, else in the background the next one whose requirement holds; the queue stops once it is empty.</summary>
         private void Update()
         {
             if (_downloadQueue.Count == 0)
+            {
+                var next = _backgroundBundles.Except(_cachedBundles).FirstOrDefault();
+                if (next != null)
+                {
+                    _cachedBundles.Add(next);
+                    SaveCache();
+                }
                 return;
+            }
 
             _cachedBundles.Add(_downloadQueue[0]);
             _downloadQueue.RemoveAt(0);

@@ -118,14 +118,14 @@ public class LifeManager : ZenjectBaseManager<LifeManager>, ITimeRegister
             var currentLife = _inventoryManager.GetValue(ExchangeType.Score, ScoreType.Life);
             if (currentLife >= amount)
             {
-                _inventoryManager.Process(new ExchangeData(ExchangeType.Score, (int) ScoreType.Life, -1 * amount),
-                    reasonId, reasonItemId);
                 // Spending from full restarts the refill timer from now.
                 if (!_timeManager.activeEntryExists(gameObject, TimerKey))
                 {
                     _lastKnownTimerStart = Timestamp.GetServerDateTime();
                     _timeManager.startTimeEntry(gameObject, TimerKey, LifeAddPeriod);
                 }
+                _inventoryManager.Process(new ExchangeData(ExchangeType.Score, (int) ScoreType.Life, -1 * amount),
+                    reasonId, reasonItemId);
             }
             else
             {

@@ -45,7 +45,7 @@ namespace Game.Tests
             var lives = Project<LifeManager>();
             Assert.Null(FiresIn(1001));
             lives.SpendLife(2, 0);
-            Assert.InRange(FiresIn(1001).Value, 1790, 3600);
+            Assert.InRange(FiresIn(1001).Value, 3590, 3600);
             lives.GainLife(2, 0);
             Assert.Null(FiresIn(1001));
             run.NoErrors();

@@ -22,9 +22,10 @@ public class ZendeskManager : ZenjectBaseManager<ZendeskManager>
         yield break;
     }
 
+    /// <summary>Losing focus comes before the pause, so the count is current when the game pauses.</summary>
     private void OnApplicationFocus(bool focus)
     {
-        if (focus && IsReady())
+        if (IsReady())
             RefreshUpdateCount();
     }
 

@@ -133,7 +133,6 @@ namespace Game.Tests
             var run = Boot();
             Zendesk.ZendeskSupport.CreateRequest("Where are my coins?", sent => { });
             Zendesk.ZendeskSupport.Answer();
-            Engine.SetApplicationFocus(true);
             Engine.SetApplicationFocus(false);
             Assert.InRange(FiresIn(1005).Value, 590, 600);
             run.NoErrors();

@@ -45,7 +45,7 @@ namespace Game.Tests
             var lives = Project<LifeManager>();
             Assert.Null(FiresIn(1001));
             lives.SpendLife(2, 0);
-            Assert.InRange(FiresIn(1001).Value, 1790, 3600);
+            Assert.InRange(FiresIn(1001).Value, 3590, 3600);
             lives.GainLife(2, 0);
             Assert.Null(FiresIn(1001));
             run.NoErrors();
@@ -132,7 +132,6 @@ namespace Game.Tests
             var run = Boot();
             Zendesk.ZendeskSupport.CreateRequest("Where are my coins?", sent => { });
             Zendesk.ZendeskSupport.Answer();
-            Engine.SetApplicationFocus(true);
             Engine.SetApplicationFocus(false);
             Assert.InRange(FiresIn(1005).Value, 590, 600);
             run.NoErrors();

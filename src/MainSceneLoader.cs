@@ -7,10 +7,11 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// The main scene's own start, on its "MainObject". Once the story managers are ready it replays
-/// the cutscenes the player has already seen in startup mode (so the café looks as they left it),
-/// applies the level that a won match-3 level committed, unlocks the boosters the player's level
-/// has reached, moves the story on to the next quest and tells the game that the scene is ready.
+/// The main scene's own start, on its "MainObject". Once the story managers are ready it moves the
+/// story on to the next quest, replays the cutscenes the player has already seen in startup mode (so
+/// the café looks as they left it), applies the level that a won match-3 level committed, unlocks
+/// the boosters the player's level has reached and tells the game that the scene is ready. An
+/// episode's or area's end shows its rewards in the episode complete popup.
 /// </summary>
 public class MainSceneLoader : MonoBehaviour
 {
@@ -23,20 +24,33 @@ public class MainSceneLoader : MonoBehaviour
     [Inject] private UnlockManager _unlockManager;
     [Inject] private MockScoreManager _mockScoreManager;
     [Inject] private GameConfigurationManager _configurationManager;
+    [Inject] private PopupManager _popupManager;
 
     private IEnumerator Start()
     {
         yield return new WaitUntil(() => _cutsceneManager.IsReady() && _extendedQuestManager.IsReady()
             && _unlockManager.IsReady() && _mockScoreManager.IsReady() && _configurationManager.IsReady());
 
+        _extendedQuestManager.OnEpisodeComplete += (episode, quest) => ShowEpisodeComplete(EpisodeCompletePopup.EpisodeKey, episode);
+        _extendedQuestManager.OnAreaComplete += (episode, quest) => ShowEpisodeComplete(EpisodeCompletePopup.AreaKey, episode);
+        // The story settles first: between episodes only the next quest traces back the scenes seen.
+        // A scene that it starts now is played, not replayed.
+        _extendedQuestManager.ActivateNextQuest();
         // A copy: the story may rebuild its list while the cutscenes run.
-        yield return WaitFor(_areaLoader.ProcessMap(new List<string>(_extendedQuestManager.GetCompletedCutSceneList())));
+        var seen = new List<string>(_extendedQuestManager.GetCompletedCutSceneList());
+        if (_cutsceneManager.IsAnyCutsceneRunning())
+            seen.Remove(_cutsceneManager.currentCutscene.CutsceneName);
+        yield return WaitFor(_areaLoader.ProcessMap(seen));
 
         _mockScoreManager.Submit();
         CheckBoosterUnlocks();
-        _extendedQuestManager.ActivateNextQuest();
         _signalBus.Fire(new MainSceneLoaderCompleteSignal());
         _signalBus.Fire(new SceneReadySignal());
+    }
+
+    private void ShowEpisodeComplete(string key, EpisodeData episode)
+    {
+        _popupManager.Show<EpisodeCompletePopup>().Init(key, episode.Rewards);
     }
 
     private static IEnumerator WaitFor(IPromise promise)

@@ -1,4 +1,6 @@
 using com.calnero.core.objective;
+using com.calnero.managers.exchangeManager;
+using com.calnero.managers.inventoryManager;
 using com.calnero.quests;
 using UnityEngine;
 using Zenject;
@@ -10,6 +12,34 @@ public class TasksTab : BaseTab
 {
     [Inject] private ExtendedQuestManager _extendedQuestManager;
     [Inject] private PopupManager _popupManager;
+    [Inject] private InventoryManager _inventoryManager;
+
+    [SerializeField] private TaskItem TaskItemPrefab;
+    [SerializeField] private Transform TaskList;
+
+    /// <summary>
+    /// Lists the current task of each running quest with its cost: the X stars of its name.
+    /// </summary>
+    private void Start()
+    {
+        ShowTasks();
+    }
+
+    private void ShowTasks()
+    {
+        foreach (Transform item in TaskList)
+            Destroy(item.gameObject);
+        foreach (var quest in _extendedQuestManager.GetActiveQuests(q => q.IsRunning()))
+        {
+            var task = _extendedQuestManager.GetActiveTask(quest);
+            int cost = int.Parse(task.TaskInfo.TaskParameters.Find(p => p.Key == "X").Value);
+            Instantiate(TaskItemPrefab, TaskList, false).Init(task.TaskInfo.Description, cost, () =>
+            {
+                DoTask(quest, cost);
+                ShowTasks();
+            });
+        }
+    }
 
     /// <summary>
     /// Does the current task of a running quest picked at random, accepting the quest first. A timed
@@ -22,7 +52,15 @@ public class TasksTab : BaseTab
         if (quests.Count == 0)
             return false;
 
-        var quest = quests[Random.Range(0, quests.Count)];
+        return DoTask(quests[Random.Range(0, quests.Count)], 0);
+    }
+
+    /// <summary>
+    /// Does the quest's current task, paying its cost in stars first unless its time is up; with
+    /// too few stars the player is offered a level instead.
+    /// </summary>
+    private bool DoTask(ActiveQuest quest, int cost)
+    {
         if (quest.QuestState == QuestStateType.QuestAvailable)
             _extendedQuestManager.AcceptQuest(quest);
 
@@ -30,6 +68,13 @@ public class TasksTab : BaseTab
         _extendedQuestManager.RefreshTimedTaskStatus(task);
         if (task.State == TaskState.Countdown)
             return false;
+
+        if (task.State != TaskState.Timeup && !_inventoryManager.Process(new ExchangeData(ExchangeType.Score, 2, -cost), 200201, task.TaskId))
+        {
+            _popupManager.Hide<TasksPopup>();
+            _popupManager.Show<NoStarPopup>();
+            return false;
+        }
 
         if (task is PayXStarWaitYMinute && task.State != TaskState.Timeup)
         {

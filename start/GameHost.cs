@@ -15,6 +15,7 @@ using PuzzleCafe.Installer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Zenject;
 
 namespace Start
@@ -116,7 +117,10 @@ namespace Start
                         new SceneRoot { Name = "MainObject", Behaviours = new[] { typeof(MainSceneLoader) } },
                         new SceneRoot { Name = "AutoPlayer", Behaviours = new[] { typeof(AutoPlayer) } },
                         new SceneRoot { Name = "LifeCounter", Behaviours = new[] { typeof(DropFloatController) } },
-                    }.Concat(Cafe()).ToArray(),
+                    }.Concat(Cafe()).Append(new SceneRoot
+                    {
+                        Name = "TasksButton", Parent = "MainCanvas", Behaviours = new[] { typeof(Button), typeof(TasksButton), typeof(NewQuestIcon) },
+                    }).ToArray(),
                 }
             },
             {

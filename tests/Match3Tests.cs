@@ -65,6 +65,36 @@ namespace Game.Tests
             run.NoErrors();
         }
 
+        [Fact]
+        public void AToDoTaskWithoutItsStarsLeadsToTheLevelWhoseWinPaysForIt()
+        {
+            var run = new GameRun().ToMainScene();
+            run.Frames(1);
+            run.FinishCutscene();
+            TaskItem Task()
+            {
+                if (!Project<PopupManager>().IsOpen<TasksPopup>()) Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+                run.Frames(1);
+                return Object.FindObjectOfType<TaskItem>();
+            }
+            Assert.Equal("1", Part(Task(), "CostText").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Click(Task(), "Button");
+            run.Frames(1);
+            Click(Object.FindObjectOfType<NoStarPopup>(), "PlayButton");
+            run.Frames(1);
+            Object.FindObjectOfType<LevelEnterPopup>().playButton.onClick.Invoke();
+            run.Until(() => StateManager.Instance != null && LimitManager.Instance.CanMove() && !StateManager.Instance.IsUserActionsLocked());
+            Assert.Equal(Project<MockScoreManager>().GetLevel(), Project<LevelManager>().currentLevelNo);
+            PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
+            Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
+            run.ToMainScene().FinishCutscene();
+            Click(Task(), "Button");
+            Assert.Equal(0, Project<InventoryManager>().GetValue(ExchangeType.Score, 2));
+            Assert.Equal("task.102", Part(Task(), "DescriptionLabel").GetComponent<com.calnero.localization.ui.LocalizedLabelUI>().localizationKey);
+            run.NoErrors();
+        }
+
         /// <summary>Spends level 1's two moves on the colour 2 and colour 3 matches its board holds, so its goal stays open.</summary>
         private static void MissTheGoal(GameRun run)
         {

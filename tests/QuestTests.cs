@@ -25,10 +25,9 @@ namespace Game.Tests
         /// <summary>Does a task from the to-do tab of the tasks popup, opening the popup when it is closed.</summary>
         private static bool DoTask(GameRun run)
         {
-            var popups = Project<PopupManager>();
-            var tasks = popups.IsOpen<TasksPopup>() ? Object.FindObjectOfType<TasksPopup>() : popups.Show<TasksPopup>(new TasksPopupData("TasksTab"));
+            if (!Project<PopupManager>().IsOpen<TasksPopup>()) Click(Object.FindObjectOfType<Hud>(), "TasksButton");
             run.Frames(1);
-            return tasks.DoRandomTask();
+            return Object.FindObjectOfType<TasksPopup>().DoRandomTask();
         }
 
         /// <summary>Plays from the start to the countdown of the second quest's timed task, shown in its popup.</summary>
@@ -79,7 +78,7 @@ namespace Game.Tests
 
             run = new GameRun(run.SaveFolder).ToMainScene();
             quests = Scene<ExtendedQuestManager>();
-            run.Until(() => quests.ActiveAreaNo == 2);
+            run.Until(() => quests.ActiveAreaNo == 2 && Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
             Assert.Equal(2, quests.ActiveEpisodeNo);
             Assert.Equal(QuestStateType.QuestAvailable, Scene<QuestManager>().activeQuestCollection.FindQuestById(3).QuestState);
             run.NoErrors();
@@ -182,7 +181,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheEpisodeCompletePopupGivesItsRewardsAndOffersTheNextQuestWhenItHasClosed()
+        public void TheEpisodesEndShowsItsRewardsAndOffersTheNextQuestWhenClosedAndARestartReplaysItsScenes()
         {
             var run = new GameRun().ToMainScene();
             StartTimedTask(run);
@@ -191,9 +190,9 @@ namespace Game.Tests
             FinishEpisode(run);
             int coins = Coins();
             var popups = Project<PopupManager>();
-            var popup = popups.Show<EpisodeCompletePopup>();
-            popup.Init(EpisodeCompletePopup.AreaKey, new List<ExchangeData> { new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 300) });
+            var popup = Object.FindObjectOfType<EpisodeCompletePopup>();
             run.Frames(1);
+            Assert.Equal(EpisodeCompletePopup.AreaKey, popup.completeTextLocalizedLabelUI.localizationKey);
             Assert.Equal(coins + 300, Coins());
             var quests = Scene<QuestManager>().activeQuestCollection;
             popup.OnPointerClick(null);
@@ -207,6 +206,10 @@ namespace Game.Tests
             Assert.Equal(QuestStateType.QuestAvailable, quests.FindQuestById(3).QuestState);
             Assert.Equal(2, Scene<ExtendedQuestManager>().ActiveAreaNo);
             Assert.Equal(coins + 300, Coins());
+            run.NoErrors();
+
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            run.Until(() => Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
             run.NoErrors();
         }
     }

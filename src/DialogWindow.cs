@@ -1,17 +1,24 @@
 using System;
+using com.calnero.localization;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
 
 /// <summary>
-/// Shows a dialog one speech at a time; each tap moves on, and the tap after the last speech
-/// closes the window and reports the end.
+/// Shows a dialog one speech at a time, its line with the name and picture of its first speaker;
+/// each tap moves on, and the tap after the last speech closes the window and reports the end.
 /// </summary>
 public class DialogWindow : MonoBehaviour
 {
     [Inject] private SignalBus _signalBus;
+    [Inject] private LocalizationManager _localizationManager;
+    [Inject] private CharacterInfoManager _characterInfoManager;
 
     public Button NextButton;
+    public TextMeshProUGUI SpeakerName;
+    public TextMeshProUGUI Line;
+    public Image SpeakerImage;
 
     private Dialog _dialog;
     private int _index;
@@ -21,6 +28,16 @@ public class DialogWindow : MonoBehaviour
     {
         NextButton = gameObject.AddComponent<Button>();
         NextButton.onClick.AddListener(ShowNextSpeech);
+        SpeakerName = Part<TextMeshProUGUI>("SpeakerName");
+        Line = Part<TextMeshProUGUI>("Line");
+        SpeakerImage = Part<Image>("SpeakerImage");
+    }
+
+    private T Part<T>(string partName) where T : Component
+    {
+        var part = new GameObject(partName).AddComponent<T>();
+        part.transform.SetParent(transform, false);
+        return part;
     }
 
     public void Show(Dialog dialog, Action onFinished)
@@ -36,7 +53,13 @@ public class DialogWindow : MonoBehaviour
         _index++;
         if (_index < _dialog.speechs.Count)
         {
-            _signalBus.Fire(new SpeechSignal(_dialog.speechs[_index]));
+            var speech = _dialog.speechs[_index];
+            var speaker = speech.speakersList[0];
+            Line.text = _localizationManager.GetLocalizedString(speech.text);
+            SpeakerName.text = _localizationManager.GetLocalizedString(_characterInfoManager.GetCharacterById(speaker.speakerId).Name);
+            SpeakerImage.sprite = _characterInfoManager.GetSpeakerSprite(speaker.spriteName);
+            SpeakerImage.material = _characterInfoManager.GetSpeakerSpriteMaterial(speaker.spriteName);
+            _signalBus.Fire(new SpeechSignal(speech));
             return;
         }
 

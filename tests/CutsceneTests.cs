@@ -202,6 +202,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADialogShowsEachLineWithItsSpeakerOneATapAndEnds()
+        {
+            var run = new GameRun().ToMainScene();
+            run.Until(() => Object.FindObjectOfType<DialogWindow>() != null);
+            var window = Object.FindObjectOfType<DialogWindow>();
+            Assert.Equal("Welcome home! This old café is ours now.", window.Line.text);
+            Assert.Equal("Meg", window.SpeakerName.text);
+            Assert.Equal("Meg", window.SpeakerImage.sprite.name);
+            window.NextButton.onClick.Invoke();
+            Assert.Equal("Let's get it ready for guests.", window.Line.text);
+            window.NextButton.onClick.Invoke();
+            run.Until(() => window == null && !Cutscenes.IsAnyCutsceneRunning());
+            run.NoErrors();
+        }
+
+        [Fact]
         public void FlowCommandsRunSubCutscenesWaitsTransitionsADialogAndTheCafe()
         {
             var run = AtRest();

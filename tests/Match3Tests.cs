@@ -62,6 +62,11 @@ namespace Game.Tests
             Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
             run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == 2);
             Assert.Equal(Match3ResultType.Win, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
+            run.FinishCutscene();
+            Random.InitState(1);
+            Scene<CutsceneManager>().PlayCutsceneByName("Idle_MegArrive");
+            run.Until(() => Project<Match3ResultTracker>().megCommented);
+            Assert.Equal("Well played!", Scene<CharacterManager>().CreateOrGetCharacter("Meg").SpeechBalloon.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
             run.NoErrors();
         }
 

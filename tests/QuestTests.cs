@@ -167,7 +167,6 @@ namespace Game.Tests
         {
             var run = new GameRun().ToMainScene();
             var badges = Project<BadgeManager>();
-            Place<NewQuestIcon>();
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));

@@ -134,6 +134,10 @@ namespace Game.Tests
             var assets = Part(tasks, "AssetTab").GetComponent<AssetTab>();
             Assert.True(assets.gameObject.activeSelf);
             Assert.False(Part(tasks, "TasksTab").gameObject.activeSelf);
+            Part(tasks, "TasksTab").GetComponent<TasksTab>().Toggle.isOn = true;
+            Assert.False(assets.gameObject.activeSelf);
+            assets.Toggle.isOn = true;
+            Assert.False(Part(tasks, "TasksTab").gameObject.activeSelf);
 
             var cookbook = Object.FindObjectOfType<CookbookTab>();
             var items = cookbook.GetComponentsInChildren<CookbookItem>();
@@ -158,7 +162,10 @@ namespace Game.Tests
             Click(assets, "ContactButton");
             run.Frames(1);
             Click(Object.FindObjectOfType<ContactItem>(), "Button");
-            Assert.Equal("character.chef", Part(Object.FindObjectOfType<ContactBio>(), "CharacterNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
+            var bio = Object.FindObjectOfType<ContactBio>();
+            Assert.Equal("character.chef", Part(bio, "CharacterNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
+            Assert.Equal("42", Part(bio, "CharacterAgeKey").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("Cook", Part(bio, "CharacterJobKey").GetComponent<TextMeshProUGUI>().text);
             run.NoErrors();
         }
 

@@ -97,8 +97,8 @@ namespace UnityEngine
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
         /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
         /// the values a component's fields hold may follow under its type name, the blank entries of a list of
-        /// references under "Lists" (their number, or the kind of each), and the views of the children the code
-        /// looks for by name under "Children".</summary>
+        /// references under "Lists" (their number, or the kind of each), the views of the children the code
+        /// looks for by name under "Children", and under "ToggleGroup" the child whose group its toggles join.</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -133,6 +133,10 @@ namespace UnityEngine
                 else
                     Blank.FillList(owner, list.Name, (int)list.Value, new Type[0]);
             }
+            // A view may name the child whose toggle group the toggles of the prefab join.
+            if (view["ToggleGroup"] != null)
+                foreach (var toggle in go.GetComponentsInChildren<UI.Toggle>(true))
+                    toggle.group = go.transform.Find((string)view["ToggleGroup"]).GetComponent<UI.ToggleGroup>();
             foreach (var child in (view["Children"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
             {
                 var childObject = new GameObject(child.Name, 0);

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI.Toggle: setting isOn to a new value invokes onValueChanged, as a tap does.
+// Stand-in for UnityEngine.UI.Toggle: setting isOn to a new value invokes onValueChanged, as a tap does. An
+// enabled toggle is one of its group's.
 using System;
 using UnityEngine.Events;
 
@@ -19,6 +20,8 @@ namespace UnityEngine.UI
             get { return _group; }
             set { _group?.Unregister(this); _group = value; _group?.Register(this); }
         }
+
+        private void OnEnable() { _group?.Register(this); }
 
         public bool isOn
         {

@@ -128,6 +128,10 @@ namespace Game.Tests
             run.FinishCutscene();
             Scene<CutsceneManager>().PlayCutsceneByName("Ep1_End");
             FinishEpisode(run);
+            Scene<CutsceneManager>().PlayCutsceneByName("Cafe_Food");
+            run.Frames(6);
+            Click(Object.FindObjectOfType<TasksPopup>(), "CloseButton");
+            run.Until(() => !Scene<CutsceneManager>().IsAnyCutsceneRunning() && Object.FindObjectOfType<TasksPopup>() == null);
             var popups = Project<PopupManager>();
             var tasks = popups.Show<TasksPopup>(new TasksPopupData("AssetTab", 1));
             run.Frames(2);
@@ -146,12 +150,15 @@ namespace Game.Tests
             run.Frames(6);
             Assert.True(Part(tasks, "CloseButton").GetComponent<Button>().enabled);
             var tip = cookbook.GetComponentInChildren<CookbookTip>(true);
-            Click(items[1], "Button");
-            Assert.False(tip.gameObject.activeSelf);
             Click(items[0], "Button");
             Assert.True(tip.gameObject.activeSelf);
             Assert.Equal("food.1.name", Part(tip, "FoodNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
             Assert.Single(tip.GetComponentsInChildren<CookbookTipItem>());
+            run.Frames(1);
+            Click(tip, "BackButton");
+            Click(items[1], "Button");
+            run.Frames(1);
+            Assert.Empty(tip.GetComponentsInChildren<CookbookTipItem>());
 
             Click(assets, "NewsButton");
             run.Frames(1);

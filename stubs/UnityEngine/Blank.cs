@@ -71,9 +71,14 @@ namespace UnityEngine
                 if (type == typeof(Transform)) return child.transform;
                 var c = child.AddComponent(type);
                 Fill(c, depth + 1);
-                // Values that a prefab or object sets on its component, where it sets any, are in Resources/Views/<type>.json.
+                // Values that a prefab or object sets on its component, where it sets any, are in Resources/Views/<type>.json,
+                // with the children it holds as a prefab view names them.
                 var values = Resources.Load<TextAsset>("Views/" + type.Name);
-                if (values != null) JsonUtility.FromJsonOverwrite(values.text, c);
+                if (values != null)
+                {
+                    JsonUtility.FromJsonOverwrite(values.text, c);
+                    Resources.ApplyView(child, Newtonsoft.Json.Linq.JObject.Parse(values.text));
+                }
                 return type == typeof(RectTransform) ? child.transform : c;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))

@@ -98,7 +98,8 @@ namespace UnityEngine
         /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
         /// the values a component's fields hold may follow under its type name, the blank entries of a list of
         /// references under "Lists" (their number, or the kind of each), the views of the children the code
-        /// looks for by name under "Children", and under "ToggleGroup" the child whose group its toggles join.</summary>
+        /// looks for by name under "Children" (a child it already has, or a new one), and under "ToggleGroup" the
+        /// child whose group its toggles join.</summary>
         private static GameObject Prefab(string key, string name, string file)
         {
             if (Cache.TryGetValue(key, out var o) && o is GameObject existing && existing) return existing;
@@ -116,10 +117,10 @@ namespace UnityEngine
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
         }
 
-        private static void ApplyView(GameObject go, JObject view)
+        internal static void ApplyView(GameObject go, JObject view)
         {
             var components = new List<Component>();
-            foreach (var typeName in view["Components"].ToObject<List<string>>())
+            foreach (var typeName in view["Components"]?.ToObject<List<string>>() ?? new List<string>())
             {
                 var c = Engine.AddBlank(go, Kind(typeName));
                 if (view[typeName] != null) JsonUtility.FromJsonOverwrite(view[typeName].ToString(), c);
@@ -139,9 +140,13 @@ namespace UnityEngine
                     toggle.group = go.transform.Find((string)view["ToggleGroup"]).GetComponent<UI.ToggleGroup>();
             foreach (var child in (view["Children"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
             {
-                var childObject = new GameObject(child.Name, 0);
-                childObject.MakeBlank();
-                childObject.transform.SetParentInternal(go.transform);
+                var childObject = go.transform.Find(child.Name)?.gameObject;
+                if (childObject == null)
+                {
+                    childObject = new GameObject(child.Name, go.SceneHandle);
+                    childObject.MakeBlank();
+                    childObject.transform.SetParentInternal(go.transform);
+                }
                 ApplyView(childObject, (JObject)child.Value);
             }
         }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.ScrollRect: keeps its content and scroll position; no scrolling is simulated. A
-// blank one holds a blank content object, as the scroll view it stands for does.
+// blank one holds a blank content object (its child "Content" where it has one), as the scroll view it stands for does.
 using System;
 using UnityEngine.Events;
 
@@ -26,9 +26,13 @@ namespace UnityEngine.UI
         private void Awake()
         {
             if (content != null || !gameObject.IsBlank) return;
-            var go = new GameObject("Content", gameObject.SceneHandle);
-            go.MakeBlank();
-            go.transform.SetParentInternal(transform);
+            var go = transform.Find("Content")?.gameObject;
+            if (go == null)
+            {
+                go = new GameObject("Content", gameObject.SceneHandle);
+                go.MakeBlank();
+                go.transform.SetParentInternal(transform);
+            }
             content = (RectTransform)go.transform;
         }
 

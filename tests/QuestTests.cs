@@ -25,10 +25,9 @@ namespace Game.Tests
         /// <summary>Does a task from the to-do tab of the tasks popup, opening the popup when it is closed.</summary>
         private static bool DoTask(GameRun run)
         {
-            var popups = Project<PopupManager>();
-            var tasks = popups.IsOpen<TasksPopup>() ? Object.FindObjectOfType<TasksPopup>() : popups.Show<TasksPopup>(new TasksPopupData("TasksTab"));
+            if (!Project<PopupManager>().IsOpen<TasksPopup>()) Click(Object.FindObjectOfType<Hud>(), "TasksButton");
             run.Frames(1);
-            return tasks.DoRandomTask();
+            return Object.FindObjectOfType<TasksPopup>().DoRandomTask();
         }
 
         /// <summary>Plays from the start to the countdown of the second quest's timed task, shown in its popup.</summary>
@@ -79,7 +78,7 @@ namespace Game.Tests
 
             run = new GameRun(run.SaveFolder).ToMainScene();
             quests = Scene<ExtendedQuestManager>();
-            run.Until(() => quests.ActiveAreaNo == 2);
+            run.Until(() => quests.ActiveAreaNo == 2 && Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
             Assert.Equal(2, quests.ActiveEpisodeNo);
             Assert.Equal(QuestStateType.QuestAvailable, Scene<QuestManager>().activeQuestCollection.FindQuestById(3).QuestState);
             run.NoErrors();
@@ -129,11 +128,19 @@ namespace Game.Tests
             run.FinishCutscene();
             Scene<CutsceneManager>().PlayCutsceneByName("Ep1_End");
             FinishEpisode(run);
+            Scene<CutsceneManager>().PlayCutsceneByName("Cafe_Food");
+            run.Frames(6);
+            Click(Object.FindObjectOfType<TasksPopup>(), "CloseButton");
+            run.Until(() => !Scene<CutsceneManager>().IsAnyCutsceneRunning() && Object.FindObjectOfType<TasksPopup>() == null);
             var popups = Project<PopupManager>();
             var tasks = popups.Show<TasksPopup>(new TasksPopupData("AssetTab", 1));
             run.Frames(2);
             var assets = Part(tasks, "AssetTab").GetComponent<AssetTab>();
             Assert.True(assets.gameObject.activeSelf);
+            Assert.False(Part(tasks, "TasksTab").gameObject.activeSelf);
+            Part(tasks, "TasksTab").GetComponent<TasksTab>().Toggle.isOn = true;
+            Assert.False(assets.gameObject.activeSelf);
+            assets.Toggle.isOn = true;
             Assert.False(Part(tasks, "TasksTab").gameObject.activeSelf);
 
             var cookbook = Object.FindObjectOfType<CookbookTab>();
@@ -143,12 +150,15 @@ namespace Game.Tests
             run.Frames(6);
             Assert.True(Part(tasks, "CloseButton").GetComponent<Button>().enabled);
             var tip = cookbook.GetComponentInChildren<CookbookTip>(true);
-            Click(items[1], "Button");
-            Assert.False(tip.gameObject.activeSelf);
             Click(items[0], "Button");
             Assert.True(tip.gameObject.activeSelf);
             Assert.Equal("food.1.name", Part(tip, "FoodNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
             Assert.Single(tip.GetComponentsInChildren<CookbookTipItem>());
+            run.Frames(1);
+            Click(tip, "BackButton");
+            Click(items[1], "Button");
+            run.Frames(1);
+            Assert.Empty(tip.GetComponentsInChildren<CookbookTipItem>());
 
             Click(assets, "NewsButton");
             run.Frames(1);
@@ -159,7 +169,10 @@ namespace Game.Tests
             Click(assets, "ContactButton");
             run.Frames(1);
             Click(Object.FindObjectOfType<ContactItem>(), "Button");
-            Assert.Equal("character.chef", Part(Object.FindObjectOfType<ContactBio>(), "CharacterNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
+            var bio = Object.FindObjectOfType<ContactBio>();
+            Assert.Equal("character.chef", Part(bio, "CharacterNameKey").GetComponent<LocalizedLabelUI>().localizationKey);
+            Assert.Equal("42", Part(bio, "CharacterAgeKey").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("Cook", Part(bio, "CharacterJobKey").GetComponent<TextMeshProUGUI>().text);
             run.NoErrors();
         }
 
@@ -168,7 +181,6 @@ namespace Game.Tests
         {
             var run = new GameRun().ToMainScene();
             var badges = Project<BadgeManager>();
-            Place<NewQuestIcon>();
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));
@@ -182,7 +194,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheEpisodeCompletePopupGivesItsRewardsAndOffersTheNextQuestWhenItHasClosed()
+        public void TheEpisodesEndShowsItsRewardsAndOffersTheNextQuestWhenClosedAndARestartReplaysItsScenes()
         {
             var run = new GameRun().ToMainScene();
             StartTimedTask(run);
@@ -191,9 +203,9 @@ namespace Game.Tests
             FinishEpisode(run);
             int coins = Coins();
             var popups = Project<PopupManager>();
-            var popup = popups.Show<EpisodeCompletePopup>();
-            popup.Init(EpisodeCompletePopup.AreaKey, new List<ExchangeData> { new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 300) });
+            var popup = Object.FindObjectOfType<EpisodeCompletePopup>();
             run.Frames(1);
+            Assert.Equal(EpisodeCompletePopup.AreaKey, popup.completeTextLocalizedLabelUI.localizationKey);
             Assert.Equal(coins + 300, Coins());
             var quests = Scene<QuestManager>().activeQuestCollection;
             popup.OnPointerClick(null);
@@ -207,6 +219,10 @@ namespace Game.Tests
             Assert.Equal(QuestStateType.QuestAvailable, quests.FindQuestById(3).QuestState);
             Assert.Equal(2, Scene<ExtendedQuestManager>().ActiveAreaNo);
             Assert.Equal(coins + 300, Coins());
+            run.NoErrors();
+
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            run.Until(() => Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
             run.NoErrors();
         }
     }

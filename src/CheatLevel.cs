@@ -5,7 +5,7 @@ using UnityEngine;
 public class CheatLevel : BaseCheat
 {
     [Inject] private MockScoreManager _mockScoreManager;
-    [Inject] private HudController _hudController;
+    [Inject(Optional = true)] private HudController _hudController;
 
     public override void Prepare()
     {

@@ -217,5 +217,36 @@ namespace Game.Tests
             Assert.True(Project<PopupManager>().IsOpen<RateAppPopup>());
             run.NoErrors();
         }
+
+        /// <summary>Taps the cheat pattern, the screen's cells 1, 1, 6 and 4, and answers the panel it opens.</summary>
+        private static CheatPopup TapPattern(GameRun run)
+        {
+            foreach (var cell in new[] { new Vector3(0, 1900), new Vector3(0, 1900), new Vector3(1000, 0), Vector3.zero })
+            {
+                Engine.Tap(cell);
+                run.Frames(1);
+            }
+            return Object.FindObjectOfType<CheatPopup>();
+        }
+
+        [Fact]
+        public void ThePatternOpensThePanelInEachSceneWhoseViewsEditAndApplyCheats()
+        {
+            var run = new GameRun();
+            run.Until(() => run.ActiveScene == "PreLoader", 10);
+            Click(TapPattern(run), "CheatLoading/List Waiting Managers");
+            Assert.Equal("PreLoader", run.ActiveScene);
+            Assert.NotEmpty(((ConfirmationPopupData)Object.FindObjectOfType<ConfirmationPopup>().Data).Description);
+
+            var panel = TapPattern(run.ToMainScene().FinishCutscene());
+            Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "10";
+            Click(panel, "CheatLevel/Apply");
+            Assert.Equal(10, Project<MockScoreManager>().GetLevel());
+
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && LimitManager.Instance != null);
+            Assert.NotNull(TapPattern(run).transform.Find("CheatGraphy"));
+            run.NoErrors();
+        }
     }
 }

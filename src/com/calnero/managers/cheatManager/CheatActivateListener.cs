@@ -6,7 +6,7 @@ namespace com.calnero.managers.cheatManager
     /// <summary>
     /// Unlocks cheats when the player taps the screen cells of the pattern in order. The screen is
     /// split into a grid of cells numbered from 1, row by row from the top left; each tap must come
-    /// within the interval of the one before, else the pattern starts over.
+    /// within the interval of the one before, else the pattern starts over. The pattern opens the panel.
     /// </summary>
     public class CheatActivateListener : MonoBehaviour
     {
@@ -46,6 +46,7 @@ namespace com.calnero.managers.cheatManager
             {
                 _matched = 0;
                 _cheatManager.EnableCheats();
+                _cheatManager.ShowCheats();
             }
         }
     }

@@ -17,6 +17,12 @@ namespace com.calnero.managers.cheatManager
             public int Selected;
         }
 
+        /// <summary>A read-only line's text.</summary>
+        public class Info
+        {
+            public string Text;
+        }
+
         private static readonly Dictionary<BaseCheat, Dictionary<string, object>> Arguments = new Dictionary<BaseCheat, Dictionary<string, object>>();
 
         /// <summary>The cheat's arguments by name, in the order they were set.</summary>
@@ -70,7 +76,7 @@ namespace com.calnero.managers.cheatManager
         public static void SetButtonArgument(BaseCheat cheat, string name, Action onClick) { Set(cheat, name, onClick); }
 
         /// <summary>A read-only line shown with the cheat.</summary>
-        public static void SetInfo(BaseCheat cheat, string name, string info) { Set(cheat, name, info); }
+        public static void SetInfo(BaseCheat cheat, string name, string info) { Set(cheat, name, new Info { Text = info }); }
 
         /// <summary>Redraws the argument views of the cheat after its arguments changed.</summary>
         public static void RefreshView(BaseCheat cheat)

@@ -36,18 +36,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLevelCheatSetsTheLevelRefreshesTheHudAndUnlocksBoosters()
-        {
-            var run = new GameRun().ToMainScene().FinishCutscene();
-            Apply<CheatLevel>(OpenCheats(run), c => CheatArgumentHelper.SetIntArgument(c, "LevelSet", 10));
-            Assert.Equal(10, Project<MockScoreManager>().GetLevel());
-            Assert.Equal("10", Object.FindObjectOfType<Hud>().transform.Find("LevelText").GetComponent<TextMeshProUGUI>().text);
-            Assert.True(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.Hammer));
-            Assert.False(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.RainbowHammer));
-            run.NoErrors();
-        }
-
-        [Fact]
         public void AutoPlayCheatsRunTheAutoPlayerAndReplayThePromoCutscenesOnAClearedMap()
         {
             var run = new GameRun().ToMainScene().FinishCutscene();
@@ -218,7 +206,7 @@ namespace Game.Tests
             run.NoErrors();
         }
 
-        /// <summary>Taps the cheat pattern, the screen's cells 1, 1, 6 and 4, and answers the panel it opens.</summary>
+        /// <summary>Taps the screen's cells 1, 1, 6 and 4: the panel opens.</summary>
         private static CheatPopup TapPattern(GameRun run)
         {
             foreach (var cell in new[] { new Vector3(0, 1900), new Vector3(0, 1900), new Vector3(1000, 0), Vector3.zero })
@@ -230,7 +218,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePatternOpensThePanelInEachSceneWhoseViewsEditAndApplyCheats()
+        public void ThePatternOpensThePanelInEachSceneWhoseViewsEditAndApplyCheatsAsTheLevelCheat()
         {
             var run = new GameRun();
             run.Until(() => run.ActiveScene == "PreLoader", 10);
@@ -242,6 +230,9 @@ namespace Game.Tests
             Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "10";
             Click(panel, "CheatLevel/Apply");
             Assert.Equal(10, Project<MockScoreManager>().GetLevel());
+            Assert.Equal("10", Object.FindObjectOfType<Hud>().transform.Find("LevelText").GetComponent<TextMeshProUGUI>().text);
+            Assert.True(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.Hammer));
+            Assert.False(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.RainbowHammer));
 
             Project<LoadingManager>().LoadMatch3Scene();
             run.Until(() => run.ActiveScene == "Match3Scene" && LimitManager.Instance != null);

@@ -22,11 +22,10 @@ namespace com.calnero.managers.cheatManager
         {
             foreach (var cheatName in Cheats)
             {
-                var holder = new GameObject(cheatName);
-                holder.transform.SetParent(transform, false);
+                var holder = Part<RectTransform>(transform, cheatName);
                 try
                 {
-                    var cheat = (BaseCheat)_container.InstantiateComponent(Type.GetType(cheatName), holder, null);
+                    var cheat = (BaseCheat)_container.InstantiateComponent(Type.GetType(cheatName), holder.gameObject, null);
                     cheat.Prepare();
                     foreach (var argument in CheatArgumentHelper.GetArguments(cheat).Keys.ToList())
                         Part<CheatArgumentView>(holder, argument).Show(cheat);
@@ -35,15 +34,15 @@ namespace com.calnero.managers.cheatManager
                 catch (Exception e)
                 {
                     Debug.LogWarning(cheatName + " is left out: " + e.Message);
-                    DestroyImmediate(holder);
+                    DestroyImmediate(holder.gameObject);
                 }
             }
         }
 
-        private static T Part<T>(GameObject holder, string partName) where T : Component
+        private static T Part<T>(Transform parent, string partName) where T : Component
         {
-            var part = new GameObject(partName).AddComponent<T>();
-            part.transform.SetParent(holder.transform, false);
+            var part = new GameObject(partName, typeof(T)).GetComponent<T>();
+            part.transform.SetParent(parent, false);
             return part;
         }
     }

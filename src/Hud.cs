@@ -22,6 +22,11 @@ public class Hud : MonoBehaviour
 
     public PromiseTimer PromiseTimer { get; } = new PromiseTimer();
 
+    private void Start()
+    {
+        RefreshLevel();
+    }
+
     private void Update()
     {
         PromiseTimer.Update(Time.deltaTime);

@@ -23,6 +23,7 @@ public class MainSceneLoader : MonoBehaviour
     [Inject] private UnlockManager _unlockManager;
     [Inject] private MockScoreManager _mockScoreManager;
     [Inject] private GameConfigurationManager _configurationManager;
+    [Inject] private HudController _hudController;
 
     private IEnumerator Start()
     {
@@ -33,6 +34,7 @@ public class MainSceneLoader : MonoBehaviour
         yield return WaitFor(_areaLoader.ProcessMap(new List<string>(_extendedQuestManager.GetCompletedCutSceneList())));
 
         _mockScoreManager.Submit();
+        _hudController.GetComponent<Hud>().RefreshLevel();
         CheckBoosterUnlocks();
         _extendedQuestManager.ActivateNextQuest();
         _signalBus.Fire(new MainSceneLoaderCompleteSignal());

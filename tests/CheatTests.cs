@@ -230,7 +230,7 @@ namespace Game.Tests
             Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "10";
             Click(panel, "CheatLevel/Apply");
             Assert.Equal(10, Project<MockScoreManager>().GetLevel());
-            Assert.Equal("10", Object.FindObjectOfType<Hud>().transform.Find("LevelText").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("10", HudLevel());
             Assert.True(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.Hammer));
             Assert.False(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.RainbowHammer));
 

@@ -23,6 +23,9 @@ namespace Game.Tests
         /// <summary>A view that a window holds, made as its prefab would be.</summary>
         public static T Open<T>() where T : Component { return Project<DiContainer>().InstantiatePrefabForComponent<T>(new GameObject(typeof(T).Name)); }
 
+        /// <summary>The level the HUD shows.</summary>
+        public static string HudLevel() { return Object.FindObjectOfType<Hud>().transform.Find("LevelText").GetComponent<TMPro.TextMeshProUGUI>().text; }
+
         /// <summary>The player's coins in the inventory.</summary>
         public static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
 

@@ -43,7 +43,9 @@ namespace Game.Tests
         [Fact]
         public void ALevelIsPlayedToAWinAndTheCafeKeepsTheResult()
         {
-            var run = ToLevel(new GameRun().ToMainScene());
+            var run = new GameRun().ToMainScene();
+            Assert.Equal("1", HudLevel());
+            ToLevel(run);
             Assert.Equal(1, Project<LevelManager>().currentLevelNo);
             Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
             int coins = Coins(), stars = Project<InventoryManager>().GetValue(ExchangeType.Score, 2);
@@ -61,6 +63,7 @@ namespace Game.Tests
             Assert.Equal(stars + 1, Project<InventoryManager>().GetValue(ExchangeType.Score, 2));
             Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
             run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == 2);
+            Assert.Equal("2", HudLevel());
             Assert.Equal(Match3ResultType.Win, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
             run.NoErrors();
         }

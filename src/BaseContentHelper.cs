@@ -1,10 +1,11 @@
 using System;
 using ContentServer;
 using Newtonsoft.Json;
+using UnityEngine;
 
 /// <summary>
 /// Calls the content server's editor routes. Each call sends its body as JSON, with the query
-/// strings ("field=value") joined after the route, and hands the reply, read as the response type,
+/// strings ("field=value") joined after the route, and hands the reply, read by JsonUtility as the response type,
 /// to callback; a failed call hands the reply's message to error. GetRaw hands on the reply as is.
 /// </summary>
 public class BaseContentHelper
@@ -41,7 +42,7 @@ public class BaseContentHelper
     private void Send<T>(string method, string endPoint, object body, Action<T> callback, Action<string> error, string[] queryList) where T : CommonResponse
     {
         var reply = ContentCms.Handle(method, endPoint + "?" + string.Join("&", queryList), body == null ? null : JsonConvert.SerializeObject(body), out var ok);
-        var response = JsonConvert.DeserializeObject<T>(reply);
+        var response = JsonUtility.FromJson<T>(reply);
         if (ok)
             callback(response);
         else

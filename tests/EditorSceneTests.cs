@@ -1,3 +1,4 @@
+using com.calnero.puzzlecafe.TestScene;
 using Match3;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,6 +34,19 @@ namespace Game.Tests
             canvas.questId.text = "3";
             canvas.progressToQuestButton.onClick.Invoke();
             run.Until(() => newspapers.Count == 1);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ACutsceneUploadedThroughTheContentToolsPlaysWhenReadBack()
+        {
+            var run = ToCutsceneTestScene();
+            new CutsceneApiRequester().Create(Scene<CutsceneManager>().GetCutsceneDataList().Find(c => c.name == "Cafe_Repair"), c => { }, e => { });
+            var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
+            canvas.cutsceneNameEnter.text = "Cafe_Repair";
+            canvas.playServerCutsceneButton.onClick.Invoke();
+            run.Until(() => canvas.playServerCutsceneButton.interactable);
+            Assert.Equal("Table_Repair2", Object.FindObjectOfType<MapItemVisualController>().transform.Find("Renderer").GetComponent<SpriteRenderer>().sprite.name);
             run.NoErrors();
         }
 

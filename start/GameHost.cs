@@ -90,6 +90,7 @@ namespace Start
                 new SceneRoot { Name = "Sit", Parent = "Seat_2", Position = new Vector3(0, 0.5f, 0), Behaviours = new[] { typeof(MapLocator) } },
                 new SceneRoot { Name = "Area_2", Position = new Vector3(20, 0, 0), Behaviours = new[] { typeof(MapAreaComponent) } },
                 new SceneRoot { Name = "Scenery_2", Parent = "Area_2", Behaviours = new[] { typeof(NonItemSpriteVisual) } },
+                new SceneRoot { Name = "Area_3", Position = new Vector3(40, 0, 0), Behaviours = new[] { typeof(MapAreaComponent) } },
             };
         }
 

@@ -88,7 +88,7 @@ namespace Game.Tests
             Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", false));
             Assert.Empty(Object.FindObjectsOfType<MapAreaComponent>());
             Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", true));
-            Assert.Equal(2, Object.FindObjectsOfType<MapAreaComponent>().Length);
+            Assert.Equal(3, Object.FindObjectsOfType<MapAreaComponent>().Length);
             run.NoErrors();
         }
 

@@ -20,7 +20,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCutsceneTestScenePlaysALocalCutsceneAndJumpsToAQuest()
+        public void TheCutsceneTestScenePlaysALocalCutsceneJumpsToAQuestAndTogglesTheLocators()
         {
             var run = ToCutsceneTestScene();
             var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
@@ -34,6 +34,13 @@ namespace Game.Tests
             canvas.questId.text = "3";
             canvas.progressToQuestButton.onClick.Invoke();
             run.Until(() => newspapers.Count == 1);
+
+            var marker = GameObject.Find("Door").transform.Find("Marker").gameObject;
+            canvas.locatorToggle.isOn = true;
+            canvas.locatorToggle.isOn = false;
+            Assert.False(marker.activeSelf);
+            canvas.locatorToggle.isOn = true;
+            Assert.True(marker.activeSelf);
             run.NoErrors();
         }
 
@@ -55,7 +62,7 @@ namespace Game.Tests
         {
             var run = ToCutsceneTestScene();
             Object.FindObjectOfType<CutsceneTestCanvasController>().loadCutsceneEditorButton.onClick.Invoke();
-            run.Until(() => run.ActiveScene == "CutsceneEditorSceneFixed" && Object.FindObjectsOfType<MapAreaComponent>().Length == 2);
+            run.Until(() => run.ActiveScene == "CutsceneEditorSceneFixed" && Object.FindObjectsOfType<MapAreaComponent>().Length == 3);
             run.Frames(2);
             run.NoErrors();
         }

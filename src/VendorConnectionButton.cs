@@ -1,9 +1,10 @@
 using FluxCore.Social;
 using UnityEngine;
+using UnityEngine.UI;
 using Zenject;
 
 /// <summary>
-/// The button of one sign-in service; tells how the player stands with that service.
+/// The button of one sign-in service; tells how the player stands with that service, and a tap signs in.
 /// </summary>
 public class VendorConnectionButton : MonoBehaviour
 {
@@ -21,6 +22,11 @@ public class VendorConnectionButton : MonoBehaviour
     [SerializeField] private SocialTypes.VendorType Vendor;
 
     [Inject] private SocialApiManager _socialApiManager;
+
+    private void Start()
+    {
+        GetComponent<Button>().onClick.AddListener(() => _socialApiManager.getSocialApi(Vendor)?.Login());
+    }
 
     public ConnectionStates GetState()
     {

@@ -270,5 +270,29 @@ namespace Game.Tests
             }
             finally { FB.LogIn(null); }
         }
+
+        [Fact]
+        public void TheFacebookButtonSignsInWhereFacebookLetsItAndTheFriendsTabUpdates()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            try
+            {
+                var me = Project<FluxManager>().GetFluxAppUID();
+                var popups = Project<PopupManager>();
+                popups.Show<TasksPopup>(new TasksPopupData("FriendsTab"));
+                var settings = popups.Show<SettingsPopup>();
+                var button = Part(settings, "FBButton").GetComponent<VendorConnectionButton>();
+                run.Frames(1);
+                Click(settings, "FBButton");
+                Assert.Equal(VendorConnectionButton.ConnectionStates.Connect, button.GetState());
+                FB.LetLogIn("fb-" + me);
+                Click(settings, "FBButton");
+                Assert.Equal(VendorConnectionButton.ConnectionStates.Connected, button.GetState());
+                Assert.Equal(me, MamutServer.GetVendorAccounts()["Facebook:fb-" + me]);
+                Assert.True(Part(Object.FindObjectOfType<FriendsTab>(), "ConnectedRightArea").activeSelf);
+                run.NoErrors();
+            }
+            finally { FB.LogIn(null); }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Zenject;
 
 namespace FluxCore.Social
 {
@@ -8,6 +9,8 @@ namespace FluxCore.Social
     /// </summary>
     public abstract class SocialApi
     {
+        [Inject] private VendorController _vendorController;
+
         public event Action OnLoginSuccess;
 
         public abstract SocialTypes.VendorType Vendor { get; }
@@ -19,5 +22,18 @@ namespace FluxCore.Social
         {
             get { return false; }
         }
+
+        /// <summary>Signs in through the service; a sign-in connects its account to the player and raises OnLoginSuccess.</summary>
+        public void Login()
+        {
+            SignIn(userId =>
+            {
+                _vendorController.Connect(Vendor, userId);
+                OnLoginSuccess?.Invoke();
+            });
+        }
+
+        /// <summary>Asks the service to sign in; onSignedIn hears the account's id if it does.</summary>
+        protected abstract void SignIn(Action<string> onSignedIn);
     }
 }

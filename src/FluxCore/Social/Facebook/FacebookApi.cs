@@ -1,3 +1,4 @@
+using System;
 using Facebook.Unity;
 
 namespace FluxCore.Social.Facebook
@@ -21,6 +22,15 @@ namespace FluxCore.Social.Facebook
         public FriendSocialData selfSocialData
         {
             get { return FB.IsLoggedIn ? new FriendSocialData(AccessToken.CurrentAccessToken.UserId) : null; }
+        }
+
+        protected override void SignIn(Action<string> onSignedIn)
+        {
+            FB.LogInWithReadPermissions(new[] { "user_friends" }, result =>
+            {
+                if (result.AccessToken != null)
+                    onSignedIn(result.AccessToken.UserId);
+            });
         }
     }
 }

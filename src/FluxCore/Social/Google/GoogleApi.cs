@@ -1,3 +1,4 @@
+using System;
 using GooglePlayGames;
 
 namespace FluxCore.Social.Google
@@ -15,6 +16,15 @@ namespace FluxCore.Social.Google
         public override bool IsActive
         {
             get { return PlayGamesPlatform.Instance.IsAuthenticated(); }
+        }
+
+        protected override void SignIn(Action<string> onSignedIn)
+        {
+            PlayGamesPlatform.Instance.Authenticate(success =>
+            {
+                if (success)
+                    onSignedIn(PlayGamesPlatform.Instance.GetUserId());
+            });
         }
     }
 }

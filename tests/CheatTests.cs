@@ -120,6 +120,11 @@ namespace Game.Tests
             run.FinishCutscene();
             Apply<CheatCutscene>(OpenCheats(run), c => CheatArgumentHelper.SetStringArgument(c, "CutsceneName", "14"));
             Assert.Equal("Cafe_Scene", cutscenes.currentCutscene.CutsceneName);
+
+            var screen = Object.FindObjectOfType<CheatAnimation>();
+            Part(screen, "Characters").GetComponent<UnityEngine.UI.Dropdown>().value = 2;
+            Click(screen, "PlayButton");
+            Assert.True(GameObject.Find("Meg").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Speak"));
             run.NoErrors();
         }
 

@@ -96,11 +96,14 @@ namespace UnityEngine
 
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return Behaviours.OfType<T>().ToArray(); }
 
-        /// <summary>A behaviour as a blank controller holds it: its serialized fields are blank.</summary>
+        /// <summary>A behaviour as a blank controller holds it: its serialized fields are blank, but for the values
+        /// in Resources/Views/<type>.json.</summary>
         private static StateMachineBehaviour Make(Type type)
         {
             var behaviour = ScriptableObject.CreateUnloaded(type);
             Blank.Fill(behaviour, 0);
+            var values = Resources.Load<TextAsset>("Views/" + type.Name);
+            if (values != null) JsonUtility.FromJsonOverwrite(values.text, behaviour);
             behaviour.Loaded();
             return (StateMachineBehaviour)behaviour;
         }

@@ -27,7 +27,7 @@ namespace UnityEngine
             var dir = Path.Combine(Root, path);
             if (!Directory.Exists(dir)) return new Object[0];
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Path.GetRelativePath(Root, Path.Combine(Path.GetDirectoryName(f), Path.GetFileNameWithoutExtension(f))).Replace('\\', '/'))
+                .Select(f => Path.GetRelativePath(Root, Path.Combine(Path.GetDirectoryName(f), Path.GetFileNameWithoutExtension(f.Replace(".prefab.json", ".json")))).Replace('\\', '/'))
                 .Distinct().Select(p => Load(p, systemTypeInstance)).Where(o => o != null).ToArray();
         }
 

@@ -25,6 +25,7 @@ public class MainSceneLoader : MonoBehaviour
     [Inject] private MockScoreManager _mockScoreManager;
     [Inject] private GameConfigurationManager _configurationManager;
     [Inject] private PopupManager _popupManager;
+    [Inject] private HudController _hudController;
 
     private IEnumerator Start()
     {
@@ -43,6 +44,7 @@ public class MainSceneLoader : MonoBehaviour
         yield return WaitFor(_areaLoader.ProcessMap(seen));
 
         _mockScoreManager.Submit();
+        _hudController.GetComponent<Hud>().RefreshLevel();
         CheckBoosterUnlocks();
         _signalBus.Fire(new MainSceneLoaderCompleteSignal());
         _signalBus.Fire(new SceneReadySignal());

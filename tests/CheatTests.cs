@@ -36,18 +36,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLevelCheatSetsTheLevelRefreshesTheHudAndUnlocksBoosters()
-        {
-            var run = new GameRun().ToMainScene().FinishCutscene();
-            Apply<CheatLevel>(OpenCheats(run), c => CheatArgumentHelper.SetIntArgument(c, "LevelSet", 10));
-            Assert.Equal(10, Project<MockScoreManager>().GetLevel());
-            Assert.Equal("10", Object.FindObjectOfType<Hud>().transform.Find("LevelText").GetComponent<TextMeshProUGUI>().text);
-            Assert.True(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.Hammer));
-            Assert.False(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.RainbowHammer));
-            run.NoErrors();
-        }
-
-        [Fact]
         public void AutoPlayCheatsRunTheAutoPlayerAndReplayThePromoCutscenesOnAClearedMap()
         {
             var run = new GameRun().ToMainScene().FinishCutscene();
@@ -100,7 +88,7 @@ namespace Game.Tests
             Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", false));
             Assert.Empty(Object.FindObjectsOfType<MapAreaComponent>());
             Apply<CheatRender>(cheats, c => CheatArgumentHelper.SetBoolArgument(c, "EnableAreas", true));
-            Assert.Equal(2, Object.FindObjectsOfType<MapAreaComponent>().Length);
+            Assert.Equal(3, Object.FindObjectsOfType<MapAreaComponent>().Length);
             run.NoErrors();
         }
 
@@ -132,6 +120,11 @@ namespace Game.Tests
             run.FinishCutscene();
             Apply<CheatCutscene>(OpenCheats(run), c => CheatArgumentHelper.SetStringArgument(c, "CutsceneName", "14"));
             Assert.Equal("Cafe_Scene", cutscenes.currentCutscene.CutsceneName);
+
+            var screen = Object.FindObjectOfType<CheatAnimation>();
+            Part(screen, "Characters").GetComponent<UnityEngine.UI.Dropdown>().value = 2;
+            Click(screen, "PlayButton");
+            Assert.True(GameObject.Find("Meg").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Speak"));
             run.NoErrors();
         }
 
@@ -215,6 +208,40 @@ namespace Game.Tests
             Project<PopupManager>().Hide<CheatPopup>();
             run.Frames(3);
             Assert.True(Project<PopupManager>().IsOpen<RateAppPopup>());
+            run.NoErrors();
+        }
+
+        /// <summary>Taps the screen's cells 1, 1, 6 and 4: the panel opens.</summary>
+        private static CheatPopup TapPattern(GameRun run)
+        {
+            foreach (var cell in new[] { new Vector3(0, 1900), new Vector3(0, 1900), new Vector3(1000, 0), Vector3.zero })
+            {
+                Engine.Tap(cell);
+                run.Frames(1);
+            }
+            return Object.FindObjectOfType<CheatPopup>();
+        }
+
+        [Fact]
+        public void ThePatternOpensThePanelInEachSceneWhoseViewsEditAndApplyCheatsAsTheLevelCheat()
+        {
+            var run = new GameRun();
+            run.Until(() => run.ActiveScene == "PreLoader", 10);
+            Click(TapPattern(run), "CheatLoading/List Waiting Managers");
+            Assert.Equal("PreLoader", run.ActiveScene);
+            Assert.NotEmpty(((ConfirmationPopupData)Object.FindObjectOfType<ConfirmationPopup>().Data).Description);
+
+            var panel = TapPattern(run.ToMainScene().FinishCutscene());
+            Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "10";
+            Click(panel, "CheatLevel/Apply");
+            Assert.Equal(10, Project<MockScoreManager>().GetLevel());
+            Assert.Equal("10", HudLevel());
+            Assert.True(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.Hammer));
+            Assert.False(Project<UnlockManager>().IsUnlocked(UnlockType.Booster, (int)BoosterType.RainbowHammer));
+
+            Project<LoadingManager>().LoadMatch3Scene();
+            run.Until(() => run.ActiveScene == "Match3Scene" && LimitManager.Instance != null);
+            Assert.NotNull(TapPattern(run).transform.Find("CheatGraphy"));
             run.NoErrors();
         }
     }

@@ -1,3 +1,4 @@
+using com.calnero.puzzlecafe.TestScene;
 using Match3;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,7 +20,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCutsceneTestScenePlaysALocalCutsceneAndJumpsToAQuest()
+        public void TheCutsceneTestScenePlaysALocalCutsceneJumpsToAQuestAndTogglesTheLocators()
         {
             var run = ToCutsceneTestScene();
             var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
@@ -33,6 +34,26 @@ namespace Game.Tests
             canvas.questId.text = "3";
             canvas.progressToQuestButton.onClick.Invoke();
             run.Until(() => newspapers.Count == 1);
+
+            var marker = GameObject.Find("Door").transform.Find("Marker").gameObject;
+            canvas.locatorToggle.isOn = true;
+            canvas.locatorToggle.isOn = false;
+            Assert.False(marker.activeSelf);
+            canvas.locatorToggle.isOn = true;
+            Assert.True(marker.activeSelf);
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void ACutsceneUploadedThroughTheContentToolsPlaysWhenReadBack()
+        {
+            var run = ToCutsceneTestScene();
+            new CutsceneApiRequester().Create(Scene<CutsceneManager>().GetCutsceneDataList().Find(c => c.name == "Cafe_Repair"), c => { }, e => { });
+            var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
+            canvas.cutsceneNameEnter.text = "Cafe_Repair";
+            canvas.playServerCutsceneButton.onClick.Invoke();
+            run.Until(() => canvas.playServerCutsceneButton.interactable);
+            Assert.Equal("Table_Repair2", Object.FindObjectOfType<MapItemVisualController>().transform.Find("Renderer").GetComponent<SpriteRenderer>().sprite.name);
             run.NoErrors();
         }
 
@@ -41,7 +62,7 @@ namespace Game.Tests
         {
             var run = ToCutsceneTestScene();
             Object.FindObjectOfType<CutsceneTestCanvasController>().loadCutsceneEditorButton.onClick.Invoke();
-            run.Until(() => run.ActiveScene == "CutsceneEditorSceneFixed" && Object.FindObjectsOfType<MapAreaComponent>().Length == 2);
+            run.Until(() => run.ActiveScene == "CutsceneEditorSceneFixed" && Object.FindObjectsOfType<MapAreaComponent>().Length == 3);
             run.Frames(2);
             run.NoErrors();
         }

@@ -26,6 +26,13 @@ namespace Game.Tests
         /// <summary>The player's coins in the inventory.</summary>
         public static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
 
+        /// <summary>Taps the board's square on the screen, as a player does, and runs the frame that takes the tap.</summary>
+        public static void Tap(this GameRun run, int x, int y)
+        {
+            Engine.Tap(Camera.main.WorldToScreenPoint(Match3.BoardManager.Instance.SquarePositionToRealGlobalPosition(Match3.SquarePosition.New(x, y))));
+            run.Frames(1);
+        }
+
         /// <summary>Boots (or goes on) until MainScene is loaded and every manager is ready.</summary>
         public static GameRun ToMainScene(this GameRun run)
         {

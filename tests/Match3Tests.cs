@@ -47,10 +47,17 @@ namespace Game.Tests
             Assert.Equal(1, Project<LevelManager>().currentLevelNo);
             Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
             int coins = Coins(), stars = Project<InventoryManager>().GetValue(ExchangeType.Score, 2);
+            var label = TargetManager.Instance.targetsView.targetTexts[0];
+            Assert.Equal("3", StateManager.Instance.goalsStartPanel.goalTexts[0].text);
+            Assert.Equal("3", label.text);
 
-            var logs = LoggedActions(() => PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down));
+            run.Tap(0, 0);
+            run.Tap(2, 1);
+            Assert.Equal(2, LimitManager.Instance.GetRemainingMoves());
+            var logs = LoggedActions(() => run.Tap(2, 0));
             Assert.Equal(1, LimitManager.Instance.GetRemainingMoves());
             Assert.Equal(3, TargetManager.Instance.currentTargets[0].current);
+            Assert.Equal("0", label.text);
             Assert.Equal(DropType.Color2, At(0, 0).squareModel.container.drop.type);
             Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
             Assert.Equal(BoardState.Complete, StateManager.Instance.state);

@@ -41,6 +41,14 @@ namespace Match3
             animator.Play("Hint");
         }
 
+        /// <summary>
+        /// A tap on the drop hands its square to player control.
+        /// </summary>
+        void OnMouseDown()
+        {
+            PlayerControlManager.Instance.OnClick(BoardManager.Instance.RealPositionToSquarePosition(transform.position));
+        }
+
         public void ResetAnimation()
         {
             transform.DOKill();

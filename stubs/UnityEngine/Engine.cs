@@ -1,8 +1,8 @@
 // The host's entry to the engine stand-in, the one class Unity itself lacks. Step runs one frame with a given
 // time step: scene loads, Start, Update, Invoke, coroutines, animators, LateUpdate, end-of-frame coroutines and
-// delayed Destroy, with MonoBehaviour messages sent by reflection as Unity sends them. Reset clears the engine for
-// a fresh start in the same process; AddBlank adds a component whose serialized references are blank objects; Tap
-// and SetApplicationFocus are what the device does.
+// delayed Destroy, with MonoBehaviour messages sent by reflection as Unity sends them, and OnMouseDown to the object
+// under a tap. Reset clears the engine for a fresh start in the same process; AddBlank adds a component whose
+// serialized references are blank objects; Tap and SetApplicationFocus are what the device does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,6 +47,7 @@ namespace UnityEngine
                 mb.Started = true;
                 if (Send(mb, "Start", null) is IEnumerator routine) StartCoroutine(mb, routine);
             }
+            SendMouseDown();
             SendToStarted("Update");
             foreach (var inv in Invocations.ToList())
             {
@@ -105,6 +106,26 @@ namespace UnityEngine
 
         /// <summary>Taps the touch screen at the screen point, as a player does; the next frame sees the press.</summary>
         public static void Tap(Vector3 screenPoint) { Input.Tap(screenPoint); }
+
+        /// <summary>Sends OnMouseDown to the front object (by sorting order) whose sprites, its own or its children's,
+        /// lie under this frame's tap, as Unity does from an object's collider. Missing art is a blank sprite.</summary>
+        private static void SendMouseDown()
+        {
+            if (!Input.GetMouseButtonDown(0) || Camera.main == null) return;
+            var point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            var hit = Objects.Where(g => g.activeInHierarchy && g.ComponentList.Any(c => c is MonoBehaviour && FindMessage(c.GetType(), "OnMouseDown") != null))
+                .SelectMany(g => g.GetComponentsInChildren<SpriteRenderer>().Where(r => r.enabled && Under(r, point)).Select(r => (g, r.sortingOrder)))
+                .OrderBy(h => h.sortingOrder).LastOrDefault().g;
+            if (hit == null) return;
+            foreach (var mb in hit.ComponentList.OfType<MonoBehaviour>().ToList()) Send(mb, "OnMouseDown", null);
+        }
+
+        private static bool Under(SpriteRenderer r, Vector3 point)
+        {
+            var size = Vector3.Scale((r.sprite ?? new Sprite()).bounds.size, r.transform.lossyScale);
+            var centre = r.transform.position;
+            return Mathf.Abs(point.x - centre.x) * 2f <= size.x && Mathf.Abs(point.y - centre.y) * 2f <= size.y;
+        }
 
         /// <summary>Sends the game to the background (false) or back (true), as a device does.</summary>
         public static void SetApplicationFocus(bool focus)

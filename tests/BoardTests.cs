@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
@@ -24,7 +25,8 @@ namespace Game.Tests
 
         /// <summary>A board as the level editor hands it over: rows from the top, whose squares spawn; a
         /// digit is a drop of that colour, h v b p r a power-up, '_' an empty square, '.' a hole. New drops
-        /// are colour 6; the gnome goal stays open.</summary>
+        /// are colour 6 and almonds in turn, a column's turn after its neighbour's, so they never line up alone; the
+        /// gnome goal stays open.</summary>
         private static LevelData Rows(params string[] rows)
         {
             var data = new LevelData { width = rows[0].Length, height = rows.Length, moveLimit = 20, dropSet = new DropSet() };
@@ -34,7 +36,8 @@ namespace Game.Tests
                 for (int x = 0; x < data.width; x++)
                 {
                     char c = rows[data.height - 1 - y][x];
-                    var square = new SquareData(x, y, c == '.' ? SquareType.None : SquareType.Base) { spawn = y == data.height - 1 };
+                    var square = new SquareData(x, y, c == '.' ? SquareType.None : SquareType.Base) { spawn = y == data.height - 1, spawnPattern = new List<DropType> { DropType.Color6, DropType.Almond } };
+                    if (x % 2 == 1) square.spawnPattern.Reverse();
                     int drop = "_123456?hvbpr".IndexOf(c);
                     if (drop > 0) square.drop = new DropData((DropType) drop);
                     data.squares.Add(square);
@@ -166,7 +169,7 @@ namespace Game.Tests
             Assert.True(path.isSide);
             Assert.Equal(At(1, 1), path.to);
             Hammer(At(1, 0));
-            Assert.Equal("3266", Column(0, 4));
+            Assert.Equal("32613", Column(0, 4));
             Assert.Equal("1505", Column(1, 4));
 
             data = Rows("1_", "2_", "34");
@@ -175,7 +178,7 @@ namespace Game.Tests
             Assert.Equal(At(0, 0), searcher.FindPathForEmpty(At(1, 1)));
             Assert.Null(searcher.FindPathForMovable(At(0, 2)));
             Hammer(At(1, 0));
-            Assert.Equal("666", Column(0, 3));
+            Assert.Equal("6136", Column(0, 3));
             Assert.Equal("321", Column(1, 3));
 
             Put(data, 1, 2, ObstacleType.WallDown);
@@ -262,8 +265,7 @@ namespace Game.Tests
         public void APlaneStrikesTheBestTargetLaysCarpetAndCarriesABomb()
         {
             var run = Open();
-            string[] rows = { "12121", "2121_", "12121", "21212", "p2121" };
-            var data = Rows(rows);
+            var data = Rows("12321", "2141_", "12321", "21412", "p2321");
             Put(data, 4, 3, ObstacleType.Box1);
             Put(data, 0, 0, ObstacleType.Carpet1);
             data.targets.AddRange(new[] { new TargetData(TargetType.Box, 1), new TargetData(TargetType.Carpet, 9) });
@@ -274,8 +276,7 @@ namespace Game.Tests
             Assert.True(new[] { At(0, 1), At(1, 0), At(4, 3) }.All(CarpetManager.Instance.HasCarpet));
             Assert.Equal(3, Goal(TargetType.Carpet));
 
-            rows[4] = "pb121";
-            data = Rows(rows);
+            data = Rows("12121", "2121_", "12121", "21212", "pb121");
             Put(data, 4, 3, ObstacleType.Box1);
             data.targets.AddRange(new[] { new TargetData(TargetType.Box, 1), new TargetData(TargetType.Color1, 30), new TargetData(TargetType.Color2, 30) });
             Load(data);

@@ -266,6 +266,7 @@ namespace Game.Tests
             Assert.Equal(15, LimitManager.Instance.GetRemainingMoves());
             PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
             Assert.Equal(14, LimitManager.Instance.GetRemainingMoves());
+            Assert.InRange(TargetManager.Instance.currentTargets[0].current, 6, 10);
             run.Until(() => !Match3TutorialManager.Instance.HasTutorial());
             run.NoErrors();
         }

@@ -29,14 +29,15 @@ namespace Match3
         }
 
         /// <summary>
-        /// Drops fall and spawn until nothing more can move.
+        /// Drops fall and spawn until nothing more can move; each line the fall leaves is collected
+        /// (counting toward the goals) and the board fills again.
         /// </summary>
         public void Fill()
         {
             bool moved = active && enabledGravity;
             while (moved)
             {
-                moved = FallMovables() || FillEmpty();
+                moved = FallMovables() || FillEmpty() || CollectLine();
             }
         }
 
@@ -82,6 +83,21 @@ namespace Match3
                 }
             }
             return moved;
+        }
+
+        private static bool CollectLine()
+        {
+            List<SquarePosition> matchPositions = new List<SquarePosition>();
+            foreach (SquareModel square in BoardManager.Instance)
+            {
+                if (MatchManager.Instance.FindMatch(square.pos, matchPositions) != null)
+                {
+                    PlayerControlManager.CollectMatch(square.pos);
+                    TargetManager.Instance.PushAllCommits();
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>

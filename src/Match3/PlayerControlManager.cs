@@ -167,7 +167,7 @@ namespace Match3
         /// to them a neighbour hit (not through walls), and a big shape leaves its power-up on the
         /// square.
         /// </summary>
-        private static void CollectMatch(SquarePosition position)
+        public static void CollectMatch(SquarePosition position)
         {
             List<SquarePosition> matchPositions = new List<SquarePosition>();
             MatchTemplate template = MatchManager.Instance.FindMatch(position, matchPositions);

@@ -148,6 +148,7 @@ namespace Game.Tests
             Load(data);
             Hammer(At(1, 1));
             run.Until(() => Goal(TargetType.Color1) == 8 && !StateManager.Instance.IsUserActionsLocked());
+            Assert.All(BoardManager.Instance, s => Assert.True(s.HasDrop()));
             run.NoErrors();
         }
 

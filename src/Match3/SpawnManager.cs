@@ -43,9 +43,13 @@ namespace Match3
             spawnersEnabled = false;
         }
 
+        /// <summary>
+        /// The board fills again at once, as it does when gravity comes back on.
+        /// </summary>
         public void EnableAllSpawners()
         {
             spawnersEnabled = true;
+            GravityManager.Instance.Fill();
         }
 
         public bool IsSpawnEnabled()

@@ -104,7 +104,8 @@ namespace Match3
         }
 
         /// <summary>
-        /// Shows the gnome at the position once none of its cells is covered by ice.
+        /// Shows the gnome at the position once none of its cells is covered by ice; the found gnome
+        /// counts toward the gnome goal and leaves the board.
         /// </summary>
         public void CheckGnomeView(SquarePosition position)
         {
@@ -112,6 +113,15 @@ namespace Match3
             if (gnomeModel != null)
             {
                 gnomes[gnomeModel].SetActive(gnomeModel.templatePositions.TrueForAll(p => GetIceObstacle(p) == null));
+                if (gnomes[gnomeModel].activeSelf)
+                {
+                    TrashMan.despawn(gnomes[gnomeModel]);
+                    gnomes.Remove(gnomeModel);
+                    if (TargetManager.Instance.CanAdd(TargetType.Gnome))
+                    {
+                        TargetManager.Instance.CommitTarget(TargetType.Gnome, 1);
+                    }
+                }
             }
         }
 

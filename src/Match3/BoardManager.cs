@@ -145,6 +145,18 @@ namespace Match3
         }
 
         /// <summary>
+        /// Makes the next board area, if there is one, active and slides the board to it.
+        /// </summary>
+        public void NextBoardArea()
+        {
+            if (activeBoardAreaIndex < levelModel.boardAreas.Count - 1)
+            {
+                activeBoardAreaIndex++;
+                StartMultipleBoardAnimation(() => { });
+            }
+        }
+
+        /// <summary>
         /// Locks are counted per key, so a square stays locked until every key that locked it
         /// has unlocked it.
         /// </summary>

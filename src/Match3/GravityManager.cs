@@ -126,6 +126,8 @@ namespace Match3
                 if (SpawnManager.Instance.IsSpawnEnabled())
                 {
                     DropManager.Instance.SpawnDrop(square, SpawnManager.Instance.GetNextDropType(source.squareModel));
+                    ObstacleManager.Instance.CreateObstacleModel(square, SpawnManager.Instance.GetNextObstacleType());
+                    ObstacleManager.Instance.CreateObstacleObjectsFromModel(square.pos);
                     return true;
                 }
             }

@@ -93,6 +93,11 @@ namespace Match3
 				this.StartCoroutine(WaitForFail());
 			}
 
+			if (BoardManager.Instance.IsMultipleBoard())
+			{
+				this.StartCoroutine(WaitForBoardArea());
+			}
+
 			BoosterManager.Instance.RegisterMove();
 			JamManager.Instance.RegisterMove();
 			BowlManager.Instance.RegisterMove();
@@ -119,6 +124,23 @@ namespace Match3
 
                 this._match3ResultTracker.IncreaseTryCount();
 				
+			}
+		}
+
+		/// <summary>
+		/// Once the board settles after a move, a board area with no goal pieces left gives way to
+		/// the next one.
+		/// </summary>
+		protected IEnumerator WaitForBoardArea()
+		{
+			while (AnimationTracker.Instance.GetRegisteredAnimaitonCount() != 0)
+			{
+				yield return new WaitForSeconds (.25f);
+			}
+
+			if (this.CheckBoardAreaLimits())
+			{
+				BoardManager.Instance.NextBoardArea();
 			}
 		}
 

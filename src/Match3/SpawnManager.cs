@@ -85,6 +85,15 @@ namespace Match3
             return spawnSquare.spawnPattern != null ? spawnSquare.spawnPattern.Next() : DropType.RandomColor;
         }
 
+        /// <summary>
+        /// The obstacle that comes in with a new drop: one whose chance comes up within its limits,
+        /// none after a win.
+        /// </summary>
+        public ObstacleType GetNextObstacleType()
+        {
+            return additionalDropMode ? ObstacleType.None : LimitManager.Instance.GetImmediateObstacleType();
+        }
+
         public bool IsPortalInPoint(SquarePosition position)
         {
             return portals.Exists(p => p.inPosition.Equals(position));

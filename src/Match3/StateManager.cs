@@ -690,6 +690,9 @@ namespace Match3
                 foreach (SquarePosition pos in positions)
                 {
                     PowerUpManager.Instance.UsePowerUp(pos);
+                    // Each move left pays a coin as its power-up goes off; the targets view shows the sum.
+                    TargetManager.Instance.targetsView.extraCoinAmount++;
+                    TargetManager.Instance.targetsView.SetCoinItemView();
                     yield return new WaitForSeconds(.1f);
                 }
 

@@ -123,11 +123,13 @@ namespace Start
                 "Match3Scene", new SceneContents
                 {
                     Installers = new[] { typeof(Match3SceneInstaller) },
-                    Roots = new[]
-                    {
-                        new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } },
-                        new SceneRoot { Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel) } },
-                    }.Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).ToArray(),
+                    // The canvas comes after the managers, so its difficulty widgets start once StateManager has loaded the level.
+                    Roots = new[] { new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } } }
+                        .Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).Append(new SceneRoot
+                        {
+                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel), typeof(LevelDifficultyGameObjectEnabler), typeof(LevelDifficultyImageChanger),
+                                typeof(LevelDifficultyOutlineColorChanger), typeof(LevelDifficultyTextColorChanger), typeof(LevelDifficultyTextMeshOutlineChanger) },
+                        }).ToArray(),
                 }
             },
             {

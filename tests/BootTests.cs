@@ -63,10 +63,10 @@ namespace Game.Tests
             run.ToMainScene();
             var levels = GameRunScenes.Project<LevelManager>();
             Assert.False(levels.IsRandomMode());
-            // The configuration file sets MaxLevel to the 3 shipped levels (the code's default is 100).
-            GameRunScenes.Project<MockScoreManager>().SetLevelCheat(4);
+            // The configuration file sets MaxLevel to the 12 shipped levels (the code's default is 100).
+            GameRunScenes.Project<MockScoreManager>().SetLevelCheat(13);
             Assert.True(levels.IsRandomMode());
-            Assert.InRange(levels.GetLevelToLoad(), 1, 3);
+            Assert.InRange(levels.GetLevelToLoad(), 1, 12);
             run.NoErrors();
         }
 

@@ -54,7 +54,7 @@ namespace Game.Tests
             Apply<CheatAutoPlay>(OpenCheats(run));
             Assert.True(AutoPlayer.IsRunning);
             Assert.False(AutoPlayer.RunWithMatch3);
-            Assert.Equal(3, Project<MockScoreManager>().GetLevel());
+            Assert.Equal(12, Project<MockScoreManager>().GetLevel());
 
             Scene<CustomerManager>().ForceSpawnCustomerGroup(false);
             Apply<CheatAutoPlayPromo>(OpenCheats(run));

@@ -57,7 +57,7 @@ namespace Game.Tests
             var popups = Project<PopupManager>();
             button.StartLevel();
             Assert.True(popups.IsOpen<LevelEnterPopup>());
-            Project<MockScoreManager>().SetLevelCheat(4);
+            Project<MockScoreManager>().SetLevelCheat(13);
             button.StartLevel();
             Assert.True(popups.IsOpen<NoLevelPopup>());
             run.NoErrors();

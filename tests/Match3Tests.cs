@@ -145,17 +145,17 @@ namespace Game.Tests
             Assert.Single(levels.currentLevel.portals);
             Assert.Equal(DropType.Color3, At(2, 0).squareModel.container.drop.type);
 
-            levels.LoadLevel(9);
+            levels.LoadLevel(13);
             Assert.NotEmpty(levels.currentLevelData.targets);
             Assert.All(BoardManager.Instance.Where(s => s.type == SquareType.Base && !s.HasObstacle()), s => Assert.True(s.HasDrop()));
             levels.GenerateRandomLevel();
             Assert.InRange(levels.currentLevelData.targets.Count, 1, 2);
             Assert.InRange(LimitManager.Instance.GetRemainingMoves(), 15, 30);
 
-            Project<MockScoreManager>().SetLevelCheat(4);
+            Project<MockScoreManager>().SetLevelCheat(13);
             Assert.True(levels.IsRandomMode());
             int random = levels.GetLevelToLoad();
-            Assert.InRange(random, 1, 3);
+            Assert.InRange(random, 1, 12);
             Assert.Equal(random, levels.GetLevelToLoad());
             levels.OnLevelSuccess();
             Assert.NotEqual(random, levels.GetLevelToLoad());
@@ -222,7 +222,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ResultsDecideEasyAndHardModeAndTheWidgetsFollowTheDifficulty()
+        public void ResultsDecideEasyAndHardMode()
         {
             var run = new GameRun().ToMainScene();
             var results = Project<Match3ResultTracker>();
@@ -240,15 +240,6 @@ namespace Game.Tests
             Assert.Equal(15, results.GetHardnessFactor());
             ToLevel(run);
             Assert.True(Project<LevelManager>().IsHardMode());
-
-            score.SetLevelCheat(2);
-            Project<LevelManager>().LoadLevel(2);
-            var widget = Object.FindObjectOfType<Zenject.SceneContext>().Container.InstantiateComponentOnNewGameObject<LevelDifficultyGameObjectEnabler>();
-            widget.normalLevelObj = new GameObject();
-            widget.hardLevelObj = new GameObject();
-            run.Frames(2);
-            Assert.True(widget.hardLevelObj.activeSelf);
-            Assert.False(widget.normalLevelObj.activeSelf);
             run.NoErrors();
         }
 
@@ -258,6 +249,7 @@ namespace Game.Tests
             var run = new GameRun().ToMainScene();
             Project<MockScoreManager>().SetLevelCheat(3);
             ToLevel(run);
+            Assert.True(Object.FindObjectOfType<LevelDifficultyGameObjectEnabler>().superHardLevelObj.activeSelf);
             var factory = Scene<TutorialFactory>();
             Assert.IsType<TutorialHammer>(factory.Create(new TutorialModel(TutorialType.Hammer)));
             Assert.IsType<TutorialDoubleClick>(factory.Create(new TutorialModel(TutorialType.DoubleClick)));
@@ -268,6 +260,50 @@ namespace Game.Tests
             Assert.Equal(14, LimitManager.Instance.GetRemainingMoves());
             Assert.InRange(TargetManager.Instance.currentTargets[0].current, 6, 10);
             run.Until(() => !Match3TutorialManager.Instance.HasTutorial());
+            run.NoErrors();
+        }
+
+        /// <summary>Sets the player's level, as winning the one before does, and loads the level the player is on.</summary>
+        private static void PlayOn(int level)
+        {
+            Project<MockScoreManager>().SetLevelCheat(level);
+            Project<LevelManager>().LoadLevel(Project<LevelManager>().GetLevelToLoad());
+        }
+
+        private static int Goal(TargetType type) { return TargetManager.Instance.GetTargetModel(type).current; }
+
+        [Fact]
+        public void PlayingOnReachesEachBoardPartAndItsLevelPlaysIt()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            var levels = Project<LevelManager>();
+            var kinds = new HashSet<ObstacleType>();
+            for (int n = 4; n <= 12; n++)
+            {
+                PlayOn(n);
+                Assert.Equal(n, levels.currentLevelNo);
+                kinds.UnionWith(levels.currentLevelData.squares.SelectMany(s => s.obstacles).Select(o => o.obstacleType));
+                kinds.UnionWith(BoardManager.Instance.Where(s => s.HasObstacle()).SelectMany(s => s.container.obstacles).Select(o => o.type));
+            }
+            Assert.Equal(15, kinds.Count);
+
+            PlayOn(5);
+            PlayerControlManager.Instance.OnSwap(At(1, 0), SquarePosition.Up);
+            Assert.Equal(1, Goal(TargetType.Gnome));
+            Assert.Empty(GnomeManager.Instance.GetGnomes());
+            PlayOn(7);
+            PlayerControlManager.Instance.OnSwap(At(1, 0), SquarePosition.Up);
+            run.Until(() => BoardManager.Instance.activeBoardAreaIndex == 1);
+            PlayOn(8);
+            PlayerControlManager.Instance.OnSwap(At(1, 0), SquarePosition.Up);
+            Assert.Equal(1, LimitManager.Instance.GetBoardCount(ObstacleType.Box1));
+
+            PlayOn(4);
+            int coins = Coins();
+            PlayerControlManager.Instance.OnSwap(At(2, 0), SquarePosition.Up);
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null, 1200);
+            Assert.Equal(coins + 53, Coins());
+            Assert.Equal("3", TargetManager.Instance.targetsView.coinText.text);
             run.NoErrors();
         }
 
@@ -286,15 +322,16 @@ namespace Game.Tests
             Tap(popups.Show<NoStarPopup>(), "CloseButton");
             Assert.True(popups.IsOpen<TasksPopup>());
             popups.Hide<TasksPopup>();
+            Project<MockScoreManager>().SetLevelCheat(2);
             Tap(popups.Show<NoStarPopup>(), "PlayButton");
-            Assert.True(popups.IsOpen<LevelEnterPopup>());
+            Assert.True(Object.FindObjectOfType<LevelEnterPopup>().GetComponent<LevelDifficultyGameObjectEnabler>().hardLevelObj.activeSelf);
             popups.Hide<LevelEnterPopup>();
 
             Project<LifeManager>().SpendLife(5, 0);
             Tap(popups.Show<NoLevelPopup>(), "PlayButton");
             Assert.True(popups.IsOpen<LivesPopup>());
             popups.Hide<LivesPopup>();
-            Project<MockScoreManager>().SetLevelCheat(4);
+            Project<MockScoreManager>().SetLevelCheat(13);
             Tap(popups.Show<NoStarPopup>(), "PlayButton");
             Assert.True(popups.IsOpen<NoLevelPopup>());
             Tap(Object.FindObjectOfType<NoLevelPopup>(), "OkButton");

@@ -26,12 +26,13 @@ namespace Start
 
         /// <summary>An object of a scene: its behaviours, and those that the scene binds into its container
         /// (as a ZenjectBinding on the object does), each with its id or none. It sits under the object named
-        /// Parent, at Position there, or at the scene's root.</summary>
+        /// Parent, at Position there, or at the scene's root, at its Scale.</summary>
         private class SceneRoot
         {
             public string Name;
             public string Parent;
             public Vector3 Position;
+            public Vector3 Scale = Vector3.one;
             public string Tag = "Untagged";
             public Type[] Behaviours = new Type[0];
             public (Type Component, string Id)[] Bindings = new (Type, string)[0];
@@ -45,7 +46,7 @@ namespace Start
             public string Values;
         }
 
-        /// <summary>The match-3 scene's managers, goal icons and board background, each on its own root object.</summary>
+        /// <summary>The match-3 scene's managers and goal icons, each on its own root object.</summary>
         private static readonly Type[] Match3Managers =
         {
             typeof(StateManager), typeof(BoardManager), typeof(LimitManager), typeof(TargetManager), typeof(DropManager),
@@ -54,7 +55,7 @@ namespace Start
             typeof(BowlManager), typeof(PowerUpManager), typeof(ShuffleManager), typeof(HintManager), typeof(BoosterManager),
             typeof(PlayerControlManager), typeof(Match3TutorialManager), typeof(AnimationTracker), typeof(PoolManager),
             typeof(AutoPlayManager), typeof(MetricsManager), typeof(DebugManager), typeof(Match3SoundManager),
-            typeof(TargetSprites), typeof(Match3BackgroundComponent),
+            typeof(TargetSprites),
         };
 
         /// <summary>The café as MainScene holds it, which the cutscene test and editor scenes copy: the camera, the
@@ -125,10 +126,15 @@ namespace Start
                     Installers = new[] { typeof(Match3SceneInstaller) },
                     // The canvas comes after the managers, so its difficulty widgets start once StateManager has loaded the level.
                     Roots = new[] { new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } } }
-                        .Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).Append(new SceneRoot
+                        .Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).Concat(new[]
                         {
-                            Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel), typeof(LevelDifficultyGameObjectEnabler), typeof(LevelDifficultyImageChanger),
-                                typeof(LevelDifficultyOutlineColorChanger), typeof(LevelDifficultyTextColorChanger), typeof(LevelDifficultyTextMeshOutlineChanger) },
+                            // The board's background fills the screen behind the board.
+                            new SceneRoot { Name = "Match3BackgroundComponent", Scale = new Vector3(100, 100, 1), Behaviours = new[] { typeof(Match3BackgroundComponent), typeof(SpriteRenderer) } },
+                            new SceneRoot
+                            {
+                                Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel), typeof(LevelDifficultyGameObjectEnabler), typeof(LevelDifficultyImageChanger),
+                                    typeof(LevelDifficultyOutlineColorChanger), typeof(LevelDifficultyTextColorChanger), typeof(LevelDifficultyTextMeshOutlineChanger) },
+                            },
                         }).ToArray(),
                 }
             },
@@ -230,6 +236,7 @@ namespace Start
                 else
                     go.SetActive(false);
                 go.transform.localPosition = root.Position;
+                go.transform.localScale = root.Scale;
                 made[root.Name] = go;
                 // Values a scene object's serialized fields hold, where the scene sets any, are in
                 // data/Resources/Scenes/<scene>/<object>.json (<scene> is the one whose objects it copies, where it does).

@@ -394,8 +394,8 @@ namespace Game.Tests
             var hammer = BoosterManager.Instance.hammerUIitem;
             Select(hammer, BoosterType.Hammer);
             Assert.True(BoosterManager.Instance.IsHammerSelected() && hammer.IsSelected());
-            var background = Object.FindObjectOfType<Match3BackgroundComponent>();
-            typeof(Match3BackgroundComponent).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(background, null);
+            Engine.Tap(Vector3.zero);
+            run.Frames(1);
             Assert.False(BoosterManager.Instance.IsHammerSelected() || hammer.IsSelected());
             run.NoErrors();
         }

@@ -152,6 +152,19 @@ namespace Game.Tests
             run.NoErrors();
         }
 
+        [Fact]
+        public void AFallThatLinesUpThreeClearsThemInTheSameMove()
+        {
+            var run = Open();
+            var data = Rows("341", "422", "214", "233");
+            data.targets.Add(new TargetData(TargetType.Color3, 5));
+            Load(data);
+            PlayerControlManager.Instance.OnSwap(At(0, 2), SquarePosition.Right);
+            Assert.Equal(3, Goal(TargetType.Color3));
+            Assert.Equal(19, LimitManager.Instance.GetRemainingMoves());
+            run.NoErrors();
+        }
+
         private static string Column(int x, int height)
         {
             return string.Concat(Enumerable.Range(0, height).Select(y => At(x, y).squareModel.HasDrop() ? (int) Drop(x, y) : 0));

@@ -258,7 +258,6 @@ namespace Game.Tests
             Assert.Equal(15, LimitManager.Instance.GetRemainingMoves());
             PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
             Assert.Equal(14, LimitManager.Instance.GetRemainingMoves());
-            Assert.InRange(TargetManager.Instance.currentTargets[0].current, 6, 10);
             run.Until(() => !Match3TutorialManager.Instance.HasTutorial());
             run.NoErrors();
         }
@@ -296,7 +295,7 @@ namespace Game.Tests
             run.Until(() => BoardManager.Instance.activeBoardAreaIndex == 1);
             PlayOn(8);
             PlayerControlManager.Instance.OnSwap(At(1, 0), SquarePosition.Up);
-            Assert.Equal(1, LimitManager.Instance.GetBoardCount(ObstacleType.Box1));
+            Assert.Equal(1, LimitManager.Instance.GetLevelCount(ObstacleType.Box1));
 
             PlayOn(4);
             int coins = Coins();

@@ -107,8 +107,8 @@ namespace UnityEngine
         /// <summary>Taps the touch screen at the screen point, as a player does; the next frame sees the press.</summary>
         public static void Tap(Vector3 screenPoint) { Input.Tap(screenPoint); }
 
-        /// <summary>Sends OnMouseDown to the front object (by sorting order, then the later made) whose sprites, its own or its children's,
-        /// lie under this frame's tap, as Unity does from an object's collider. Missing art is a blank sprite.</summary>
+        /// <summary>Sends OnMouseDown to the front object (by sorting order, then the later made) whose sprites, its
+        /// own or its children's, lie under this frame's tap, as Unity does from colliders. Missing art is a blank sprite.</summary>
         private static void SendMouseDown()
         {
             if (!Input.GetMouseButtonDown(0) || Camera.main == null) return;

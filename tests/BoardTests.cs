@@ -25,8 +25,8 @@ namespace Game.Tests
 
         /// <summary>A board as the level editor hands it over: rows from the top, whose squares spawn; a
         /// digit is a drop of that colour, h v b p r a power-up, '_' an empty square, '.' a hole. New drops
-        /// are colour 6 and almonds in turn, a column's turn after its neighbour's, so they never line up alone; the
-        /// gnome goal stays open.</summary>
+        /// are colour 6 and almonds in turn, each column a turn after its neighbour, so they never line up
+        /// alone; the gnome goal stays open.</summary>
         private static LevelData Rows(params string[] rows)
         {
             var data = new LevelData { width = rows[0].Length, height = rows.Length, moveLimit = 20, dropSet = new DropSet() };

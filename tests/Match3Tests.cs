@@ -284,6 +284,7 @@ namespace Game.Tests
                 kinds.UnionWith(levels.currentLevelData.squares.SelectMany(s => s.obstacles).Select(o => o.obstacleType));
                 kinds.UnionWith(BoardManager.Instance.Where(s => s.HasObstacle()).SelectMany(s => s.container.obstacles).Select(o => o.type));
             }
+            // A wall, biscuit, jam, carpet, a block's placeholder, the box and the other obstacle kinds.
             Assert.Equal(15, kinds.Count);
 
             PlayOn(5);

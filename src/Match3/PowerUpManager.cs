@@ -124,7 +124,7 @@ namespace Match3
 
         /// <summary>
         /// A plane's hit on a square of its blast or on its target, which the plane keeps locked
-        /// until then; the hit is counted at once.
+        /// until then; the hit is counted at once, and the board fills again after a landing.
         /// </summary>
         public void TriggerByPlane(int burstId, SquarePosition position, DropType sourceType, bool isTarget = false)
         {
@@ -132,6 +132,10 @@ namespace Match3
             {
                 Hit(position, TriggerSource.PowerUp);
                 TargetManager.Instance.PushAllCommits();
+            }
+            if (isTarget)
+            {
+                GravityManager.Instance.Fill();
             }
         }
 

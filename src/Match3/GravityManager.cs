@@ -29,14 +29,15 @@ namespace Match3
         }
 
         /// <summary>
-        /// Drops fall and spawn until nothing more can move.
+        /// Drops fall and spawn until nothing more can move; each line the fall leaves is collected
+        /// (counting toward the goals) and the board fills again.
         /// </summary>
         public void Fill()
         {
             bool moved = active && enabledGravity;
             while (moved)
             {
-                moved = FallMovables() || FillEmpty();
+                moved = FallMovables() || FillEmpty() || CollectLine();
             }
         }
 
@@ -84,6 +85,21 @@ namespace Match3
             return moved;
         }
 
+        private static bool CollectLine()
+        {
+            List<SquarePosition> matchPositions = new List<SquarePosition>();
+            foreach (SquareModel square in BoardManager.Instance)
+            {
+                if (MatchManager.Instance.FindMatch(square.pos, matchPositions) != null)
+                {
+                    PlayerControlManager.CollectMatch(square.pos);
+                    TargetManager.Instance.PushAllCommits();
+                    return true;
+                }
+            }
+            return false;
+        }
+
         /// <summary>
         /// Fills the lowest empty square that a piece or a spawn square reaches; an empty spawn
         /// square takes a new drop itself, unless a portal feeds it.
@@ -110,6 +126,8 @@ namespace Match3
                 if (SpawnManager.Instance.IsSpawnEnabled())
                 {
                     DropManager.Instance.SpawnDrop(square, SpawnManager.Instance.GetNextDropType(source.squareModel));
+                    ObstacleManager.Instance.CreateObstacleModel(square, SpawnManager.Instance.GetNextObstacleType());
+                    ObstacleManager.Instance.CreateObstacleObjectsFromModel(square.pos);
                     return true;
                 }
             }

@@ -43,9 +43,13 @@ namespace Match3
             spawnersEnabled = false;
         }
 
+        /// <summary>
+        /// The board fills again at once, as it does when gravity comes back on.
+        /// </summary>
         public void EnableAllSpawners()
         {
             spawnersEnabled = true;
+            GravityManager.Instance.Fill();
         }
 
         public bool IsSpawnEnabled()
@@ -79,6 +83,15 @@ namespace Match3
             }
 
             return spawnSquare.spawnPattern != null ? spawnSquare.spawnPattern.Next() : DropType.RandomColor;
+        }
+
+        /// <summary>
+        /// The obstacle that comes in with a new drop: one whose chance comes up within its limits,
+        /// none after a win.
+        /// </summary>
+        public ObstacleType GetNextObstacleType()
+        {
+            return additionalDropMode ? ObstacleType.None : LimitManager.Instance.GetImmediateObstacleType();
         }
 
         public bool IsPortalInPoint(SquarePosition position)

@@ -288,6 +288,7 @@ namespace Game.Tests
                 FB.LetLogIn("fb-" + me);
                 Click(settings, "FBButton");
                 Assert.Equal(VendorConnectionButton.ConnectionStates.Connected, button.GetState());
+                Assert.Equal(VendorConnectionButton.ConnectionStates.Connect, Part(settings, "GPButton").GetComponent<VendorConnectionButton>().GetState());
                 Assert.Equal(me, MamutServer.GetVendorAccounts()["Facebook:fb-" + me]);
                 Assert.True(Part(Object.FindObjectOfType<FriendsTab>(), "ConnectedRightArea").activeSelf);
                 run.NoErrors();

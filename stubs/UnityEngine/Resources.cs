@@ -96,7 +96,7 @@ namespace UnityEngine
 
         /// <summary>A blank prefab. Where the code never asks for the components the prefab holds, a view file
         /// (path.prefab.json, {"Components": ["TypeName", ...]}) names them, in the plainest form of the prefab;
-        /// the values a component's fields hold may follow under its type name, the blank entries of a list of
+        /// the values a component's fields hold (a named one's or one the object already holds) may follow under its type name, the blank entries of a list of
         /// references under "Lists" (their number, or the kind of each), the views of the children the code
         /// looks for by name under "Children" (a child it already has, or a new one), and under "ToggleGroup" the
         /// child whose group its toggles join.</summary>
@@ -126,6 +126,9 @@ namespace UnityEngine
                 if (view[typeName] != null) JsonUtility.FromJsonOverwrite(view[typeName].ToString(), c);
                 components.Add(c);
             }
+            // Values for a part the object already holds follow under its type name too.
+            foreach (var c in go.ComponentList.Except(components).Where(c => view[c.GetType().Name] != null).ToList())
+                JsonUtility.FromJsonOverwrite(view[c.GetType().Name].ToString(), c);
             foreach (var list in (view["Lists"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
             {
                 var owner = components.First(c => Serialization.Fields(c.GetType()).Any(f => f.Name == list.Name));

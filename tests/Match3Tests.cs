@@ -259,6 +259,37 @@ namespace Game.Tests
             run.NoErrors();
         }
 
+        /// <summary>The board tools that the settings panel's music button opens as the debug UI.</summary>
+        private static ActionSelectionPopup DebugTools()
+        {
+            var panel = Object.FindObjectOfType<SettingsPanel>();
+            panel.SettingsButtonClick();
+            panel.MusicButtonClick();
+            return Object.FindObjectOfType<ActionSelectionPopup>();
+        }
+
+        [Fact]
+        public void TheDebugUIsEraseToolClearsTheNextTappedSquare()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            DebugTools().EraseButtonClick();
+            run.Tap(3, 1);
+            Assert.True(At(3, 1).squareModel.IsEmpty());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void TheDebugUIsObstacleToolPlacesItOnTheNextTappedSquare()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            DebugTools().ChainButtonClick();
+            run.Tap(3, 1);
+            var chain = ObstacleManager.Instance.GetPriorObstacle(At(3, 1));
+            Assert.Equal(ObstacleType.Chain1, chain.type);
+            Assert.NotNull(ContainerManager.Instance.GetContainerController(At(3, 1)).obstacleControllers[chain]);
+            run.NoErrors();
+        }
+
         [Fact]
         public void ResultsDecideEasyAndHardMode()
         {

@@ -27,8 +27,8 @@ namespace Match3
         }
 
         /// <summary>
-        /// A tap uses a selected hammer on the square, swaps with a selected neighbour, or selects
-        /// the square.
+        /// A tap uses a picked debug tool or a selected hammer on the square, swaps with a selected
+        /// neighbour, or selects the square.
         /// </summary>
         public void OnClick(SquarePosition position)
         {
@@ -37,7 +37,11 @@ namespace Match3
                 return;
             }
 
-            if (BoosterManager.Instance.IsHammerSelected())
+            if (BoardManager.Instance.hammerColliders)
+            {
+                DebugManager.Instance.ApplyAction(position);
+            }
+            else if (BoosterManager.Instance.IsHammerSelected())
             {
                 BoosterManager.Instance.UseHammerOn(position);
             }

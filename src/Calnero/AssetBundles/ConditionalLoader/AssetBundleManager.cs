@@ -63,7 +63,7 @@ namespace Calnero.AssetBundles.ConditionalLoader
             }
 
             Status.DownloaderHash = GetContentHash();
-            _backgroundBundles = Directory.GetDirectories(BundleRoot).Select(Path.GetFileName).Where(_requirementController.IsRequirementMet).ToList();
+            _backgroundBundles = Directory.GetDirectories(BundleRoot).Select(Path.GetFileName).Where(_requirementController.IsRequirementMet).Except(_cachedBundles).ToList();
             _isReady = true;
         }
 
@@ -72,8 +72,12 @@ namespace Calnero.AssetBundles.ConditionalLoader
         {
             if (_downloadQueue.Count == 0)
             {
-                var next = _backgroundBundles.Except(_cachedBundles).FirstOrDefault();
-                if (next != null)
+                if (_backgroundBundles.Count == 0)
+                    return;
+                var next = _backgroundBundles[0];
+                _backgroundBundles.RemoveAt(0);
+                // A queued download may have cached it meanwhile.
+                if (!IsCached(next))
                 {
                     _cachedBundles.Add(next);
                     SaveCache();

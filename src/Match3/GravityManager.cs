@@ -87,12 +87,10 @@ namespace Match3
 
         private static bool CollectLine()
         {
-            List<SquarePosition> matchPositions = new List<SquarePosition>();
             foreach (SquareModel square in BoardManager.Instance)
             {
-                if (MatchManager.Instance.FindMatch(square.pos, matchPositions) != null)
+                if (PlayerControlManager.CollectMatch(square.pos))
                 {
-                    PlayerControlManager.CollectMatch(square.pos);
                     TargetManager.Instance.PushAllCommits();
                     return true;
                 }

@@ -169,15 +169,15 @@ namespace Match3
         /// <summary>
         /// Collects the match through the square: matched squares take a merge hit, what lies next
         /// to them a neighbour hit (not through walls), and a big shape leaves its power-up on the
-        /// square.
+        /// square. Says whether there was a match.
         /// </summary>
-        public static void CollectMatch(SquarePosition position)
+        public static bool CollectMatch(SquarePosition position)
         {
             List<SquarePosition> matchPositions = new List<SquarePosition>();
             MatchTemplate template = MatchManager.Instance.FindMatch(position, matchPositions);
             if (template == null)
             {
-                return;
+                return false;
             }
 
             DropType dropType = position.squareModel.container.drop.type;
@@ -195,6 +195,7 @@ namespace Match3
                     StateManager.Instance.RegisterOrangeEventMerge(position, template.GetPowerUpType());
                 }, () => { });
             }
+            return true;
         }
     }
 }

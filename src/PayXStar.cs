@@ -5,4 +5,5 @@ using com.calnero.core.objective;
 /// </summary>
 public class PayXStar : ActiveTask
 {
+    public const string XParameterName = "X";
 }

@@ -32,7 +32,7 @@ public class TasksTab : BaseTab
         foreach (var quest in _extendedQuestManager.GetActiveQuests(q => q.IsRunning()))
         {
             var task = _extendedQuestManager.GetActiveTask(quest);
-            int cost = int.Parse(task.TaskInfo.TaskParameters.Find(p => p.Key == "X").Value);
+            int cost = int.Parse(task.TaskInfo.TaskParameters.Find(p => p.Key == PayXStar.XParameterName).Value);
             Instantiate(TaskItemPrefab, TaskList, false).Init(task.TaskInfo.Description, cost, () =>
             {
                 DoTask(quest, cost);

@@ -86,8 +86,6 @@ namespace Game.Tests
             return BoardManager.Instance.animationsRoot.GetComponentsInChildren<Animator>().Any(a => a.GetCurrentAnimatorStateInfo(0).IsName(state));
         }
 
-        private static int Goal(TargetType type) { return TargetManager.Instance.GetTargetModel(type).current; }
-
         [Fact]
         public void ObstaclesAreMadeFromTheLevelAndEachTakesItsHits()
         {

@@ -29,6 +29,9 @@ namespace Game.Tests
         /// <summary>The player's coins in the inventory.</summary>
         public static int Coins() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.Coin); }
 
+        /// <summary>How far the level's goal of the kind has come.</summary>
+        public static int Goal(Match3.TargetType type) { return Match3.TargetManager.Instance.GetTargetModel(type).current; }
+
         /// <summary>Taps the board's square on the screen, as a player does, and runs the frame that takes the tap.</summary>
         public static void Tap(this GameRun run, int x, int y)
         {

@@ -338,8 +338,6 @@ namespace Game.Tests
             Project<LevelManager>().LoadLevel(Project<LevelManager>().GetLevelToLoad());
         }
 
-        private static int Goal(TargetType type) { return TargetManager.Instance.GetTargetModel(type).current; }
-
         [Fact]
         public void PlayingOnReachesEachBoardPartAndItsLevelPlaysIt()
         {

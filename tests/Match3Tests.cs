@@ -291,6 +291,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondTapOnTheSelectedSquareSetsOffItsPowerUp()
+        {
+            var run = ToLevel(new GameRun().ToMainScene());
+            run.Tap(0, 0);
+            run.Tap(0, 0);
+            Assert.Equal(2, LimitManager.Instance.GetRemainingMoves());
+            DebugTools().BombButtonClick();
+            run.Tap(3, 1);
+            DebugTools().SwapButtonClick();
+            run.Tap(3, 1);
+            run.Tap(3, 1);
+            Assert.Equal(1, LimitManager.Instance.GetRemainingMoves());
+            run.Until(() => At(3, 1).squareModel.container.drop.type != DropType.Bomb);
+            run.NoErrors();
+        }
+
+        [Fact]
         public void ResultsDecideEasyAndHardMode()
         {
             var run = new GameRun().ToMainScene();

@@ -28,7 +28,7 @@ namespace Match3
 
         /// <summary>
         /// A tap uses a picked debug tool or a selected hammer on the square, swaps with a selected
-        /// neighbour, or selects the square.
+        /// neighbour, sets off the selected square as a double tap, or selects the square.
         /// </summary>
         public void OnClick(SquarePosition position)
         {
@@ -52,6 +52,12 @@ namespace Match3
             else if (selectedPosition != null && position.SingleDistanceTo(selectedPosition) == 1)
             {
                 OnSwap(selectedPosition, position - selectedPosition);
+                return;
+            }
+            else if (position.Equals(selectedPosition))
+            {
+                selectedPosition = null;
+                OnDoubleClick(position);
                 return;
             }
             else

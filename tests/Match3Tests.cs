@@ -382,12 +382,59 @@ namespace Game.Tests
             PlayerControlManager.Instance.OnSwap(At(1, 0), SquarePosition.Up);
             Assert.Equal(1, LimitManager.Instance.GetLevelCount(ObstacleType.Box1));
 
-            PlayOn(4);
-            int coins = Coins();
-            PlayerControlManager.Instance.OnSwap(At(2, 0), SquarePosition.Up);
-            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null, 1200);
-            Assert.Equal(coins + 53, Coins());
-            Assert.Equal("3", TargetManager.Instance.targetsView.coinText.text);
+            run.NoErrors();
+        }
+
+        /// <summary>Plays a move by taps, as a player would: the tutorial's swap, a power-up's square twice,
+        /// or else the swap among the board's hints that does most for the goals (their colour, or goal
+        /// pieces on or beside the matched squares).</summary>
+        private static void TapAMove(GameRun run)
+        {
+            void Swap(SquarePosition a, SquarePosition b) { run.Tap(a.col, a.row); run.Tap(b.col, b.row); }
+            var powerUp = HintManager.Instance.FindPowerUpHint();
+            if (Match3TutorialManager.Instance.HasTutorial())
+                Swap(Project<LevelManager>().currentLevel.tutorials[0].primaryPosition, Project<LevelManager>().currentLevel.tutorials[0].secondaryPosition);
+            else if (BoardManager.Instance.ValidatePosition(powerUp))
+                Swap(powerUp, powerUp);
+            else
+            {
+                bool Piece(SquarePosition p) { return p.squareModel.HasObstacle() || GnomeManager.Instance.GetIceObstacle(p) != null; }
+                int Worth(HintManager.FittedHintTemplate h) => h.template.priority + (TargetManager.Instance.CanAdd((TargetType) h.primaryPos.squareModel.container.drop.type) ? 100 : 0) +
+                    h.template.positions.Select(p => h.mainPos + p - h.offsetPosition).Sum(m => SquarePosition.FourNeighbours.Append(SquarePosition.Self).Count(d => Piece(m + d)) * 10);
+                var best = HintManager.Instance.FindAllSwapHints().OrderByDescending(Worth).FirstOrDefault();
+                if (best != null) Swap(best.primaryPos, best.mainPos);
+            }
+        }
+
+        [Fact]
+        public void PlayingOnByTapsWinsEachLevelAndThenRandomOnes()
+        {
+            var run = new GameRun().ToMainScene().FinishCutscene();
+            Random.InitState(1);
+            void Play(Component popup) { run.Frames(1); Click(popup, "PlayButton"); run.Frames(1); }
+            for (int level = 1; level <= 13; level++)
+            {
+                int coins = Coins();
+                // As the to-do tab offers a level for a task without its stars.
+                Play(Project<PopupManager>().Show<NoStarPopup>());
+                if (level == 13) Play(Object.FindObjectOfType<NoLevelPopup>());
+                Object.FindObjectOfType<LevelEnterPopup>().playButton.onClick.Invoke();
+                run.Until(() => run.ActiveScene == "Match3Scene" && StateManager.Instance != null && LimitManager.Instance.CanMove());
+                run.Until(() =>
+                {
+                    Assert.Null(Object.FindObjectOfType<LevelOutOfMovesPopup>());
+                    if (!StateManager.Instance.IsUserActionsLocked() && AnimationTracker.Instance.GetRegisteredAnimaitonCount() == 0) TapAMove(run);
+                    return Object.FindObjectOfType<LevelSuccessPopup>() != null;
+                }, 5000);
+                var result = Project<Match3ResultTracker>().GetAllResults().Last();
+                Assert.Equal(Match3ResultType.Win, result.resultType);
+                // Level 1 skips the leftover moves; past it each move left pays a coin.
+                int extra = Project<LevelManager>().currentLevelNo > 1 ? result.remainingMove : 0;
+                Assert.Equal(extra.ToString(), TargetManager.Instance.targetsView.coinText.text);
+                Assert.True(Coins() >= coins + 50 + extra);
+                Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
+                run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == System.Math.Min(level + 1, 13));
+            }
             run.NoErrors();
         }
 

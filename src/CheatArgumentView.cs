@@ -51,14 +51,14 @@ public class CheatArgumentView : MonoBehaviour, IArgumentView
             GetComponent<InputField>().text = Convert.ToString(value);
     }
 
-    /// <summary>Keeps a field's text as its argument's kind; a text that is not yet a number is not kept.</summary>
+    /// <summary>Keeps a field's text as its argument's kind; a text that is not yet a number, or too long a one, is not kept.</summary>
     private void Edit(string text)
     {
         try
         {
             Value = Value == null ? text : Convert.ChangeType(text, Value.GetType());
         }
-        catch (FormatException)
+        catch (Exception e) when (e is FormatException || e is OverflowException)
         {
         }
     }

@@ -37,6 +37,9 @@ namespace Start
             public string Tag = "Untagged";
             public Type[] Behaviours = new Type[0];
             public (Type Component, string Id)[] Bindings = new (Type, string)[0];
+            /// <summary>True where the scene names all the parts the object holds: asked for any other, it
+            /// answers null, as Unity does.</summary>
+            public bool Written;
         }
 
         private class SceneContents
@@ -130,7 +133,7 @@ namespace Start
                 {
                     Installers = new[] { typeof(Match3SceneInstaller) },
                     // The canvas comes after the managers, so its difficulty widgets start once StateManager has loaded the level.
-                    Roots = new[] { new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Behaviours = new[] { typeof(Camera) } } }
+                    Roots = new[] { new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Written = true, Behaviours = new[] { typeof(Camera) } } }
                         .Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).Concat(new[]
                         {
                             // The board's background fills the screen behind the board.
@@ -248,7 +251,7 @@ namespace Start
                 var values = Resources.Load<TextAsset>("Scenes/" + (contents.Values ?? scene.name) + "/" + root.Name);
                 foreach (var behaviour in root.Behaviours)
                 {
-                    var component = Engine.AddBlank(go, behaviour);
+                    var component = root.Written ? go.AddComponent(behaviour) : Engine.AddBlank(go, behaviour);
                     if (values != null)
                         JsonUtility.FromJsonOverwrite(values.text, component);
                 }

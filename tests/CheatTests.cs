@@ -101,7 +101,8 @@ namespace Game.Tests
             Assert.Equal(500, Project<NewspaperManager>().MailboxNewspapers.Last().Rewards.Single().Value);
             Apply<CheatCharacterAnimation>(cheats);
             run.Frames(1);
-            Assert.NotNull(Object.FindObjectOfType<CheatAnimation>());
+            // Its first pick, Chef, is not in the café: Play plays nothing.
+            Click(Object.FindObjectOfType<CheatAnimation>(), "PlayButton");
             Assert.False(Project<PopupManager>().IsOpen<CheatPopup>());
 
             cheats = OpenCheats(run);
@@ -232,6 +233,7 @@ namespace Game.Tests
             Assert.NotEmpty(((ConfirmationPopupData)Object.FindObjectOfType<ConfirmationPopup>().Data).Description);
 
             var panel = TapPattern(run.ToMainScene().FinishCutscene());
+            Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "99999999999";
             Part(panel, "CheatLevel/LevelSet").GetComponent<UnityEngine.UI.InputField>().text = "10";
             Click(panel, "CheatLevel/Apply");
             Assert.Equal(10, Project<MockScoreManager>().GetLevel());
@@ -242,6 +244,7 @@ namespace Game.Tests
             Project<LoadingManager>().LoadMatch3Scene();
             run.Until(() => run.ActiveScene == "Match3Scene" && LimitManager.Instance != null);
             Assert.NotNull(TapPattern(run).transform.Find("CheatGraphy"));
+            run.Frames(2);
             run.NoErrors();
         }
     }

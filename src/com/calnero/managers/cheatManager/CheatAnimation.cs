@@ -7,7 +7,8 @@ namespace com.calnero.managers.cheatManager
     /// <summary>
     /// The character animation test screen opened by the animation cheat; it is loaded from
     /// Resources and shown on the popup canvas. It lists the characters and the animations of the
-    /// one picked, and plays the animation picked on that character.
+    /// one picked, and plays the animation picked on that character; a character the café does not
+    /// hold plays nothing.
     /// </summary>
     public class CheatAnimation : MonoBehaviour
     {
@@ -24,7 +25,7 @@ namespace com.calnero.managers.cheatManager
         {
             Characters.options = CSECharacterHelper.GetCharacterList().Select(c => new Dropdown.OptionData(c)).ToList();
             Characters.onValueChanged.AddListener(i => ListAnimations());
-            PlayButton.onClick.AddListener(() => GameObject.Find(Picked).GetComponent<Character>().PlayAction(Animations.options[Animations.value].text, null));
+            PlayButton.onClick.AddListener(() => GameObject.Find(Picked)?.GetComponent<Character>().PlayAction(Animations.options[Animations.value].text, null));
             ListAnimations();
         }
 

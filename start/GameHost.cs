@@ -133,11 +133,14 @@ namespace Start
                 {
                     Installers = new[] { typeof(Match3SceneInstaller) },
                     // The canvas comes after the managers, so its difficulty widgets start once StateManager has loaded the level.
-                    Roots = new[] { new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Written = true, Behaviours = new[] { typeof(Camera) } } }
+                    Roots = new[]
+                        {
+                            new SceneRoot { Name = "Main Camera", Tag = "MainCamera", Written = true, Behaviours = new[] { typeof(Camera) } },
+                            // The board's background fills the screen behind the board (made first, so the squares lie in front of it).
+                            new SceneRoot { Name = "Match3BackgroundComponent", Scale = new Vector3(100, 100, 1), Behaviours = new[] { typeof(Match3BackgroundComponent), typeof(SpriteRenderer) } },
+                        }
                         .Concat(Match3Managers.Select(t => new SceneRoot { Name = t.Name, Behaviours = new[] { t } })).Concat(new[]
                         {
-                            // The board's background fills the screen behind the board.
-                            new SceneRoot { Name = "Match3BackgroundComponent", Scale = new Vector3(100, 100, 1), Behaviours = new[] { typeof(Match3BackgroundComponent), typeof(SpriteRenderer) } },
                             new SceneRoot
                             {
                                 Name = "MainCanvas", Behaviours = new[] { typeof(Canvas), typeof(SettingsPanel), typeof(LevelDifficultyGameObjectEnabler), typeof(LevelDifficultyImageChanger),

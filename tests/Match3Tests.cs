@@ -269,24 +269,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDebugUIsEraseToolClearsTheNextTappedSquare()
+        public void TheDebugUIsEraseToolClearsTheNextTappedSquareAndTheRandomDropToolFillsItAgain()
         {
             var run = ToLevel(new GameRun().ToMainScene());
             DebugTools().EraseButtonClick();
             run.Tap(3, 1);
             Assert.True(At(3, 1).squareModel.IsEmpty());
+            DebugTools().RandomDropButtonClick();
+            run.Tap(3, 1);
+            Assert.True(At(3, 1).squareModel.HasDrop());
             run.NoErrors();
         }
 
         [Fact]
-        public void TheDebugUIsObstacleToolPlacesItOnTheNextTappedSquare()
+        public void TheDebugUIsObstacleToolPlacesItOnEachTapOnASquareThatEraseAllClears()
         {
             var run = ToLevel(new GameRun().ToMainScene());
             DebugTools().ChainButtonClick();
             run.Tap(3, 1);
+            run.Tap(3, 1);
             var chain = ObstacleManager.Instance.GetPriorObstacle(At(3, 1));
             Assert.Equal(ObstacleType.Chain1, chain.type);
-            Assert.NotNull(ContainerManager.Instance.GetContainerController(At(3, 1)).obstacleControllers[chain]);
+            Assert.Equal(2, ContainerManager.Instance.GetContainerController(At(3, 1)).obstacleControllers.Count);
+            DebugTools().EraseButtonClick();
+            run.Tap(3, 1);
+            Assert.True(At(3, 1).squareModel.IsEmpty());
             run.NoErrors();
         }
 

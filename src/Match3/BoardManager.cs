@@ -192,9 +192,25 @@ namespace Match3
             return locks.ContainsKey(position) && locks[position].Count > 0;
         }
 
+        /// <summary>
+        /// Turns the squares' colliders (their sprites) on or off: while they are on, a tap on any
+        /// square of the board reaches OnMouseDown.
+        /// </summary>
         public void ToggleHammerColliders(bool enabled)
         {
             hammerColliders = enabled;
+            foreach (GameObject squareView in squareViews.Values)
+            {
+                squareView.GetComponent<SpriteRenderer>().enabled = enabled;
+            }
+        }
+
+        /// <summary>
+        /// A tap on a square whose collider is on hands that square to player control.
+        /// </summary>
+        void OnMouseDown()
+        {
+            PlayerControlManager.Instance.OnClick(RealPositionToSquarePosition(Camera.main.ScreenToWorldPoint(Input.mousePosition)));
         }
 
         public void Clear()

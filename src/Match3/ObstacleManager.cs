@@ -50,10 +50,11 @@ namespace Match3 {
         [System.Obsolete("This property is obsolete. Use it only for debug.")]
         public void CreateObstacle(SquarePosition position, ObstacleType obstacleType) {
             if(obstacleType != ObstacleType.None) {
-                // Model first: the view step reads obstacles from the square's container and
-                // returns early if it holds none.
+                // Model first, then the view of the new model only (it is the square's top
+                // obstacle): the obstacles already on the square keep theirs.
                 CreateObstacleModel(position.squareModel, obstacleType);
-                CreateObstacleObjectsFromModel(position);
+                ContainerManager.Instance.CreateContainerObjFromModel(position.squareModel);
+                CreateObstacleObjectFromModel(position, GetPriorObstacle(position));
             }
         }
 

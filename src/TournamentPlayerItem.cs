@@ -6,14 +6,13 @@ using UnityEngine.UI;
 /// <summary>
 /// One runner on the tournament track: placed between the start and the finish line by its score
 /// relative to the lowest and highest scores, with its rank and score. A place nobody holds yet
-/// shows no runner. Each runner's colour is one of ten shades. The player's own runner is marked and carries the reward gift box.
+/// shows no runner. Each runner's colour is one of ten shades. The player's own runner is marked and carries the reward gift box, whose balloon a tap shows.
 /// </summary>
 public class TournamentPlayerItem : MonoBehaviour
 {
     private const int ColorCount = 10;
 
     public RectTransform giftboxRT;
-    [SerializeField] private TournamentInfoBalloonShower GiftboxBalloon;
 
     [SerializeField] private RectTransform Runner;
     [SerializeField] private Image RunnerImage;
@@ -36,7 +35,7 @@ public class TournamentPlayerItem : MonoBehaviour
         SelfMarker.SetActive(isSelf);
         giftboxRT.gameObject.SetActive(isSelf && !isCurrent);
         if (isSelf)
-            GiftboxBalloon.Init(rank);
+            giftboxRT.GetComponent<TournamentInfoBalloonShower>().Init(rank);
         if (!_hasMember)
             return;
 

@@ -18,7 +18,7 @@ namespace Game.Tests
         private static int Stars() { return Project<InventoryManager>().GetValue(ExchangeType.Score, (int)ScoreType.TournamentStar); }
 
         [Fact]
-        public void AFinishedTournamentShowsItsLeaderboardAndGivesTheRankReward()
+        public void ATournamentShowsItsLeaderboardWithMyGiftBoxOnTheResultsAndGivesTheRankReward()
         {
             var run = new GameRun().ToMainScene().FinishCutscene();
             var tournaments = Project<TournamentManager>();
@@ -35,20 +35,29 @@ namespace Game.Tests
             Assert.True(tournaments.IsJoined() && joined == 1);
             Assert.Equal(100f, PlayerPrefs.GetFloat("Achievement.Progress.JOIN_TOURNAMENT"));
 
+            // On the running tournament my row holds no gift box, so a tap on it shows no balloon.
             var popups = Project<PopupManager>();
+            popups.Show<TournamentDetailLoadPopup>(new PopupData(null, new List<object> { true }));
+            run.Until(() => popups.IsOpen<TournamentDetailPopup>());
+            run.Frames(2);
+            var detail = Object.FindObjectOfType<TournamentDetailPopup>();
+            foreach (var part in detail.playerItemRoot.GetComponentsInChildren<TournamentPlayerItem>()[1].GetComponentsInChildren<UnityEngine.EventSystems.IPointerClickHandler>()) part.OnPointerClick(null);
+            run.Frames(2);
+            Assert.False(Project<InfoBalloonManager>().gameObject.activeSelf);
+            detail.OnCloseButtonClick();
             popups.Show<TournamentInfoPopup>();
             run.Frames(2);
             run.Frames(1, tournaments.GetRemainingTime() + 1);
             run.Until(() => popups.IsOpen<TournamentDetailPopup>());
             Assert.False(popups.IsOpen<TournamentInfoPopup>());
-            Assert.Equal(1, online);
+            Assert.Equal(2, online);
             run.Frames(2);
-            var detail = Object.FindObjectOfType<TournamentDetailPopup>();
+            detail = Object.FindObjectOfType<TournamentDetailPopup>();
             Assert.Equal(new[] { "9", "5" }, detail.playerItemRoot.GetComponentsInChildren<TournamentPlayerItem>().Take(2).Select(p => Part(p, "ScoreText").GetComponent<TMPro.TextMeshProUGUI>().text));
 
-            detail.playerItemRoot.GetComponentsInChildren<TournamentInfoBalloonShower>()[1].OnPointerClick(null);
+            detail.playerItemRoot.GetComponentsInChildren<TournamentPlayerItem>()[1].giftboxRT.GetComponent<TournamentInfoBalloonShower>().OnPointerClick(null);
             run.Frames(2);
-            Assert.True(Project<InfoBalloonManager>().gameObject.activeSelf);
+            Assert.Equal("x2", Part(Object.FindObjectOfType<InfoBalloon>(), "MainRewardItem/Label").GetComponent<TMPro.TextMeshProUGUI>().text);
             var stars = Stars();
             run.Frames(100);
             detail.OnPointerClick(null);

@@ -8,9 +8,10 @@ using Zenject;
 /// <summary>
 /// The to-do list of the tasks popup: the running quests and the task each is on.
 /// </summary>
-public class TasksTab : BaseTab
+public class TasksTab : BaseTab, IQuestSubscriber
 {
     [Inject] private ExtendedQuestManager _extendedQuestManager;
+    [Inject] private QuestManager _questManager;
     [Inject] private PopupManager _popupManager;
     [Inject] private InventoryManager _inventoryManager;
 
@@ -21,6 +22,23 @@ public class TasksTab : BaseTab
     /// Lists the current task of each running quest with its cost: the X stars of its name.
     /// </summary>
     private void Start()
+    {
+        ShowTasks();
+    }
+
+    // A task that ends a quest has its scenes play before the next quest is offered, so the list
+    // follows the quests while the tab is shown.
+    private void OnEnable()
+    {
+        _questManager.AddDelegate(this);
+    }
+
+    private void OnDisable()
+    {
+        _questManager.RemoveDelegate(this);
+    }
+
+    public void QuestRefreshed(ActiveQuest quest)
     {
         ShowTasks();
     }

@@ -177,19 +177,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheToDoBadgeShowsWhileAQuestIsNew()
+        public void TheToDoBadgeShowsWhileAQuestIsNewAndTheOpenTabFollowsTheStory()
         {
             var run = new GameRun().ToMainScene();
             var badges = Project<BadgeManager>();
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));
-            DoTask(run);
+            Project<ExchangeManager>().SubmitExchange(new ExchangeData(ExchangeType.Score, 2, 2));
+            Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+            run.Frames(1);
+            Click(Object.FindObjectOfType<TaskItem>(), "Button");
             Assert.False(badges.HasBadge("taskpopup.todo"));
-            DoTask(run);
+            run.Frames(1);
+            Click(Object.FindObjectOfType<TaskItem>(), "Button");
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));
+            Assert.Equal("task.201", Part(Object.FindObjectOfType<TaskItem>(), "DescriptionLabel").GetComponent<LocalizedLabelUI>().localizationKey);
             run.NoErrors();
         }
 

@@ -1,9 +1,9 @@
 using Zenject;
 
 /// <summary>
-/// Creates the character if needed and places it at a locator with a Y rotation.
+/// Creates the character if needed and places it at a locator with a Y rotation, on startup too.
 /// </summary>
-public class CharacterCreateAndSet : CutsceneCommand
+public class CharacterCreateAndSet : CutsceneCommand, IExecuteOnStartup
 {
     [Inject]
     LocatorLoader _locatorLoader;
@@ -27,6 +27,11 @@ public class CharacterCreateAndSet : CutsceneCommand
         // Reset runs after positioning.
         c.Reset();
         Complete();
+    }
+
+    public void ExecuteStartup()
+    {
+        ExecuteInstant();
     }
 
     public override void ProcessCommandData()

@@ -5,7 +5,7 @@ using Zenject;
 /// <summary>
 /// Removes a character and completes at once in every mode.
 /// </summary>
-public class CharacterDestroy : CutsceneCommand
+public class CharacterDestroy : CutsceneCommand, IExecuteOnStartup
 {
     [Inject]
     CharacterManager _characterManager;
@@ -23,6 +23,11 @@ public class CharacterDestroy : CutsceneCommand
         Complete();
     }
     
+    public void ExecuteStartup()
+    {
+        ExecuteInstant();
+    }
+
     public override void ProcessCommandData()
     {
         _characterName = commandData.GetParam("CharacterName");

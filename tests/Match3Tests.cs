@@ -40,6 +40,13 @@ namespace Game.Tests
             return ids;
         }
 
+        /// <summary>What Meg's speech balloon shows, if it is open.</summary>
+        private static string MegSays()
+        {
+            var balloon = Object.FindObjectsOfType<Character>().Single(c => c.name == "Meg").SpeechBalloon;
+            return balloon.isActiveAndEnabled ? balloon.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text : null;
+        }
+
         [Fact]
         public void ALevelIsPlayedToAWinAndTheCafeKeepsTheResult()
         {
@@ -68,15 +75,17 @@ namespace Game.Tests
             run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
             Assert.Equal(coins + 50, Coins());
             Assert.Equal(stars + 1, Project<InventoryManager>().GetValue(ExchangeType.Score, 2));
+            Random.InitState(1);
             Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
             run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == 2);
             Assert.Equal("2", HudLevel());
             Assert.Equal(Match3ResultType.Win, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
-            run.FinishCutscene();
-            Random.InitState(1);
-            Scene<CutsceneManager>().PlayCutsceneByName("Idle_MegArrive");
-            run.Until(() => Project<Match3ResultTracker>().megCommented);
-            Assert.Equal("Well played!", Scene<CharacterManager>().CreateOrGetCharacter("Meg").SpeechBalloon.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+            run.FinishCutscene().Until(() => Project<Match3ResultTracker>().megCommented);
+            Assert.Equal("Well played!", MegSays());
+            run.NoErrors();
+
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            run.Until(() => Object.FindObjectsOfType<Character>().Any(c => c.name == "Meg"));
             run.NoErrors();
         }
 

@@ -79,6 +79,7 @@ namespace Game.Tests
             run = new GameRun(run.SaveFolder).ToMainScene();
             quests = Scene<ExtendedQuestManager>();
             run.Until(() => quests.ActiveAreaNo == 2 && Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
+            Assert.Equal(new[] { "Meg" }, Object.FindObjectsOfType<Character>().Select(c => c.name));
             Assert.Equal(2, quests.ActiveEpisodeNo);
             Assert.Equal(QuestStateType.QuestAvailable, Scene<QuestManager>().activeQuestCollection.FindQuestById(3).QuestState);
             run.NoErrors();

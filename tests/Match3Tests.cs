@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.calnero.localization;
 using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using FluxCore;
@@ -86,6 +87,31 @@ namespace Game.Tests
 
             run = new GameRun(run.SaveFolder).ToMainScene();
             run.Until(() => Object.FindObjectsOfType<Character>().Any(c => c.name == "Meg"));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void InGermanMegsCommentAndTheContactsBioShowGermanTexts()
+        {
+            var run = new GameRun().ToMainScene();
+            Project<LocalizationManager>().ChangeLanguage("de");
+            run.Frames(1);
+            ToLevel(run.FinishCutscene());
+            PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
+            Random.InitState(1);
+            Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
+            run.ToMainScene().Until(() => Project<Match3ResultTracker>().megCommented);
+            Assert.Equal("Gut gespielt!", MegSays());
+
+            Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+            run.Frames(1);
+            var assets = Part(Object.FindObjectOfType<TasksPopup>(), "AssetTab").GetComponent<AssetTab>();
+            assets.Toggle.isOn = true;
+            Click(assets, "ContactButton");
+            run.Frames(1);
+            Click(Object.FindObjectOfType<ContactItem>(), "Button");
+            Assert.Equal("Koch", Part(Object.FindObjectOfType<ContactBio>(), "CharacterJobKey").GetComponent<TMPro.TextMeshProUGUI>().text);
             run.NoErrors();
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.calnero.localization;
 using com.calnero.managers.exchangeManager;
 using com.calnero.managers.inventoryManager;
 using FluxCore;
@@ -40,6 +41,13 @@ namespace Game.Tests
             return ids;
         }
 
+        /// <summary>What Meg's speech balloon shows, if it is open.</summary>
+        private static string MegSays()
+        {
+            var balloon = Object.FindObjectsOfType<Character>().Single(c => c.name == "Meg").SpeechBalloon;
+            return balloon.isActiveAndEnabled ? balloon.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text : null;
+        }
+
         [Fact]
         public void ALevelIsPlayedToAWinAndTheCafeKeepsTheResult()
         {
@@ -68,15 +76,42 @@ namespace Game.Tests
             run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
             Assert.Equal(coins + 50, Coins());
             Assert.Equal(stars + 1, Project<InventoryManager>().GetValue(ExchangeType.Score, 2));
+            Random.InitState(1);
             Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
             run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == 2);
             Assert.Equal("2", HudLevel());
             Assert.Equal(Match3ResultType.Win, Project<Match3ResultTracker>().GetAllResults().Last().resultType);
-            run.FinishCutscene();
+            run.FinishCutscene().Until(() => Project<Match3ResultTracker>().megCommented);
+            Assert.Equal("Well played!", MegSays());
+            run.NoErrors();
+
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            run.Until(() => Object.FindObjectsOfType<Character>().Any(c => c.name == "Meg"));
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void InGermanMegsCommentAndTheContactsBioShowGermanTexts()
+        {
+            var run = new GameRun().ToMainScene();
+            Project<LocalizationManager>().ChangeLanguage("de");
+            run.Frames(1);
+            ToLevel(run.FinishCutscene());
+            PlayerControlManager.Instance.OnSwap(At(2, 1), SquarePosition.Down);
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
             Random.InitState(1);
-            Scene<CutsceneManager>().PlayCutsceneByName("Idle_MegArrive");
-            run.Until(() => Project<Match3ResultTracker>().megCommented);
-            Assert.Equal("Well played!", Scene<CharacterManager>().CreateOrGetCharacter("Meg").SpeechBalloon.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+            Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
+            run.ToMainScene().Until(() => Project<Match3ResultTracker>().megCommented);
+            Assert.Equal("Gut gespielt!", MegSays());
+
+            Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+            run.Frames(1);
+            var assets = Part(Object.FindObjectOfType<TasksPopup>(), "AssetTab").GetComponent<AssetTab>();
+            assets.Toggle.isOn = true;
+            Click(assets, "ContactButton");
+            run.Frames(1);
+            Click(Object.FindObjectOfType<ContactItem>(), "Button");
+            Assert.Equal("Koch", Part(Object.FindObjectOfType<ContactBio>(), "CharacterJobKey").GetComponent<TMPro.TextMeshProUGUI>().text);
             run.NoErrors();
         }
 

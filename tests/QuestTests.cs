@@ -79,6 +79,7 @@ namespace Game.Tests
             run = new GameRun(run.SaveFolder).ToMainScene();
             quests = Scene<ExtendedQuestManager>();
             run.Until(() => quests.ActiveAreaNo == 2 && Project<NewspaperManager>().CutsceneNewspapers.Count == 1);
+            Assert.Equal(new[] { "Meg" }, Object.FindObjectsOfType<Character>().Select(c => c.name));
             Assert.Equal(2, quests.ActiveEpisodeNo);
             Assert.Equal(QuestStateType.QuestAvailable, Scene<QuestManager>().activeQuestCollection.FindQuestById(3).QuestState);
             run.NoErrors();
@@ -177,19 +178,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheToDoBadgeShowsWhileAQuestIsNew()
+        public void TheToDoBadgeShowsWhileAQuestIsNewAndTheOpenTabFollowsTheStory()
         {
             var run = new GameRun().ToMainScene();
             var badges = Project<BadgeManager>();
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));
-            DoTask(run);
+            Project<ExchangeManager>().SubmitExchange(new ExchangeData(ExchangeType.Score, 2, 2));
+            Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+            run.Frames(1);
+            Click(Object.FindObjectOfType<TaskItem>(), "Button");
             Assert.False(badges.HasBadge("taskpopup.todo"));
-            DoTask(run);
+            run.Frames(1);
+            Click(Object.FindObjectOfType<TaskItem>(), "Button");
             run.Frames(1);
             run.FinishCutscene();
             Assert.True(badges.HasBadge("taskpopup.todo"));
+            Assert.Equal("task.201", Part(Object.FindObjectOfType<TaskItem>(), "DescriptionLabel").GetComponent<LocalizedLabelUI>().localizationKey);
             run.NoErrors();
         }
 

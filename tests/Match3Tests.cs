@@ -451,14 +451,23 @@ namespace Game.Tests
         [Fact]
         public void PlayingOnByTapsWinsEachLevelAndThenRandomOnes()
         {
-            var run = new GameRun().ToMainScene().FinishCutscene();
+            var run = new GameRun().ToMainScene();
             Random.InitState(1);
             void Play(Component popup) { run.Frames(1); Click(popup, "PlayButton"); run.Frames(1); }
             for (int level = 1; level <= 13; level++)
             {
+                // The café goes on as a player taps through it, paying tasks, until the to-do tab offers a level.
+                run.Until(() =>
+                {
+                    Object.FindObjectOfType<DialogWindow>()?.NextButton.onClick.Invoke();
+                    Object.FindObjectOfType<EpisodeCompletePopup>()?.OnPointerClick(null);
+                    if (Object.FindObjectOfType<NewspaperPopup>() != null) Click(Object.FindObjectOfType<NewspaperPopup>(), "ClaimButton");
+                    if (!Scene<CutsceneManager>().IsAnyCutsceneRunning() && !Project<PopupManager>().IsOpen<TasksPopup>()) Click(Object.FindObjectOfType<Hud>(), "TasksButton");
+                    else if (Object.FindObjectOfType<TaskItem>() != null) Click(Object.FindObjectOfType<TaskItem>(), "Button");
+                    return Object.FindObjectOfType<NoStarPopup>() != null;
+                }, 3000, 1f);
                 int coins = Coins();
-                // As the to-do tab offers a level for a task without its stars.
-                Play(Project<PopupManager>().Show<NoStarPopup>());
+                Play(Object.FindObjectOfType<NoStarPopup>());
                 if (level == 13) Play(Object.FindObjectOfType<NoLevelPopup>());
                 Object.FindObjectOfType<LevelEnterPopup>().playButton.onClick.Invoke();
                 run.Until(() => run.ActiveScene == "Match3Scene" && StateManager.Instance != null && LimitManager.Instance.CanMove());

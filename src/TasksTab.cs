@@ -19,18 +19,14 @@ public class TasksTab : BaseTab, IQuestSubscriber
     [SerializeField] private Transform TaskList;
 
     /// <summary>
-    /// Lists the current task of each running quest with its cost: the X stars of its name.
+    /// Lists the current task of each running quest with its cost: the X stars of its name. A task
+    /// that ends a quest has its scenes play before the next quest is offered, so the list follows
+    /// the quests while the tab is shown.
     /// </summary>
-    private void Start()
-    {
-        ShowTasks();
-    }
-
-    // A task that ends a quest has its scenes play before the next quest is offered, so the list
-    // follows the quests while the tab is shown.
     private void OnEnable()
     {
         _questManager.AddDelegate(this);
+        ShowTasks();
     }
 
     private void OnDisable()

@@ -281,7 +281,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
             Debug.LogError(activeTask + " task not in Countdown");
             return DateTime.Now;
         }
-        ActiveTimeEntry ate = _timeManager.getActiveEntry(this.gameObject, TimedTaskPrefix + activeTask.TaskId);
+        ActiveTimeEntry ate = _timeManager.getActiveEntryLog(this.gameObject, TimedTaskPrefix + activeTask.TaskId);
         // The finish time is the entry's begin date plus its duration. For example, a 10:00 begin
         // with 1800 seconds finishes at 10:30.
         return ate.beginDate.AddSeconds(ate.durationSeconds);

@@ -103,12 +103,13 @@ public class FriendsTab : BaseTab
             friends.Add(selfFriendInfo);
             friends.AddRange(_friendManager.LoadAllFriends());
 
+            // Items of an earlier call, from OnLoginSuccess, go before the list is built again.
+            foreach (Transform child in ScrollList.content)
+                Destroy(child.gameObject);
             // The local player is added as a FriendInfo and sorted in with the friends by level,
             // highest first; the flag marks its item.
             foreach (var friend in friends.OrderByDescending(f => f.CommonData.Level))
             {
-                // Items are added without clearing old ones, so each login success appends another
-                // full list.
                 var item = Instantiate(TaskFriendItemPrefab, ScrollList.content);
                 item.Init(friend, friend == selfFriendInfo);
             }

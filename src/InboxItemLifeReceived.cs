@@ -137,6 +137,8 @@ public class InboxItemLifeReceived : MonoBehaviour
 
         if (remainingGift > 0)
         {
+            // The claimed gifts leave the list, so a later click claims the ones still waiting.
+            _giftMessages.RemoveRange(0, _giftMessages.Count - remainingGift);
             AcceptButton.enabled = true;
         }
         else

@@ -96,6 +96,9 @@ public class InboxItemNPCLifeReceived : MonoBehaviour
                 _exchanges.Add(exchangeData);
                 _exchangeManager.CommitExchange(exchangeData);
             }
+            // The count is lowered as the lives are granted, so closing the inbox during the
+            // animation leaves none of them to claim again.
+            _inboxLifeManager.RemainingLifeCount -= giftCount;
             StartCoroutine(PlayAnimation());
         }
     }
@@ -110,7 +113,7 @@ public class InboxItemNPCLifeReceived : MonoBehaviour
 
             int index = i;
 
-            remainingGift = _inboxLifeManager.RemainingLifeCount - (_exchanges.Count - index);
+            remainingGift = _inboxLifeManager.RemainingLifeCount + index;
             CountLabel.text = remainingGift.ToString();
 
             lifeTween.transform
@@ -124,10 +127,6 @@ public class InboxItemNPCLifeReceived : MonoBehaviour
             yield return new WaitForSeconds(TweenInterval);
         }
 
-        // Tweens still running keep their exchanges in the list, so the count removed here depends
-        // on how many have finished by now.
-        _inboxLifeManager.RemainingLifeCount -= _exchanges.Count;
-    
         yield return new WaitForSeconds(TweenDuration);
 
         // With gifts left, the button, the avatars and the character name are updated to the new

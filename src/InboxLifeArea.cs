@@ -116,7 +116,7 @@ public class InboxLifeArea : MonoBehaviour
     private void UpdateState()
     {
         // When not connected, old items are not cleared and gifts are not loaded; only the NPC
-        // reward can be added.
+        // reward can be added, where no row of it is listed yet.
         if (_socialApi.IsActive == false || _socialApi.isReconnectNeeded)
         {
             NotConnectedContainer.SetActive(true);
@@ -144,7 +144,7 @@ public class InboxLifeArea : MonoBehaviour
             }
         }
         
-        if (_inboxLifeManager.IsRewardReady())
+        if (_inboxLifeManager.IsRewardReady() && ListItemParent.GetComponentsInChildren<InboxItemNPCLifeReceived>().Length == 0)
         {
             Instantiate(NPCLifeReceivedPrefab, ListItemParent);
         }

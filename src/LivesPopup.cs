@@ -174,11 +174,12 @@ public class LivesPopup : BasePopup
             }
         }
 
-        // RefillLives is added on every update at zero lives, so repeated life updates can stack
-        // listeners.
+        // RefillLives is added on every update at zero lives; the one added before is removed first,
+        // so repeated life updates leave a single listener.
         if (life == 0 && !_unlimitedTypeManager.IsActive(UnlimitedType.Life))
         {
             RefillButton.gameObject.SetActive(true);
+            RefillButton.onClick.RemoveListener(RefillLives);
             RefillButton.onClick.AddListener(RefillLives);
             RefillCost.text = (-1 * _refillCost.Value).ToString();
             // Full height keeps room for the refill button; otherwise the popup shrinks by the

@@ -100,6 +100,10 @@ public class SpinManager : ZenjectBaseManager<SpinManager>, ITimeRegister
         {
             DeleteTimeEntry();
             _timeManager.startTimeEntry(gameObject, TimeKey, timeInSeconds);
+            if (SpinStateChange != null)
+            {
+                SpinStateChange(false);
+            }
         }
         else
         {

@@ -143,9 +143,8 @@ public class TasksPopup : BasePopup
 
     public override void PlayShowAnimation(Action callback = null)
     {
-        // The caller's callback is never forwarded; only EnterAnimationFinished is set when the
-        // animation ends.
-        base.PlayShowAnimation(() => { EnterAnimationFinished = true; });
+        // EnterAnimationFinished is set when the animation ends, before the caller's callback runs.
+        base.PlayShowAnimation(() => { EnterAnimationFinished = true; callback?.Invoke(); });
     }
 
     public override void OnOutsideClick()

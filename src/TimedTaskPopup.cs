@@ -67,10 +67,11 @@ public class TimedTaskPopup : BasePopup
     {
         var coins = inventoryManager.GetValue(ExchangeType.Score, ScoreType.Coin);
 
-        // The coin balance is only checked here; the popup itself takes no coins. Too few coins
-        // opens the bank and leaves this popup open.
+        // With enough coins the price is taken and the task completed. Too few coins opens the
+        // bank and leaves this popup open.
         if (coins >= _price)
         {
+            inventoryManager.Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, -_price), 200201, _activeTask.TaskId);
             extendedQuestManager.CompleteTask(_activeTask);
             Close();
             return;

@@ -210,13 +210,16 @@ namespace Game.Tests
             Assert.False(refill.gameObject.activeSelf);
 
             lives.SpendLife(3, 0);
+            run.Frames(1, 1800f);
+            run.Frames(2);
+            lives.SpendLife(1, 0);
             Assert.True(refill.gameObject.activeSelf);
             Assert.Equal("900", popup.transform.Find("RefillCost").GetComponent<TextMeshProUGUI>().text);
             refill.onClick.Invoke();
             run.Frames(2);
             Assert.True(popups.IsOpen<BankPopup>());
             popups.Hide<BankPopup>();
-            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 1000), 0);
+            Project<InventoryManager>().Process(new ExchangeData(ExchangeType.Score, (int)ScoreType.Coin, 2000), 0);
             var coins = Coins();
             refill.onClick.Invoke();
             Assert.Equal(coins - 900, Coins());

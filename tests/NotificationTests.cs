@@ -86,6 +86,9 @@ namespace Game.Tests
             spin.OnSpin();
             Assert.InRange(FiresIn(1002).Value, 43190, 43200);
             Assert.Null(FiresIn(1003));
+            spin.SetRemainingTime(600);
+            Assert.InRange(FiresIn(1002).Value, 590, 600);
+            Assert.Null(FiresIn(1003));
             spin.DeleteTimeEntry();
             Assert.Null(FiresIn(1002));
             Assert.InRange(FiresIn(1003).Value, 3590, 3600);

@@ -117,7 +117,7 @@ namespace Game.Tests
             Click(Object.FindObjectOfType<TimedTaskPopup>(), "FinishNowButton");
             Assert.Equal(TaskState.Done, task.State);
             Assert.False(Project<PopupManager>().IsOpen<TimedTaskPopup>());
-            Assert.Equal(coins, Coins());
+            Assert.Equal(coins - 2000, Coins());
             run.NoErrors();
         }
 

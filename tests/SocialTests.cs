@@ -80,8 +80,9 @@ namespace Game.Tests
             {
                 var me = WithFriends(3, 7);
                 var lives = Project<LifeManager>();
-                lives.SpendLife(3, 0);
+                lives.SpendLife(1, 0);
                 Send(me + "-friend0", me, FluxMessageType.GIFTING, new FluxGiftMessage(me));
+                Send(me + "-friend1", me, FluxMessageType.GIFTING, new FluxGiftMessage(me));
                 Send(me + "-friend1", me, FluxMessageType.GIFTING_REQUEST, new FluxGiftRequestMessage(me));
                 run.Frames(31, 1f);
                 Assert.True(Project<BadgeManager>().HasBadge("taskpopup.inbox"));
@@ -99,6 +100,9 @@ namespace Game.Tests
                 Assert.Single(MamutServer.GetMessages(me + "-friend1"), m => m.Type == (int)FluxMessageType.GIFTING);
                 Click(Object.FindObjectOfType<InboxItemLifeReceived>(), "AcceptButton");
                 run.Frames(30);
+                lives.SpendLife(3, 0);
+                Click(Object.FindObjectOfType<InboxItemLifeReceived>(), "AcceptButton");
+                run.Frames(30);
                 Assert.Equal(3, lives.GetLife());
                 Assert.Empty(Project<SocialInteractionManager>().GetGiftMessages());
                 Assert.Equal(100f, Achievement("ACCEPT_LIFE"));
@@ -106,10 +110,19 @@ namespace Game.Tests
                 Project<PopupManager>().Hide<TasksPopup>();
                 run.Frames(1, 48 * 3600);
                 Project<PopupManager>().Show<TasksPopup>(new TasksPopupData("InboxTab"));
+                var settings = Project<PopupManager>().Show<SettingsPopup>();
                 run.Frames(2);
+                Click(settings, "FBButton");
+                Project<PopupManager>().Hide<SettingsPopup>();
+                Assert.Single(Object.FindObjectsOfType<InboxItemNPCLifeReceived>());
+                lives.SpendLife(2, 0);
                 Click(Object.FindObjectOfType<InboxItemNPCLifeReceived>(), "AcceptButton");
+                Click(Object.FindObjectOfType<TasksPopup>(), "CloseButton");
                 run.Frames(30);
                 Assert.Equal(5, lives.GetLife());
+                Project<PopupManager>().Show<TasksPopup>(new TasksPopupData("InboxTab"));
+                run.Frames(2);
+                Assert.Null(Object.FindObjectOfType<InboxItemNPCLifeReceived>());
                 run.NoErrors();
             }
             finally { FB.LogIn(null); }
@@ -291,6 +304,9 @@ namespace Game.Tests
                 Assert.Equal(VendorConnectionButton.ConnectionStates.Connect, Part(settings, "GPButton").GetComponent<VendorConnectionButton>().GetState());
                 Assert.Equal(me, MamutServer.GetVendorAccounts()["Facebook:fb-" + me]);
                 Assert.True(Part(Object.FindObjectOfType<FriendsTab>(), "ConnectedRightArea").activeSelf);
+                Click(settings, "FBButton");
+                run.Frames(1);
+                Assert.Single(Object.FindObjectsOfType<TaskFriendItem>());
                 run.NoErrors();
             }
             finally { FB.LogIn(null); }

@@ -26,6 +26,7 @@ namespace Game.Tests
             Assert.True(popups.IsAnyPopupOpen());
             var blocker = popups.DefaultContainer.GetComponentInChildren<BackgroundBlocker>();
             Assert.Equal(star.transform.GetSiblingIndex() - 1, blocker.transform.GetSiblingIndex());
+            Assert.InRange(Part(blocker, "Blocker").GetComponent<Image>().color.a, 0.5f, 0.6f);
 
             bool newDayDone = false;
             popups.Queue<NewDayPopup>(0, null);

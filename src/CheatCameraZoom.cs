@@ -32,7 +32,7 @@ public class CheatCameraZoom : BaseCheat
 		CheatArgumentHelper.SetFloatArgument(this, "Zoom Out Limit", _camera.ZoomLimit.y);
 	}
 
-	private void DisableZoomLimits()
+	private void RestoreDefaultZoom()
 	{
 		// Values come from configuration; a missing key gives 0, which makes both bounds 0.
 		_camera.ZoomLimit = new Vector2(_configurationManager.GetFloatConfiguration("Camera.ZoomLevel.HardMin", 0.0f),
@@ -42,9 +42,9 @@ public class CheatCameraZoom : BaseCheat
 											_configurationManager.GetFloatConfiguration("Camera.ZoomLevel.SoftMax", 0.0f));
 	}
 
-	private void RestoreDefaultZoom()
+	private void DisableZoomLimits()
 	{
-		// The range 0 to 100 is treated as the defaults for both hard and soft limits.
+		// The range 0 to 100 lifts both the hard and the soft limits.
 		_camera.ZoomLimit = new Vector2(0, 100);
 		_camera.ZoomSoftLimit = new Vector2(0, 100);
 	}

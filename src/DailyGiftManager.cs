@@ -97,9 +97,11 @@ public class DailyGiftManager : ZenjectBaseManager<DailyGiftManager>, ITimeRegis
         ActiveTimeEntry activeEntry = _timeManager.getActiveEntry(this.gameObject, TimeKey);
         if (activeEntry != null)
         {
-            // Deleting the entry fires the ready signal before the new entry starts.
+            // Deleting the entry fires the ready signal before the new entry starts; the new entry
+            // then fires the claimed signal, as a claim's cooldown does.
             DeleteTimeEntry();
             _timeManager.startTimeEntry(this.gameObject, TimeKey, timeInSeconds, false);
+            _signalBus.Fire(new DailyGiftClaimedSignal());
         }
         else
         {

@@ -5,7 +5,7 @@ public partial class DataConflictController : IDataConflictController
 {
     /// <summary>
     /// Reports a conflict only when the cloud save is ahead: a higher level, a later area, or a
-    /// later episode. Missing sections are skipped.
+    /// later episode in the same area. Missing sections are skipped.
     /// </summary>
     public bool HasConflict(Dictionary<string, SerializableData> currentData, Dictionary<string, SerializableData> cloudData)
     {
@@ -27,7 +27,7 @@ public partial class DataConflictController : IDataConflictController
             {
                 return true;
             }
-            else if (currentQuests.ActiveEpisodeNo < cloudQuests.ActiveEpisodeNo)
+            else if (currentQuests.ActiveAreaNo == cloudQuests.ActiveAreaNo && currentQuests.ActiveEpisodeNo < cloudQuests.ActiveEpisodeNo)
             {
                 return true;
             }

@@ -211,6 +211,10 @@ public class LifeManager : ZenjectBaseManager<LifeManager>, ITimeRegister
             _signalBus.TryUnsubscribe<UnlimitedTypeFinishedSignal>(OnUnlimitedTypeFinished);
             _signalBus.TryUnsubscribe<UnlimitedTypeExtendedSignal>(OnUnlimitedTypeExtended);
         }
+        if (_inventoryManager != null)
+        {
+            _inventoryManager.OnInventoryProcess -= OnInventoryProcess;
+        }
     }
 
 }

@@ -140,6 +140,7 @@ public class LifeRequestPopup : BasePopup
         NotConnectedContainer.SetActive(false);
         AllSentContainer.SetActive(false);
         FriendListContainer.SetActive(false);
+        NoFriendContainer.SetActive(false);
         SelectAllButton.gameObject.SetActive(false);
 
         SendButton.gameObject.SetActive(false);
@@ -176,8 +177,9 @@ public class LifeRequestPopup : BasePopup
                 UpdateButton(true);
                 FriendListContainer.SetActive(true);
                 // Turning the toggle on selects every item through OnSelectAllToggleChanged; if it
-                // was already on, no change event fires and items keep their own state.
+                // was already on, no change event fires, so the new items are selected here.
                 SelectAllToggle.isOn = true;
+                OnSelectAllToggleChanged(true);
             }
             else
             {

@@ -31,7 +31,7 @@ public class NewspaperAtlasListener : MonoBehaviour, IDisposable
     {
         yield return new WaitUntil(() => _extendedQuestManager.IsReady() && _assetLoader.IsReady());
 
-        // The test scene loads every area's atlas below the highest area number and subscribes to
+        // The test scene loads every area's atlas up to the highest area number and subscribes to
         // no events.
         if (SceneManager.GetActiveScene().name == "CutsceneTestScene")
         {
@@ -49,8 +49,9 @@ public class NewspaperAtlasListener : MonoBehaviour, IDisposable
     public void GetPreviousAtlas(bool allArea = false)
     {
         // Throws if the area list is empty.
-        var activeArea = allArea ? _areaDataManager.GetAreaList().OrderByDescending(var => var.areaNo).First().areaNo : _extendedQuestManager.ActiveAreaNo;
-        // Starts at 1 and stops before the active area, which Start loads itself.
+        var activeArea = allArea ? _areaDataManager.GetAreaList().OrderByDescending(var => var.areaNo).First().areaNo + 1 : _extendedQuestManager.ActiveAreaNo;
+        // Starts at 1 and stops before the active area, which Start loads itself; with allArea it
+        // goes on through the highest area.
         for (var i = 1; i < activeArea; i++)
         {
             LoadAtlas(i);

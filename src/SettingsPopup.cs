@@ -282,6 +282,8 @@ public class SettingsPopup : BasePopup
   /// </summary>
   private void PlayButtonTween(RectTransform rect, string text)
   {
+    // A tween still running is completed first, so its end cannot hide the text of this one.
+    ButtonTweenSequence?.Kill(true);
     rect.gameObject.SetActive(true);
     rect.anchoredPosition = Vector2.zero;
     rect.localScale = Vector3.one * 0.75f;

@@ -227,6 +227,10 @@ public class SocialInteractionManager : ZenjectBaseManager<SocialInteractionMana
     {
         foreach (FriendInfo friend in friendList)
             SendGift(friend, true);
+
+        // Fires once after the whole list, even an empty one, which unlocks the life-sending
+        // achievement.
+        _signalBus.Fire<GiftSendAllSignal>();
     }
 
     public void SendGift(string friendId, bool sendNotification = true, System.Action<object> callback = null)
@@ -277,10 +281,6 @@ public class SocialInteractionManager : ZenjectBaseManager<SocialInteractionMana
     {
         foreach (FriendInfo friend in friendList)
             SendGiftRequest(friend, true);
-
-        // Fires once after the whole list, even an empty one, which unlocks the life-sending
-        // achievement.
-        _signalBus.Fire<GiftSendAllSignal>();
     }
 
     public void SendGiftRequest(string friendId, bool sendNotification = true, System.Action<object> callback = null)

@@ -14,6 +14,7 @@ public class WeeklyEventCollection : ScriptableObject,ISerializationCallbackRece
 	public Dictionary<WeeklyEventType,WeeklyEventInfo> weeklyEventDic=new Dictionary<WeeklyEventType,WeeklyEventInfo>();
 	public void OnAfterDeserialize()
 	{
+		weeklyEventDic.Clear();
 		foreach (var info in weeklyEvents)
 		{
 			// Duplicate event types keep the last entry.

@@ -71,6 +71,9 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         LoadData();
         ComposeGraphs();
         Subscribe();
+        // Timed task countdowns saved before a restart are bound again, so one that ended
+        // meanwhile times its task up on the next frame.
+        _timeManager.reboundAllUnboundedTimeEntries(gameObject);
         SetManagerReady();
         Save();
     }

@@ -119,6 +119,13 @@ namespace Game.Tests
             Assert.False(Project<PopupManager>().IsOpen<TimedTaskPopup>());
             Assert.Equal(coins - 2000, Coins());
             run.NoErrors();
+
+            run = new GameRun().ToMainScene();
+            StartTimedTask(run);
+            run = new GameRun(run.SaveFolder).ToMainScene();
+            run.Frames(70, 1f);
+            Assert.Equal(TaskState.Timeup, Scene<QuestManager>().activeQuestCollection.FindQuestById(2).ActiveTaskList[0].State);
+            run.NoErrors();
         }
 
         [Fact]

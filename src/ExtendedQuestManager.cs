@@ -71,6 +71,9 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         LoadData();
         ComposeGraphs();
         Subscribe();
+        // Timed task countdowns saved before a restart are bound again, so one that ended
+        // meanwhile times its task up on the next frame.
+        _timeManager.reboundAllUnboundedTimeEntries(gameObject);
         SetManagerReady();
         Save();
     }
@@ -281,7 +284,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
             Debug.LogError(activeTask + " task not in Countdown");
             return DateTime.Now;
         }
-        ActiveTimeEntry ate = _timeManager.getActiveEntry(this.gameObject, TimedTaskPrefix + activeTask.TaskId);
+        ActiveTimeEntry ate = _timeManager.getActiveEntryLog(this.gameObject, TimedTaskPrefix + activeTask.TaskId);
         // The finish time is the entry's begin date plus its duration. For example, a 10:00 begin
         // with 1800 seconds finishes at 10:30.
         return ate.beginDate.AddSeconds(ate.durationSeconds);

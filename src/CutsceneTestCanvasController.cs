@@ -176,8 +176,8 @@ public class CutsceneTestCanvasController : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws on bad data, but the buttons are always turned back on in the finally block. Without
-    /// it a failed validation would leave the screen locked.
+    /// Throws on bad data, turning the buttons back on first. Without that a failed validation
+    /// would leave the screen locked.
     /// </summary>
     private void ValidateCutsceneData(CutsceneData cutsceneData)
     {
@@ -190,7 +190,7 @@ public class CutsceneTestCanvasController : MonoBehaviour
                 throw new Exception("Cutscene cannot finish with current requirements.");
             
             // Assert failures must throw only while the commands process their data, so a bad
-            // command aborts the play. The flag is not reset if an exception escapes.
+            // command aborts the play. The flag is reset if an exception escapes too.
             Assert.raiseExceptions = true;
             var currentCutscene = cutsceneManager.GetCutsceneByData(cutsceneData);
 
@@ -200,9 +200,11 @@ public class CutsceneTestCanvasController : MonoBehaviour
             });
             Assert.raiseExceptions = false;
         }
-        finally
+        catch
         {
+            Assert.raiseExceptions = false;
             SetButtonsInteractable(true);
+            throw;
         }
     }
 
@@ -226,8 +228,8 @@ public class CutsceneTestCanvasController : MonoBehaviour
         SetButtonsInteractable(false);
 
         CutsceneData data = cutsceneManager.GetCutsceneDataByName(cutsceneNameEnter.text);
-        // ValidateCutsceneData turns the buttons back on in its finally block. During playback
-        // they are on again until the promise resolves.
+        // ValidateCutsceneData turns the buttons back on only when it throws. During playback
+        // they stay off until the promise resolves.
         ValidateCutsceneData(data);
         cutsceneManager.PlayCutsceneByData(data).Then(() =>
         {
@@ -292,8 +294,8 @@ public class CutsceneTestCanvasController : MonoBehaviour
         
         characterManager.DestroyAllCharactersImmediate();
 
-        // Validation runs before the buttons are disabled, so its finally block cannot re-enable
-        // them while playback is running.
+        // Validation runs before the buttons are disabled, so they stay off while playback is
+        // running.
         ValidateCutsceneData(data);
         
         SetButtonsInteractable(false);

@@ -46,6 +46,7 @@ public class LoopableAnimationStateBehaviour : GenericAnimationStateBehaviour
         else
         {
             Character.StopCoroutine(_routine);
+            Animator.SetTrigger(ExitParameter);
             Debug.Log("You canceled a timed animation.");
         }
         _timed = false;

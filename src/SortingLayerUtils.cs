@@ -16,10 +16,11 @@ public class SortingLayerUtils
             sr.sortingLayerName = name;
         }
 
-        // GetComponentsInChildren includes t itself, so a renderer on t is added twice and
-        // Dictionary.Add throws. Inactive children are skipped here.
+        // GetComponentsInChildren includes t itself, whose renderer is already taken above.
+        // Inactive children are skipped here.
         foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>())
         {
+            if (psr == sr) continue;
             dict.Add(psr, psr.sortingLayerName);
             psr.sortingLayerName = name;
         }
@@ -36,8 +37,8 @@ public class SortingLayerUtils
     }
 
     /// <summary>
-    /// A renderer on t is also returned by GetComponentsInChildren, so it is raised by twice the
-    /// amount. Inactive children are included.
+    /// A renderer on t is also returned by GetComponentsInChildren, so it is skipped there and
+    /// raised once. Inactive children are included.
     /// </summary>
     public static void IncreaseAllSortingOrders(Transform t, int amount)
     {
@@ -49,6 +50,7 @@ public class SortingLayerUtils
 
         foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>(true))
         {
+            if (psr == sr) continue;
             psr.sortingOrder += amount;
         }
     }

@@ -135,7 +135,9 @@ namespace Game.Tests
             Assert.True(Played("Chain1") && Played("Coconut1"));
             Assert.All(new[] { Top(1, 1), Top(2, 1), Top(3, 1) }, Assert.Null);
 
+            var toaster = View(4, 1).GetComponent<SpriteRenderer>();
             Hammer(At(4, 1));
+            Assert.Equal(15000, toaster.sortingOrder);
             Assert.Equal(ObstacleType.BreadsterDouble1, Top(4, 1));
             Assert.Equal(0, Goal(TargetType.Breadster));
             run.Until(() => Goal(TargetType.Breadster) == 1);

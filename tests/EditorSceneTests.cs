@@ -24,6 +24,10 @@ namespace Game.Tests
         {
             var run = ToCutsceneTestScene();
             var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
+            canvas.cutsceneNameEnter.text = "Idle_MegWave";
+            canvas.playLocalCutsceneButton.onClick.Invoke();
+            Assert.False(canvas.playLocalCutsceneButton.interactable);
+            run.Until(() => canvas.playLocalCutsceneButton.interactable);
             canvas.cutsceneNameEnter.text = "Cafe_Repair";
             canvas.playLocalCutsceneButton.onClick.Invoke();
             run.Until(() => canvas.playLocalCutsceneButton.interactable);
@@ -48,8 +52,13 @@ namespace Game.Tests
         public void ACutsceneUploadedThroughTheContentToolsPlaysWhenReadBack()
         {
             var run = ToCutsceneTestScene();
-            new CutsceneApiRequester().Create(Scene<CutsceneManager>().GetCutsceneDataList().Find(c => c.name == "Cafe_Repair"), c => { }, e => { });
+            foreach (var name in new[] { "Cafe_Repair", "Idle_MegWave" })
+                new CutsceneApiRequester().Create(Scene<CutsceneManager>().GetCutsceneDataList().Find(c => c.name == name), c => { }, e => { });
             var canvas = Object.FindObjectOfType<CutsceneTestCanvasController>();
+            canvas.cutsceneNameEnter.text = "Idle_MegWave";
+            canvas.playServerCutsceneButton.onClick.Invoke();
+            Assert.False(canvas.playServerCutsceneButton.interactable);
+            run.Until(() => canvas.playServerCutsceneButton.interactable);
             canvas.cutsceneNameEnter.text = "Cafe_Repair";
             canvas.playServerCutsceneButton.onClick.Invoke();
             run.Until(() => canvas.playServerCutsceneButton.interactable);

@@ -91,6 +91,8 @@ namespace Game.Tests
             loop.SetDuration(2f);
             animator.Play("Clap");
             loop.Exit();
+            Assert.True(animator.GetBool("Stop"));
+            animator.ResetTrigger("Stop");
             run.Frames(30);
             Assert.False(animator.GetBool("Stop"));
 

@@ -18,7 +18,8 @@ public class CharacterManager
 
 	public Character CreateNewInstanceOfCharacter( string characterName )
 	{
-		if( _characters.ContainsKey( characterName ) ) DestroyCharacter( characterName );
+		// The old instance goes at once, so its entry is removed before the new one is added.
+		if( _characters.ContainsKey( characterName ) ) Object.DestroyImmediate( _characters[characterName].gameObject );
 
 		Character newInstance = CreateCharacter( characterName );
 

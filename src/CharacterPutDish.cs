@@ -20,7 +20,7 @@ public class CharacterPutDish : CutsceneCommand
     {
         var c = _characterManager.CreateOrGetCharacter(_characterName);
         var ai = c.GetComponent<CharacterAI>();
-        // Without a current locator with a stand locator, Execute never completes.
+        // Without a current locator with a stand locator, Execute completes at once.
         if (ai.GetCurrentLocator() != null)
         {
             if (ai.GetCurrentLocator().HasStandLocator())
@@ -28,8 +28,10 @@ public class CharacterPutDish : CutsceneCommand
                 var foodInfo = _foodManager.GetFood(_foodId);
                 ai.PutDish(foodInfo);
                 c.PlayAction("SitEat", null, () => { Complete(); });
+                return;
             }
         }
+        Complete();
     }
     
     public override void ExecuteInstant()

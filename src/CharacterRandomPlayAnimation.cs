@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using DG.Tweening;
 using Zenject;
@@ -47,11 +48,11 @@ public class CharacterRandomPlayAnimation : CutsceneCommand
         string[] animationNames = animationNamesCommaSep.Split(',');
         // Durations pair with names by position, so both lists need the same length; float.Parse
         // throws on bad entries.
-        float[] durations = Array.ConvertAll(durationsCommaSep.Split(','), float.Parse);
+        float[] durations = Array.ConvertAll(durationsCommaSep.Split(','), d => float.Parse(d, CultureInfo.InvariantCulture));
 
         // Upper bound is exclusive: with 3 names the index is 0, 1 or 2.
         int index = UnityEngine.Random.Range(0,animationNames.Length);
-        _animationName = animationNames[index];
+        _animationName = animationNames[index].Trim();
         _duration = durations[index];
 
     }

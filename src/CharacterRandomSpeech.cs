@@ -37,8 +37,8 @@ public class CharacterRandomSpeech : CutsceneCommand
     }
     
     /// <summary>
-    /// Completes at once; a bubble still showing may call back later, but the second Complete
-    /// returns early.
+    /// Completes at once; a bubble still showing may call back later, but shows no further
+    /// bubble.
     /// </summary>
     public override void Skip()
     {
@@ -48,8 +48,8 @@ public class CharacterRandomSpeech : CutsceneCommand
 
     void SpeechBalloon()
     {
-        // Paused scenes stop the chain here, and nothing shown here resumes it.
-        if(cutscene.CurrentState == Cutscene.State.Paused)
+        // Paused or skipped scenes stop the chain here, and nothing shown here resumes it.
+        if(cutscene.CurrentState == Cutscene.State.Paused || _skiped)
         {
             return;
         }
@@ -78,7 +78,7 @@ public class CharacterRandomSpeech : CutsceneCommand
     {
         var bubbleNames = commandData.GetParam("BubbleNames").Trim().Split(',');
         // The group is chosen once when the command is built, not on each run.
-        _bubbleName = bubbleNames.GetRandomElement();
+        _bubbleName = bubbleNames.GetRandomElement().Trim();
         SpeechBubble bubble = _speechManager.FindGroup(_bubbleName);
         _speechBubbles = bubble.SpeechBubbleData;
     }

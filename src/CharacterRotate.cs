@@ -25,8 +25,8 @@ public class CharacterRotate : CutsceneCommand
     public override void ExecuteInstant()
     {   
         var c = _characterManager.CreateOrGetCharacter(_characterName);
-        // Rotate adds to the current facing, not an absolute angle like RotateTo.
-        c.transform.Rotate(new Vector3(0, _rotation, 0));
+        // The same absolute angle that RotateTo turns to.
+        c.transform.eulerAngles = new Vector3(0, _rotation, 0);
         Complete();
     }
     

@@ -48,6 +48,8 @@ public class CharacterSaveChairOnSkinSelection : MonoBehaviour
 	public void OnSkinSelectionBegin()
 	{
 		_character.Hide();
+		// The item of an earlier selection is forgotten, so only this one's seat is remembered.
+		_itemCache = null;
 		MapLocatorGroupComponent currentLocator = _ai.GetCurrentLocator();
 		if( currentLocator != null && currentLocator.HasSitLocator() )
 		{
@@ -60,10 +62,11 @@ public class CharacterSaveChairOnSkinSelection : MonoBehaviour
 		_character.Show();
 		MapLocatorGroupComponent currentLocator = _ai.GetCurrentLocator();	
 		// A deactivated locator means the remembered item's seating changed, so pick a random
-		// active group on that item.
+		// active group on that item that is free and has a seat; with none the character stays.
 		if( _itemCache != null && currentLocator.gameObject.activeInHierarchy == false )
 		{
-			MapLocatorGroupComponent newSitLocator = _itemCache.GetActiveLocatorGroups().GetRandomElement();
+			MapLocatorGroupComponent newSitLocator = _itemCache.GetActiveLocatorGroups().FindAll( group => !group.IsReserved() && group.HasSitLocator() ).GetRandomElement();
+			if( newSitLocator == null ) return;
 			_ai.SetCurrentLocator( newSitLocator );
 
 			var sitLocator = newSitLocator.GetSitLocator();

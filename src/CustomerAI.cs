@@ -22,6 +22,7 @@ public class CustomerAI : CharacterAI
 
 	private State _state = State.Nothing;
 	private bool _startInAction;
+	private bool _seated;
 
 	public enum State
 	{
@@ -181,6 +182,7 @@ public class CustomerAI : CharacterAI
 			}
 			// Every OnSit is paired with an OnStand, either after standing here or in OnDestroy.
 			Table.OnSit();
+			_seated = true;
 			sitCompleted = true;
 		} );
 
@@ -296,7 +298,7 @@ public class CustomerAI : CharacterAI
 	private void OnDestroy()
 	{
 		// Destroyed while seated: release the seat so the table's count stays balanced.
-		if( _state == State.ItemSitAction )
+		if( _state == State.ItemSitAction && _seated )
 		{
 			Table.OnStand();
 		}

@@ -12,7 +12,7 @@ using Zenject;
 
 /// <summary>
 /// Only one cutscene is tracked at a time; currentCutscene is non-null from a successful
-/// SetCutscene until the start promise resolves.
+/// SetCutscene until the start promise resolves or rejects.
 /// </summary>
 public sealed class CutsceneManager : ZenjectBaseManager<CutsceneManager>
 {
@@ -190,7 +190,7 @@ public sealed class CutsceneManager : ZenjectBaseManager<CutsceneManager>
             var promise = currentCutscene.Start();
             // Cleanup is chained as a side branch; the original promise is returned, so callers
             // may see resolution before currentCutscene is cleared.
-            promise.Then(OnCutsceneComplete);
+            promise.Finally(OnCutsceneComplete);
 
             return promise;
         }

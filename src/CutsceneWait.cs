@@ -9,11 +9,13 @@ public class CutsceneWait : CutsceneCommand {
 	public float _duration;
 
 	public override void Execute() {
-		// With zero or a negative duration Execute never calls Complete.
+		// With zero or a negative duration it completes at once.
 		if (_duration > 0) {
 			DOTween.Sequence().AppendInterval(_duration).OnComplete(() => {
 				Complete();
 			});
+		} else {
+			Complete();
 		}
 	}
 

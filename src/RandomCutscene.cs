@@ -58,9 +58,8 @@ public class RandomCutscene : CutsceneCommand, IExecuteOnStartup {
 	}
 
 	public override void ProcessCommandData() {
-		// Only the whole string is trimmed, so names after a comma keep their leading spaces: "A,
-		// B" gives "A" and " B".
-		SubCutsceneName = commandData.GetParam("CutseneNames").Trim().Split(',').GetRandomElement();
+		// The picked name is trimmed too, so "A, B" gives "A" or "B".
+		SubCutsceneName = commandData.GetParam("CutseneNames").Trim().Split(',').GetRandomElement().Trim();
 		_cutscene = _cutsceneManager.GetCutscene(SubCutsceneName);
 	}
 

@@ -15,6 +15,8 @@ public class SitState : GenericAnimationStateBehaviour
     {
         base.OnStateEnter(animator, animatorStateInfo, layerIndex);
         _customerAi = Character.GetComponent<CustomerAI>();
+        // Each entry builds the list afresh from the customer's dish and group.
+        _sitVariationTriggers.Clear();
 
         // Non-customer characters get no random gestures.
         if (_customerAi != null)

@@ -32,7 +32,7 @@ public class SomeTimeLaterTransition : CutsceneCommand
             // Reveal relies on a previous hide step having left a "SomeTimeLaterCanvas" object in
             // the scene.
             var canvasGo = GameObject.Find("SomeTimeLaterCanvas");
-            transEffect = canvasGo.GetComponentInChildren<SomeTimeLaterTransEffect>(true);
+            transEffect = canvasGo ? canvasGo.GetComponentInChildren<SomeTimeLaterTransEffect>(true) : null;
             if (transEffect != null)
             {
                 transEffect.Initialize(Camera.main.transform, SomeTimeLaterTransEffect.Mode.Reveal,
@@ -41,7 +41,7 @@ public class SomeTimeLaterTransition : CutsceneCommand
             }
             else
             {
-                // A missing effect still completes the command so the cutscene does not stall.
+                // A missing canvas or effect still completes the command so the cutscene does not stall.
                 Debug.LogError("SomeTimeLaterTransEffect not found");
                 Complete();
             }

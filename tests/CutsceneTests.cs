@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using com.calnero.core.assetloader;
 using com.calnero.puzzlecafe;
 using UnityEngine;
@@ -32,6 +34,13 @@ namespace Game.Tests
         private static Cutscene Play(string name)
         {
             Cutscenes.PlayCutsceneByName(name);
+            return Cutscenes.currentCutscene;
+        }
+
+        /// <summary>Plays a list of commands written as the cutscene collection writes them.</summary>
+        private static Cutscene PlayRaw(string commands)
+        {
+            Cutscenes.PlayCutsceneByData(JsonUtility.FromJson<CutsceneData>("{name:'Raw',data:" + commands + "}"));
             return Cutscenes.currentCutscene;
         }
 
@@ -101,6 +110,21 @@ namespace Game.Tests
             Assert.True(Cutscenes.IsAnyCutsceneRunning());
             run.Until(() => !Cutscenes.IsAnyCutsceneRunning());
             Assert.False(skip.activeSelf);
+
+            var turn = "[{commandName:'CharacterRotate',parameterList:[{name:'CharacterName',value:'Meg'},{name:'Rotation',value:'90'}]}]";
+            PlayRaw(turn);
+            run.Until(() => !Cutscenes.IsAnyCutsceneRunning());
+            PlayRaw(turn);
+            run.Frames(2);
+            skip.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(90f, Get("Meg").transform.eulerAngles.y, 1);
+            PlayRaw("[{commandName:'CharacterRandomSpeech',parameterList:[{name:'BubbleNames',value:'Greeting'}]}]");
+            run.Frames(2);
+            skip.GetComponent<Button>().onClick.Invoke();
+            Assert.False(Cutscenes.IsAnyCutsceneRunning());
+            run.Until(() => Said(Get("Meg")) == null);
+            run.Frames(1);
+            Assert.Null(Said(Get("Chef")));
             run.NoErrors();
         }
 
@@ -169,6 +193,13 @@ namespace Game.Tests
             Assert.Equal("That tickles!", Said(meg));
             run.Until(() => !Cutscenes.IsAnyCutsceneRunning());
             Assert.True(chef == null);
+            PlayRaw("[{commandName:'CharacterPutDish',parameterList:[{name:'CharacterName',value:'Chef'},{name:'FoodId',value:'1'}]}]");
+            Assert.False(Cutscenes.IsAnyCutsceneRunning());
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            PlayRaw("[{commandName:'CharacterRandomPlayAnimation',parameterList:[{name:'CharacterName',value:'Meg'},{name:'AnimationNames',value:'Cheer'},{name:'Durations',value:'0.5'}]}]");
+            CultureInfo.CurrentCulture = culture;
+            run.Until(() => !Cutscenes.IsAnyCutsceneRunning(), 20);
             run.NoErrors();
         }
 
@@ -221,6 +252,10 @@ namespace Game.Tests
         public void FlowCommandsRunSubCutscenesWaitsTransitionsADialogAndTheCafe()
         {
             var run = AtRest();
+            PlayRaw("[{commandName:'CutsceneWait'},{commandName:'SomeTimeLaterTransition',parameterList:[{name:'IsHideMode',value:'false'}]}]");
+            Assert.False(Cutscenes.IsAnyCutsceneRunning());
+            Assert.Contains("SomeTimeLaterTransEffect not found", run.Errors.Single());
+            run.Errors.Clear();
             var c = Play("Cafe_Flow");
             Assert.Equal("Table_Repair2", TableSprite().sprite.name);
             Assert.False(GameObject.Find("Base"));
@@ -299,6 +334,8 @@ namespace Game.Tests
             var seats = customers.Select(customer => customer.GetCurrentLocator().GetSitLocator().transform.position).ToList();
             Assert.Equal(seats.Distinct().Count(), customers.Length);
             Assert.Equal(seats, customers.Select(customer => customer.transform.position));
+            var sit = customers[0].GetComponent<Animator>().GetBehaviour<SitState>();
+            Assert.Single((List<string>)typeof(SitState).GetField("_sitVariationTriggers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sit), "SitHandRaise".Equals);
             var gestures = new[] { "SitEat", "Speak", "SitHandRaise" };
             run.Until(() => customers.Any(customer => gestures.Any(customer.GetComponent<Animator>().GetBool)), 400);
             Assert.True(customers.All(customer => customer.IsSitting()));
@@ -362,6 +399,8 @@ namespace Game.Tests
             characters.DestroyCharacter("Chef");
             run.Frames(1);
             Assert.NotSame(chef, characters.CreateOrGetCharacter("Chef"));
+            var copy = characters.CreateNewInstanceOfCharacter("Chef");
+            Assert.Same(copy, characters.CreateOrGetCharacter("Chef"));
             run.NoErrors();
         }
 

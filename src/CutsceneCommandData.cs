@@ -85,6 +85,15 @@ public class CutsceneCommandData : ISerializationCallbackReceiver
         }
     }
 
+    /// <summary>
+    /// Newtonsoft.Json, which reads the test screen's raw commands, builds the parameters the same way.
+    /// </summary>
+    [System.Runtime.Serialization.OnDeserialized]
+    private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+    {
+        OnAfterDeserialize();
+    }
+
     public void OnAfterDeserialize()
     {
         parameters = new Dictionary<string, string>();

@@ -366,7 +366,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
     {
         StoryTask storyTask = StoryTasks.getStoryTaskByTaskId(activeTask.TaskInfo.Id);
         float sec = float.Parse(activeTask.TaskInfo.TaskParameters.Find(
-            taskParameter => taskParameter.Key == PayXStarWaitYMinute.YParameterName).Value) * 60;
+            taskParameter => taskParameter.Key == PayXStarWaitYMinute.YParameterName).Value, System.Globalization.CultureInfo.InvariantCulture) * 60;
 
         _timeManager.startTimeEntry(this.gameObject, TimedTaskPrefix + activeTask.TaskId, sec, false);
         SetTaskState(activeTask, TaskState.Countdown);

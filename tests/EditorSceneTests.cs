@@ -31,6 +31,10 @@ namespace Game.Tests
             canvas.cutsceneNameEnter.text = "Cafe_Repair";
             canvas.playLocalCutsceneButton.onClick.Invoke();
             run.Until(() => canvas.playLocalCutsceneButton.interactable);
+            GUIUtility.systemCopyBuffer = "[{commandName:'CharacterRotate',parameterList:[{name:'CharacterName',value:'Meg'},{name:'Rotation',value:'90'}]}]";
+            canvas.playRawButton.onClick.Invoke();
+            run.Until(() => canvas.playRawButton.interactable);
+            Assert.Equal(90f, Scene<CharacterManager>().CreateOrGetCharacter("Meg").transform.eulerAngles.y, 1);
             Assert.Equal("Table_Repair2", Object.FindObjectOfType<MapItemVisualController>().transform.Find("Renderer").GetComponent<SpriteRenderer>().sprite.name);
 
             var newspapers = Project<NewspaperManager>().CutsceneNewspapers;

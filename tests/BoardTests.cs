@@ -27,7 +27,7 @@ namespace Game.Tests
         /// digit is a drop of that colour, h v b p r a power-up, '_' an empty square, '.' a hole. New drops
         /// are colour 6 and almonds in turn, each column a turn after its neighbour, so they never line up
         /// alone; the gnome goal stays open.</summary>
-        private static LevelData Rows(params string[] rows)
+        internal static LevelData Rows(params string[] rows)
         {
             var data = new LevelData { width = rows[0].Length, height = rows.Length, moveLimit = 20, dropSet = new DropSet() };
             data.dropSet.dropTypes.Add(DropType.Color6);
@@ -184,6 +184,12 @@ namespace Game.Tests
             Assert.Equal("32613", Column(0, 4));
             Assert.Equal("1505", Column(1, 4));
 
+            // A drop over one that falls into an empty square resting on a hole waits to follow it straight down.
+            data = Rows("2_", "1_", "_1", ".1");
+            Put(data, 1, 3, ObstacleType.Box1);
+            Load(data);
+            Assert.Null(searcher.FindPathForMovable(At(0, 3)));
+
             data = Rows("1_", "2_", "34");
             data.portals.Add(new PortalData { inX = 0, inY = 0, outX = 1, outY = 2 });
             Load(data);
@@ -295,6 +301,12 @@ namespace Game.Tests
             PlayerControlManager.Instance.OnSwap(At(0, 0), SquarePosition.Right);
             run.Until(() => Goal(TargetType.Box) == 1);
             Assert.InRange(Goal(TargetType.Color1) + Goal(TargetType.Color2), 10, 30);
+
+            // Two planes on a board of two squares: all three planes of the combo take off, though the last finds only the combo's square.
+            Load(Rows("pp"));
+            PlayerControlManager.Instance.OnSwap(At(0, 0), SquarePosition.Right);
+            run.Frames(3);
+            Assert.Equal(3, BoardManager.Instance.animationsRoot.GetComponentsInChildren<Animator>().Count(a => a.GetCurrentAnimatorStateInfo(0).IsName("PlaneCombo")));
             run.NoErrors();
         }
 
@@ -399,8 +411,9 @@ namespace Game.Tests
             var data = Rows("1234");
             data.targets.Add(new TargetData(TargetType.Box, 1));
             data.targets.Add(new TargetData(TargetType.Color3, 5));
+            data.targets.Add(new TargetData(TargetType.BlackBox, 1));
             Load(data);
-            Assert.Equal(new[] { "gnome", "box", "color3" }, Object.FindObjectsOfType<TargetItemViewUI>().Select(i => i.dropSpriteRenderer.sprite.name));
+            Assert.Equal(new[] { "gnome", "box", "color3", "blackBox" }, Object.FindObjectsOfType<TargetItemViewUI>().Select(i => i.dropSpriteRenderer.sprite.name));
 
             var hammer = BoosterManager.Instance.hammerUIitem;
             Select(hammer, BoosterType.Hammer);
@@ -420,10 +433,32 @@ namespace Game.Tests
             info.everyXWeek = 1;
             info.startDay = info.endDay = System.DayOfWeek.Sunday;
             info.minLevel = 0;
-            Load(Rows("3313", "1121"));
+            var data = Rows("3313", "1121");
+            data.targets[0] = new TargetData(TargetType.Color1, 4);
+            Load(data);
             PlayerControlManager.Instance.OnSwap(At(2, 0), SquarePosition.Up);
             Assert.Equal(DropType.FireworkVertical, Drop(2, 0));
             Assert.Equal(1, Project<OrangeEventHelper>().GetEarnedAmount());
+
+            // The win pays its orange; a win with the oranges at gold, or once delivery's gold ended that event, pays no more.
+            var inventory = Project<InventoryManager>();
+            System.Func<ScoreType, int> badges = type => inventory.GetValue(ExchangeType.Inventory, (int) type);
+            System.Action won = () => run.Until(() => StateManager.Instance.state == BoardState.Complete);
+            System.Action again = () => { Load(data); PlayerControlManager.Instance.OnSwap(At(2, 0), SquarePosition.Up); won(); };
+            won();
+            Assert.Equal(1, badges(ScoreType.OrangeEventBadge));
+            inventory.Process(new ExchangeData(ExchangeType.Inventory, (int) ScoreType.OrangeEventBadge, info.goldRewardAt - 1), 0);
+            again();
+            Assert.Equal(info.goldRewardAt, badges(ScoreType.OrangeEventBadge));
+            var delivery = Project<WeeklyEventManager>().GetEventInfo(WeeklyEventType.DeliveryEvent);
+            delivery.everyXWeek = 1;
+            delivery.startDay = delivery.endDay = System.DayOfWeek.Sunday;
+            delivery.minLevel = 0;
+            inventory.Process(new ExchangeData(ExchangeType.Inventory, (int) ScoreType.DeliveryEventBadge, delivery.goldRewardAt - 1), 0);
+            again();
+            again();
+            Assert.Equal(delivery.goldRewardAt, badges(ScoreType.DeliveryEventBadge));
+            Assert.Equal(info.goldRewardAt, badges(ScoreType.OrangeEventBadge));
             run.NoErrors();
         }
     }

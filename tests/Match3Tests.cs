@@ -158,9 +158,14 @@ namespace Game.Tests
         {
             var run = ToLevel(new GameRun().ToMainScene());
             int lives = Project<LifeManager>().GetLife();
+            // With the first offer off for the player's test group, the next one is offered.
+            var offer = Project<OutOfMovesOfferManager>().GetOfferInfo(0);
+            if (Project<FluxManager>().getTestGroup() == "A") offer.testGroupA = false; else offer.testGroupB = false;
             var logs = LoggedActions(() =>
             {
                 MissTheGoal(run);
+                Assert.Equal("1500", Object.FindObjectOfType<LevelOutOfMovesPopup>().priceText.text);
+                offer.testGroupA = offer.testGroupB = true;
                 Assert.Equal(BoardState.Fail, StateManager.Instance.state);
                 Assert.Equal(lives - 1, Project<LifeManager>().GetLife());
                 Object.FindObjectOfType<LevelOutOfMovesPopup>().giveUpButton.onClick.Invoke();
@@ -486,6 +491,15 @@ namespace Game.Tests
                 Object.FindObjectOfType<LevelSuccessPopup>().continueButton.onClick.Invoke();
                 run.ToMainScene().Until(() => Project<MockScoreManager>().GetLevel() == System.Math.Min(level + 1, 13));
             }
+            // On a board of ten squares or fewer no power-up is made of the moves left, and the win pays at once.
+            ToLevel(run);
+            var board = BoardTests.Rows("313", "121", "343");
+            board.targets[0] = new TargetData(TargetType.Color1, 3);
+            board.dropSet.dropTypes.AddRange(new[] { DropType.Color2, DropType.Color3, DropType.Color4 });
+            Project<LevelManager>().editorLevelData = board;
+            Project<LevelManager>().LoadFromEditor();
+            PlayerControlManager.Instance.OnSwap(At(1, 1), SquarePosition.Up);
+            run.Until(() => Object.FindObjectOfType<LevelSuccessPopup>() != null);
             run.NoErrors();
         }
 

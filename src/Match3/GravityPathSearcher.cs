@@ -330,6 +330,11 @@ namespace Match3
                 if (current.squareModel.type == SquareType.None)
                     return false;
 
+                if (current.squareModel.IsEmpty())
+                {
+                    return true;
+                }
+
                 SquarePosition downPosition = current + SquarePosition.Down;
                 if (downPosition.squareModel.type == SquareType.None)
                     return false;
@@ -339,11 +344,6 @@ namespace Match3
                 
                 if(WallManager.Instance.IsWallBlockingBetween(downPosition, current))
                     return false;
-                
-                if (current.squareModel.IsEmpty())
-                {
-                    return true;
-                }
                 
                 current = current + SquarePosition.Down;
             }

@@ -50,8 +50,8 @@ namespace Match3
             List<OutOfMovesOfferInfo> filteredCandidates = new List<OutOfMovesOfferInfo>();
             foreach (OutOfMovesOfferInfo candidate in candidates)
             {
-                // The final else adds every candidate, so the test group flags never remove an
-                // offer.
+                // An offer is kept for a player of test group A, B or C only if its flag for that
+                // group is set; a player in no such group gets every offer.
                 if (testGroup == "A" && candidate.testGroupA)
                 {
                     filteredCandidates.Add(candidate);
@@ -64,7 +64,7 @@ namespace Match3
                 {
                     filteredCandidates.Add(candidate);
                 }
-                else
+                else if (testGroup != "A" && testGroup != "B" && testGroup != "C")
                     filteredCandidates.Add(candidate);
             }
 

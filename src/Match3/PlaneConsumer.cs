@@ -298,10 +298,10 @@ namespace Match3
 							.OnComplete(() =>
 							{
 								SquarePosition targetPosition = GetTargetForPlane(comboPosition);
-								// Add throws if the key is already present. GetTargetForPlane
-								// excludes claimed squares, but when nothing qualifies it returns
-								// comboPosition, which could then be added twice.
-								selectedPlaneTargets.Add(targetPosition, true);
+								// GetTargetForPlane excludes claimed squares, but when nothing
+								// qualifies it returns comboPosition, which a later plane may then
+								// claim again, so the claim is set rather than added.
+								selectedPlaneTargets[targetPosition] = true;
 
 								PowerUpManager.Instance.powerUpAnimationHelper.AnimatePlane(
 									comboPosition,

@@ -127,6 +127,9 @@ namespace Match3
             // granted twice for one win.
             if (state != BoardState.Complete)
             {
+                // A win after a failure stops the failure's popup coroutine; the win's own
+                // sequence shows the success popup.
+                if (state == BoardState.Fail) StopAllCoroutines();
                 state = BoardState.Complete;
                 HintManager.Instance.Clear();
                 _levelManager.OnLevelSuccess();
@@ -157,7 +160,12 @@ namespace Match3
                 }
 
                 // Delivery takes priority. While it is active, oranges earned in the level are not
-                // granted even if the orange event is also running.
+                // granted even if the orange event is also running. A win that earns no badges or
+                // oranges commits none, whatever an earlier win on this board earned.
+                deliveryEventExchangeData = null;
+                orangeEventExchangeData = null;
+                deliveryRewards = null;
+                orangeRewards = null;
                 if (_weeklyEventManager.IsEventActive(WeeklyEventType.DeliveryEvent))
                 {
                     WeeklyEventInfo eventInfo = _weeklyEventManager.GetEventInfo(WeeklyEventType.DeliveryEvent);
@@ -178,7 +186,6 @@ namespace Match3
                     int newBadgeCount = Math.Min(currentBadgeCount + rewardAmount, eventInfo.goldRewardAt);
                     deliveryEventExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.DeliveryEventBadge, newBadgeCount - currentBadgeCount);
 
-                    deliveryRewards = null;
                     // Only the lowest tier crossed by this win pays out. A single win that jumps
                     // past both bronze and silver grants only the bronze pack.
                     if (currentBadgeCount < eventInfo.bronzeRewardAt && eventInfo.bronzeRewardAt <= newBadgeCount)
@@ -220,7 +227,6 @@ namespace Match3
                         orangeEventExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.OrangeEventBadge, canAddOrange);
                     }
                     
-                    orangeRewards = null;
                     // As with delivery, only the lowest tier crossed pays out, and it is judged
                     // against the total before the commit.
                     if (currentOrangeCount < eventInfo.bronzeRewardAt && eventInfo.bronzeRewardAt <= newOrangeCount)
@@ -641,15 +647,17 @@ namespace Match3
         protected IEnumerator UseRemainingMoves()
         {
             int moves = LimitManager.Instance.GetRemainingMoves();
-            if (moves > 0)
+            List<SquareModel> randomSquares = RandomPowerUpPositions();
+            // With ten or fewer eligible squares no power-up can be made, so the moves left stay
+            // unspent and the win is paid out at once.
+            if (moves > 0 && randomSquares.Count > 10)
             {
-                List<SquareModel> randomSquares = RandomPowerUpPositions();
-
                 List<SquarePosition> positions = new List<SquarePosition>();
                 // At most one power-up is made per remaining move, and ten eligible squares are
                 // always left untouched. With 7 moves and 25 eligible squares the loop runs min(7,
                 // 15) = 7 times; with 7 moves and 12 squares it runs min(7, 2) = 2 times, and any
-                // leftover moves are handled when this method runs again.
+                // leftover moves are handled when this method runs again, while more than ten
+                // squares are eligible.
                 for(int i = 0;i < Mathf.Min(moves,randomSquares.Count - 10) ;i++)
                 {
                     SquarePosition randomPosition = randomSquares[i].pos;
@@ -702,14 +710,14 @@ namespace Match3
                 }
 
                 // Moves are spent one by one through TriggerMove, so the cycle of firing power-ups
-                // and then spending moves repeats until no moves remain. Only the branch with zero
-                // moves grants the extra coins and shows the success popup.
+                // and then spending moves repeats until no moves remain or too few squares are
+                // eligible. Only the other branch grants the extra coins and shows the success popup.
                 StartCoroutine(UseRemainingPowerUps());
             }
             else
             {
-                // The extra coin grant is committed only once the move count has reached zero, so
-                // the amount shown on the targets view is read after every power-up has gone off.
+                // The extra coin grant is committed only once no power-up is left to make, so the
+                // amount shown on the targets view is read after every power-up has gone off.
                 extraCoinExchangeData = new ExchangeData(ExchangeType.Inventory, 1, TargetManager.Instance.targetsView.extraCoinAmount);
                 _exchangeManager.CommitExchange(extraCoinExchangeData, (int) Match3LogActionType.GOALS_COMPLETE);
                 _popupManager.Show<LevelSuccessPopup>().Init(starExchangeData, coinExchangeData, extraCoinExchangeData, deliveryEventExchangeData,
@@ -726,8 +734,9 @@ namespace Match3
                 yield return new WaitForSeconds(0.25f);
             }
             
-            // The state is checked again after the wait, because a win can happen while the last
-            // animations are still running.
+            // The state is checked again after the wait. A win while the last animations are
+            // still running stops this coroutine in CompleteLevel, whose own sequence shows the
+            // success popup once.
             if (state == BoardState.Fail)
             {
                 yield return new WaitForSeconds(0.5f);

@@ -86,9 +86,7 @@ namespace Match3
                     dropSpriteRenderer.sprite = TargetSprites.Instance.box;
                     break;
                 case TargetType.BlackBox:
-                    // The renderer stays enabled with no sprite, and a UI Image with no sprite
-                    // draws a plain rectangle in its colour.
-                    dropSpriteRenderer.sprite = null;
+                    dropSpriteRenderer.sprite = TargetSprites.Instance.blackBox;
                     break;
                 case TargetType.Biscuit:
                     dropSpriteRenderer.sprite = TargetSprites.Instance.ice;

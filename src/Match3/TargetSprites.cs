@@ -12,7 +12,7 @@ namespace Match3
         public Sprite color1, color2, color3, color4, color5, color6;
         public Sprite cookie1, anyCookie, almond;
         public Sprite bomb, firework, rainbow, plane, anyPowerUp;
-        public Sprite box, ice, jelly, chain, stone, candle, coconut, honey, jam, bowl, breadster;
+        public Sprite box, blackBox, ice, jelly, chain, stone, candle, coconut, honey, jam, bowl, breadster;
         public Sprite iceCream, iceCreamSpecial;
         public Sprite carpet, gnome, cupcake, pie, smoothie;
 

@@ -65,6 +65,8 @@ namespace Match3
         public void ShowSwapHand()
         {
             image.gameObject.SetActive(true);
+            // Each show starts the slide from the stored start point, wherever a hide left the hand.
+            rectTransform.anchoredPosition = startPosition;
             // Loops forever, and only the Kill in HideSwapHand stops it. Each call builds a new
             // sequence, so pair every show with a hide.
             sequence = DOTween.Sequence()

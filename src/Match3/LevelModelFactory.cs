@@ -106,8 +106,8 @@ namespace Match3
                     SquarePosition leftBorderPos = SquarePosition.New(-1 - x, y);
                     SquareModel leftBorderSquareModel = new SquareModel(SquareType.None, leftBorderPos);
                     SquareModel rightBorderSquareModel = new SquareModel(SquareType.None, rightBorderPos);
-                    levelModel.squares.Add(leftBorderPos.hash, new SquareModel(SquareType.None, leftBorderPos));
-                    levelModel.squares.Add(rightBorderPos.hash, new SquareModel(SquareType.None, rightBorderPos));
+                    levelModel.squares.Add(leftBorderPos.hash, leftBorderSquareModel);
+                    levelModel.squares.Add(rightBorderPos.hash, rightBorderSquareModel);
                     leftBorderPos.squareModel = leftBorderSquareModel;
                     rightBorderPos.squareModel = rightBorderSquareModel;
                 }
@@ -123,8 +123,8 @@ namespace Match3
                     SquarePosition bottomBorderPos = SquarePosition.New(x, -1 - y);
                     SquareModel topBorderSquareModel = new SquareModel(SquareType.None, bottomBorderPos);
                     SquareModel bottomBorderSquareModel = new SquareModel(SquareType.None, topBorderPos);
-                    levelModel.squares.Add(bottomBorderPos.hash, new SquareModel(SquareType.None, bottomBorderPos));
-                    levelModel.squares.Add(topBorderPos.hash, new SquareModel(SquareType.None, topBorderPos));
+                    levelModel.squares.Add(bottomBorderPos.hash, topBorderSquareModel);
+                    levelModel.squares.Add(topBorderPos.hash, bottomBorderSquareModel);
                     bottomBorderPos.squareModel = topBorderSquareModel;
                     topBorderPos.squareModel = bottomBorderSquareModel;
                 }

@@ -560,10 +560,11 @@ namespace Match3
         [System.Obsolete("Portallar icin gecici cozum, kullanma")]
         public void DeleteFromLevelCounter(ObstacleType obstacleType)
         {
+            ObstacleType baseType = obstacleType.GetBaseType();
             //Counter for level
-            if (this.limitModel.obstacleLevelCounts.ContainsKey(obstacleType))
+            if (this.limitModel.obstacleLevelCounts.ContainsKey(baseType))
             {
-                this.limitModel.obstacleLevelCounts[obstacleType]--;
+                this.limitModel.obstacleLevelCounts[baseType]--;
             }
         }
 

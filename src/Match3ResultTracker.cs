@@ -289,15 +289,14 @@ public sealed class Match3ResultTracker : ZenjectBaseManager<Match3ResultTracker
     {
         var lastNCnt = _gameConfigurationManager.GetIntConfiguration("HardMode.lastN", 5);
         var hardnessFactor = 0;
-        // With a single result the loop's lower bound of 1 leaves nothing to count, so the factor
-        // stays 0.
-        if (allResults.Count > 1)
+        // With no result the factor stays 0.
+        if (allResults.Count > 0)
         {
             var diffFactor = lastNCnt;
 
-            // Index 0 is never counted. With lastN 5 and 10 results, indexes 9 to 5 weigh
-            // 5,4,3,2,1; all wins give 15.
-            for (var i = allResults.Count - 1; i >= System.Math.Max(allResults.Count - lastNCnt, 1); i--)
+            // With lastN 5 and 10 results, indexes 9 to 5 weigh 5,4,3,2,1; all wins give 15. With
+            // fewer results than lastN, every one of them is counted.
+            for (var i = allResults.Count - 1; i >= System.Math.Max(allResults.Count - lastNCnt, 0); i--)
             {
                 if (allResults[i].resultType == Match3ResultType.Win)
                 {

@@ -12,8 +12,8 @@ namespace FluxCore
     /// </summary>
     public class ExceptionPopup : MonoBehaviour
     {
-        [InjectOptional] private FluxCore.FluxManager _fluxManager;
-        [InjectOptional] private global::FluxCore.DataGenerator.DataManager _dataManager;
+        [InjectOptional] private FluxManager _fluxManager;
+        [InjectOptional] private DataManager _dataManager;
         [InjectOptional] private AssetBundleManager _assetBundleManager;
         
         [SerializeField] protected Button QuitButton;

@@ -58,7 +58,7 @@ namespace FluxCore.Social
 
         private long CurrentPeriod()
         {
-            return (long)Timestamp.GetServerTimeInSeconds() / _periodSeconds;
+            return Timestamp.GetServerTimeInSeconds() / _periodSeconds;
         }
 
         private IEnumerator WatchPeriods()

@@ -1,6 +1,5 @@
 // Stand-in for Unity Mobile Notifications (Unity.Notifications.Android): the device's local notification
 // scheduler. Nothing is shown: scheduled notifications are kept in memory by id, where a test can read them.
-using System;
 using System.Collections.Generic;
 
 namespace Unity.Notifications.Android

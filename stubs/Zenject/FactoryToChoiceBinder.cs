@@ -1,7 +1,5 @@
 // Stand-in for Zenject's binder that BindFactory returns: the factory makes TValue itself, the To type, or hands its
 // parameters to a custom IFactory given with FromFactory.
-using System;
-
 namespace Zenject
 {
     public class FactoryToChoiceBinder<TValue>

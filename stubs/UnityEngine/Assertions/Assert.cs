@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Assertions.Assert: a failed assertion is logged, or thrown when raiseExceptions is set.
-using System;
-
 namespace UnityEngine.Assertions
 {
     public static class Assert

@@ -45,7 +45,7 @@ namespace RSG
 
         public IPromise Then(Action onResolved)
         {
-            return Then(() => { if (onResolved != null) onResolved(); return (IPromise)null; });
+            return Then(() => { if (onResolved != null) onResolved(); return null; });
         }
 
         public IPromise Then(Func<IPromise> onResolved)

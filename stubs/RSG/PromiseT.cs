@@ -37,7 +37,7 @@ namespace RSG
 
         public IPromise Then(Action<T> onResolved)
         {
-            return Then(v => { if (onResolved != null) onResolved(v); return (IPromise)null; });
+            return Then(v => { if (onResolved != null) onResolved(v); return null; });
         }
 
         public IPromise Then(Func<T, IPromise> onResolved)

@@ -210,7 +210,7 @@ namespace Zenject
         // Matches with the same key are one object: AsSingle bindings of one concrete type and source.
         private static object SingleKey(Binding b, Type concrete)
         {
-            return b.Scope == BindScope.Single && b.Source != BindSource.Instance && b.Source != BindSource.Resolve ? (object)(b.Source, concrete, b.Key) : null;
+            return b.Scope == BindScope.Single && b.Source != BindSource.Instance && b.Source != BindSource.Resolve ? (b.Source, concrete, b.Key) : null;
         }
 
         private object Create(Binding b, Type concrete, InjectContext ctx, Action<object> keep)

@@ -4,16 +4,16 @@ namespace Zenject
 {
     public class FactoryToChoiceBinder<TValue>
     {
-        private readonly Binding _b;
+        private readonly Binding _binding;
 
-        internal FactoryToChoiceBinder(Binding binding) { _b = binding; }
+        internal FactoryToChoiceBinder(Binding binding) { _binding = binding; }
 
-        public FactoryToChoiceBinder<TValue> To<TConcrete>() where TConcrete : TValue { _b.FactoryConcrete = typeof(TConcrete); return this; }
+        public FactoryToChoiceBinder<TValue> To<TConcrete>() where TConcrete : TValue { _binding.FactoryConcrete = typeof(TConcrete); return this; }
 
         public FactoryToChoiceBinder<TValue> FromNew() { return this; }
 
-        public FactoryToChoiceBinder<TValue> FromFactory<TFactory>() where TFactory : IFactory { _b.CustomFactory = typeof(TFactory); return this; }
+        public FactoryToChoiceBinder<TValue> FromFactory<TFactory>() where TFactory : IFactory { _binding.CustomFactory = typeof(TFactory); return this; }
 
-        public FactoryToChoiceBinder<TValue> WithId(object identifier) { _b.Id = identifier; return this; }
+        public FactoryToChoiceBinder<TValue> WithId(object identifier) { _binding.Id = identifier; return this; }
     }
 }

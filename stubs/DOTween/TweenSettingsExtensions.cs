@@ -27,13 +27,13 @@ namespace DG.Tweening
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => t.SetUpdate(UpdateType.Normal, isIndependentUpdate);
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween
             => With(t, x => { x.updateType = updateType; x.independent = isIndependentUpdate; });
+        /// <summary>The duration given becomes a speed in units per second (tweeners only).</summary>
         public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween => With(t, x => x.speedBased = isSpeedBased, true);
         public static T SetId<T>(this T t, object id) where T : Tween => With(t, x => x.id = id);
         public static T SetTarget<T>(this T t, object target) where T : Tween => With(t, x => x.target = target);
         /// <summary>The end value is added to the start value read when the tween starts.</summary>
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween => With(t, x => x.relative = isRelative, true);
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween => With(t, x => x.autoKill = autoKillOnCompletion);
-        /// <summary>The duration given becomes a speed in units per second (tweeners only).</summary>
 
         /// <summary>Vector tweens: write only one axis; snapping rounds the values to whole numbers.</summary>
         public static Tweener SetOptions(this Tweener t, AxisConstraint axisConstraint, bool snapping = false) => With(t, x => { x.axis = axisConstraint; x.snapping = snapping; });

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SpriteRenderer: keeps its sprite, colour and flips.
+// Stand-in for UnityEngine.SpriteRenderer: keeps its sprite, colour and size.
 namespace UnityEngine
 {
     public class SpriteRenderer : Renderer

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic: a UI element's colour and raycast flag, kept as values; nothing is drawn.
+// Stand-in for UnityEngine.UI.Graphic: a UI element's colour and material, kept as values; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

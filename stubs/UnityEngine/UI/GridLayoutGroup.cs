@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.GridLayoutGroup: keeps its cell and constraint values.
+// Stand-in for UnityEngine.UI.GridLayoutGroup: keeps its constraint and spacing values.
 namespace UnityEngine.UI
 {
     public class GridLayoutGroup : LayoutGroup

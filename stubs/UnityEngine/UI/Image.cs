@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Image: keeps its sprite, fill and type; SetNativeSize takes the sprite's size.
+// Stand-in for UnityEngine.UI.Image: keeps its sprite and type; SetNativeSize takes the sprite's size.
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic

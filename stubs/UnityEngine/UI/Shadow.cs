@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Shadow: keeps its colour and distance.
+// Stand-in for UnityEngine.UI.Shadow: keeps its colour.
 namespace UnityEngine.UI
 {
     public class Shadow : EventSystems.UIBehaviour

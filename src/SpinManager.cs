@@ -15,7 +15,7 @@ public class SpinManager : ZenjectBaseManager<SpinManager>, ITimeRegister
     [Inject]
     private TimeManager _timeManager;
     [Inject]
-    private MockScoreManager _levelManager;
+    private MockScoreManager _mockScoreManager;
     [Inject]
     private GameConfigurationManager _configurationManager;
     [Inject]
@@ -33,7 +33,7 @@ public class SpinManager : ZenjectBaseManager<SpinManager>, ITimeRegister
 
     protected override bool CanInitialize()
     {
-        return base.CanInitialize() && _configurationManager.IsReady() && _levelManager.IsReady() && _timeManager.IsReady();
+        return base.CanInitialize() && _configurationManager.IsReady() && _mockScoreManager.IsReady() && _timeManager.IsReady();
     }
 
     protected override IEnumerator InitializeManager()
@@ -72,7 +72,7 @@ public class SpinManager : ZenjectBaseManager<SpinManager>, ITimeRegister
     public bool IsSpinUnlocked()
     {
         // Unlock level defaults to 5.
-        return _levelManager.GetLevel() >= _configurationManager.GetIntConfiguration("UnlockLevel.Spin", 5);
+        return _mockScoreManager.GetLevel() >= _configurationManager.GetIntConfiguration("UnlockLevel.Spin", 5);
     }
 
     public bool IsSpinReady()

@@ -120,13 +120,13 @@ public class SettingsPopup : BasePopup
     // Pairs a placeholder name with its value. The value is app version, a hyphen, then level
     // collection version, for example "1.4.2-37".
     Version.SetReplacementList(
-      (string[])new string[]{
+      new string[]{
         "Version",
         version + "-" + _levelManager.GetLevelCollectionVersion()
     });
 
     PlayerId.SetReplacementList(
-      (string[])new string[]{
+      new string[]{
         "PlayerId",
         _fluxManager.GetFluxAppUID()
     });

@@ -15,13 +15,12 @@ public class SoundButtonComponent : MonoBehaviour
     /// </summary>
     public void Init(bool isEnabled)
     {
-        var boolean = true;
         this.isEnabled = isEnabled;
         if (!this.isEnabled) {
             this.image.sprite = this.disabledSprite;
         }
 
-        if(this.isEnabled == boolean) {
+        if(this.isEnabled == true) {
             this.image.sprite = this.enabledSprite;
         }
     }

@@ -78,7 +78,7 @@ public class RateAppHandler : IRateAppHandler
             DisplayCharacter = _selectedCharacter,
             YesAction = yesCallback,
             NoAction = noCallback,
-            QueuePriority = 500
+            QueuePriority = PopupQueueOrders.RateApp
         });
     }
 

@@ -26,8 +26,8 @@ internal class ScoreInventoryHandler : IInventoryHandler
         switch ((ScoreType)exchange.SubType)
         {
             case ScoreType.Life:
-                // Lives are capped at 5, matching LifeManager.MaxLife; both must change together.
-                finalValue = Mathf.Clamp(amount + exchange.Value, 0, 5);
+                // Lives are capped at LifeManager.MaxLife.
+                finalValue = Mathf.Clamp(amount + exchange.Value, 0, LifeManager.MaxLife);
                 break;
 
             default:

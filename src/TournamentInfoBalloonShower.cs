@@ -54,11 +54,11 @@ public class TournamentInfoBalloonShower : MonoBehaviour, IPointerClickHandler
     {
         // The tournament-star reward is shown as the main entry and every other reward as a sub
         // entry. With no star reward the main entry is null.
-        var rewardPack = _rewardPackManager.Get(rewardPackName).Rewards;
+        var rewards = _rewardPackManager.Get(rewardPackName).Rewards;
 
-        ExchangeData mainRewardData = rewardPack.Find(ed => ed.Type == ExchangeType.Score && ed.SubType == (int)ScoreType.TournamentStar);
+        ExchangeData mainRewardData = rewards.Find(ed => ed.Type == ExchangeType.Score && ed.SubType == (int)ScoreType.TournamentStar);
         
-        List<ExchangeData> subRewards = rewardPack.FindAll(ed => !(ed.Type == ExchangeType.Score && ed.SubType == (int)ScoreType.TournamentStar));
+        List<ExchangeData> subRewards = rewards.FindAll(ed => !(ed.Type == ExchangeType.Score && ed.SubType == (int)ScoreType.TournamentStar));
 
         _infoBalloonManager.Show(mainRewardData, subRewards, PositionOffset + transform.position, Horizontal,
             InvertDirection, InvertPivotDirection, forcedPivotPoint);

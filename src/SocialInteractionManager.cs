@@ -218,9 +218,7 @@ public class SocialInteractionManager : ZenjectBaseManager<SocialInteractionMana
     public List<FriendInfo> GetGiftSendableFriends()
     {
         // Friends already sent a life this period are left out.
-        var friendList = _friendManager.LoadAllFriends().Where(f => !HasGiftSend(f.Id)).ToList();
-
-        return friendList;
+        return _friendManager.LoadAllFriends().Where(f => !HasGiftSend(f.Id)).ToList();
     }
 
     public void SendGiftToAll(List<FriendInfo> friendList)
@@ -267,9 +265,7 @@ public class SocialInteractionManager : ZenjectBaseManager<SocialInteractionMana
 
     public List<FriendInfo> GetGiftAskableFriends()
     {
-        var friendList = _friendManager.LoadAllFriends().Where(f => !_socialInteractionData.giftReqestSentList.Contains(f.Id)).ToList();
-
-        return friendList;
+        return _friendManager.LoadAllFriends().Where(f => !_socialInteractionData.giftReqestSentList.Contains(f.Id)).ToList();
     }
 
     public bool HasGiftRequested(string toFriend)

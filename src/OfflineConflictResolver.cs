@@ -47,15 +47,15 @@ public class OfflineConflictResolver : MonoBehaviour
         _locks.Remove(key);
     }
 
-    private void OnDataConflict(Dictionary<string, SerializableData> lc, Dictionary<string, SerializableData> rc, Action<bool> callback)
+    private void OnDataConflict(Dictionary<string, SerializableData> localData, Dictionary<string, SerializableData> remoteData, Action<bool> callback)
     {
         StartCoroutine(WaitScene(() =>
         {
-            _popupManager.Show<LoadDataSelectionPopup>(new LoadDataSelectionPopupData(lc,rc, callback));
+            _popupManager.Show<LoadDataSelectionPopup>(new LoadDataSelectionPopupData(localData,remoteData, callback));
         }));
     }
 
-    private void OnAppUidConflict(string obj)
+    private void OnAppUidConflict(string onlineId)
     {
         // Stops sending data as soon as the conflict is seen, before the popup waits for a valid
         // scene.
@@ -65,7 +65,7 @@ public class OfflineConflictResolver : MonoBehaviour
         string id =_fluxManager.HasLocalAPPUID()
                 ? _fluxManager.GetLocalAPPUID()
                 : "no id found";
-        LogManager.sendLogErrorEvent("OnAppUidConflict. Online Id: " + obj + ", Local Id: " + id, LogPriority.MAXIMUM);
+        LogManager.sendLogErrorEvent("OnAppUidConflict. Online Id: " + onlineId + ", Local Id: " + id, LogPriority.MAXIMUM);
 
         StartCoroutine(WaitScene(() =>
         {

@@ -26,16 +26,16 @@ public class NewsTab : MonoBehaviour
 
         // Episodes sort by numeric value; an episode that fails to parse sorts as 0. Grouping
         // keeps that order, and each group is then ordered by Order.
-        var newspapers = _newspaperManager.CutsceneNewspapers.OrderBy(@var =>
+        var newspapers = _newspaperManager.CutsceneNewspapers.OrderBy(news =>
         {
             int episodeNo;
-            int.TryParse(@var.EpisodeNo, out episodeNo);
+            int.TryParse(news.EpisodeNo, out episodeNo);
             return episodeNo;
-        }).GroupBy(@var => @var.EpisodeNo).ToList();
+        }).GroupBy(news => news.EpisodeNo).ToList();
 
-        foreach (var newspaper in newspapers)
+        foreach (var episode in newspapers)
         {
-            var groupNewsPapers = newspaper.OrderBy(@var => @var.Order).ToArray();
+            var groupNewsPapers = episode.OrderBy(news => news.Order).ToArray();
             for (int i = 0; i < groupNewsPapers.Length; i++)
             {
                 var newsItem = Instantiate(NewsItemPrefab, ListItemRect.content, false);

@@ -49,7 +49,7 @@ public class NewspaperAtlasListener : MonoBehaviour, IDisposable
     public void GetPreviousAtlas(bool allArea = false)
     {
         // Throws if the area list is empty.
-        var activeArea = allArea ? _areaDataManager.GetAreaList().OrderByDescending(var => var.areaNo).First().areaNo + 1 : _extendedQuestManager.ActiveAreaNo;
+        var activeArea = allArea ? _areaDataManager.GetAreaList().OrderByDescending(area => area.areaNo).First().areaNo + 1 : _extendedQuestManager.ActiveAreaNo;
         // Starts at 1 and stops before the active area, which Start loads itself; with allArea it
         // goes on through the highest area.
         for (var i = 1; i < activeArea; i++)

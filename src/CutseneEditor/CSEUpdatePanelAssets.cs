@@ -118,7 +118,7 @@ namespace CutseneEditor
                     _completedRequest++;
                     Debug.Log($"Error at file -> {type.Key}");
                     // The fill turns red on any failure and nothing here resets it.
-                    _ = UpdatingSlider.fillRect.GetComponent<Image>().color = Color.red;
+                    UpdatingSlider.fillRect.GetComponent<Image>().color = Color.red;
                     UpdateSliderProgress();
                 });
             }

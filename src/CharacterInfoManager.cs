@@ -143,8 +143,7 @@ public sealed class CharacterInfoManager : ZenjectBaseManager<CharacterInfoManag
 			return null;
 
 		// Material asset names are the sprite name plus _SplitMatUI.
-		Material mat = _speakerSpriteBundle.LoadAsset<Material>( spriteName + "_SplitMatUI" );
-		return mat;
+		return _speakerSpriteBundle.LoadAsset<Material>( spriteName + "_SplitMatUI" );
 	}
 
 	public Sprite GetBioSprite( string characterTemplateName )

@@ -14,9 +14,9 @@ public class CutsceneDataUpdater
     };
 
     /// <summary>
-    /// Keys are command names; the values rename commands, not cutscenes.
+    /// Keys are command names; the values are their new names.
     /// </summary>
-    public Dictionary<string, string> RenamedCutscenes = new Dictionary<string, string>()
+    public Dictionary<string, string> RenamedCommands = new Dictionary<string, string>()
     {
         {"StartFoodUnlockProcess", "FoodUnlock"}
     };
@@ -57,14 +57,14 @@ public class CutsceneDataUpdater
         }
     }
 
-    void RenameCutscenes(CutsceneData cutsceneData)
+    void RenameCommands(CutsceneData cutsceneData)
     {
         for (int j = 0; j < cutsceneData.data.Count; j++)
         {
-            if (RenamedCutscenes.ContainsKey(cutsceneData.data[j].commandName))
+            if (RenamedCommands.ContainsKey(cutsceneData.data[j].commandName))
             {
                 Debug.Log(cutsceneData.data[j].commandName);
-                cutsceneData.data[j].commandName = RenamedCutscenes[cutsceneData.data[j].commandName];
+                cutsceneData.data[j].commandName = RenamedCommands[cutsceneData.data[j].commandName];
             }
         }
     }

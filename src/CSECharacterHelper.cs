@@ -28,19 +28,19 @@ public static class CSECharacterHelper {
 
         // name must match a prefab under Resources/Characters. Object.Destroy below removes this
         // temporary copy at frame end.
-        var obj = GameObject.Instantiate(Resources.Load<GameObject>("Characters/" + name));
-        var anim = obj.GetComponent<Animator>();
+        var characterObject = GameObject.Instantiate(Resources.Load<GameObject>("Characters/" + name));
+        var animator = characterObject.GetComponent<Animator>();
 
-        foreach (var b in anim.GetBehaviours<GenericAnimationStateBehaviour>())
+        foreach (var behaviour in animator.GetBehaviours<GenericAnimationStateBehaviour>())
         {
             // Blank triggers are skipped and duplicates are kept.
-            if (!string.IsNullOrEmpty(b.EnterParameter))
+            if (!string.IsNullOrEmpty(behaviour.EnterParameter))
             {
-                list.Add(new CSECharacterAnimData() { name = b.EnterParameter, isLoopable = b is LoopableAnimationStateBehaviour });
+                list.Add(new CSECharacterAnimData() { name = behaviour.EnterParameter, isLoopable = behaviour is LoopableAnimationStateBehaviour });
             }
         }
 
-        Object.Destroy(obj);
+        Object.Destroy(characterObject);
 
         return list;
     }

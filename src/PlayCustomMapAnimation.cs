@@ -9,14 +9,14 @@ public class PlayCustomMapAnimation : CutsceneCommand {
 	public string _prefabName;
 	public float _duration;
 
-	private DestroyAfterParticleEmitComplete _comp;
+	private DestroyAfterParticleEmitComplete _particleEffect;
 
 	public override void Execute() {
-		var obj = Object.Instantiate(Resources.Load<GameObject>("Animations/MapItemAnimations/" + _prefabName));
-		_comp = obj.GetComponentInChildren<DestroyAfterParticleEmitComplete>();
-		_comp.SetDuration(_duration);
+		var animationObject = Object.Instantiate(Resources.Load<GameObject>("Animations/MapItemAnimations/" + _prefabName));
+		_particleEffect = animationObject.GetComponentInChildren<DestroyAfterParticleEmitComplete>();
+		_particleEffect.SetDuration(_duration);
 		// The prefab must have a DestroyAfterParticleEmitComplete child, or the lines above throw.
-		_comp.OnComplete = Complete;
+		_particleEffect.OnComplete = Complete;
 	}
 	
 	public override void ExecuteInstant() {
@@ -24,7 +24,7 @@ public class PlayCustomMapAnimation : CutsceneCommand {
 	}
 
 	public override void Skip() {
-		Object.Destroy(_comp.gameObject);
+		Object.Destroy(_particleEffect.gameObject);
 		ExecuteInstant();
 	}
 	

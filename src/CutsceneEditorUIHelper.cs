@@ -9,11 +9,11 @@ public class CutsceneEditorUIHelper
     /// When no option matches, the result equals the option count, which is out of range for the
     /// dropdown.
     /// </summary>
-    public static int GetDropdownIndex(Dropdown dd, string value)
+    public static int GetDropdownIndex(Dropdown dropdown, string value)
     {
         int index = 0;
 
-        foreach (var option in dd.options)
+        foreach (var option in dropdown.options)
         {
             if (option.text == value)
                 break;

@@ -18,11 +18,11 @@ public class SortingLayerUtils
 
         // GetComponentsInChildren includes t itself, whose renderer is already taken above.
         // Inactive children are skipped here.
-        foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>())
+        foreach (SpriteRenderer childRenderer in t.GetComponentsInChildren<SpriteRenderer>())
         {
-            if (psr == sr) continue;
-            dict.Add(psr, psr.sortingLayerName);
-            psr.sortingLayerName = name;
+            if (childRenderer == sr) continue;
+            dict.Add(childRenderer, childRenderer.sortingLayerName);
+            childRenderer.sortingLayerName = name;
         }
 
         return dict;
@@ -30,9 +30,9 @@ public class SortingLayerUtils
 
     public static void ApplyPreviousLayers(Dictionary<SpriteRenderer, string> previousLayers)
     {
-        foreach (var pl in previousLayers.Keys)
+        foreach (var spriteRenderer in previousLayers.Keys)
         {
-            pl.sortingLayerName = previousLayers[pl];
+            spriteRenderer.sortingLayerName = previousLayers[spriteRenderer];
         }
     }
 
@@ -48,10 +48,10 @@ public class SortingLayerUtils
             sr.sortingOrder += amount;
         }
 
-        foreach (SpriteRenderer psr in t.GetComponentsInChildren<SpriteRenderer>(true))
+        foreach (SpriteRenderer childRenderer in t.GetComponentsInChildren<SpriteRenderer>(true))
         {
-            if (psr == sr) continue;
-            psr.sortingOrder += amount;
+            if (childRenderer == sr) continue;
+            childRenderer.sortingOrder += amount;
         }
     }
 }

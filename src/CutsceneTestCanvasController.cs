@@ -116,13 +116,12 @@ public class CutsceneTestCanvasController : MonoBehaviour
     {
         try
         {
-            if (Int32.TryParse(questId.text, out var taskId))
+            if (Int32.TryParse(questId.text, out var questNo))
             {
                 // The map is moved to the quest state first so the post scene plays against
-                // matching props. The task id is used as a quest id, and only the first task of
-                // the quest is read.
+                // matching props. Only the first task of the quest is read.
                 OnProgressToQuest();
-                Quest quest = this.questManager.questCollection.FindQuestById(taskId);
+                Quest quest = this.questManager.questCollection.FindQuestById(questNo);
                 StoryTask storyTask = this.extendedQuestManager.StoryTasks.getStoryTaskByTaskId(quest.Tasks[0].Id);
                 cutsceneNameEnter.text = storyTask.PostSceneId;
 
@@ -142,12 +141,12 @@ public class CutsceneTestCanvasController : MonoBehaviour
     {
         try
         {
-            if (Int32.TryParse(questId.text, out var taskId))
+            if (Int32.TryParse(questId.text, out var questNo))
             {
                 // Same order as the post variant: move the map first, then play the pre scene of
                 // the quest's first task.
                 OnProgressToQuest();
-                Quest quest = this.questManager.questCollection.FindQuestById(taskId);
+                Quest quest = this.questManager.questCollection.FindQuestById(questNo);
                 StoryTask storyTask = this.extendedQuestManager.StoryTasks.getStoryTaskByTaskId(quest.Tasks[0].Id);
                 cutsceneNameEnter.text = storyTask.PreSceneId;
                 if (workLocalToggle.isOn)

@@ -22,7 +22,7 @@ public class CharacterCustomWalkTo : CutsceneCommand
     public override void Execute()
     {
         var c = _characterManager.CreateOrGetCharacter(_characterName);
-        c.MoveToCustomAnimation(_locator.transform.position,_stateName,_speed, (plc,status) =>
+        c.MoveToCustomAnimation(_locator.transform.position,_stateName,_speed, (character, arrived) =>
         {
             Complete();
         });

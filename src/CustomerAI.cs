@@ -138,9 +138,9 @@ public class CustomerAI : CharacterAI
 	{
 		_state = State.MovingATarget;
 
-		Character.MoveTo( target.GetMoveLocation(), ( a, b ) =>
+		Character.MoveTo( target.GetMoveLocation(), ( character, arrived ) =>
 		{
-			Debug.Log( name + " finished moving to " + target + " " + a + " " + b );
+			Debug.Log( name + " finished moving to " + target + " " + character + " " + arrived );
 			DecideItemAction( target );
 		} );
 	}

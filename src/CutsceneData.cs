@@ -75,7 +75,7 @@ public class CutsceneData
     public bool HasDuplicateIds()
     {
         // Both true for an empty list and false for any repeated id.
-        var isDistinct = data.Select(data1 => data1.id).Distinct().Count() == data.Count;
+        var isDistinct = data.Select(commandData => commandData.id).Distinct().Count() == data.Count;
         return !isDistinct;
     }
 

@@ -113,13 +113,13 @@ namespace Match3
 		{
 			if (this.randomLevelNumbers.Count == 0)
 			{
-				int minLevelCount = _gameConfigurationManager.GetIntConfiguration("RandomMinLevel", 50);
-				int maxLevelCount = GetLevelCount(LevelType.Master) - _gameConfigurationManager.GetIntConfiguration("RandomMaxLevel", 50);
-				// Random.Range with ints excludes its upper bound, so the +1 makes maxLevelCount
+				int minLevelNo = _gameConfigurationManager.GetIntConfiguration("RandomMinLevel", 50);
+				int maxLevelNo = GetLevelCount(LevelType.Master) - _gameConfigurationManager.GetIntConfiguration("RandomMaxLevel", 50);
+				// Random.Range with ints excludes its upper bound, so the +1 makes maxLevelNo
 				// itself a possible pick. Example: MaxLevel 100, RandomMinLevel 50, RandomMaxLevel
 				// 50 gives a max of 50, and the draw is always 50.
-				int randomLevelCount = Random.Range(minLevelCount, maxLevelCount + 1);
-				this.randomLevelNumbers.Add(randomLevelCount);
+				int randomLevelNo = Random.Range(minLevelNo, maxLevelNo + 1);
+				this.randomLevelNumbers.Add(randomLevelNo);
 				this.Save();
 			}
 
@@ -144,13 +144,13 @@ namespace Match3
 				this.randomLevelNumbers.RemoveAt(0);
 			}
 
-			int minLevelCount = _gameConfigurationManager.GetIntConfiguration("RandomMinLevel", 50);
-			int maxLevelCount = GetLevelCount(LevelType.Master) - _gameConfigurationManager.GetIntConfiguration("RandomMaxLevel", 50);
+			int minLevelNo = _gameConfigurationManager.GetIntConfiguration("RandomMinLevel", 50);
+			int maxLevelNo = GetLevelCount(LevelType.Master) - _gameConfigurationManager.GetIntConfiguration("RandomMaxLevel", 50);
 
 			List<int> possibleNumbers = new List<int>();
 			// If min is greater than max, or every number in the range is already remembered, the
 			// candidate list stays empty. Then nothing is added and the last level is repeated.
-			for (int i = minLevelCount; i <= maxLevelCount; i++)
+			for (int i = minLevelNo; i <= maxLevelNo; i++)
 			{
 				if (!this.randomLevelNumbers.Contains(i))
 				{
@@ -181,12 +181,12 @@ namespace Match3
 		{
 			if (levelNo > 0)
 			{
-				LevelInfo init = levelMap.Get(type, levelNo, TestGroupUtility.GetActiveTestGroup(_fluxManager));
-				if (init == null)
+				LevelInfo levelInfo = levelMap.Get(type, levelNo, TestGroupUtility.GetActiveTestGroup(_fluxManager));
+				if (levelInfo == null)
 					return null;
 				// The asset name is built from the type, the number and the group, so it must
 				// match the bundle's file naming exactly.
-				string assetName = BaseLevelPath + init.type + "_" + init.levelNo + "_" + init.group + ".json";
+				string assetName = BaseLevelPath + levelInfo.type + "_" + levelInfo.levelNo + "_" + levelInfo.group + ".json";
 				TextAsset jsonAsset = _levelBundle.LoadAsset <TextAsset>(assetName);
 				if (jsonAsset != null)
 					return JsonUtility.FromJson<LevelData>(jsonAsset.text);
@@ -206,9 +206,9 @@ namespace Match3
 
         public LevelDifficultyType GetLevelDifficulty(int levelNo, LevelType type = LevelType.Master)
         {
-            LevelInfo init = levelMap.Get(type, levelNo, TestGroupUtility.GetActiveTestGroup(_fluxManager));
+            LevelInfo levelInfo = levelMap.Get(type, levelNo, TestGroupUtility.GetActiveTestGroup(_fluxManager));
             // Levels with no map entry count as normal difficulty.
-            return init != null ? init.difficultyType : LevelDifficultyType.NormalLevel;
+            return levelInfo != null ? levelInfo.difficultyType : LevelDifficultyType.NormalLevel;
         }
 
 		public bool IsEditorMode()

@@ -239,8 +239,7 @@ namespace Match3
 
 		public int GetLevelCount(LevelType type = LevelType.Master)
 		{
-			int maxLevel = _gameConfigurationManager.GetIntConfiguration("MaxLevel", 100);
-			return maxLevel;
+			return _gameConfigurationManager.GetIntConfiguration("MaxLevel", 100);
 		}
 
 		public int GetDebugLevelCount(LevelType type = LevelType.Master)

@@ -214,8 +214,8 @@ namespace Match3 {
             CacheHintSquares();
 
             foreach (SquareModel squareModel in BoardManager.Instance) {
-                FittedHintTemplate fitedTemplate1 = FitHintTemplate(squareModel.pos, templates);
-                if (fitedTemplate1 != null) {
+                FittedHintTemplate fittedTemplate = FitHintTemplate(squareModel.pos, templates);
+                if (fittedTemplate != null) {
                     return true;
                 }
             }
@@ -267,13 +267,13 @@ namespace Match3 {
                 // A square is first tested against the primitive templates. Only if it fits are
                 // complex templates tried, and a complex fit replaces the primitive one in the
                 // list.
-                FittedHintTemplate fitedTemplate1 = FitHintTemplate(squareModel.pos, MatchManager.Instance.primitiveTemplates);
-                if (fitedTemplate1 != null) {
-                    FittedHintTemplate fitedTemplate2 = FitHintTemplate(squareModel.pos, MatchManager.Instance.complexTemplates);
-                    if (fitedTemplate2 != null) {
-                        fittedTemplates.Add(fitedTemplate2);
+                FittedHintTemplate primitiveFit = FitHintTemplate(squareModel.pos, MatchManager.Instance.primitiveTemplates);
+                if (primitiveFit != null) {
+                    FittedHintTemplate complexFit = FitHintTemplate(squareModel.pos, MatchManager.Instance.complexTemplates);
+                    if (complexFit != null) {
+                        fittedTemplates.Add(complexFit);
                     } else {
-                        fittedTemplates.Add(fitedTemplate1);
+                        fittedTemplates.Add(primitiveFit);
                     }
                 }
             }

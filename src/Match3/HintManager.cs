@@ -384,7 +384,7 @@ namespace Match3 {
 
                 // Get a template and look for neighbours
                 List<SquarePosition> templatePositions = new List<SquarePosition>();
-                List<SquarePosition> whileTemplatePositions = new List<SquarePosition>();
+                List<SquarePosition> adjacentPositions = new List<SquarePosition>();
 
                 foreach (MatchTemplate mainTemplate in searchTemplates) {
                     foreach (SquarePosition mainTargetPosition in mainTemplate.positions) {
@@ -439,14 +439,14 @@ namespace Match3 {
                             SquarePosition templatePrimaryPosition = position - mainTargetPosition;
                             if (BoardManager.Instance.ValidatePosition(templatePrimaryPosition)) {
                                 // Check if adjacent squares can complete the match
-                                whileTemplatePositions.Clear();
-                                whileTemplatePositions.Add(position + SquarePosition.Up);
-                                whileTemplatePositions.Add(position + SquarePosition.Down);
-                                whileTemplatePositions.Add(position + SquarePosition.Left);
-                                whileTemplatePositions.Add(position + SquarePosition.Right);
+                                adjacentPositions.Clear();
+                                adjacentPositions.Add(position + SquarePosition.Up);
+                                adjacentPositions.Add(position + SquarePosition.Down);
+                                adjacentPositions.Add(position + SquarePosition.Left);
+                                adjacentPositions.Add(position + SquarePosition.Right);
 
-                                foreach (SquarePosition adjacentPosition in whileTemplatePositions) {
-                                    bool match = false;
+                                foreach (SquarePosition adjacentPosition in adjacentPositions) {
+                                    bool insideTemplate = false;
 
                                     foreach (SquarePosition offsetPosition in mainTemplate.positions) {
                                         SquarePosition newPosition = position + offsetPosition - mainTargetPosition;
@@ -454,10 +454,10 @@ namespace Match3 {
                                         // moving one of them would break the shape it is supposed
                                         // to complete.
                                         if (newPosition.Equals(adjacentPosition)) {
-                                            match = true;
+                                            insideTemplate = true;
                                         }
                                     }
-                                    if (!match) {
+                                    if (!insideTemplate) {
                                         if (BoardManager.Instance.ValidatePosition(adjacentPosition)) {
                                             SquareModel neighbourSquareModel = adjacentPosition.squareModel;
                                             if (neighbourSquareModel.HasDrop() && neighbourSquareModel.IsSwapable() && !neighbourSquareModel.IsEmpty()) {

@@ -496,9 +496,9 @@ namespace Match3 {
             {
                 int hammerCount = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.Hammer);
 
-                int rainbowHammer = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.RainbowHammer);
+                int rainbowHammerCount = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.RainbowHammer);
 
-                if (hammerCount > 0 || rainbowHammer > 0)
+                if (hammerCount > 0 || rainbowHammerCount > 0)
                 {
 
                     // Score estimates how many hammer hits are left. NumberOfCollectedColors
@@ -578,7 +578,7 @@ namespace Match3 {
                     }
                     // The rainbow hammer is preferred when there is at least one per color goal.
                     // The plain hammer needs at least one per remaining hit.
-                    if(rainbowHammer > 0 && NumberOfCollectedColors > 0 && rainbowHammer >= NumberOfCollectedColors)
+                    if(rainbowHammerCount > 0 && NumberOfCollectedColors > 0 && rainbowHammerCount >= NumberOfCollectedColors)
                     {
                         BoosterManager.Instance.ShowRainbowHammerHint();
                         return true;

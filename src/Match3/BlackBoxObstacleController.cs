@@ -46,7 +46,7 @@ namespace Match3
 
                         DOTween.Sequence().AppendInterval(delay).OnComplete(() =>
                         {
-                            PowerUpManager.Instance.TriggerByPowerUp(-1, square.pos, DropType.Rainbow, "ConsumeRainbowRainbow", false);
+                            PowerUpManager.Instance.TriggerByPowerUp(IdGenerator.Undefined, square.pos, DropType.Rainbow, "ConsumeRainbowRainbow", false);
                             completeCount++;
 
                             // squareCount is complete before any delayed callback runs, so this

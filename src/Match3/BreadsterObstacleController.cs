@@ -11,7 +11,7 @@ namespace Match3
     {
         public SpriteRenderer breadSprite;
 
-        int lastCommitGuid = -1;
+        int lastCommitGuid = IdGenerator.Undefined;
 
         public override void Animate(Action nearEnd, Action startFall, Action onComplete)
         {
@@ -45,10 +45,10 @@ namespace Match3
 
         void ResetTemporaryCommit()
         {
-            if (lastCommitGuid != -1)
+            if (lastCommitGuid != IdGenerator.Undefined)
             {
                 TargetManager.Instance.CancelCommit(lastCommitGuid);
-                lastCommitGuid = -1;
+                lastCommitGuid = IdGenerator.Undefined;
             }
         }
     }

@@ -112,7 +112,7 @@ namespace Match3 {
 
             // Create jam at model level
             SquareModel target = to.squareModel;
-            int containerGUID = -1;
+            int containerGUID = IdGenerator.Undefined;
             if (ContainerManager.Instance.HasContainerAt(to)) {
                 // The old container is detached so a new one can hold the jam. It is destroyed
                 // only when the animation completes, which keeps its view visible while the jam

@@ -214,8 +214,8 @@ namespace Match3 {
             CacheHintSquares();
 
             foreach (SquareModel squareModel in BoardManager.Instance) {
-                FittedHintTemplate fitedTemplate1 = FitHintTemplate(squareModel.pos, templates);
-                if (fitedTemplate1 != null) {
+                FittedHintTemplate fittedTemplate = FitHintTemplate(squareModel.pos, templates);
+                if (fittedTemplate != null) {
                     return true;
                 }
             }
@@ -267,13 +267,13 @@ namespace Match3 {
                 // A square is first tested against the primitive templates. Only if it fits are
                 // complex templates tried, and a complex fit replaces the primitive one in the
                 // list.
-                FittedHintTemplate fitedTemplate1 = FitHintTemplate(squareModel.pos, MatchManager.Instance.primitiveTemplates);
-                if (fitedTemplate1 != null) {
-                    FittedHintTemplate fitedTemplate2 = FitHintTemplate(squareModel.pos, MatchManager.Instance.complexTemplates);
-                    if (fitedTemplate2 != null) {
-                        fittedTemplates.Add(fitedTemplate2);
+                FittedHintTemplate primitiveFit = FitHintTemplate(squareModel.pos, MatchManager.Instance.primitiveTemplates);
+                if (primitiveFit != null) {
+                    FittedHintTemplate complexFit = FitHintTemplate(squareModel.pos, MatchManager.Instance.complexTemplates);
+                    if (complexFit != null) {
+                        fittedTemplates.Add(complexFit);
                     } else {
-                        fittedTemplates.Add(fitedTemplate1);
+                        fittedTemplates.Add(primitiveFit);
                     }
                 }
             }
@@ -384,7 +384,7 @@ namespace Match3 {
 
                 // Get a template and look for neighbours
                 List<SquarePosition> templatePositions = new List<SquarePosition>();
-                List<SquarePosition> whileTemplatePositions = new List<SquarePosition>();
+                List<SquarePosition> adjacentPositions = new List<SquarePosition>();
 
                 foreach (MatchTemplate mainTemplate in searchTemplates) {
                     foreach (SquarePosition mainTargetPosition in mainTemplate.positions) {
@@ -439,14 +439,14 @@ namespace Match3 {
                             SquarePosition templatePrimaryPosition = position - mainTargetPosition;
                             if (BoardManager.Instance.ValidatePosition(templatePrimaryPosition)) {
                                 // Check if adjacent squares can complete the match
-                                whileTemplatePositions.Clear();
-                                whileTemplatePositions.Add(position + SquarePosition.Up);
-                                whileTemplatePositions.Add(position + SquarePosition.Down);
-                                whileTemplatePositions.Add(position + SquarePosition.Left);
-                                whileTemplatePositions.Add(position + SquarePosition.Right);
+                                adjacentPositions.Clear();
+                                adjacentPositions.Add(position + SquarePosition.Up);
+                                adjacentPositions.Add(position + SquarePosition.Down);
+                                adjacentPositions.Add(position + SquarePosition.Left);
+                                adjacentPositions.Add(position + SquarePosition.Right);
 
-                                foreach (SquarePosition adjacentPosition in whileTemplatePositions) {
-                                    bool match = false;
+                                foreach (SquarePosition adjacentPosition in adjacentPositions) {
+                                    bool insideTemplate = false;
 
                                     foreach (SquarePosition offsetPosition in mainTemplate.positions) {
                                         SquarePosition newPosition = position + offsetPosition - mainTargetPosition;
@@ -454,10 +454,10 @@ namespace Match3 {
                                         // moving one of them would break the shape it is supposed
                                         // to complete.
                                         if (newPosition.Equals(adjacentPosition)) {
-                                            match = true;
+                                            insideTemplate = true;
                                         }
                                     }
-                                    if (!match) {
+                                    if (!insideTemplate) {
                                         if (BoardManager.Instance.ValidatePosition(adjacentPosition)) {
                                             SquareModel neighbourSquareModel = adjacentPosition.squareModel;
                                             if (neighbourSquareModel.HasDrop() && neighbourSquareModel.IsSwapable() && !neighbourSquareModel.IsEmpty()) {
@@ -496,9 +496,9 @@ namespace Match3 {
             {
                 int hammerCount = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.Hammer);
 
-                int rainbowHammer = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.RainbowHammer);
+                int rainbowHammerCount = _inventoryManager.GetValue(ExchangeType.Booster, (int)BoosterType.RainbowHammer);
 
-                if (hammerCount > 0 || rainbowHammer > 0)
+                if (hammerCount > 0 || rainbowHammerCount > 0)
                 {
 
                     // Score estimates how many hammer hits are left. NumberOfCollectedColors
@@ -578,7 +578,7 @@ namespace Match3 {
                     }
                     // The rainbow hammer is preferred when there is at least one per color goal.
                     // The plain hammer needs at least one per remaining hit.
-                    if(rainbowHammer > 0 && NumberOfCollectedColors > 0 && rainbowHammer >= NumberOfCollectedColors)
+                    if(rainbowHammerCount > 0 && NumberOfCollectedColors > 0 && rainbowHammerCount >= NumberOfCollectedColors)
                     {
                         BoosterManager.Instance.ShowRainbowHammerHint();
                         return true;

@@ -121,12 +121,12 @@ namespace Match3
                 {
                     SquarePosition topBorderPos = SquarePosition.New(x, levelData.height + y);
                     SquarePosition bottomBorderPos = SquarePosition.New(x, -1 - y);
-                    SquareModel topBorderSquareModel = new SquareModel(SquareType.None, bottomBorderPos);
-                    SquareModel bottomBorderSquareModel = new SquareModel(SquareType.None, topBorderPos);
-                    levelModel.squares.Add(bottomBorderPos.hash, topBorderSquareModel);
-                    levelModel.squares.Add(topBorderPos.hash, bottomBorderSquareModel);
-                    bottomBorderPos.squareModel = topBorderSquareModel;
-                    topBorderPos.squareModel = bottomBorderSquareModel;
+                    SquareModel bottomBorderSquareModel = new SquareModel(SquareType.None, bottomBorderPos);
+                    SquareModel topBorderSquareModel = new SquareModel(SquareType.None, topBorderPos);
+                    levelModel.squares.Add(bottomBorderPos.hash, bottomBorderSquareModel);
+                    levelModel.squares.Add(topBorderPos.hash, topBorderSquareModel);
+                    bottomBorderPos.squareModel = bottomBorderSquareModel;
+                    topBorderPos.squareModel = topBorderSquareModel;
                 }
             }
 

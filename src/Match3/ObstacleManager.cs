@@ -227,7 +227,7 @@ namespace Match3 {
                             }
                         }
 
-                        ObstacleModel obstacleModel2 = ObstacleModelFactory.Create(obstacleModel.decreasedType, position);
+                        ObstacleModel decreasedObstacleModel = ObstacleModelFactory.Create(obstacleModel.decreasedType, position);
 
                         ContainerController containerController = ContainerManager.Instance.GetContainerController(square);
 
@@ -236,11 +236,11 @@ namespace Match3 {
                         containerController.obstacleControllers[obstacleModel]
                             .AnimateDecrease(position);
 
-                        containerController.obstacleControllers[obstacleModel].SetModel(obstacleModel2);
+                        containerController.obstacleControllers[obstacleModel].SetModel(decreasedObstacleModel);
 
                         containerController.containerView.UpdateView();
 
-                        ReplaceObstacle(position, obstacleModel2);
+                        ReplaceObstacle(position, decreasedObstacleModel);
 
                         return TriggerResult.Hit;
                     }

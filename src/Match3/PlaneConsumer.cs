@@ -445,7 +445,7 @@ namespace Match3
 		/// </summary>
 		public SquarePosition GetTargetForPlane(SquarePosition self)
 		{
-			Dictionary<SquarePosition, int> dic = new Dictionary<SquarePosition, int>();
+			Dictionary<SquarePosition, int> candidateScores = new Dictionary<SquarePosition, int>();
 
 			bool hasCarpet = CarpetManager.Instance.HasCarpet(self);
 
@@ -456,25 +456,25 @@ namespace Match3
 					&& squareModel.pos.Equals(self) == false
 					&& selectedPlaneTargets.ContainsKey(squareModel.pos) == false)
 				{
-					dic.Add(squareModel.pos, GetTargetScoreForSquare(squareModel, hasCarpet));
+					candidateScores.Add(squareModel.pos, GetTargetScoreForSquare(squareModel, hasCarpet));
 				}
 			}
 
-			if (dic.Count > 0)
+			if (candidateScores.Count > 0)
 			{
 				// The running maximum starts at zero, so a board where every candidate scores zero
 				// still yields a tie list of all candidates rather than an empty list.
 				int currentMaxScore = 0;
 				List<SquarePosition> positions = new List<SquarePosition>();
-				foreach (SquarePosition squarePosition in dic.Keys)
+				foreach (SquarePosition squarePosition in candidateScores.Keys)
 				{
-					if (dic[squarePosition] > currentMaxScore)
+					if (candidateScores[squarePosition] > currentMaxScore)
 					{
 						positions.Clear();
 						positions.Add(squarePosition);
-						currentMaxScore = dic[squarePosition];
+						currentMaxScore = candidateScores[squarePosition];
 					}
-					else if (dic[squarePosition] == currentMaxScore)
+					else if (candidateScores[squarePosition] == currentMaxScore)
 					{
 						positions.Add(squarePosition);
 					}

@@ -540,9 +540,9 @@ namespace Match3
 						{
 							foreach (SquarePosition squareNeighbor in SquarePosition.FourNeighbours)
 							{
-								BlockModel m = BlockManager.Instance.GetBlock(square.pos + squareNeighbor);
+								BlockModel neighbourBlock = BlockManager.Instance.GetBlock(square.pos + squareNeighbor);
 
-								if (m is SmoothieBlockModel && (m as SmoothieBlockModel).ContainsType(square.container.drop.type))
+								if (neighbourBlock is SmoothieBlockModel && (neighbourBlock as SmoothieBlockModel).ContainsType(square.container.drop.type))
 								{
 									if (TargetManager.Instance.IsTarget(TargetType.Smoothie))
 									{

@@ -270,8 +270,8 @@ namespace Match3
                     _exchangeManager.CommitExchange(deliveryEventExchangeData, (int) Match3LogActionType.GOALS_COMPLETE);
                     // The total is read back after the commit, so the achievement sees the stored
                     // value rather than the computed one.
-                    int newOrangeCount = _inventoryManager.GetValue(ExchangeType.Inventory, ScoreType.DeliveryEventBadge);
-                    if (newOrangeCount >= _weeklyEventManager.GetEventInfo(WeeklyEventType.DeliveryEvent).goldRewardAt)
+                    int newBadgeCount = _inventoryManager.GetValue(ExchangeType.Inventory, ScoreType.DeliveryEventBadge);
+                    if (newBadgeCount >= _weeklyEventManager.GetEventInfo(WeeklyEventType.DeliveryEvent).goldRewardAt)
                     {
                         _socialPlatformAchievementsManager.ReportProgress(SocialPlatformAchievementConstants.DELIVERY_EVENT_FULL, 100.0);
                     }

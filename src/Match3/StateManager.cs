@@ -152,11 +152,11 @@ namespace Match3
                 
                 if (!_levelManager.IsRandomMode() && _levelManager.IsHardLevel(_levelManager.currentLevelNo, LevelType.Master))
                 {
-                    coinExchangeData = new ExchangeData(ExchangeType.Inventory, 1, 100);
+                    coinExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.Coin, 100);
                 }
                 else
                 {
-                    coinExchangeData = new ExchangeData(ExchangeType.Inventory, 1, 50);
+                    coinExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.Coin, 50);
                 }
 
                 // Delivery takes priority. While it is active, oranges earned in the level are not
@@ -718,7 +718,7 @@ namespace Match3
             {
                 // The extra coin grant is committed only once no power-up is left to make, so the
                 // amount shown on the targets view is read after every power-up has gone off.
-                extraCoinExchangeData = new ExchangeData(ExchangeType.Inventory, 1, TargetManager.Instance.targetsView.extraCoinAmount);
+                extraCoinExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.Coin, TargetManager.Instance.targetsView.extraCoinAmount);
                 _exchangeManager.CommitExchange(extraCoinExchangeData, (int) Match3LogActionType.GOALS_COMPLETE);
                 _popupManager.Show<LevelSuccessPopup>().Init(starExchangeData, coinExchangeData, extraCoinExchangeData, deliveryEventExchangeData,
                     deliveryRewards, deliveryRewardRank, orangeEventExchangeData, orangeRewards, orangeRewardRank, superHardLevelRewards, false);
@@ -744,7 +744,7 @@ namespace Match3
             } 
             else if (state == BoardState.Complete)
             {
-                extraCoinExchangeData = new ExchangeData(ExchangeType.Inventory, 1, TargetManager.Instance.targetsView.extraCoinAmount);
+                extraCoinExchangeData = new ExchangeData(ExchangeType.Inventory, (int) ScoreType.Coin, TargetManager.Instance.targetsView.extraCoinAmount);
                 _exchangeManager.CommitExchange(extraCoinExchangeData, (int) Match3LogActionType.GOALS_COMPLETE);
                 _popupManager.Show<LevelSuccessPopup>().Init(starExchangeData, coinExchangeData, extraCoinExchangeData, deliveryEventExchangeData,
                     deliveryRewards, deliveryRewardRank, orangeEventExchangeData, orangeRewards, orangeRewardRank, superHardLevelRewards, false);

@@ -128,8 +128,7 @@ namespace Match3
             if (LimitManager.Instance.AnyMoveUsed())
             {
                 Time.timeScale = 0;
-                var damper = _popupManager.Show<LevelQuitPopup>();
-                damper.Init();
+                _popupManager.Show<LevelQuitPopup>().Init();
                 StateManager.Instance.LockUserActions();
             }
             else

@@ -11,7 +11,7 @@ namespace Match3
         /// </summary>
         public static TestGroup FromString(string group)
         {
-            return (TestGroup) Enum.Parse(typeof(TestGroup), @group);
+            return (TestGroup) Enum.Parse(typeof(TestGroup), group);
         }
 
         public static TestGroup GetActiveTestGroup()

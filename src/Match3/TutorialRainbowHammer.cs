@@ -106,7 +106,7 @@ namespace Match3
 
         public void OnBoardClickAction()
         {
-            LogManager.LogAction(100018, 5, MetricsManager.Instance.GenerateLogExtras());
+            LogManager.LogAction(100018, LogActionType.Complete, MetricsManager.Instance.GenerateLogExtras());
             
             onComplete();
         }

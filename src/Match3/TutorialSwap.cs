@@ -58,10 +58,10 @@ namespace Match3
         {
             // OnSwap gets the offset from the primary square, not a board position: primary (3,3)
             // and secondary (3,4) give (0,1).
-            SquarePosition secondaryPosition = SquarePosition.New(
+            SquarePosition direction = SquarePosition.New(
                 _tutorialModel.secondaryPosition.col - _tutorialModel.primaryPosition.col,
                 _tutorialModel.secondaryPosition.row - _tutorialModel.primaryPosition.row);
-            PlayerControlManager.Instance.OnSwap(_tutorialModel.primaryPosition, secondaryPosition);
+            PlayerControlManager.Instance.OnSwap(_tutorialModel.primaryPosition, direction);
         }
 
         public void OnBoardSwapAction()

@@ -26,7 +26,7 @@ namespace Match3
 
         public void SetPosition(SquarePosition position)
         {
-            SetPosition((Vector3) BoardManager.Instance.SquarePositionToRealGlobalPosition(position));
+            SetPosition(BoardManager.Instance.SquarePositionToRealGlobalPosition(position));
         }
 
         public void SetPosition(Vector3 position)
@@ -43,7 +43,7 @@ namespace Match3
 
         public void SetSwapToPosition(SquarePosition position)
         {
-            SetSwapToPosition((Vector3) BoardManager.Instance.SquarePositionToRealGlobalPosition(position));
+            SetSwapToPosition(BoardManager.Instance.SquarePositionToRealGlobalPosition(position));
         }
 
         public void SetSwapToPosition(Vector3 position)

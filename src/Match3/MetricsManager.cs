@@ -324,8 +324,8 @@ namespace Match3 {
             }
 
             if(TargetManager.Instance.IsTarget(TargetType.Almond)) {
-                int teaScore = HintManager.Instance.GetAlmondDurabilityScore();
-                initialDurabilityScores.Add(TargetType.Almond, teaScore);
+                int almondScore = HintManager.Instance.GetAlmondDurabilityScore();
+                initialDurabilityScores.Add(TargetType.Almond, almondScore);
             }
 
             if(TargetManager.Instance.IsTarget(TargetType.CookieAnimal1)) {
@@ -334,8 +334,8 @@ namespace Match3 {
             }
 
             if(TargetManager.Instance.IsTarget(TargetType.Pie)) {
-                int teaScore = HintManager.Instance.GetBlockDurabilityScore(BlockType.PieBlock);
-                initialDurabilityScores.Add(TargetType.Pie, teaScore);
+                int pieScore = HintManager.Instance.GetBlockDurabilityScore(BlockType.PieBlock);
+                initialDurabilityScores.Add(TargetType.Pie, pieScore);
             }
         }
         

@@ -85,7 +85,7 @@ public class DailyGiftNotificationSetter : MonoBehaviour
         else
         {
             // Id 1007 is expected to match NotificationDataDailyGiftReady.
-            _notificationManager.EndNotification(1007);
+            _notificationManager.EndNotification(Constants.NotificationIdDailyGiftReady);
         }
 
         // Add notification for forgotten
@@ -96,7 +96,7 @@ public class DailyGiftNotificationSetter : MonoBehaviour
         else
         {
             // Id 1008 is expected to match NotificationDataDailyGiftForgotten.
-            _notificationManager.EndNotification(1008);
+            _notificationManager.EndNotification(Constants.NotificationIdDailyGiftForgotten);
         }
     }
 

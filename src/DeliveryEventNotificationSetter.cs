@@ -100,7 +100,7 @@ public class DeliveryEventNotificationSetter : MonoBehaviour
             {
                 // Ending 1012 before adding replaces the previous finish reminder instead of
                 // leaving a duplicate.
-                _notificationManager.EndNotification(1012);
+                _notificationManager.EndNotification(Constants.NotificationIdDeliveryEventFinish);
                 // Example: 100000 s remaining with the 28800 s lead fires after 71200 s.
                 _notificationManager.AddNotification(new NotificationDataDeliveryEventFinish(remaining - _intervalBeforeFinish, _seasonalEventManager.IsEventActive(SeasonalEventType.Christmas)));
             }
@@ -116,10 +116,10 @@ public class DeliveryEventNotificationSetter : MonoBehaviour
             int secondsToStart = (int)(startDateTime - now).TotalSeconds;
             int secondsToEnd = (int)(endDateTime - now).TotalSeconds;
 
-            _notificationManager.EndNotification(1012);
+            _notificationManager.EndNotification(Constants.NotificationIdDeliveryEventFinish);
             // If the end is closer than the lead interval, this delay is negative.
             _notificationManager.AddNotification(new NotificationDataDeliveryEventFinish(secondsToEnd - _intervalBeforeFinish, _seasonalEventManager.IsEventActive(SeasonalEventType.Christmas)));
-            _notificationManager.EndNotification(1010);
+            _notificationManager.EndNotification(Constants.NotificationIdDeliveryEventStart);
             _notificationManager.AddNotification(new NotificationDataDeliveryEventStart(secondsToStart, _seasonalEventManager.IsEventActive(SeasonalEventType.Christmas)));
         }
     }

@@ -37,7 +37,7 @@ public class LifeFullNotificationSetter : MonoBehaviour
         // Zero gain means lives are already full, so the full-lives reminder 1001 is cancelled.
         if (maxGain == 0)
         {
-            _notificationManager.EndNotification(1001);
+            _notificationManager.EndNotification(Constants.NotificationIdLifeFull);
 
             return;
         }

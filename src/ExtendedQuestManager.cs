@@ -80,19 +80,19 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     protected override void LoadData()
     {
-        var _episodicQuestData= _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
-        ActiveAreaNo = _episodicQuestData.ActiveAreaNo;
-        ActiveEpisodeNo = _episodicQuestData.ActiveEpisodeNo;
+        var episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
+        ActiveAreaNo = episodicQuestData.ActiveAreaNo;
+        ActiveEpisodeNo = episodicQuestData.ActiveEpisodeNo;
     }
 
     protected override void SaveData(bool isImmediate = false)
     {
-        var _episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
-        if (_episodicQuestData != null)
+        var episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
+        if (episodicQuestData != null)
         {
-            _episodicQuestData.ActiveAreaNo = ActiveAreaNo;
-            _episodicQuestData.ActiveEpisodeNo = ActiveEpisodeNo;
-            _dataManager.SetData("EpisodicQuests", _episodicQuestData);
+            episodicQuestData.ActiveAreaNo = ActiveAreaNo;
+            episodicQuestData.ActiveEpisodeNo = ActiveEpisodeNo;
+            _dataManager.SetData("EpisodicQuests", episodicQuestData);
         }
     }
 
@@ -107,8 +107,8 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         var completedQuestList = new List<ActiveQuest>();
         // A running quest from a later episode than the saved one means progress was made offline,
         // so the active episode and area jump forward to match it.
-        List<ActiveQuest> _activeQuests = _questManager.activeQuestCollection.GetActiveQuests(q => q.IsRunning());
-        foreach (var quest in _activeQuests)
+        List<ActiveQuest> activeQuests = _questManager.activeQuestCollection.GetActiveQuests(q => q.IsRunning());
+        foreach (var quest in activeQuests)
         {
             StoryQuest sq = StoryQuests.GetStoryQuestByQuestId(quest.Id);
             if (ActiveEpisodeNo < sq.EpisodeNo)
@@ -140,8 +140,8 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         // Re-queried because the loop above may have added entries to the active list. Every
         // ancestor of a running quest in its own episode graph is closed, since reaching that
         // quest means its predecessors were played.
-        _activeQuests = _questManager.activeQuestCollection.GetActiveQuests(activeQuest => activeQuest.IsRunning());
-        foreach (var quest in _activeQuests)
+        activeQuests = _questManager.activeQuestCollection.GetActiveQuests(activeQuest => activeQuest.IsRunning());
+        foreach (var quest in activeQuests)
         {
             if (completedQuestList.Contains(quest)) continue;
             StoryQuest sq = StoryQuests.GetStoryQuestByQuestId(quest.Id);

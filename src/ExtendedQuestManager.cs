@@ -56,8 +56,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
     /// </summary>
     protected override bool CanInitialize()
     {
-        var res = base.CanInitialize() && _questManager.IsReady() && _timeManager.IsReady();
-        return res;
+        return base.CanInitialize() && _questManager.IsReady() && _timeManager.IsReady();
     }
 
     protected override IEnumerator InitializeManager()
@@ -324,8 +323,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     public bool ActivateNextQuest()
     {
-        bool result = _questManager.CheckForNewAvailableQuests();
-        return result;
+        return _questManager.CheckForNewAvailableQuests();
     }
 
     public void CompleteTask(ActiveTask task)
@@ -788,8 +786,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     public EpisodeData GetEpisodeByNo(int episodeNo)
     {
-        var episode= _episodeDataCollection.GetEpisodeByNo(episodeNo);
-        return episode;
+        return _episodeDataCollection.GetEpisodeByNo(episodeNo);
     }
 
     public bool IsLastAreaQuest(int questId)

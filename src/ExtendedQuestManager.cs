@@ -97,7 +97,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     private void ComposeGraphs()
     {
-        TimerHelper.StartTimer("ExtendedQuest_ComposeGraph");
+        TimerHelper.StartTimer(Constants.TimerKeyComposeGraph);
         StoryQuests.ComposeGraphs(_questManager.questCollection);
         //Resolves inconsistence between questManager's active and server's active
         //if user activates any quest on main screen then, server does not know anything about it, (offline progress)
@@ -196,7 +196,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
             }
         }
         SetActiveEpisodeImage();
-        TimerHelper.EndTimer("ExtendedQuest_ComposeGraph");
+        TimerHelper.EndTimer(Constants.TimerKeyComposeGraph);
     }
 
     void SetActiveEpisodeImage()
@@ -473,7 +473,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
                 // Type 2 is treated as a timed task. If it is in neither countdown nor time-up nor
                 // done, none of its timed or post scenes have played, so the walk stops.
-                if (task.TaskInfo.Type==2)
+                if (task.TaskInfo.Type == (int)TaskTypes.PayXStarWaitYMinute)
                 {
                     if (task.State == TaskState.Countdown)
                     {

@@ -654,7 +654,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         {
             if (EpisodeCompletePercentage >= 100)
             {
-                CompleteEpisode((ActiveQuest)(object)activeTask.activeObjective);
+                CompleteEpisode((ActiveQuest)activeTask.activeObjective);
             }
             else
             {

@@ -92,7 +92,7 @@ public class InboxItemLifeReceived : MonoBehaviour
             {
                 _socialInteractionManager.AcceptGift(_giftMessages[i]);
         
-                ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, 3, 1);
+                ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, (int)ScoreType.Life, 1);
                 _exchanges.Add(exchangeData);
                 // The exchange is committed at once but submitted only when its tween ends or when
                 // this object is destroyed.
@@ -170,7 +170,7 @@ public class InboxItemLifeReceived : MonoBehaviour
     {
         for (int i = 0; i < 5; i++)
         {
-            ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, 3, 1);
+            ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, (int)ScoreType.Life, 1);
             _exchangeManager.CommitExchange(exchangeData);
             _exchanges.Add(exchangeData);
         }

@@ -92,7 +92,7 @@ public class InboxItemNPCLifeReceived : MonoBehaviour
 
             for (int i = 0; i < giftCount; i++)
             {
-                ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, 3, 1);
+                ExchangeData exchangeData = new ExchangeData(ExchangeType.Loot, (int)ScoreType.Life, 1);
                 _exchanges.Add(exchangeData);
                 _exchangeManager.CommitExchange(exchangeData);
             }

@@ -21,7 +21,7 @@ public class CheatNewspaper : BaseCheat
         // itself, so it stays for later uses.
         if (newspaperData.Rewards.Count == 0)
         {
-            newspaperData.Rewards.Add(new com.calnero.managers.exchangeManager.ExchangeData(ExchangeType.Currency, 1, 500));
+            newspaperData.Rewards.Add(new ExchangeData(ExchangeType.Currency, (int)CurrencyType.Coin, 500));
         }
 
         _newspaperManager.AddNewspaperToMailbox(_newspaperManager.CreateNewspaperFromData(newspaperData));

@@ -128,9 +128,9 @@ public class DataSelectionPopup : BasePopup
         if (Data.dataLocal.ContainsKey("Inventory"))
         {
             var data = Data.dataLocal["Inventory"] as FluxInventoryData;
-            if (data != null && data.Score.ContainsKey(1.ToString()))
+            if (data != null && data.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
             {
-                LocalCoin.text = data.Score[1.ToString()] + "";
+                LocalCoin.text = data.Score[((int)ScoreType.Coin).ToString()] + "";
             }
         }
 
@@ -147,9 +147,9 @@ public class DataSelectionPopup : BasePopup
         if (Data.dataRemote.ContainsKey("Inventory"))
         {
             var data = Data.dataRemote["Inventory"] as FluxInventoryData;
-            if (data != null && data.Score.ContainsKey(1.ToString()))
+            if (data != null && data.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
             {
-                RemoteCoin.text = data.Score[1.ToString()] + "";
+                RemoteCoin.text = data.Score[((int)ScoreType.Coin).ToString()] + "";
             }
         }
         LogManager.LogAction(200170, _isDifferentDevice ? 1 : 0);

@@ -94,9 +94,9 @@ public class LoadDataSelectionPopup : BasePopup
             if (inv != null)
             {
                 // Coin is read from the score entry keyed "1".
-                if (inv.Score.ContainsKey(1.ToString()))
+                if (inv.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
                 {
-                    LocalCoin.text = inv.Score[1.ToString()].ToString();
+                    LocalCoin.text = inv.Score[((int)ScoreType.Coin).ToString()].ToString();
                 }
             }
         }
@@ -109,9 +109,9 @@ public class LoadDataSelectionPopup : BasePopup
             FluxInventoryData inv = (FluxInventoryData)Data.dataRemote["Inventory"];
             if (inv != null)
             {
-                if (inv.Score.ContainsKey(1.ToString()))
+                if (inv.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
                 {
-                    RemoteCoin.text = inv.Score[1.ToString()].ToString();
+                    RemoteCoin.text = inv.Score[((int)ScoreType.Coin).ToString()].ToString();
                 }
             }
         }

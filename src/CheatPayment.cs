@@ -23,7 +23,7 @@ public class CheatPayment : BaseCheat
             data.LastPaymentTime = lastPayment.Value;
         }
 
-        _dataManager.SetData("Payment", @data);
+        _dataManager.SetData("Payment", data);
     }
 
     public override void Prepare()

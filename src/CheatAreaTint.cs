@@ -48,8 +48,8 @@ public class CheatAreaTint : BaseCheat
 	{
 		foreach(var areaComponent in _areaLoader.GetAllAreas())
 		{
-			bool b = CheatArgumentHelper.GetBoolArgument(this, "Area " + areaComponent.AreaNo).Value;
-			areaComponent.SetUnlockTint(b);
+			bool isTinted = CheatArgumentHelper.GetBoolArgument(this, "Area " + areaComponent.AreaNo).Value;
+			areaComponent.SetUnlockTint(isTinted);
 		}
 	}
 }

@@ -18,9 +18,9 @@ public class CheatNpcLifeSend : BaseCheat
         {
             // int.Parse throws on empty or non-numeric input, and the flags are then left
             // unchanged.
-            int max = int.Parse(CheatArgumentHelper.GetStringArgument(this, "Interval(Seconds)"));
+            int interval = int.Parse(CheatArgumentHelper.GetStringArgument(this, "Interval(Seconds)"));
             PlayerPrefs.SetInt(NPCInboxLifeCheat, 1);
-            PlayerPrefs.SetInt(NPCInboxLifeCheatInterval, max);
+            PlayerPrefs.SetInt(NPCInboxLifeCheatInterval, interval);
         }
         else
         {

@@ -10,10 +10,10 @@ public class CheatRender : BaseCheat {
 
         // FindObjectsOfTypeAll also returns inactive objects, so areas hidden earlier can be shown
         // again.
-        Object[] objects = Resources.FindObjectsOfTypeAll(typeof(MapAreaComponent));
+        Object[] areas = Resources.FindObjectsOfTypeAll(typeof(MapAreaComponent));
 
-        foreach (MapAreaComponent obj in objects) {
-            obj.gameObject.SetActive(enableAreas);
+        foreach (MapAreaComponent area in areas) {
+            area.gameObject.SetActive(enableAreas);
         }
     }
 

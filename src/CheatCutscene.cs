@@ -64,11 +64,11 @@ public class CheatCutscene : BaseCheat
 
     private void PlayClipBoard()
     {
-        List<CutsceneCommandData> d;
+        List<CutsceneCommandData> commands;
         try
         {
             // Malformed clipboard JSON is only logged and nothing plays.
-            d = JsonConvert.DeserializeObject<List<CutsceneCommandData>>(GUIUtility.systemCopyBuffer);
+            commands = JsonConvert.DeserializeObject<List<CutsceneCommandData>>(GUIUtility.systemCopyBuffer);
         }
         catch(Exception e)
         {
@@ -78,8 +78,8 @@ public class CheatCutscene : BaseCheat
 
         // The id -1 marks an ad hoc cutscene built from the clipboard rather than one from the
         // list.
-        var cd = new CutsceneData(-1, "SystemCopyBuffer");
-        cd.data = d;
-        _cutsceneManager.PlayCutsceneByData(cd);
+        var cutsceneData = new CutsceneData(-1, "SystemCopyBuffer");
+        cutsceneData.data = commands;
+        _cutsceneManager.PlayCutsceneByData(cutsceneData);
     }
 }

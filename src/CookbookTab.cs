@@ -47,15 +47,15 @@ public class CookbookTab : MonoBehaviour
             _items.Add(cookbookItem);
         }
 
-        // Data is assumed to be a TasksPopupData; any other type makes _data null and the next
+        // Data is assumed to be a TasksPopupData; any other type makes data null and the next
         // line throws.
-        var _data = TasksPopup.Data as TasksPopupData;
-        if (_data.UnlockFoodId != null)
+        var data = TasksPopup.Data as TasksPopupData;
+        if (data.UnlockFoodId != null)
         {
             // Find returns null when no item has the unlock id, which would throw here; the id
             // must be one of the listed foods.
             _items
-				.Find(item => item.Data.Id == _data.UnlockFoodId.Value)
+				.Find(item => item.Data.Id == data.UnlockFoodId.Value)
 				.PlayUnlockAnimation();
         }
 		badgeManager.ClearBadge("taskpopup.cookbook");

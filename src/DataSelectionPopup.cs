@@ -137,11 +137,11 @@ public class DataSelectionPopup : BasePopup
 
         if (Data.dataRemote.ContainsKey("Common"))
         {
-            FluxCommonData com = Data.dataRemote["Common"] as FluxCommonData;
-            RemoteLevel.text = com.Level + "";
+            FluxCommonData remoteCommon = Data.dataRemote["Common"] as FluxCommonData;
+            RemoteLevel.text = remoteCommon.Level + "";
             // Counts as a different device only when LastDevice is set and differs from this
             // device's ID; an empty LastDevice gives false.
-            _isDifferentDevice = !string.IsNullOrEmpty(com.LastDevice) && com.LastDevice != FluxCore.FluxManager.GetUserDeviceID();
+            _isDifferentDevice = !string.IsNullOrEmpty(remoteCommon.LastDevice) && remoteCommon.LastDevice != FluxCore.FluxManager.GetUserDeviceID();
         }
 
         if (Data.dataRemote.ContainsKey("Inventory"))

@@ -174,15 +174,15 @@ public class LifeManager : ZenjectBaseManager<LifeManager>, ITimeRegister
 
     public int GetNextUpdateRemainingTime()
     {
-        int elapsedTime = 0;
+        int remainingTime = 0;
         if (GetMaxGainAmount() > 0)
         {
             // Seconds left until the next life, for example 1800 - (2000 % 1800) = 1600; this is 0
             // when lives are full.
-            elapsedTime = (int)(LifeAddPeriod - (Timestamp.GetServerDateTime() - _lastKnownTimerStart).TotalSeconds % LifeAddPeriod);
+            remainingTime = (int)(LifeAddPeriod - (Timestamp.GetServerDateTime() - _lastKnownTimerStart).TotalSeconds % LifeAddPeriod);
         }
 
-        return elapsedTime < 0 ? 0 : elapsedTime;
+        return remainingTime < 0 ? 0 : remainingTime;
     }
 
     private void OnUnlimitedTypeActivated(UnlimitedTypeActivatedSignal signal)

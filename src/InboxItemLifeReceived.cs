@@ -50,7 +50,7 @@ public class InboxItemLifeReceived : MonoBehaviour
     [SerializeField] public float TweenDuration = 1.0f;
 
     private List<FluxMessageInfo> _giftMessages;
-    private Dictionary<FluxMessageInfo, SocialFriendAvatar>  _socialFiendAvatars = new Dictionary<FluxMessageInfo, SocialFriendAvatar>();
+    private Dictionary<FluxMessageInfo, SocialFriendAvatar>  _socialFriendAvatars = new Dictionary<FluxMessageInfo, SocialFriendAvatar>();
     private List<ExchangeData> _exchanges = new List<ExchangeData>();
 
 
@@ -65,12 +65,12 @@ public class InboxItemLifeReceived : MonoBehaviour
             FriendInfo info = _friendManager.GetFriend(gift.senderId);
             SocialFriendAvatar avatar = Instantiate(AvatarPrefab, AvatarContainer);
             avatar.SetData(info);
-            _socialFiendAvatars.Add(gift, avatar);
+            _socialFriendAvatars.Add(gift, avatar);
         }
         
         CountLabel.text = _giftMessages.Count.ToString();
 
-        MessageLabel.SetData(_socialFiendAvatars[_giftMessages[0]].GetData());
+        MessageLabel.SetData(_socialFriendAvatars[_giftMessages[0]].GetData());
         MessageLabel.SetTranslationKey( _giftMessages.Count == 1 ? "ui.popup.tasks.tab.inbox.received.label.singular" : "ui.popup.tasks.tab.inbox.received.label.plural");
     }
 
@@ -117,7 +117,7 @@ public class InboxItemLifeReceived : MonoBehaviour
             remainingGift = _giftMessages.Count - (_exchanges.Count - index);
             CountLabel.text = remainingGift.ToString();
             
-            Destroy(_socialFiendAvatars[_giftMessages[index]].gameObject);
+            Destroy(_socialFriendAvatars[_giftMessages[index]].gameObject);
             
             lifeTween.transform
                 .DOJumpVertical(DropFloatController.Terminals[DropFloatTerminalType.Life].transform.position, 1, 1,

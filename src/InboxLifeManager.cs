@@ -82,8 +82,8 @@ public class InboxLifeManager : ZenjectBaseManager<InboxLifeManager>
     private DateTime GetLastLoginTime()
     {
         // Holds DateTime.ToBinary output, so it is read back with FromBinary and not as raw ticks.
-        var ticks = Int64.Parse(PlayerPrefs.GetString(NPCInboxLifeBeginTime));
-        return DateTime.FromBinary(ticks);
+        var binaryTime = Int64.Parse(PlayerPrefs.GetString(NPCInboxLifeBeginTime));
+        return DateTime.FromBinary(binaryTime);
     }
 
     public void SetLastLoginTime(DateTime currentDateTime)

@@ -126,8 +126,8 @@ public class Graph<T> where T : class
                 for (int nr = 0; nr < Count; nr++)
                 {
                     bool relation = _relations[node, nr];
-                    bool ssr = _searchSpace[nr];
-                    if (relation && ssr)
+                    bool inSearchSpace = _searchSpace[nr];
+                    if (relation && inSearchSpace)
                     {
                         incoming[node]++;
                     }

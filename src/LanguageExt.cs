@@ -20,14 +20,12 @@ public static class LanguageExt
   public static Sprite GetSmallIcon(this Language lang)
   {
     string resource = baseName + lang.LanguageCode + SMALL;
-    var img= Resources.Load<Sprite>(resource);
-    return img;
+    return Resources.Load<Sprite>(resource);
   }
 
   public static Sprite GetBigIcon(this Language lang)
   {
     string resource = baseName + lang.LanguageCode + BIG;
-    var img = Resources.Load<Sprite>(resource);
-    return img;
+    return Resources.Load<Sprite>(resource);
   }
 }

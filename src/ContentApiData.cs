@@ -1,8 +1,8 @@
-public class ContentApiData<T2>
+public class ContentApiData<T>
 {
 		public string type;
 		public string itemId;
-		public T2 data;
+		public T data;
 
 	/// <summary>
 	/// Parameterless constructor lets deserializers create instances, then fill the fields.
@@ -11,7 +11,7 @@ public class ContentApiData<T2>
 	{
 	}
 
-	public ContentApiData(string type, string itemId, T2 data)
+	public ContentApiData(string type, string itemId, T data)
 	{
 		this.type = type;
 		this.itemId = itemId;

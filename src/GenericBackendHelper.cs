@@ -38,20 +38,20 @@ public class GenericBackendHelper
     /// </summary>
     private void Get(System.Action<string> callback, string type = null, string itemId = null)
     {
-        RestRequest rr = new RestRequest(BaseEndPoint, Method.GET);
+        RestRequest request = new RestRequest(BaseEndPoint, Method.GET);
         
         if (!string.IsNullOrEmpty(type))
         {  
-            rr.AddQueryParameter(TYPE, type);
+            request.AddQueryParameter(TYPE, type);
         }
         
         if (!string.IsNullOrEmpty(itemId))
         {
-            rr.AddQueryParameter(ITEMID,itemId);
+            request.AddQueryParameter(ITEMID,itemId);
         }
         // The callback gets response.Content even when the request fails, so callers must handle
         // empty or error bodies themselves.
-        restClient.ExecuteAsync(rr,(response)=>
+        restClient.ExecuteAsync(request,(response)=>
         {
             callback(response.Content);
         });
@@ -63,9 +63,9 @@ public class GenericBackendHelper
         // A null body sends the request with no body at all rather than an empty JSON document.
         if (PostBody!=null)
             request.AddParameter("application/json", PostBody, ParameterType.RequestBody);
-        restClient.ExecuteAsync(request,(rr)=>
+        restClient.ExecuteAsync(request,(response)=>
         {
-            callback(rr.Content);
+            callback(response.Content);
         });
     }
     
@@ -74,22 +74,22 @@ public class GenericBackendHelper
         var request = new RestRequest(BaseEndPoint, Method.PUT);
         if (PostBody!=null)
             request.AddParameter("application/json", PostBody, ParameterType.RequestBody);
-        restClient.ExecuteAsync(request,(rr)=>
+        restClient.ExecuteAsync(request,(response)=>
         {
-            callback(rr.Content);
+            callback(response.Content);
         });
     }
     
     public void Delete(string type, string itemId, System.Action<string> callback)
     {
         // Unlike Get, both query parameters are always added here, even when null or empty.
-        RestRequest rr = new RestRequest(BaseEndPoint, Method.DELETE);
+        RestRequest request = new RestRequest(BaseEndPoint, Method.DELETE);
         
-        rr.AddQueryParameter(TYPE, type);
+        request.AddQueryParameter(TYPE, type);
         
-        rr.AddQueryParameter(ITEMID, itemId);
+        request.AddQueryParameter(ITEMID, itemId);
 
-        restClient.ExecuteAsync(rr,(response)=>
+        restClient.ExecuteAsync(request,(response)=>
         {
             callback(response.Content);    
         });

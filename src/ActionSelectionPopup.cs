@@ -41,7 +41,6 @@ public class ActionSelectionPopup : BasePopup
     public void EraseButtonClick()
     {
         BoardManager.Instance.ToggleHammerColliders(true);
-        BoardManager.Instance.ToggleHammerColliders(true);
         DebugManager.Instance.actionMode = DebugActionMode.EraseAll;
         CloseButtonClick();
     }

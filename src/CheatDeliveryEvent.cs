@@ -9,12 +9,12 @@ public class CheatDeliveryEvent : BaseCheat
 
     public override void ApplyCheat()
     {
-        var b = CheatArgumentHelper.GetBoolArgument(this, "Active").Value;
+        var active = CheatArgumentHelper.GetBoolArgument(this, "Active").Value;
         // Apply is skipped when the event is already in the wanted state, so no needless reset or
         // popup close.
-        if (_weeklyEventManager.IsEventActive(WeeklyEventType.DeliveryEvent) != b)
+        if (_weeklyEventManager.IsEventActive(WeeklyEventType.DeliveryEvent) != active)
         {
-            Apply(b);
+            Apply(active);
         }
     }
 

@@ -39,10 +39,10 @@ public class DiskFullListener : MonoBehaviour, IDisposable
     private void DiskUtilsOnOnNumberOfBlockChanged(int numberOfBlock)
     {
         // 32 blocks means the buffer is intact, so nothing is reported.
-        if (numberOfBlock == 32)
+        if (numberOfBlock == DiskUtils.BlockCount)
             return;
 
-        var blockUsedPercent = (float) numberOfBlock / 32f;
+        var blockUsedPercent = (float) numberOfBlock / DiskUtils.BlockCount;
 
         // Once half the buffer or less is left, writes and local sync are turned off at the end of
         // the frame.

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class DiskUtils
 {
-    private const int BlockCount = 32;
+    public const int BlockCount = 32;
     private const int BlockSize = 32 * 1024;
 
     public static event Action<int> OnNumberOfBlockChanged;

@@ -73,14 +73,14 @@ public class LanguageButton : MonoBehaviour
   {
     // Languages with no font config switch at once. So do languages whose bundle is already
     // cached.
-    var bundle = FontHelper.GetConfig(_language.LanguageCode);
-    if (bundle != null && !_assetLoader.IsBundleCached(bundle.BundleName))
+    var fontConfig = FontHelper.GetConfig(_language.LanguageCode);
+    if (fontConfig != null && !_assetLoader.IsBundleCached(fontConfig.BundleName))
     {
       if (_connectionManager.HasNetworkConnection())
       {
         // A failed prefetch does nothing. On success the handler runs again, so the cache check is
         // repeated before the language changes.
-        _assetLoader.PrefetchAssetBundle(bundle.BundleName, isLoaded =>
+        _assetLoader.PrefetchAssetBundle(fontConfig.BundleName, isLoaded =>
         {
           if (!isLoaded)
             return;

@@ -267,10 +267,10 @@ public class LifeRequestPopup : BasePopup
             return;
         }
 
-        List<FriendInfo> friendsToSendGif = _friendItems
+        List<FriendInfo> friendsToAsk = _friendItems
             .Where(f => f.IsSelected())
             .Select(f => f.GetFriendInfo()).ToList();
-        _socialInteractionManager.SendGiftRequestToAll(friendsToSendGif);
+        _socialInteractionManager.SendGiftRequestToAll(friendsToAsk);
 
         OnCloseButtonClicked();
     }

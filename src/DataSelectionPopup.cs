@@ -128,28 +128,28 @@ public class DataSelectionPopup : BasePopup
         if (Data.dataLocal.ContainsKey("Inventory"))
         {
             var data = Data.dataLocal["Inventory"] as FluxInventoryData;
-            if (data != null && data.Score.ContainsKey(1.ToString()))
+            if (data != null && data.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
             {
-                LocalCoin.text = data.Score[1.ToString()] + "";
+                LocalCoin.text = data.Score[((int)ScoreType.Coin).ToString()] + "";
             }
         }
 
 
         if (Data.dataRemote.ContainsKey("Common"))
         {
-            FluxCommonData com = Data.dataRemote["Common"] as FluxCommonData;
-            RemoteLevel.text = com.Level + "";
+            FluxCommonData remoteCommon = Data.dataRemote["Common"] as FluxCommonData;
+            RemoteLevel.text = remoteCommon.Level + "";
             // Counts as a different device only when LastDevice is set and differs from this
             // device's ID; an empty LastDevice gives false.
-            _isDifferentDevice = !string.IsNullOrEmpty(com.LastDevice) && com.LastDevice != FluxCore.FluxManager.GetUserDeviceID();
+            _isDifferentDevice = !string.IsNullOrEmpty(remoteCommon.LastDevice) && remoteCommon.LastDevice != FluxCore.FluxManager.GetUserDeviceID();
         }
 
         if (Data.dataRemote.ContainsKey("Inventory"))
         {
             var data = Data.dataRemote["Inventory"] as FluxInventoryData;
-            if (data != null && data.Score.ContainsKey(1.ToString()))
+            if (data != null && data.Score.ContainsKey(((int)ScoreType.Coin).ToString()))
             {
-                RemoteCoin.text = data.Score[1.ToString()] + "";
+                RemoteCoin.text = data.Score[((int)ScoreType.Coin).ToString()] + "";
             }
         }
         LogManager.LogAction(200170, _isDifferentDevice ? 1 : 0);

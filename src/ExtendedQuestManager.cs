@@ -56,8 +56,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
     /// </summary>
     protected override bool CanInitialize()
     {
-        var res = base.CanInitialize() && _questManager.IsReady() && _timeManager.IsReady();
-        return res;
+        return base.CanInitialize() && _questManager.IsReady() && _timeManager.IsReady();
     }
 
     protected override IEnumerator InitializeManager()
@@ -80,25 +79,25 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     protected override void LoadData()
     {
-        var _episodicQuestData= _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
-        ActiveAreaNo = _episodicQuestData.ActiveAreaNo;
-        ActiveEpisodeNo = _episodicQuestData.ActiveEpisodeNo;
+        var episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
+        ActiveAreaNo = episodicQuestData.ActiveAreaNo;
+        ActiveEpisodeNo = episodicQuestData.ActiveEpisodeNo;
     }
 
     protected override void SaveData(bool isImmediate = false)
     {
-        var _episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
-        if (_episodicQuestData != null)
+        var episodicQuestData = _dataManager.GetData<FluxEpisodicQuestsData>("EpisodicQuests");
+        if (episodicQuestData != null)
         {
-            _episodicQuestData.ActiveAreaNo = ActiveAreaNo;
-            _episodicQuestData.ActiveEpisodeNo = ActiveEpisodeNo;
-            _dataManager.SetData("EpisodicQuests", _episodicQuestData);
+            episodicQuestData.ActiveAreaNo = ActiveAreaNo;
+            episodicQuestData.ActiveEpisodeNo = ActiveEpisodeNo;
+            _dataManager.SetData("EpisodicQuests", episodicQuestData);
         }
     }
 
     private void ComposeGraphs()
     {
-        TimerHelper.StartTimer("ExtendedQuest_ComposeGraph");
+        TimerHelper.StartTimer(Constants.TimerKeyComposeGraph);
         StoryQuests.ComposeGraphs(_questManager.questCollection);
         //Resolves inconsistence between questManager's active and server's active
         //if user activates any quest on main screen then, server does not know anything about it, (offline progress)
@@ -107,8 +106,8 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         var completedQuestList = new List<ActiveQuest>();
         // A running quest from a later episode than the saved one means progress was made offline,
         // so the active episode and area jump forward to match it.
-        List<ActiveQuest> _activeQuests = _questManager.activeQuestCollection.GetActiveQuests(q => q.IsRunning());
-        foreach (var quest in _activeQuests)
+        List<ActiveQuest> activeQuests = _questManager.activeQuestCollection.GetActiveQuests(q => q.IsRunning());
+        foreach (var quest in activeQuests)
         {
             StoryQuest sq = StoryQuests.GetStoryQuestByQuestId(quest.Id);
             if (ActiveEpisodeNo < sq.EpisodeNo)
@@ -140,8 +139,8 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         // Re-queried because the loop above may have added entries to the active list. Every
         // ancestor of a running quest in its own episode graph is closed, since reaching that
         // quest means its predecessors were played.
-        _activeQuests = _questManager.activeQuestCollection.GetActiveQuests(activeQuest => activeQuest.IsRunning());
-        foreach (var quest in _activeQuests)
+        activeQuests = _questManager.activeQuestCollection.GetActiveQuests(activeQuest => activeQuest.IsRunning());
+        foreach (var quest in activeQuests)
         {
             if (completedQuestList.Contains(quest)) continue;
             StoryQuest sq = StoryQuests.GetStoryQuestByQuestId(quest.Id);
@@ -197,7 +196,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
             }
         }
         SetActiveEpisodeImage();
-        TimerHelper.EndTimer("ExtendedQuest_ComposeGraph");
+        TimerHelper.EndTimer(Constants.TimerKeyComposeGraph);
     }
 
     void SetActiveEpisodeImage()
@@ -324,8 +323,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     public bool ActivateNextQuest()
     {
-        bool result = _questManager.CheckForNewAvailableQuests();
-        return result;
+        return _questManager.CheckForNewAvailableQuests();
     }
 
     public void CompleteTask(ActiveTask task)
@@ -475,7 +473,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
                 // Type 2 is treated as a timed task. If it is in neither countdown nor time-up nor
                 // done, none of its timed or post scenes have played, so the walk stops.
-                if (task.TaskInfo.Type==2)
+                if (task.TaskInfo.Type == (int)TaskTypes.PayXStarWaitYMinute)
                 {
                     if (task.State == TaskState.Countdown)
                     {
@@ -656,7 +654,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
         {
             if (EpisodeCompletePercentage >= 100)
             {
-                CompleteEpisode((ActiveQuest)(object)activeTask.activeObjective);
+                CompleteEpisode((ActiveQuest)activeTask.activeObjective);
             }
             else
             {
@@ -788,8 +786,7 @@ public class ExtendedQuestManager : com.calnero.managers.ZenjectBaseManager<Exte
 
     public EpisodeData GetEpisodeByNo(int episodeNo)
     {
-        var episode= _episodeDataCollection.GetEpisodeByNo(episodeNo);
-        return episode;
+        return _episodeDataCollection.GetEpisodeByNo(episodeNo);
     }
 
     public bool IsLastAreaQuest(int questId)

@@ -8,7 +8,7 @@ public class NotificationDataCheat : NotificationData
     /// </summary>
     public NotificationDataCheat(string title, string body, int delay)
     {
-        Id = 1000;
+        Id = Constants.NotificationIdCheat;
         Profile = "support";
         Delay = delay;
         TitleText = title;

@@ -8,7 +8,7 @@ public class NotificationDataComeback : NotificationData
     /// </summary>
     public NotificationDataComeback(int delay)
     {
-        Id = 1006;
+        Id = Constants.NotificationIdComeback;
         Profile = "offer_rewards";
         Delay = delay;
         TitleText = "localnotification.periodic.comeback.title";

@@ -8,7 +8,7 @@ public class NotificationDataDailyGiftForgotten : NotificationData
     /// </summary>
     public NotificationDataDailyGiftForgotten(int delay)
     {
-        Id = 1008;
+        Id = Constants.NotificationIdDailyGiftForgotten;
         Profile = "daily_gift";
         Delay = delay;
         TitleText = "localnotification.ingame.dailygiftforgotten.title";

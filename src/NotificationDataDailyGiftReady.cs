@@ -8,7 +8,7 @@ public class NotificationDataDailyGiftReady : NotificationData
     /// </summary>
     public NotificationDataDailyGiftReady(int delay)
     {
-        Id = 1007;
+        Id = Constants.NotificationIdDailyGiftReady;
         Profile = "daily_gift";
         Delay = delay;
         TitleText = "localnotification.ingame.dailygiftready.title";

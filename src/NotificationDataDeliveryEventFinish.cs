@@ -8,7 +8,7 @@ public class NotificationDataDeliveryEventFinish : NotificationData
     /// </summary>
     public NotificationDataDeliveryEventFinish(int delay, bool isSeasonal)
     {
-        Id = 1012;
+        Id = Constants.NotificationIdDeliveryEventFinish;
         Profile = "events_updates";
         Delay = delay;
         TitleText = "localnotification.ingame.deliveryeventfinish.title";

@@ -8,7 +8,7 @@ public class NotificationDataDeliveryEventStart : NotificationData
     /// </summary>
     public NotificationDataDeliveryEventStart(int delay, bool isSeasonal)
     {
-        Id = 1010;
+        Id = Constants.NotificationIdDeliveryEventStart;
         Profile = "events_updates";
         Delay = delay;
         TitleText = "localnotification.ingame.deliveryeventstart.title";

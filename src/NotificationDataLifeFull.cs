@@ -8,7 +8,7 @@ public class NotificationDataLifeFull : NotificationData
     /// </summary>
     public NotificationDataLifeFull(int delay)
     {
-        Id = 1001;
+        Id = Constants.NotificationIdLifeFull;
         Profile = "lives";
         Delay = delay;
         TitleText = "localnotification.ingame.lifefull.title";

@@ -8,7 +8,7 @@ public class NotificationDataNextTournament : NotificationData
     /// </summary>
     public NotificationDataNextTournament(int delay)
     {
-        Id = 1014;
+        Id = Constants.NotificationIdNextTournament;
         Profile = "events_updates";
         Delay = delay;
         TitleText = "localnotification.ingame.nexttournament.title";

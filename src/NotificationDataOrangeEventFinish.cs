@@ -8,7 +8,7 @@ public class NotificationDataOrangeEventFinish : NotificationData
     /// </summary>
     public NotificationDataOrangeEventFinish(int delay)
     {
-        Id = 1011;
+        Id = Constants.NotificationIdOrangeEventFinish;
         Profile = "events_updates";
         Delay = delay;
         TitleText = "localnotification.ingame.orangeeventfinish.title";

@@ -8,7 +8,7 @@ public class NotificationDataOrangeEventStart : NotificationData
     /// </summary>
     public NotificationDataOrangeEventStart(int delay)
     {
-        Id = 1009;
+        Id = Constants.NotificationIdOrangeEventStart;
         Profile = "events_updates";
         Delay = delay;
         TitleText = "localnotification.ingame.orangeeventstart.title";

@@ -6,7 +6,7 @@ public class NotificationDataPeriodicDay7 : NotificationData
 {
     public NotificationDataPeriodicDay7()
     {
-        Id = 2;
+        Id = Constants.NotificationIdPeriodicDay7;
         Profile = "events_updates";
         // Fixed delay of 7 days, 604800 seconds; ids 1 and 2 are apart from the in-game range.
         Delay = (int)new TimeSpan(7, 0, 0, 0).TotalSeconds;

@@ -6,7 +6,7 @@ public class NotificationDataSpecialOfferReminder : NotificationData
     {
         // Id 1004 is the id SpecialOfferNotificationSetter passes to EndNotification to cancel
         // this reminder.
-        Id = 1004;
+        Id = Constants.NotificationIdSpecialOfferReminder;
         Profile = "offer_rewards";
         // Seconds until the reminder fires; the setter passes offer time left minus one hour.
         Delay = delay;

@@ -7,7 +7,7 @@ public class NotificationDataSpinForgotten : NotificationData
 {
     public NotificationDataSpinForgotten(int delay)
     {
-        Id = 1003;
+        Id = Constants.NotificationIdSpinForgotten;
         Profile = "daily_gift";
         Delay = delay;
         TitleText = "localnotification.ingame.spinforgotten.title";

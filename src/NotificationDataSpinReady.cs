@@ -7,7 +7,7 @@ public class NotificationDataSpinReady : NotificationData
 {
     public NotificationDataSpinReady(int delay)
     {
-        Id = 1002;
+        Id = Constants.NotificationIdSpinReady;
         Profile = "daily_gift";
         Delay = delay;
         TitleText = "localnotification.ingame.spinready.title";

@@ -5,7 +5,7 @@ public class NotificationDataTournamentFinishing : NotificationData
     public NotificationDataTournamentFinishing(int delay) : base()
     {
         // Id 1013 is the id TournamentNotificationSetter cancels when no tournament is active.
-        Id = 1013;
+        Id = Constants.NotificationIdTournamentFinishing;
         Profile = "events_updates";
         // Seconds until the reminder; the setter passes time remaining minus the configured lead
         // interval.

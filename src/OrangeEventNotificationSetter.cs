@@ -95,7 +95,7 @@ public class OrangeEventNotificationSetter : MonoBehaviour
             // and any existing one is kept.
             if (remaining >= _intervalBeforeFinish)
             {
-                _notificationManager.EndNotification(1011);
+                _notificationManager.EndNotification(Constants.NotificationIdOrangeEventFinish);
                 // Example: 50000 s remaining with a 28800 s lead fires after 21200 s.
                 _notificationManager.AddNotification(new NotificationDataOrangeEventFinish(remaining - _intervalBeforeFinish));
             }
@@ -109,9 +109,9 @@ public class OrangeEventNotificationSetter : MonoBehaviour
             int secondsToStart = (int)(startDateTime - now).TotalSeconds;
             int secondsToEnd = (int)(endDateTime - now).TotalSeconds;
 
-            _notificationManager.EndNotification(1011);
+            _notificationManager.EndNotification(Constants.NotificationIdOrangeEventFinish);
             _notificationManager.AddNotification(new NotificationDataOrangeEventFinish(secondsToEnd - _intervalBeforeFinish));
-            _notificationManager.EndNotification(1009);
+            _notificationManager.EndNotification(Constants.NotificationIdOrangeEventStart);
             _notificationManager.AddNotification(new NotificationDataOrangeEventStart(secondsToStart));
         }
     }

@@ -36,7 +36,7 @@ public class PeriodicNotificationSetter : MonoBehaviour
         // away.
         if(focus && _notificationManager != null && _notificationManager.IsReady())
         {
-            _notificationManager.EndNotification(1006);
+            _notificationManager.EndNotification(Constants.NotificationIdComeback);
         }
     }
 

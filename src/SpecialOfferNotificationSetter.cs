@@ -47,7 +47,7 @@ public class SpecialOfferNotificationSetter : MonoBehaviour
         // Offers with an hour or less left, or none active, get their reminder cancelled instead.
         if(timeInSeconds <= 0)
         {
-            _notificationManager.EndNotification(1004);
+            _notificationManager.EndNotification(Constants.NotificationIdSpecialOfferReminder);
 
             return;
         }

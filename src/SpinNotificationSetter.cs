@@ -85,7 +85,7 @@ public class SpinNotificationSetter : MonoBehaviour, ISpinSubscriber
         }
         else
         {
-            _notificationManager.EndNotification(1002);
+            _notificationManager.EndNotification(Constants.NotificationIdSpinReady);
         }
         if (_spinManager.IsSpinReady())
         {
@@ -93,7 +93,7 @@ public class SpinNotificationSetter : MonoBehaviour, ISpinSubscriber
         }
         else
         {
-            _notificationManager.EndNotification(1003);
+            _notificationManager.EndNotification(Constants.NotificationIdSpinForgotten);
         }
     }
 }

@@ -67,12 +67,12 @@ public class TournamentNotificationSetter : MonoBehaviour
         // start lies ahead.
         if (remainingToNextTournament > 0)
         {
-            _notificationManager.EndNotification(1014);
+            _notificationManager.EndNotification(Constants.NotificationIdNextTournament);
             _notificationManager.AddNotification(new NotificationDataNextTournament(remainingToNextTournament));
         }
         else
         {
-            _notificationManager.EndNotification(1014);
+            _notificationManager.EndNotification(Constants.NotificationIdNextTournament);
         }
 
         if(_tournamentManager.IsTournamentActive())
@@ -83,14 +83,14 @@ public class TournamentNotificationSetter : MonoBehaviour
             // any existing one is kept.
             if (remainingTime >= _intervalBeforeFinish)
             {
-                _notificationManager.EndNotification(1013);
+                _notificationManager.EndNotification(Constants.NotificationIdTournamentFinishing);
                 // Example: 36000 s left with a 28800 s lead fires after 7200 s.
                 _notificationManager.AddNotification(new NotificationDataTournamentFinishing(remainingTime - _intervalBeforeFinish));
             }
         }
         else
         {
-            _notificationManager.EndNotification(1013);
+            _notificationManager.EndNotification(Constants.NotificationIdTournamentFinishing);
         }
     }
 

@@ -47,7 +47,7 @@ public class ZendeskNotificationSetter : MonoBehaviour
         // No pending support updates means the support reminder is cancelled.
         if(updateCount == 0)
         {
-            _notificationManager.EndNotification(1005);
+            _notificationManager.EndNotification(Constants.NotificationIdZendeskMessage);
             return;
         }
 
